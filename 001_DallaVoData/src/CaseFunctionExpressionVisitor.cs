@@ -1,0 +1,101 @@
+using DataWindow.Grammar.Antlr;
+using RalmeLia.Expressions;
+
+namespace DallaVo.Data;
+
+/// <summary>
+/// Turns CASE factor WHEN ... THEN ... ELSE ... into either an early result or a list of
+/// condition/result pairs for the policy.
+/// </summary>
+internal class CaseFunctionExpressionVisitor<T>(IServiceProvider services) : DwNodeExpressionVisitor<T, DataWindowParser.Expression_case_functionContext>(services)
+{
+    public override T Visit(IExpressionVisitor<T> treeVisitor, DataWindowParser.Expression_case_functionContext context, ParserOptions<T> options)
+    {
+        // The factor is evaluated once and reused in every WHEN comparison.
+        var factor = treeVisitor.Visit(context.factor, options);
+        var cases = context.expression_case_when();
+        var cList = new List<(T? when, T then)>();
+        foreach (var @case in cases)
+        {
+            T? when = default;
+            foreach (var whenValue in @case.expression_case_when_value())
+            {
+                var item = VisitWhenValue(treeVisitor, whenValue, options, factor);
+                // When the policy can evaluate immediately, the first WHEN value that matches
+                // returns its THEN branch at once, and later cases are never visited.
+                if (_policyProvider.SupportShortCircuit && _policyProvider.ShortCircuit(item))
+                    return treeVisitor.Visit(@case.dw_expression(), options);
+                // Several values in one WHEN are OR-ed together; the first value starts the chain.
+                if (when != null)
+                    when = _policyProvider.OrElse(when, item, options);
+                else
+                    when = item;
+            }
+            // Pairs are collected only without short-circuit; in short-circuit mode the list stays
+            // empty, so a case with no match falls through to the ELSE value alone.
+            if (!_policyProvider.SupportShortCircuit)
+            {
+                var thenValue = treeVisitor.Visit(@case.dw_expression(), options);
+                cList.Add((when, thenValue));
+            }
+        }
+
+        // With no ELSE, coda is default and the policy's Case decides the result.
+        T? coda = context.coda == null ? default : treeVisitor.Visit(context.coda, options);
+        return _policyProvider.Case(cList, coda);
+    }
+
+    /// <summary>
+    /// Builds the boolean condition for one WHEN value against the factor.
+    /// </summary>
+    private T VisitWhenValue(IExpressionVisitor<T> treeVisitor, DataWindowParser.Expression_case_when_valueContext context, ParserOptions<T> options, T factor)
+    {
+        T? condition = default;
+        switch (context)
+        {
+            case DataWindowParser.When_valueContext wv:
+                var dwExprC = wv.dw_expression();
+                var valueC = treeVisitor.Visit(dwExprC, options);
+                condition = _policyProvider.Equal(factor, valueC, options);
+                break;
+            case DataWindowParser.When_isContext isC:
+                var dwExprI = isC.dw_expression();
+                var valueI = treeVisitor.Visit(dwExprI, options);
+                // The numbers are token types from the generated parser; they must change if the
+                // grammar's token numbering changes.
+                var op = isC.op.Type;
+                switch (op)
+                {
+                    case 40:
+                        condition = _policyProvider.Equal(factor, valueI, options);
+                        break;
+                    case 1:
+                        condition = _policyProvider.NotEqual(factor, valueI, options);
+                        break;
+                    case 41:
+                        condition = _policyProvider.GreaterThan(factor, valueI, options);
+                        break;
+                    case 42:
+                        condition = _policyProvider.LessThan(factor, valueI, options);
+                        break;
+                    case 30:
+                        condition = _policyProvider.GreaterThanOrEqual(factor, valueI, options);
+                        break;
+                    case 31:
+                        condition = _policyProvider.LessThanOrEqual(factor, valueI, options);
+                        break;
+                    default:
+                        throw new NotSupportedException($"is operator type: {isC.op.Type}");
+                }
+                break;
+            // "a TO b" is an inclusive range: factor >= a AND factor <= b.
+            case DataWindowParser.When_toContext vt:
+                var lower = treeVisitor.Visit(vt.dw_expression(0), options);
+                var upper = treeVisitor.Visit(vt.dw_expression(1), options);
+                condition = _policyProvider.AndAlso(_policyProvider.GreaterThanOrEqual(factor, lower, options), _policyProvider.LessThanOrEqual(factor, upper, options), options);
+                break;
+            default: throw new InternalParseException($"when value type: {context?.GetType()}");
+        }
+        return condition;
+    }
+}

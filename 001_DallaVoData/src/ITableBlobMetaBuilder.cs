@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using RalmeLia.Data;
+
+namespace DallaVo.Data
+{
+    interface ITableBlobMetaBuilder
+    {
+        void Build(IReadOnlyList<IPropertyMeta> properties);
+    }
+}

@@ -1,0 +1,8 @@
+using System.Text.Json.Serialization;
+
+namespace DallaVo.Data.AspNetCore
+{
+    public class DwCombinationContent
+    {
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text.Json;
+using System.Threading.Tasks;
+
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc.Formatters;
+
+namespace PowerServer.Api
+{
+    /// <summary>
+    /// PFC submits return the content only supports FormData format, the application type is json
+    /// Framework no formatter can be used to process data of this type, custom formatter is required
+    /// </summary>
+    internal class FormDataInputFormatter : IInputFormatter
+    {
+        private readonly JsonSerializerOptions _jsonOptions = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+        public bool CanRead(InputFormatterContext context)
+        {
+            return IsFormDataType(context.HttpContext.Request.ContentType);
+        }
+
+        public async Task<InputFormatterResult> ReadAsync(InputFormatterContext context)
+        {
+            var formFile = context.HttpContext.Request.Form.Files.FirstOrDefault();
+            if (formFile is { })
+            {
+                using var outStream = new MemoryStream();
+                using var requestContent = formFile.OpenReadStream();
+                using var brStream = new BrotliStream(requestContent, CompressionMode.Decompress, true);
+                await brStream.CopyToAsync(outStream);
+                outStream.Position = 0;
+                return await InputFormatterResult.SuccessAsync(await JsonSerializer.DeserializeAsync(outStream, context.ModelType, _jsonOptions));
+            }
+
+            return InputFormatterResult.Failure();
+        }
+
+
+        private static bool IsFormDataType(string contentType)
+        {
+            return !string.IsNullOrWhiteSpace(contentType) && contentType.StartsWith("multipart/form-data;");
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using PowerServer.Core;
+
+internal sealed class ContentResultHolder : IContentResult
+{
+  public IContentResultSet ResultSets { get; set; }
+}

@@ -1,0 +1,17 @@
+using RalmeLia.Data;
+
+internal static class DataFormatHandlers
+{
+    /// <summary>
+    /// Maps each data format to its handler; only JSON is registered.
+    /// </summary>
+    private static readonly IDictionary<DataFormat, DataFormatHandler> handlers;
+
+    static DataFormatHandlers()
+    {
+        handlers = new Dictionary<DataFormat, DataFormatHandler>
+        {
+          { DataFormat.Json, new JsonOptionsProvider() }
+        };
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds column, key column and update column descriptions; nothing is set at construction.
+/// </summary>
+internal sealed class DataSetMetadata : DynamicSqlResponse
+{
+    private IList<ColumnDescriptor> columns;
+    private ColumnDescriptor keyColumn;
+    private IList<ColumnDescriptor> updateColumns;
+
+    public DataSetMetadata()
+    {
+    }
+}

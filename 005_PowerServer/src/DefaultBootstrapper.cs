@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty class with no members or base type.
+/// </summary>
+internal sealed class DefaultBootstrapper
+{
+}

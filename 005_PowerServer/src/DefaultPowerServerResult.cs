@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to the base handler.
+/// </summary>
+internal sealed class DefaultPowerServerResult : HandlerBase
+{
+}

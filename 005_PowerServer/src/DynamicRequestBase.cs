@@ -1,0 +1,31 @@
+using PowerServer.Core;
+using RalmeLia.Data;
+
+internal abstract partial class DynamicRequestBase
+{
+    #region Fields
+    #region Fields
+
+    private DataFormat dataFormat;
+    private readonly string appName;
+
+    private readonly string version;
+    private readonly string requestId;
+
+    private TransactionId transactionId = null;
+    #endregion Fields
+
+    #endregion Fields
+
+    public abstract DbRequestKind GetRequestKind();
+    /// <summary>
+    /// New requests default to the JSON data format until SetDataFormat is called again.
+    /// </summary>
+    protected DynamicRequestBase(string appName, string version, string requestId)
+    {
+        this.appName = appName;
+        this.version = version;
+        this.requestId = requestId;
+        SetDataFormat(DataFormat.Json);
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// Handles NamedRequest requests, with ParameterizedCommand as the command type.
+/// </summary>
+[RegisterFor(typeof(NamedRequest))]
+internal sealed class ExecuteProcedureHandler : ProcedureHandler<NamedRequest, ParameterizedCommand>
+{
+    public ExecuteProcedureHandler(IServiceProvider serviceProvider) : base(serviceProvider)
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+using RalmeLia.Data;
+
+/// <summary>
+/// GetModels takes a start index and a count.
+/// </summary>
+internal interface IDynamicDataSource
+{
+    void SetEnabled(bool enabled);
+
+    IList<DynamicModel> GetModels(int start, int count);
+
+    void Clear();
+
+    T GetValue<T>(int index);
+
+    T Find<T>(string name);
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Single flush hook.
+/// </summary>
+internal interface IFlushable
+{
+    void Flush();
+}

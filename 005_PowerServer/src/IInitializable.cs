@@ -1,0 +1,7 @@
+/// <summary>
+/// Single initialization hook.
+/// </summary>
+internal interface IInitializable
+{
+    void Initialize();
+}

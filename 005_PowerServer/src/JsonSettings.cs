@@ -1,0 +1,14 @@
+using System.Text.Json;
+using Microsoft.Extensions.Diagnostics.HealthChecks;
+
+/// <summary>
+/// Serializer settings that lowercase property names and indent the output.
+/// </summary>
+internal sealed class JsonSettings
+{
+    private static readonly JsonSerializerOptions options = new()
+    {
+        PropertyNamingPolicy = new LowerCaseNamingPolicy(),
+        WriteIndented = true
+    };
+}

@@ -1,0 +1,43 @@
+/// <summary>
+/// Values are pinned from 0 to 36, so the numbers stay stable even if the members are reordered.
+/// </summary>
+internal enum LegacyColumnType
+{
+    BigDatetime = 0,
+    BigInt = 1,
+    BigTime = 2,
+    Binary = 3,
+    Bit = 4,
+    Char = 5,
+    Date = 6,
+    Datetime = 7,
+    Decimal = 8,
+    Float = 9,
+    Image = 10,
+    Int = 11,
+    LongSysName = 12,
+    Money = 13,
+    NChar = 14,
+    Numeric = 15,
+    NVarchar = 16,
+    Real = 17,
+    SmallDatetime = 18,
+    SmallInt = 19,
+    SmallMoney = 20,
+    SysName = 21,
+    Text = 22,
+    Time = 23,
+    TimeStamp = 24,
+    TinyInt = 25,
+    UniChar = 26,
+    UniText = 27,
+    UniVarchar = 28,
+    UBigInt = 29,
+    Unsigned_BigInt = 30,
+    Unsigned_Int = 31,
+    Unsigned_SmallInt = 32,
+    UInt = 33,
+    USmallInt = 34,
+    Varbinary = 35,
+    Varchar = 36
+}

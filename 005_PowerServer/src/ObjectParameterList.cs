@@ -1,0 +1,11 @@
+/// <summary>
+/// Parameter list that starts as an empty array, never null.
+/// </summary>
+internal sealed class ObjectParameterList : ConnectedRequestBase
+{
+    private object[] parameters = new object[0];
+    public ObjectParameterList(string appName, string @namespace, string type)
+        : base(appName, @namespace, type)
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using RalmeLia.Data;
+using System.Collections.Generic;
+
+internal sealed partial class ParameterizedDataModel : DynamicModelSetBase
+{
+    private readonly DataFormatHandler _formatHandler;
+    private readonly IReadOnlyList<ParamValue> _parameters;
+
+    /// <summary>
+    /// Defaults to no models, no parameters, index -1 and data format 1.
+    /// </summary>
+    public ParameterizedDataModel() : this(null, null, -1, (DataFormat)1)
+    {
+    }
+
+    public ParameterizedDataModel(IReadOnlyList<DynamicModel> models, IEnumerable<ParamValue> parameters, int index, DataFormat dataFormat)
+        : base(models, index, dataFormat)
+    {
+        // The format handler is chosen once from the data format at construction.
+        _formatHandler = DataFormatHandlers.GetHandler(dataFormat);
+        _parameters = CreateParameters(parameters);
+    }
+}

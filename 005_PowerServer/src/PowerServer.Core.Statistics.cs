@@ -1,0 +1,95 @@
+using System;
+using Microsoft.Extensions.Options;
+using PowerServer.Core;
+using PowerServer.Shared;
+
+[Injection(typeof(HostEnvironment))]
+internal sealed class TransactionStatisticsCollector : HostEnvironment
+{
+    private readonly BoundedQueue<ITransactionStatistics> _transactionDetails;
+    private readonly BoundedQueue<ITransactionStatistics> _failedTransactionDetails;
+    private readonly IStatisticsFilter _filter;
+    private readonly IOptionsMonitor<PowerServerOptions> _optionsMonitor;
+    private readonly TransactionSummaryStatistics _summaryStatistics = new TransactionSummaryStatistics();
+
+    public TransactionStatisticsCollector(IStatisticsFilter filter, IOptionsMonitor<PowerServerOptions> optionsMonitor)
+    {
+        _optionsMonitor = optionsMonitor;
+        _filter = filter;
+        // Queue capacities are read once here; later changes to the statistics options do not
+        // resize the queues.
+        _transactionDetails = new BoundedQueue<ITransactionStatistics>(_optionsMonitor.CurrentValue.StatisticsOptions.CountOfTransactionDetailsToKeep);
+        // Failed transactions keep their own bounded queue, so a burst of successes does not push
+        // failures out.
+        _failedTransactionDetails = new BoundedQueue<ITransactionStatistics>(_optionsMonitor.CurrentValue.StatisticsOptions.CountOfFailedTransactionDetailsToKeep);
+    }
+}
+
+internal sealed class RequestStatistics : IRequestStatistics
+{
+    private readonly RequestStatisticsService _statisticsService;
+    private readonly StatisticsLogger _statisticsLogger;
+    private DateTime _executionStart;
+    private TimeSpan _executionTime;
+    private bool _isSuccess;
+    private int _sequence;
+    private DbRequestKind _dbRequestKind;
+    private RalmeLia.Data.DataFormat _requestDataFormat;
+    private string _moduleOrModelName;
+    private string _sqlStatement;
+    private bool _hasResultSet;
+    private int _columnCount;
+    private int _rowCount;
+    private int _resultLength;
+    private int _sqlDbCode;
+    private string _errorMessage;
+
+    public RequestStatistics(RequestStatisticsService statisticsService, StatisticsLogger statisticsLogger)
+    {
+        _statisticsService = statisticsService;
+        _statisticsLogger = statisticsLogger;
+    }
+
+    public DateTime ExecutionStart => _executionStart;
+
+    public TimeSpan ExecutionTime => _executionTime;
+
+    public bool IsSuccess => _isSuccess;
+
+    /// <summary>
+    /// Only equality and inequality filters are allowed on this property.
+    /// </summary>
+    [FilterOperatorAttribute(new FilterOperator[] { FilterOperator.Equals, FilterOperator.NotEquals })]
+    public TransactionId TransactionId { get; private set; }
+
+    public DbRequestKind DbRequestKind => _dbRequestKind;
+
+    public RalmeLia.Data.DataFormat RequestDataFormat => _requestDataFormat;
+
+    public string ModuleOrModelName => _moduleOrModelName;
+
+    /// <summary>
+    /// Like TransactionId, SqlId filters by equality or inequality only.
+    /// </summary>
+    [FilterOperatorAttribute(new FilterOperator[] { FilterOperator.Equals, FilterOperator.NotEquals })]
+    public string SqlId { get; private set; }
+
+    public string SqlStatement => _sqlStatement;
+
+    /// <summary>
+    /// Starts as an empty array, so readers never get null before parameters are set.
+    /// </summary>
+    public object[] SqlParameters { get; private set; } = new object[0];
+
+    public bool HasResultSet => _hasResultSet;
+
+    public int ColumnCount => _columnCount;
+
+    public int RowCount => _rowCount;
+
+    public int ResultLength => _resultLength;
+
+    public int SqlDbCode => _sqlDbCode;
+
+    public string ErrorMessage => _errorMessage;
+}

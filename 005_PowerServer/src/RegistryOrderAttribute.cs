@@ -1,0 +1,14 @@
+using PowerServer.Shared;
+
+/// <summary>
+/// Registry attribute that carries an order number set at construction.
+/// </summary>
+internal sealed class RegistryOrderAttribute : RegistryAttribute
+{
+    private readonly int _order;
+
+    public RegistryOrderAttribute(int order)
+    {
+        _order = order;
+    }
+}

@@ -1,0 +1,7 @@
+internal abstract class RequestHandlerBase
+{
+    /// <summary>
+    /// Implementations map a name and value to a result object.
+    /// </summary>
+    public abstract object Handle(string name, object value);
+}

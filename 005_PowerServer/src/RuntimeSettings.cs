@@ -1,0 +1,23 @@
+/// <summary>
+/// Plain settings holder; every interval and grace value defaults to zero except the reminder flag.
+/// </summary>
+internal sealed class RuntimeSettings
+{
+    public int HeartbeatIntervalSecond { get; set; }
+
+    public int SynchronIntervalSecond { get; set; }
+
+    public int StatisticsIntervalSecond { get; set; }
+
+    public int SessionGracePercent { get; set; }
+
+    public int LicenseGracePeriodDay { get; set; }
+
+    public int ClientOfflineGracePeriodHour { get; set; }
+
+    /// <summary>
+    /// Grace-period reminders are on unless configuration turns them off.
+    /// </summary>
+    public bool EnabledGracePeriodReminder { get; set; } = true;
+    public int OfflineStartingGracePeriodDays { get; set; }
+}

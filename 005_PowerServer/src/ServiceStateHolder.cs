@@ -1,0 +1,6 @@
+using PowerServer.Core;
+
+internal class ServiceStateHolder : ResultBase
+{
+	private int base_SQLCode;
+}

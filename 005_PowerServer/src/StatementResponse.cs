@@ -1,0 +1,7 @@
+/// <summary>
+/// Wraps a single dynamic data source.
+/// </summary>
+internal sealed class StatementResponse : ResultBase
+{
+    private IDynamicDataSource dataSource;
+}

@@ -1,0 +1,10 @@
+namespace RalmeLia.Data
+{
+    /// <summary>
+    /// SQL default value of a column.
+    /// </summary>
+    public interface ISqlDefaultValue
+    {
+        string DefaultValue { get; }
+    }
+}

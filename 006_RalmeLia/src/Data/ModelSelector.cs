@@ -1,0 +1,12 @@
+namespace RalmeLia.Data
+{
+    /// <summary>
+    /// Filters models by their change state.
+    /// </summary>
+    public enum ModelSelector
+    {
+        All,
+        ChangedOnly,
+        UnchangedOnly
+    }
+}

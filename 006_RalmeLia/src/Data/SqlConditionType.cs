@@ -1,0 +1,12 @@
+namespace RalmeLia.Data
+{
+    /// <summary>
+    /// Which clause a condition belongs to.
+    /// </summary>
+    internal enum SqlConditionType
+    {
+        JoinOn,
+        Where,
+        Having
+    }
+}

@@ -1,0 +1,5 @@
+using Microsoft.Extensions.Logging;
+using Antlr4.Runtime;
+namespace RalmeLia.Data
+{
+}

@@ -1,0 +1,64 @@
+using System.Diagnostics;
+using DallaVo.Data;
+
+namespace PowerScript.Bridge
+{
+    /// <summary>
+    /// Represents the xml element of the imports.
+    /// </summary>
+    [DebuggerDisplay("{GetDebugText()}")]
+    internal class DwImportXml : DwNode<IDwImportXml>, IDwImportXml
+    {
+        /// <summary>
+        /// Builds the XML import settings from definition syntax text.
+        /// </summary>
+        public DwImportXml(string syntax) : base(syntax)
+        { }
+
+        internal DwImportXml(IDwExpressionManager exprManager) : base(exprManager)
+        { }
+
+        public override DwNodeType Node => DwNodeType.Xml;
+
+        /// <summary>
+        /// Trace and TraceFile are plain values and are copied directly by Clone.
+        /// </summary>
+        public bool Trace { get; set; }
+
+        public string TraceFile { get; set; }
+
+        public IExpressionable<string> UseTemplate { get; set; }
+
+        #region IDwReadOnlyImportXml Members
+
+        bool IDwReadOnlyImportXml.Trace => Trace;
+
+        string IDwReadOnlyImportXml.TraceFile => TraceFile; 
+
+        IReadOnlyExpressionable<string> IDwReadOnlyImportXml.UseTemplate => UseTemplate;
+        #endregion
+
+        #region IImportXmlMeta
+        string IImportXmlMeta.UseTemplate
+        {
+            // The getter tolerates a missing expression and yields null, but the setter does not:
+            // setting through this interface when UseTemplate is null throws.
+            get => UseTemplate?.Value;
+            set => UseTemplate.Value = value;
+        }
+        #endregion
+
+        /// <summary>
+        /// UseTemplate must be set before cloning, as it is dereferenced unconditionally.
+        /// </summary>
+        internal override IDwImportXml Clone(IDwExpressionManager exprManager)
+        {
+            return new DwImportXml(exprManager)
+            {
+                Trace = Trace,
+                TraceFile = TraceFile,
+                UseTemplate = UseTemplate.Clone(exprManager)
+            };
+        }
+    }
+}

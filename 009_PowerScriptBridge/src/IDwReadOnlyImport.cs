@@ -1,0 +1,12 @@
+namespace PowerScript.Bridge
+{
+	#region ReadOnlyImport interface
+
+	public partial interface IDwReadOnlyImport // Import
+	{
+		// Read-only properties from Import
+		IDwReadOnlyImportXml Xml { get; }
+	}
+
+	#endregion
+}

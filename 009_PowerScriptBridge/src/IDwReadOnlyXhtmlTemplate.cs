@@ -1,0 +1,8 @@
+namespace PowerScript.Bridge
+{
+	public partial interface IDwReadOnlyXhtmlTemplate // XhtmlTemplate
+	{
+		// Read-only properties from XhtmlTemplate
+		string Name { get; }
+	}
+}

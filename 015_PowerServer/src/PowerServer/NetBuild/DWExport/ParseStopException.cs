@@ -1,0 +1,19 @@
+using System;
+using System.IO.Compression;
+using DallaVo.Data.Metadata;
+using DallaVo.Data.Parser;
+using Microsoft.Extensions.Logging;
+using PowerBuilder;
+using SourceWriter.Commons;
+
+namespace PowerServer.NetBuild.DWExport;
+
+/// <summary>
+/// Thrown to halt parsing with a message for the caller.
+/// </summary>
+internal class ParseStopException : Exception
+{
+    public ParseStopException(string message) : base(message)
+    {
+    }
+}

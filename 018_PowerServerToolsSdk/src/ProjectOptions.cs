@@ -1,0 +1,6 @@
+namespace PowerServer.Tools.Sdk;
+
+public class ProjectOptions : CommonOptions
+{
+    
+}

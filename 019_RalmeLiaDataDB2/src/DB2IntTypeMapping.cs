@@ -1,0 +1,28 @@
+using IBM.Data.DB2.Core;
+using System;
+using System.Data;
+
+namespace RalmeLia.Data.DB2
+{
+    /// <summary>
+    /// Int mapping; the dbType argument is accepted but the base always receives null.
+    /// </summary>
+    public class DB2IntTypeMapping : IntTypeMapping
+    {
+        private readonly DB2Type _db2Type;
+
+        public DB2IntTypeMapping(string dbTypeName, DB2Type db2Type = DB2Type.Integer, DbType dbType = DbType.Int32)
+            : base(dbTypeName, null)
+        {
+            _db2Type = db2Type;
+        }
+
+        /// <summary>
+        /// Cloning yields a long mapping, not an int one, keeping the DB2 type and the given size.
+        /// </summary>
+        public override TypeMapping Clone(string dbTypeName, int? size)
+        {
+            return new DB2LongTypeMapping(dbTypeName, _db2Type, IsUnicode, size);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace RalmeLia.Data.Oracle
+{
+    internal class OracleSqlProcedureStatementParser : SqlProcedureStatementParser
+    {
+        public OracleSqlProcedureStatementParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : base(factory, helper)
+        {
+        }
+
+        /// <summary>
+        /// Returns null when the Oracle tokenizer finds no token in the text.
+        /// </summary>
+        public override SqlStatement Parse(string sqlText)
+        {
+            SqlStatement statement = null;
+
+            using (OracleSqlTokenizer tokenizer = new OracleSqlTokenizer(sqlText, _helper))
+            {
+                // MoveNext only checks for a first token; Reset rewinds so ParseStatement reads
+                // from the start.
+                if (tokenizer.MoveNext())
+                {
+                    tokenizer.Reset();
+
+                    statement = ParseStatement(tokenizer, throwOnUnrecognizedToken: false);
+                }
+            }
+
+            return statement;
+        }
+    }
+}
