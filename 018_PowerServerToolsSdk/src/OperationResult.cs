@@ -3,6 +3,16 @@
 namespace PowerServer.Tools.Sdk
 { 
     /// <summary>
+    /// 接口操作结果
+    /// </summary>
+    public class OperationResult
+    {
+        public bool Succeeded { get; set; } = true;
+
+        public string ErrorMessage { get; set; } = string.Empty;
+    }
+
+    /// <summary>
     /// 接口操作结果类
     /// </summary>
     public class OperationResult<TData> : OperationResult
