@@ -11,13 +11,13 @@ namespace PowerServer.DBConfiguration.DB2;
 /// </summary>
 public class DB2DbAssemblyResolver : AssemblyResolverAttribute
 {
-    internal const string VERSION = "3.1.0.600";
-    internal const string FILENAME = "IBM.Data.DB2.Core";
+    internal const string VERSION = "9.0.0.200";
+    internal const string FILENAME = "IBM.Data.Db2";
     internal const string FOLDERNAME = "db2";
-    internal const string PLATFORM = "netstandard2.1";
+    internal const string PLATFORM = "net8.0";
     internal const string PUBLICKEYTOKEN = "7c307b91aa13d208";
-    internal const string ASSEMBLYKEY = "IBM.Data.DB2.Core, Version=3.1.0.600, Culture=neutral, PublicKeyToken=7c307b91aa13d208";
-    internal const string DOWNLOADURL = "https://www.nuget.org/api/v2/package/IBM.Data.DB2.Core/3.1.0.600";
+    internal const string ASSEMBLYKEY = "IBM.Data.Db2, Version=9.0.0.200, Culture=neutral, PublicKeyToken=7c307b91aa13d208";
+    internal const string DOWNLOADURL = "https://www.nuget.org/api/v2/package/Net.IBM.Data.Db2-lnx/9.0.0.200";
 
     private static readonly string _path;
 

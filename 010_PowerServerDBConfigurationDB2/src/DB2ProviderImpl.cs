@@ -1,7 +1,6 @@
-using IBM.Data.DB2.Core;
+using IBM.Data.Db2;
 using Microsoft.Extensions.DependencyInjection;
 using PowerServer.Tools.Sdk;
-using PowerServer.Tools.Sdk.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;

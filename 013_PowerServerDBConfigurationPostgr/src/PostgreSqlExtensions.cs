@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using PowerServer.Tools.SDK;
+using PowerServer.Tools.Sdk;
 using System.Net.NetworkInformation;
 using Npgsql;
 using NpgsqlTypes;

@@ -1,0 +1,18 @@
+using PowerServer.Tools.Sdk;
+using System.Data;
+
+namespace PowerServer.DBConfiguration.MySql;
+
+/// <summary>
+/// MySQL schema through MySql.Data's metadata collections. In MySQL a schema is a database, so the
+/// database (or the schema given) goes in the schema restriction and the catalog stays open.
+/// </summary>
+internal class MySqlSchemaProvider(IDbConnection connection) : DbSchemaProvider(connection)
+{
+    public override string DefaultSchemaName => _connection.Database;
+
+    protected override string?[] GetRestrictions(string collectionName, string? database, string? schema, string? name)
+    {
+        return [null, schema ?? database, name];
+    }
+}
