@@ -22,7 +22,7 @@ namespace RalmeLia.Expressions
 
             var bop = context.GetChild(1).GetText();
 
-            // bop: '>' | '<' | '>=' | '<=' | '==' | '!'
+            // bop: '>' | '<' | '>=' | '<=' | '==' | '!='
             // gt, lt, gte, lte, eq, neq
             switch (bop)
             {
@@ -42,7 +42,7 @@ namespace RalmeLia.Expressions
                     return this._provider.Or(left, right);
                 case "==":
                     return this._provider.Equal(left, right, options);
-                case "!":
+                case "!=":
                     return this._provider.NotEqual(left, right, options);
                 // Any other operator text means the grammar and this visitor disagree.
                 default:

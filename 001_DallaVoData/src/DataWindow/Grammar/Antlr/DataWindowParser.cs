@@ -88,7 +88,7 @@ namespace DataWindow.Grammar.Antlr {
                 '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0005', '\u0002', ';', '\n', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002',
                 '\u0003', '\u0002', '\u0003', '\u0002', '\u0005', '\u0002', 'D', '\n', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0005', '\u0002', 'J',
                 '\n', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0003', '\u0002', '\u0005', '\u0002', 'P', '\n', '\u0002', '\u0007', '\u0002', 'R', '\n', '\u0002',
-                '\u000C', '\u0002', '\u000E', '\u0002', 'U', '\u000B', '\u0002', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003',
+                '\u000C', '\u0002', '\u000E', '\u0002', 'U', '\u000B', '\u0002', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003',
                 '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0003', '\u0005', '\u0003', 'c', '\n', '\u0003', '\u0003', '\u0004', '\u0003',
                 '\u0004', '\u0003', '\u0005', '\u0003', '\u0005', '\u0003', '\u0005', '\u0003', '\u0005', '\u0003', '\u0005', '\u0003', '\u0006', '\u0003', '\u0006', '\u0003', '\u0006', '\u0003', '\u0006', '\u0003',
                 '\u0006', '\u0003', '\u0006', '\u0003', '\u0006', '\u0003', '\u0006', '\u0003', '\u0006', '\u0003', '\u0007', '\u0003', '\u0007', '\u0003', '\u0007', '\u0003', '\u0007', '\u0006', '\u0007', 'y',
@@ -267,7 +267,7 @@ namespace DataWindow.Grammar.Antlr {
                     State = 81;
                     ErrorHandler.Sync(this);
                     var alt = Interpreter.AdaptivePredict(TokenStream, 6, Context);
-                    while (alt != 2 && alt != global::Antlr4.Runtime.Atn.ATN.InvalidAltNumber) {
+                    while (alt != 2 && alt != global::Antlr4.Runtime.Atn.ATN.INVALID_ALT_NUMBER) {
                         if (alt == 1) {
                             if (ParseListeners != null)
                                 TriggerExitRuleEvent();
@@ -868,7 +868,7 @@ namespace DataWindow.Grammar.Antlr {
                     State = 182;
                     ErrorHandler.Sync(this);
                     _alt = Interpreter.AdaptivePredict(TokenStream, 17, Context);
-                    while (_alt != 2 && _alt != global::Antlr4.Runtime.Atn.ATN.InvalidAltNumber) {
+                    while (_alt != 2 && _alt != global::Antlr4.Runtime.Atn.ATN.INVALID_ALT_NUMBER) {
                         if (_alt == 1) {
                             State = 178;
                             Match(TOKEN_OP_COMMA);
@@ -923,7 +923,7 @@ namespace DataWindow.Grammar.Antlr {
                             State = 199;
                             ErrorHandler.Sync(this);
                             _alt = Interpreter.AdaptivePredict(TokenStream, 20, Context);
-                            while (_alt != 2 && _alt != global::Antlr4.Runtime.Atn.ATN.InvalidAltNumber) {
+                            while (_alt != 2 && _alt != global::Antlr4.Runtime.Atn.ATN.INVALID_ALT_NUMBER) {
                                 if (_alt == 1) {
                                     {
                                         State = 192;
@@ -1047,7 +1047,7 @@ namespace DataWindow.Grammar.Antlr {
                     State = 240;
                     ErrorHandler.Sync(this);
                     _alt = Interpreter.AdaptivePredict(TokenStream, 24, Context);
-                    while (_alt != 2 && _alt != global::Antlr4.Runtime.Atn.ATN.InvalidAltNumber) {
+                    while (_alt != 2 && _alt != global::Antlr4.Runtime.Atn.ATN.INVALID_ALT_NUMBER) {
                         if (_alt == 1) {
                             if (ParseListeners != null)
                                 TriggerExitRuleEvent();
