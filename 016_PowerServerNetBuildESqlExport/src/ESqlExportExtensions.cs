@@ -55,7 +55,7 @@ public static class ESqlExportExtensions
     }
 
     /// <summary>
-    /// Replaces the tilde escapes: "~t" becomes a tab, "~r" a CR, "~n" an LF. A run of two or more
+    /// Replaces the tilde escapes: "~t" becomes a tab, "~r" a CR, "~n" an LF, any other "~x" x. A run of two or more
     /// tildes is copied as is together with the next character. A trailing lone '~' at the end of
     /// the input is dropped.
     /// </summary>
@@ -74,14 +74,12 @@ public static class ESqlExportExtensions
                 if (waitText.Length == 1)
                 {
                     waitText += sourceText[i].ToString();
-                    // The first Replace already turns the '~' into '\', so the later Replace calls
-                    // never match. "~t" comes out as "\t", a backslash followed by 't'.
                     waitText = waitText
-                        .Replace("~", "\\")
                         .Replace("~'", "'")
                         .Replace("~t", "\t")
                         .Replace("~r", "\r")
-                        .Replace("~n", "\n");
+                        .Replace("~n", "\n")
+                        .Replace("~", "");
                 }
                 else
                 {

@@ -17,7 +17,7 @@ namespace PowerServer.NetBuild.UpdateConfiguration
     /// </summary>
     class UrlConfigurationUpdater : ConfigurationUpdaterBase
     {
-        private const string FILE_CONFIG_SERVER = "server.json";
+        private const string FILE_CONFIG_SERVER = "Server.json";
         private const string FILE_CONFIG_LAUNCH = "launchSettings.json";
         private const string FILE_CONFIG_AUTHENTICATION = "Authentication.json";
 

@@ -90,7 +90,10 @@ internal enum FormatType
 internal enum FunctionReturnType
 {
     Scalar,
-    Table
+    Table,
+    // Query is the providers' name for a function returning rows; None means not given.
+    Query = Table,
+    None
 }
 
 /// <summary>

@@ -330,7 +330,7 @@ internal class AdoDbCommand : IAdoDbCommand
         command.CommandType = CommandType;
         if (dataContext.CurrentTransaction != null)
         {
-            command.Transaction = (IDbTransaction)connection.CurrentTransaction.DbTransaction;
+            command.Transaction = (DbTransaction)connection.CurrentTransaction.DbTransaction;
         }
 
         // A negative timeout leaves the provider default in place.

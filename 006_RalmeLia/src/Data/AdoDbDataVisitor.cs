@@ -61,25 +61,8 @@ public abstract class AdoDbDataVisitor : IAdoDbDataVisitor, IDisposable
         var ret = new List<DbColumnInfo>();
         for (int i = 0; i < _reader.FieldCount; i++)
         {
-            var colinfo = new DbColumnInfo(
-                ordinal: i,
-                columnName: _reader.GetName(i),
-                clrType: _reader.GetFieldType(i),
-                isIdentity: false,
-                isPrimaryKey: false,
-                isUnique: false,
-                isNullable: false,
-                nameInSchema: null,
-                baseCatalogName: null,
-                baseColumnNameInSchema: false,
-                dataType: _reader.GetDataTypeName(i),
-                size: 0,
-                baseSchemaName: null,
-                isReadOnly: false,
-                isKeyLookup: false,
-                columnSize: 0,
-                numericPrecision: 0,
-                isLong: false);
+            var colinfo = new DbColumnInfo(i, _reader.GetName(i), _reader.GetFieldType(i), false, false, false, false,
+                null, null, false, _reader.GetDataTypeName(i), 0, null, false, false, 0, 0, false);
 
             ret.Add(colinfo);
         }

@@ -27,7 +27,7 @@ public class AdoDbParameter : IAdoDbParameter
     }
 
     internal AdoDbParameter(string name, object value, Type clrType, ParameterDirection direction, string typeName,
-        byte precision, byte scale, int position)
+        byte precision = 0, byte scale = 0, int position = -1)
         : this(name, value, clrType, direction, typeName, precision, scale, position, 0, null)
     {
     }

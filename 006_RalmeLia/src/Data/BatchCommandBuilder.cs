@@ -63,7 +63,7 @@ namespace RalmeLia.Data
             foreach (var updatable in updatables)
             {
                 builderResult.Updatable = updatable;
-                if (updatable.UpdateType == UpdateType.Model)
+                if (updatable.UpdateType == UpdateType.ModelUpdate)
                 {
                     BuildModelUpdatable(builderResult);
                 }
@@ -93,7 +93,7 @@ namespace RalmeLia.Data
                 model.ModelMeta.MappedSchema,
                 model,
                 builderResult.NameGeneratorForModel.GenerateNext,
-                _dataContext.ContextOptions.DisableBind());
+                ((DataContextOptions)_dataContext.ContextOptions).DisableBind);
 
             // New or modified models with no writable column add no SQL and use no parameters.
             if (modelUpdateInfo.ModelState == ModelState.NewModified || modelUpdateInfo.ModelState == ModelState.Modified)

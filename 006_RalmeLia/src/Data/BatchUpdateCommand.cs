@@ -103,7 +103,7 @@ namespace RalmeLia.Data
         {
             foreach (var updatable in commandBuilderResult.Updatables)
             {
-                if (updatable.Updatable.UpdateType == UpdateType.Model)
+                if (updatable.Updatable.UpdateType == UpdateType.ModelUpdate)
                 {
                     ConsumeResult(updatable.ModelUpdateInfo, updatable.ResultSetMapping, dataVisitor);
                 }

@@ -1,5 +1,4 @@
 using RalmeLia.Commons;
-using RalmeLia.Data.Default;
 
 namespace RalmeLia.Data
 {
@@ -104,7 +103,7 @@ namespace RalmeLia.Data
                 var modelState = embeddedStateTracker.GetEmbeddedState(model);
                 if (
                     (modelSelector == ModelSelector.ChangedOnly && (modelState == ModelState.NewModified || modelState == ModelState.Modified)) ||
-                    (modelSelector == ModelSelector.UnchangedOnly && (modelState == ModelState.New || modelState == ModelState.Unchanged))
+                    (modelSelector == ModelSelector.UnchangedOnly && (modelState == ModelState.New || modelState == ModelState.NotModified))
                     )
                 {
                     embeddedAccessor.SetValue(model, name,value);

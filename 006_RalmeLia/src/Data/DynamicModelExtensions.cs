@@ -1,6 +1,3 @@
-using RalmeLia.Data.SystemJson;
-using RalmeLia.Data.UnityJson;
-
 namespace RalmeLia.Data
 {
     public static class DynamicModelExtensions
@@ -66,7 +63,7 @@ namespace RalmeLia.Data
         {
             var node = JsonProviderFactory.Create().GetNodeWriter();
 
-            node.WriteAsArray();
+            node.WriteAsArray(null);
             foreach (var model in models)
             {
                 WriteJson(model, node);
@@ -78,7 +75,7 @@ namespace RalmeLia.Data
 
         private static void WriteJson(DynamicModel model, INodeWriter writer)
         {
-            writer.WriteAsObject();
+            writer.WriteAsObject(null);
 
             foreach (var prop in model.Properties)
             {

@@ -28,7 +28,7 @@ namespace RalmeLia.Data
                 {
                     _modelTracker = new CreateTracker<TModel>(mapperContext, _statefulModel, beforeSaveAction, afterSaveAction);
                 }
-                else if (modelEntry.ModelState == ModelState.Modified || modelEntry.ModelState == ModelState.Unmodified)
+                else if (modelEntry.ModelState == ModelState.Modified || modelEntry.ModelState == ModelState.NotModified)
                 {
                     // Unmodified entries reach this branch only when changedOnly is false.
                     _modelTracker = new UpdateTracker<TModel>(mapperContext, _statefulModel, beforeSaveAction, afterSaveAction, false);
@@ -38,7 +38,7 @@ namespace RalmeLia.Data
                     _modelTracker = new DeleteTracker<TModel>(mapperContext, _statefulModel, beforeSaveAction, afterSaveAction);
                 }
             }
-            else if (modelEntry.ModelState == ModelState.Unmodified)
+            else if (modelEntry.ModelState == ModelState.NotModified)
             {
                 // The final argument differs from the branch above, where it is false for Modified
                 // or Unmodified entries when changedOnly is false.

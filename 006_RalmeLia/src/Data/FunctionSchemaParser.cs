@@ -149,12 +149,12 @@ namespace RalmeLia.Data
             {
                 if (TryMergeRawParameters(tokenizer.RawParameters, parsedParameters, schema.Parameters, helper, out var rawParameters,
                         out var mergedParameters))
-                    procedureInfo = new ProcedureInfo(paramValues, mergedParameters, schema, SqlStatementType.SqlRaw, rawParameters);
+                    procedureInfo = new ProcedureInfo(parsedParameters, mergedParameters, schema, SqlStatementType.SqlRaw, rawParameters);
             }
             else
             {
                 if (TryMergeFunctionParameters(schema.Name, paramValues, schema.Parameters, helper, out var mergedParameters))
-                    procedureInfo = new ProcedureInfo(paramValues, mergedParameters, schema, SqlStatementType.Function, string.Empty);
+                    procedureInfo = new ProcedureInfo(parsedParameters, mergedParameters, schema, SqlStatementType.Function, string.Empty);
             }
 
             return procedureInfo;

@@ -7,7 +7,7 @@ namespace RalmeLia.Data
     /// <summary>
     /// Json提供器
     /// </summary>
-    public interface IJsonProvider
+    internal interface IJsonProvider
     {
         #region Json Support Members
         /// <summary>

@@ -26,23 +26,23 @@ namespace RalmeLia.Data
         /// <summary>
         /// With changedOnly set, only changed values of the entry are to be saved.
         /// </summary>
-        TModel Track<TModel>(IModelEntry<TModel> modelEntry, bool changedOnly, Action<ISaveContext> beforeSaveAction, Action<ISaveContext> afterSaveAction);        
+        TModel Track<TModel>(IModelEntry<TModel> modelEntry, bool changedOnly = false, Action<ISaveContext> beforeSaveAction = null, Action<ISaveContext> afterSaveAction = null);        
 
         /// <summary>
         /// isCascadeModel marks a model that is saved as part of its master's cascade.
         /// </summary>
         void AddTracker<TModel>(TModel model, IMapperTracker tracker, bool isCascadeModel = false);
 
-        void TrackCreate<TModel>(TModel model, Action<ISaveContext> beforeSaveAction, Action<ISaveContext> afterSaveAction);
+        void TrackCreate<TModel>(TModel model, Action<ISaveContext> beforeSaveAction = null, Action<ISaveContext> afterSaveAction = null);
 
-        void TrackUpdate<TModel>(TModel model, Action<ISaveContext> beforeSaveAction, Action<ISaveContext> afterSaveAction);
+        void TrackUpdate<TModel>(TModel model, Action<ISaveContext> beforeSaveAction = null, Action<ISaveContext> afterSaveAction = null);
 
         /// <summary>
         /// Original and modified copies are both given, so changes come from their difference.
         /// </summary>
-        void TrackUpdate<TModel>(TModel originalModel, TModel modifiedModel, Action<ISaveContext> beforeSaveAction, Action<ISaveContext> afterSaveAction);
+        void TrackUpdate<TModel>(TModel originalModel, TModel modifiedModel, Action<ISaveContext> beforeSaveAction = null, Action<ISaveContext> afterSaveAction = null);
 
-        void TrackDelete<TModel>(TModel model, Action<ISaveContext> beforeSaveAction, Action<ISaveContext> afterSaveAction);
+        void TrackDelete<TModel>(TModel model, Action<ISaveContext> beforeSaveAction = null, Action<ISaveContext> afterSaveAction = null);
 
         /// <summary>
         /// Raw SQL create, update or delete statements, queued with the rest of the tracked work.

@@ -31,4 +31,11 @@ namespace RalmeLia.Data
         	
         bool ValueEquals(TModel model1, TModel model2);
     }
+
+    /// <summary>
+    /// Object-typed accessor, for callers that know the model type only at run time.
+    /// </summary>
+    public interface IModelAccessor : IModelAccessor<object>
+    {
+    }
 }

@@ -27,4 +27,12 @@ namespace RalmeLia.Data
 
         void SetCurrentValue(string name, object value);
     }
+
+    /// <summary>
+    /// The entry of one model of type TModel; it adds only the model type, which lets accessors
+    /// take entries of their own model type.
+    /// </summary>
+    public interface IModelEntry<out TModel> : IModelEntry
+    {
+    }
 }

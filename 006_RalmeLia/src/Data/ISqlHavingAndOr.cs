@@ -116,3 +116,10 @@ public interface ISqlHavingAndOr<out TBuilder>
     /// </summary>
     TBuilder OrHavingRaw(string clause, string alias, params ISqlParameter[] parameters);
 }
+
+/// <summary>
+/// Returned by the having calls: further and/or conditions, then the chain goes on to order.
+/// </summary>
+public interface ISqlHavingAndOr : ISqlHavingAndOr<ISqlHavingAndOr>, ISqlOrderBuilder
+{
+}

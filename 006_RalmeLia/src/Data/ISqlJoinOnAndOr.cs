@@ -105,6 +105,14 @@ public interface ISqlJoinOnAndOr<out TBuilder>
 }
 
 /// <summary>
+/// Returned by the join conditions: further and/or conditions, then the chain goes on to where,
+/// group, having or order.
+/// </summary>
+public interface ISqlJoinOnAndOr : ISqlJoinOnAndOr<ISqlJoinOnAndOr>, ISqlWhereBuilder, ISqlGroupBuilder, ISqlHavingBuilder, ISqlOrderBuilder
+{
+}
+
+/// <summary>
 /// Returned right after a join; On starts its condition and the chain may go straight on to where,
 /// group, having or order.
 /// </summary>

@@ -134,3 +134,11 @@ public interface ISqlWhereAndOr<out TBuilder>
 
     #endregion
 }
+
+/// <summary>
+/// Returned by the where calls: further and/or conditions, then the chain goes on to group, having
+/// or order.
+/// </summary>
+public interface ISqlWhereAndOr : ISqlWhereAndOr<ISqlWhereAndOr>, ISqlGroupBuilder
+{
+}

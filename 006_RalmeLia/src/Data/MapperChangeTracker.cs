@@ -281,7 +281,7 @@ namespace RalmeLia.Data
                                 updatables.Add(model);
                             }
                         }
-                        else if (model.ModelState == ModelState.Deleted || model.ModelState == ModelState.Unmodified)
+                        else if (model.ModelState == ModelState.Deleted || model.ModelState == ModelState.NotModified)
                         {
                             updatables.Add(model);
                         }

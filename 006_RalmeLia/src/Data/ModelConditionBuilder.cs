@@ -32,8 +32,8 @@ internal class ModelConditionBuilder
             {
                 // IS NULL and IS NOT NULL take no right operand, so a null value is passed and any
                 // right side is ignored.
-                case SqlBinaryOperator.IsNull:
-                case SqlBinaryOperator.IsNotNull:
+                case SqlBinaryOperator.Is:
+                case SqlBinaryOperator.IsNot:
                     // The first condition should be Where; AndWhere and OrWhere cast the result of
                     // AsWhere to ISqlWhereAndOr and need an existing clause to attach to.
                     if (c.ConditionType == ModelConditionType.Where)

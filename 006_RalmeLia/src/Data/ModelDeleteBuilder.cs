@@ -96,7 +96,7 @@ internal class ModelDeleteBuilder : ISqlExpressionContext
         }
 
         // Parameters are added on every call, including cache hits.
-        _sqlDeleteBuilder.AddParameters(builder.SqlQueryBuilder.BuilderParameters);
+        _sqlDeleteBuilder.AddParameters(((SqlBuilderBase)builder.SqlQueryBuilder).BuilderParameters);
 
         return builder.SqlQueryBuilder.ToSqlString(_dataContext);
     }

@@ -35,7 +35,7 @@ internal class ModelQueryBuilder : ISqlExpressionContext
 
     public IReadOnlyList<ISqlParameter> GetSqlParameters()
     {
-        return SqlQueryBuilder.BuilderParameters;
+        return ((SqlBuilderBase)SqlQueryBuilder).BuilderParameters;
     }
 
     /// <summary>
@@ -50,7 +50,7 @@ internal class ModelQueryBuilder : ISqlExpressionContext
             builder.BuildModelSelect(selectName);
 
             _embeddedBuilders.Add(modelType, builder);
-            SqlQueryBuilder.AddParameters(builder.SqlQueryBuilder.BuilderParameters);
+            SqlQueryBuilder.AddParameters(((SqlBuilderBase)builder.SqlQueryBuilder).BuilderParameters);
         }
         else
         {

@@ -296,9 +296,9 @@ namespace RalmeLia.Data
             {
                 modelTracker = new CreateTracker<TDetailModel>(_mapperContext, statefulModel, null, null);
             }
-            else if (statefulModel.ModelState == ModelState.Modified || statefulModel.ModelState == ModelState.None)
+            else if (statefulModel.ModelState == ModelState.Modified || statefulModel.ModelState == ModelState.NotModified)
             {
-                // Unchanged (None) entries also get an update tracker, which is created with false
+                // Unchanged (NotModified) entries also get an update tracker, which is created with false
                 // for its last argument.
                 modelTracker = new UpdateTracker<TDetailModel>(_mapperContext, statefulModel, null, null, false);
             }

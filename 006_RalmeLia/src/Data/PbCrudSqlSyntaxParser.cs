@@ -282,7 +282,7 @@ internal abstract class PbCrudSqlSyntaxParser : IPbCrudSqlSyntaxParser
             }
         }
 
-        IDictionary<string, IAdoDbParameter> sqlParameters = parameters;
+        IReadOnlyDictionary<string, IAdoDbParameter> sqlParameters = parameters;
         List<IAdoDbParameter> bindParameters = parameters.Values.ToList();
         // Parameters that were inlined or turned into "is null" are removed, so only placeholders
         // still in the SQL get bound.

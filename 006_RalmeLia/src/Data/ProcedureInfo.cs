@@ -9,7 +9,7 @@ namespace RalmeLia.Data;
 internal class ProcedureInfo
 {
     public ProcedureInfo(IReadOnlyList<KeyValuePair<ParameterType, ParamValue>> originalParameters, IReadOnlyList<IAdoDbParameter> mergedParameters,
-        ProcedureSchema procedureSchema, SqlStatementType statementType, string rawParameters, bool isOverload)
+        ProcedureSchema procedureSchema, SqlStatementType statementType, string rawParameters, bool isOverload = false)
     {
         Name = procedureSchema.Name;
         IsOverload = isOverload;

@@ -171,14 +171,14 @@ namespace RalmeLia.Data
                     // A raw statement that fails to merge moves straight on to the next schema and
                     // never tries procedure merging.
                     if (!mergeResult) continue;
-                    procedureInfo = new ProcedureInfo(paramValues, mergedParameters, schema, SqlStatementType.SqlRaw, rawParameters);
+                    procedureInfo = new ProcedureInfo(parsedParameters, mergedParameters, schema, SqlStatementType.SqlRaw, rawParameters, hasMultiSchema);
                     break;
                 }
 
                 if (TryMergeProcedureParameters(procedureName, isRpc, hasMultiSchema, paramValues, validSchemaParameters, helper,
                         out var mergedAdoParameters))
                 {
-                    procedureInfo = new ProcedureInfo(paramValues, mergedAdoParameters, schema, SqlStatementType.Procedure, tokenizer.RawParameters);
+                    procedureInfo = new ProcedureInfo(parsedParameters, mergedAdoParameters, schema, SqlStatementType.Procedure, tokenizer.RawParameters, hasMultiSchema);
                     mergeResult = true;
                     break;
                 }

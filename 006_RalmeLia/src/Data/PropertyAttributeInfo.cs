@@ -57,6 +57,7 @@ namespace RalmeLia.Data
         public bool IsKey { get; protected set; }
         public bool IsIdentity { get; protected set; }
         public bool IsNotInWhere { get; private set; }
+        public bool IsNotInUpdate { get; private set; }
         public bool IsNotMapped { get; protected set; }
         public bool IsConcurrencyCheck { get; protected set; }
         public bool IsTimestamp { get; private set; }

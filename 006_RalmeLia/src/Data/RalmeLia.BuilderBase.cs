@@ -1,5 +1,4 @@
 using System;
-using RalmeLia.Data.Wrapper;
 
 namespace RalmeLia.Data
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RalmeLia.Data.Wrapper;
 
 namespace RalmeLia.Data
 {
@@ -11,6 +10,7 @@ namespace RalmeLia.Data
     /// </summary>
     internal class SqlWhereBuilder :
         SqlWhereAndOr<ISqlWhereAndOr>,
+        ISqlWhereAndOr,
         ISqlWhereBuilder
     {
         protected ISqlGroupBuilder _group;

@@ -1,4 +1,3 @@
-using RalmeLia.Data.Wrapper;
 
 namespace RalmeLia.Data
 {

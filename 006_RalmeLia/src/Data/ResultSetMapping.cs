@@ -33,5 +33,13 @@ namespace RalmeLia.Data
         ///     There are no more result sets after this one.
         /// </summary>
         RowCountAndLastInResultSet,
+
+        // The names the providers use for the same cases.
+        NoResults = NoResultSet,
+        LastInResultSet = SelectAndLastInResultSet,
+        AffectedResultSet = SelectAndLastInResultSet,
+        RowsAffectedOnly = RowCountAndLastInResultSet,
+        AffectedCount = RowCountAndLastInResultSet,
+        ResultSetWithRowsAffectedOnly = RowCountAndLastInResultSet,
     }
 }

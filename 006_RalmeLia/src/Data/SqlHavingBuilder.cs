@@ -6,7 +6,7 @@ namespace RalmeLia.Data
     /// Builds the single HAVING element of a query and forwards ORDER BY calls to an order builder
     /// over the shared order clause.
     /// </summary>
-    internal class SqlHavingBuilder : SqlHavingAndOr<ISqlHavingAndOr>, ISqlHavingBuilder
+    internal class SqlHavingBuilder : SqlHavingAndOr<ISqlHavingAndOr>, ISqlHavingAndOr, ISqlHavingBuilder
     {
         private readonly ISqlOrderBuilder _orderby;
 

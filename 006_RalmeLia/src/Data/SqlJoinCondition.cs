@@ -16,7 +16,7 @@ namespace RalmeLia.Data
         }
 
         private SqlJoinCondition(SqlConditionBuilder builder)
-            : base(builder, builder.Statement.Condition)
+            : base(builder, builder.Condition.Condition)
         {
             // Keeps a typed reference to the builder passed to the base so condition parameters
             // can be read without casting each time.

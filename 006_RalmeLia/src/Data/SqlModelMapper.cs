@@ -861,7 +861,7 @@ namespace RalmeLia.Data
         /// <returns></returns>
         public bool ValidateTrackedModels(out List<ValidationResult> ValidationResults)
         {
-            ValidationResults = _changeTracker.ValidateAll();
+            ValidationResults = _changeTracker.ValidateAll().ToList();
             return ValidationResults.Count == 0;
         }
 

@@ -12,6 +12,9 @@ namespace RalmeLia.Data
         Procedure,
         SqlRaw,
         Condition,
-        Function
+        Function,
+        // The names the providers use for Select and SqlRaw.
+        Query = Select,
+        Raw = SqlRaw
     }
 }

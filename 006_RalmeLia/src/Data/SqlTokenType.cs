@@ -22,5 +22,9 @@ namespace RalmeLia.Data
         Comment,
         Other,
         GlobalVariable,
+        /// <summary>
+        /// No token kind: the tokenizers give every token one of the kinds above.
+        /// </summary>
+        None,
     }
 }

@@ -360,9 +360,9 @@ internal abstract class StatefulModel<TModel> : IStatefulModel
 
             var value = GetCurrentValue(sourcePropertyName);
 
-            // BeforeSave always copies the value; AfterParentCreated only when this model is
+            // Always copies the value; AfterParentCreated only when this model is
             // NewModified, AfterParentUpdated only when it is Modified.
-            if (setValueAttribute.SetValueStrategy == SetValueStrategy.BeforeSave ||
+            if (setValueAttribute.SetValueStrategy == SetValueStrategy.Always ||
                 (setValueAttribute.SetValueStrategy == SetValueStrategy.AfterParentCreated &&
                  _modelState == ModelState.NewModified) ||
                 (setValueAttribute.SetValueStrategy == SetValueStrategy.AfterParentUpdated &&

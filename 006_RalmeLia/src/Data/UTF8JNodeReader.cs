@@ -112,7 +112,7 @@ namespace RalmeLia.Data
                 IsEnd = true;
                 return false;
             }
-            else if ((token == Utf8Json.JsonToken.EndObject && NodeType == DataNodeType.None) || (token == Utf8Json.JsonToken.EndArray && NodeType == DataNodeType.Array))
+            else if ((token == Utf8Json.JsonToken.EndObject && NodeType == DataNodeType.Object) || (token == Utf8Json.JsonToken.EndArray && NodeType == DataNodeType.Array))
             {
                 //只是为了预读取到下一个节点或判断是否到输入流末端                
                 _reader.ReadNext();//jumping to next token先移动
@@ -139,10 +139,10 @@ namespace RalmeLia.Data
                     IsEnd = true;
                     return false;
                 }
-                NodeType = _levels.Peek() == 0 ? DataNodeType.None : DataNodeType.Array;
+                NodeType = _levels.Peek() == 0 ? DataNodeType.Object : DataNodeType.Array;
                 return false;
             }
-            if (NodeType == DataNodeType.None)
+            if (NodeType == DataNodeType.Object)
             {
                 // Inside an object the property name is read first, then a scalar value is read
                 // eagerly into _value.
@@ -183,7 +183,7 @@ namespace RalmeLia.Data
             CheckEnd();
 
             var token = _reader.GetCurrentJsonToken();
-            if (CurrentNodeType == DataNodeType.None && token == Utf8Json.JsonToken.BeginObject)
+            if (CurrentNodeType == DataNodeType.Object && token == Utf8Json.JsonToken.BeginObject)
             {
                 _levels.Push(0);
                 _reader.ReadIsBeginObject();

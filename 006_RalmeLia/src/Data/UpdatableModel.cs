@@ -7,11 +7,11 @@ internal class UpdatableModel<TModel>(
     ChangeTrackingStrategy changeTrackingStrategy,
     UpdateWhereStrategy updateWhereStrategy,
     IStatefulModel statefulModel,
-    bool checkLatestState,
+    bool checkLastState,
     Action<ISaveContext>? beforeSaveAction = null,
     Action<ISaveContext>? afterSaveAction = null,
     IEmbeddedStateTracker? embeddedStateTracker = null)
-    : UpdatableModel(modelMeta, changeTrackingStrategy, updateWhereStrategy, statefulModel, checkLatestState,
+    : UpdatableModel(modelMeta, changeTrackingStrategy, updateWhereStrategy, statefulModel, checkLastState,
         embeddedStateTracker), ISaveAction
 {
     public Action<ISaveContext>? BeforeSaveAction { get; } = beforeSaveAction;
@@ -31,7 +31,7 @@ internal class UpdatableModel : IUpdatableModel
         ChangeTrackingStrategy changeTrackingStrategy,
         UpdateWhereStrategy updateWhereStrategy,
         IStatefulModel statefulModel,
-        bool checkLatestState,
+        bool checkLastState = false,
         IEmbeddedStateTracker? embeddedStateTracker = null)
     {
         ModelMeta = modelMeta;
@@ -41,12 +41,12 @@ internal class UpdatableModel : IUpdatableModel
         _statefulModel = statefulModel;
         EmbeddedStateTracker = embeddedStateTracker;
 
-        if (checkLatestState)
+        if (checkLastState)
         {
             ModelState = statefulModel.LatestModelState;
         }
 
-        // New rows with no values and unchanged rows are skipped at save time; checkLatestState
+        // New rows with no values and unchanged rows are skipped at save time; checkLastState
         // first re-evaluates the state from the tracked values.
         IgnoreSave = ModelState == ModelState.NotModified || ModelState == ModelState.New;
     }

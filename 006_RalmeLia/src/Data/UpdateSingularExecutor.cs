@@ -25,7 +25,7 @@ internal class UpdateSingularExecutor : UpdateExecutor
         {
             switch (updatable.UpdateType)
             {
-                case UpdateType.UpdatableModel:
+                case UpdateType.ModelUpdate:
                     // Collects only this model's counts so the after-save hook sees them in
                     // LastDbResult.
                     var lastResult = new UpdateResult();
@@ -117,7 +117,7 @@ internal class UpdateSingularExecutor : UpdateExecutor
         {
             switch (updatable.UpdateType)
             {
-                case UpdateType.UpdatableModel:
+                case UpdateType.ModelUpdate:
                     var lastResult = new UpdateResult();
                     var updatableModel = (IUpdatableModel)updatable;
                     if (updatableModel.IgnoreSave)

@@ -101,6 +101,7 @@ namespace RalmeLia.Expressions
                 .AddTransient<INodeExpressionVisitor<T>, TernaryExpressionVisitor<T, Expression_ternaryContext>>()
                 .AddTransient<INodeExpressionVisitor<T>, UnitaryExpressionVisitor<T, Expression_unitaryContext>>()
                 .AddTransient<INodeExpressionVisitor<T>, OtherFunctionExpressionVisitor<T, Expression_other_functionContext>>()
+                .AddTransient<INodeExpressionVisitor<T>, ListExpressionVisitor<T, Expression_listContext>>()
                 .AddTransient<INodeExpressionVisitor<T>, CaretExpressionVisitor<T, Expression_caretContext>>()
                 .AddTransient<INodeExpressionVisitor<T>, NewExpressionVisitor<T, Expression_newContext>>();
         }

@@ -1,0 +1,20 @@
+using System;
+using RalmeLia.Data;
+
+namespace RalmeLia.Commons
+{
+    /// <summary>
+    /// Value helpers shared by the expression engine and the importers.
+    /// </summary>
+    public static class Utils
+    {
+        /// <summary>
+        /// Converts value to type (Nullable targets take the underlying type); null stays null.
+        /// A value that cannot be converted throws.
+        /// </summary>
+        public static object ChangeType(object value, Type type)
+        {
+            return ValueConvert.Convert(value, type);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+
+namespace RalmeLia.Expressions
+{
+    /// <summary>
+    /// One parameter of a parsed method: its name, the parser's own form of it (Value), its CLR type
+    /// and, for optional parameters, the declared default.
+    /// </summary>
+    public class MethodParamInfo<TParam>
+    {
+        public MethodParamInfo(string name, TParam value, Type type, bool isNotNull, bool isOptional, object defaultValue)
+        {
+            Name = name;
+            Value = value;
+            Type = type;
+            IsNotNull = isNotNull;
+            IsOptional = isOptional;
+            Default = defaultValue;
+        }
+
+        public string Name { get; }
+
+        public TParam Value { get; }
+
+        public Type Type { get; }
+
+        public bool IsNotNull { get; }
+
+        public bool IsOptional { get; }
+
+        public object Default { get; }
+    }
+}

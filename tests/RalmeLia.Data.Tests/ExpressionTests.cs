@@ -1,0 +1,43 @@
+using Microsoft.Extensions.DependencyInjection;
+using RalmeLia.Expressions;
+using Xunit;
+
+namespace RalmeLia.Data.Tests;
+
+public class ExpressionTests
+{
+    public class OrderLine
+    {
+        public decimal Price { get; set; }
+        public int Qty { get; set; }
+        public string Name { get; set; }
+
+        public static decimal Round2(decimal value, int digits) => Math.Round(value, digits);
+    }
+
+    private static object Evaluate(string expression, object model)
+    {
+        var parser = new ServiceCollection().AddEvaluateExpression().BuildServiceProvider()
+            .GetRequiredService<IEvaluateExpressionParser>();
+        return parser.Parse(new EvaluateParserOptions(expression, "Default", model));
+    }
+
+    [Theory]
+    [InlineData("price * qty + 1", 11)]
+    [InlineData("(price + 0.5) * qty", 12)]
+    [InlineData("qty > 3 && name == 'nut' ? 1 : 0", 1)]
+    [InlineData("qty % 3 - -2", 3)]
+    [InlineData("Round2(price / 3, 2) * 100", 83)]
+    public void EvaluatesExpressionOnModel(string expression, int expected)
+    {
+        var line = new OrderLine { Price = 2.5m, Qty = 4, Name = "nut" };
+
+        Assert.Equal(expected, Convert.ToDecimal(Evaluate(expression, line)));
+    }
+
+    [Fact]
+    public void RejectsBadSyntax()
+    {
+        Assert.Throws<System.Data.SyntaxErrorException>(() => Evaluate("price * (qty", new OrderLine()));
+    }
+}
