@@ -46,7 +46,7 @@ internal class AdoDataSource<TModel> : DataSource<TModel>
     /// <summary>
     ///     Gets the SQL builder object used to construct SQL queries for data retrieval.
     /// </summary>
-    private ISqlBuilder? Query => DwMeta?.DataWindow.Table.GetQueryBuilder(DataContext!);
+    private ISqlBuilder? Query => (DwMeta?.DataWindow.Table as DwTableBase)?.GetQueryBuilder(DataContext!);
 
     /// <summary>
     ///     Gets the SQL query string used to retrieve data.
@@ -389,12 +389,12 @@ internal class AdoDataSource<TModel> : DataSource<TModel>
             throw new ArgumentException(Resource.DS_SETSQLSELECT_EMPTY_EXCEPTION);
 
         // set sql select
-        DwMeta.DataWindow.Table.SelectAttribute = statement;
+        ((TableMeta)DwMeta.DataWindow.Table).SelectAttribute = statement;
 
         // validate
         if (isValidation)
         {
-            ISqlBuilder? query = DwMeta.DataWindow.Table.GetQueryBuilder(DataContext!);
+            ISqlBuilder? query = ((DwTableBase)DwMeta.DataWindow.Table).GetQueryBuilder(DataContext!);
             // A missing query builder counts as passing validation.
             if (query is not null && !query.Validate(DataContext!, false))
                 return false;
@@ -482,7 +482,7 @@ internal class AdoDataSource<TModel> : DataSource<TModel>
                 // The statement type, not the presence of a procedure definition, decides whether
                 // the provider runs the text as a procedure or as a query.
                 AdoDbResultSet<TModel> data = new(
-                    Query!.SqlType == SqlStatementType.StoredProcedure
+                    Query!.SqlType == SqlStatementType.Procedure
                         ? provider.ExecuteSqlProcedure(sqlString!, parameters)
                         : provider.ExecuteSqlQuery(sqlString!, parameters), DataContext.AdoDbSqlProvider.TypeMapper,
                     DataContext.ContextOptions.TrimSpaces);
@@ -559,7 +559,7 @@ internal class AdoDataSource<TModel> : DataSource<TModel>
                     parameters = p.BoundParameters;
                 }
 
-                IAdoDbDataVisitor dataVisit = Query!.SqlType == SqlStatementType.StoredProcedure
+                IAdoDbDataVisitor dataVisit = Query!.SqlType == SqlStatementType.Procedure
                     ? await provider.ExecuteSqlProcedureAsync(sqlString!, parameters, cancellationToken)
                     : await provider.ExecuteSqlQueryAsync(sqlString!, parameters, cancellationToken);
 
@@ -827,16 +827,16 @@ internal class AdoDataSource<TModel> : DataSource<TModel>
     /// <returns>The update where strategy.</returns>
     private UpdateWhereStrategy GetUpdateWhereStrategy()
     {
-        // If there is an IUpdatableProperty (Model!.UpdatableProperties) with IsTimestamp = true in the Model Entry of the MDS, then use UpdateWhereStrategy.KeyColumnsOnly.
+        // If there is an IUpdatableProperty (Model!.UpdatableProperties) with IsTimestamp = true in the Model Entry of the MDS, then use UpdateWhereStrategy.KeyColumns.
         if (_factory.GetModelMeta().UpdatableProperties.Any(m => m.IsTimestamp))
         {
-            return UpdateWhereStrategy.KeyColumnsOnly;
+            return UpdateWhereStrategy.KeyColumns;
         }
 
         return _dwMeta.DataWindow.Table.UpdateWhere switch
         {
-            DwUpdateWhere.KeyColumns => UpdateWhereStrategy.KeyColumnsOnly,
-            DwUpdateWhere.KeyAndUpdatableColumns => UpdateWhereStrategy.KeyAndUpdatableColumns,
+            DwUpdateWhere.KeyColumns => UpdateWhereStrategy.KeyColumns,
+            DwUpdateWhere.KeyAndUpdatableColumns => UpdateWhereStrategy.KeyAndConcurrencyCheckColumns,
             DwUpdateWhere.KeyAndModifiedColumns => UpdateWhereStrategy.KeyAndModifiedColumns,
             _ => throw new NotSupportedException(_dwMeta.DataWindow.Table.UpdateWhere.ToString())
         };
@@ -849,8 +849,8 @@ internal class AdoDataSource<TModel> : DataSource<TModel>
     private UpdateSqlStrategy GetUpdateSqlStrategy()
     {
         return _dwMeta.DataWindow.Table.UpdateKeyInPlace
-            ? UpdateSqlStrategy.UpdateKeyInPlace
-            : UpdateSqlStrategy.DeleteInsert;
+            ? UpdateSqlStrategy.Update
+            : UpdateSqlStrategy.DeleteThenInsert;
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using DallaVo.Expressions;
 using RalmeLia.Data;
 
 namespace DallaVo.Data

@@ -19,12 +19,12 @@ internal class CompileForQueryExpressionVisitor : ForQueryExpressionVisitor<Expr
     {
         var newOptions = _provider.NestParser.CreateOptions(options);
 
-        var visitor = new ForQueryExpressionVisitor(_provider, treeVisitor);
+        var visitor = new ForQueryExpressionVisitor(_policyProvider, treeVisitor);
         var expr = visitor.Visit(context.expression_for_query(), newOptions);
 
         var expr2 = _provider.NestParser.Invoke(options, expr, newOptions);
 
-        var arg = _provider.List(expr2);
+        var arg = _provider.List(new[] { expr2 });
         var name = context.TOKEN_IDENTIFIER().GetText();
 
         if (_provider.TryInvokeMethod(name, arg, options, out expr2))

@@ -54,7 +54,7 @@ internal class CompileOtherExpressionVisitor : OtherFunctionExpressionVisitor<Ex
             // Same sequence as the for-query visitor: compile nested, wrap in a list, and bind by
             // name, carrying the statement type over.
             var invokeExpr = _provider.NestParser.Invoke(options, nest, newOptions);
-            invokeExpr = _provider.List(invokeExpr);
+            invokeExpr = _provider.List(new[] { invokeExpr });
 
             if (_provider.TryInvokeMethod(name, invokeExpr, options, out var result))
             {

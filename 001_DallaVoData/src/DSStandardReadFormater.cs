@@ -70,7 +70,7 @@ namespace DallaVo.Data
             }
             // Deleted rows carry only current values unless changes are being preserved, in which
             // case original values are read too.
-            RowFormat rowFormat = rowsType == DwBuffer.Delete && !_preserveChanges ? RowFormat.CurrentOnly : RowFormat.All;
+            RowFormat rowFormat = rowsType == DwBuffer.Delete && !_preserveChanges ? RowFormat.Delete : RowFormat.Normal;
             return new ModelEntryLazyParser<TModel>(_store.ReadAsNode(), _modelMeta, _setting, _metaColumns, rowFormat);
         }
 

@@ -25,7 +25,7 @@ namespace DallaVo.Data
             if (_store.IsEnd)
                 return null;
             // A deleted row is read with current values only. Any other buffer reads all values.
-            RowFormat rowFormat = dwBuffer == DwBuffer.Delete ? RowFormat.CurrentOnly : RowFormat.All;
+            RowFormat rowFormat = dwBuffer == DwBuffer.Delete ? RowFormat.Delete : RowFormat.Normal;
             return new ModelEntryLazyParser<TModel>(_store, _modelMeta, _setting, _metaColumns, rowFormat);
         }
 
@@ -33,7 +33,7 @@ namespace DallaVo.Data
         {
             if (_store.IsEnd)
                 return null;
-            RowFormat rowFormat = dwBuffer == DwBuffer.Delete ? RowFormat.CurrentOnly : RowFormat.All;
+            RowFormat rowFormat = dwBuffer == DwBuffer.Delete ? RowFormat.Delete : RowFormat.Normal;
             return new DwStandardRowLazyParser<TModel>(_store, _modelMeta, _setting, _metaColumns, rowFormat);
         }
 

@@ -92,7 +92,7 @@ namespace DallaVo.Data
     /// </summary>
     internal interface IDwBufferImporter
     {
-        int Import(string raw, RalmeLia.Data.DataFormat format, RalmeLia.Data.DataFormatSetting setting, DwBuffer? dwBuffer = null);
+        int Import(string raw, RalmeLia.Data.DataFormat format, RalmeLia.Data.DataFormatSetting setting = null, DwBuffer? dwBuffer = null);
         int ImportRow(string raw,
             int row,
             RalmeLia.Data.DataFormat format,
@@ -254,7 +254,7 @@ namespace DallaVo.Data
         /// <param name="index">The zero-based index at which the item should be inserted.</param>
         /// <param name="isTracking">A value indicating whether the item should be tracked.</param>
         /// <param name="isModified">A value indicating whether the item should be marked as modified.</param>
-        void InsertEmpty(int index, bool isTracking, bool isModified = true);
+        void InsertEmpty(int index, bool isTracking = true, bool isModified = true);
 
         /// <summary>
         /// Inserts an item into the data buffer at the specified index.
@@ -271,7 +271,7 @@ namespace DallaVo.Data
         /// <param name="items">The items to add.</param>
         /// <param name="isTracking">A value indicating whether the added items should be tracked.</param>
         /// <returns>The number of items added.</returns>
-        int AddRange(IEnumerable<object> items, bool isTracking);
+        int AddRange(IEnumerable<object> items, bool isTracking = false);
 
         /// <summary>
         /// Inserts a range of items into the data buffer at the specified index.
@@ -498,7 +498,7 @@ namespace DallaVo.Data
         /// <param name="end">The ending index of the range to search.</param>
         /// <param name="predicate">The predicate used to filter the rows.</param>
         /// <returns>An enumerable collection of rows that match the predicate within the specified range.</returns>
-        IEnumerable<IDwDataRow> FindRowRange(int start, int end, Predicate<object> predicate);
+        IEnumerable<IDwDataRow> FindRowRange(int start, int end, Predicate<object> predicate = null);
 
         /// <summary>
         /// Removes the specified rows from the data buffer.

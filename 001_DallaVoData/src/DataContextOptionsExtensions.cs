@@ -69,7 +69,7 @@ namespace DallaVo.Data
         {
             if (contextOptions is DataContextOptions dwContextOptions)
             {
-                dwContextOptions.CreatorKind = CreatorKind.PowerBuilder;
+                dwContextOptions.CreatorKind = CreatorKind.PowerServer;
             }
         }
     }

@@ -100,19 +100,19 @@ namespace DallaVo.Data
 
                 if (rows.Count == 0)
                 {
-                    // With key-only update criteria, the model is added as a new row marked Added,
-                    // with each savable non-key column marked Added, and no lookup is needed.
-                    if (meta.UpdateWhereStrategy == UpdateWhereStrategy.Key)
+                    // With key-only update criteria, the model is added as a new row marked NewModified,
+                    // with each savable non-key column marked Modified, and no lookup is needed.
+                    if (meta.UpdateWhereStrategy == UpdateWhereStrategy.KeyColumns)
                     {
                         _factory.Primary.Add(toModel, false, true);
                         var changeTracker1 = _factory.GetChangeTracker<TModel>();
-                        changeTracker1.SetModelState(toModel, ModelState.Added);
+                        changeTracker1.SetModelState(toModel, ModelState.NewModified);
 
-                        foreach (var property in meta.Properties)
+                        foreach (var property in meta.Properties.OfType<IUpdatableProperty>())
                         {
-                            if (!property.IsKey && !property.IsIdentity && property.SaveStrategy != SaveStrategy.Skip)
+                            if (!property.IsKey && !property.IsIdentity && property.SaveStrategy != SaveStrategy.Ignore)
                             {
-                                changeTracker1.SetPropertyState(toModel, property.Index, PropertyState.Added);
+                                changeTracker1.SetPropertyState(toModel, property.Index, PropertyState.Modified);
                             }
                         }
 
@@ -132,9 +132,9 @@ namespace DallaVo.Data
 
                 foreach (var row in rows)
                 {
-                    foreach (var property in meta.Properties)
+                    foreach (var property in meta.Properties.OfType<IUpdatableProperty>())
                     {
-                        if (!property.IsKey && !property.IsIdentity && property.SaveStrategy != SaveStrategy.Skip)
+                        if (!property.IsKey && !property.IsIdentity && property.SaveStrategy != SaveStrategy.Ignore)
                         {
                             var oldValue = row.GetValue(property.Index);
                             var newValue = changeTracker.GetValue(toModel, property.Index);
@@ -162,7 +162,7 @@ namespace DallaVo.Data
             var rows = _factory.Primary.FindRows(m => m.EqualsByKey(model));
             if (rows.Count == 0)
             {
-                if (_dwMeta.DataWindow.Table.UpdateWhere == UpdateWhere.Key)
+                if (_dwMeta.DataWindow.Table.UpdateWhere == DwUpdateWhere.KeyColumns)
                 {
                     // With key-only criteria, the model goes straight into the delete buffer
                     // without being loaded first.

@@ -20,7 +20,7 @@ namespace DallaVo.Data
         public static IDataSource Create(IDataStoreBase dataStore, IDwMeta dwMeta, DataContext context)
         {
             IDataSource source = null;
-            if (dwMeta.ModelType != null && !dwMeta.ModelType.IsDynamicModel())
+            if (dwMeta.ModelType != null && !ModelHelper.IsDynamicModel(dwMeta.ModelType))
             {
                 source = (IDataSource)Activator.CreateInstance(typeof(AdoDataSource<>).MakeGenericType(dwMeta.ModelType), dataStore, context, dwMeta);
             }

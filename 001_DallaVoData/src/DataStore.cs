@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using RalmeLia.Commons;
 using RalmeLia.Expressions;
 using RalmeLia.Data;
-using RalmeLia.Data.Utils;
 
 namespace DallaVo.Data;
 
@@ -1169,7 +1168,7 @@ public class DataStore : DataStoreBase, IDataStore
     public IEnumerable<object> GetValues(short column, DwBuffer bufferType = DwBuffer.Primary)
     {
         var buffer = DataSource.Buffer.GetDataBuffer(bufferType);
-        var rows = buffer.FindRows();
+        var rows = buffer.FindRows(null, false);
 
         // Select is deferred, so column values are read when the result is enumerated, not when
         // this method returns.
@@ -1189,7 +1188,7 @@ public class DataStore : DataStoreBase, IDataStore
         // overloads.
         column = CheckColumnName(column);
 
-        var rows = buffer.FindRows();
+        var rows = buffer.FindRows(null, false);
 
         return rows.Select(m => m.GetValue(column));
     }

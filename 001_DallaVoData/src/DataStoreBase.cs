@@ -566,7 +566,7 @@ namespace DallaVo.Data
         protected IEnumerable<TModel> GetRowModels<TModel>(Predicate<TModel> predicate)
         {
             var primaryBuffer = DataSource.Buffer.Primary;
-            var q = primaryBuffer.FindRows(null);
+            var q = primaryBuffer.FindRows(null, false);
             if (predicate != null)
             {
                 // The predicate and the cast run lazily, when the result is enumerated, not when
@@ -767,7 +767,7 @@ namespace DallaVo.Data
         {
             // The strategy is written into the table definition and stays in effect for later
             // Update calls that pass no strategy.
-            if (updateSqlStrategy == UpdateSqlStrategy.Key)
+            if (updateSqlStrategy == UpdateSqlStrategy.Update)
                 DwMeta.DataWindow.Table.UpdateKeyInPlace = true;
             else
                 DwMeta.DataWindow.Table.UpdateKeyInPlace = false;
@@ -811,7 +811,7 @@ namespace DallaVo.Data
         {
             // Like the synchronous overload, this changes the table setting persistently before
             // saving.
-            if (updateSqlStrategy == UpdateSqlStrategy.Key)
+            if (updateSqlStrategy == UpdateSqlStrategy.Update)
                 DwMeta.DataWindow.Table.UpdateKeyInPlace = true;
             else
                 DwMeta.DataWindow.Table.UpdateKeyInPlace = false;
@@ -1581,7 +1581,7 @@ namespace DallaVo.Data
             return InternalRetrieveByKeyAsync(null, parameters, cancellationToken);
         }
 
-        protected int InternalRetrieveByKey(object model, object[] parameters)
+        protected int InternalRetrieveByKey(object model, object[] parameters = null)
         {
             int result = -1;
             var args = new DwRetrieveEventArgs(0) { IsResetBuffer = true };
@@ -1621,7 +1621,7 @@ namespace DallaVo.Data
             return result;
         }
 
-        protected async Task<int> InternalRetrieveByKeyAsync(object model, object[] parameters, CancellationToken cancellationToken = default)
+        protected async Task<int> InternalRetrieveByKeyAsync(object model, object[] parameters = null, CancellationToken cancellationToken = default)
         {
             int result = -1;
             var args = new DwRetrieveEventArgs(0) { IsResetBuffer = true };

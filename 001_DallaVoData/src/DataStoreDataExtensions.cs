@@ -199,8 +199,8 @@ public static class DataStoreDataExtensions
     /// <returns>The json string export from the <see cref="IDataStore" />.</returns>
     public static string ExportJson(this IDataStoreBase dataStore)
     {
-        // The default export uses MappingMethod.Name.
-        return ExportJson(dataStore, MappingMethod.Name);
+        // The default export uses MappingMethod.Key.
+        return ExportJson(dataStore, MappingMethod.Key);
     }
 
     /// <summary>
@@ -583,7 +583,7 @@ public static class DataStoreDataExtensions
     {
         // The tabbed import always targets the primary buffer, so text cannot be loaded straight
         // into the filter or delete buffer this way.
-        return dataStore.GetDataImporter(DataFormat.Tabbed).Import(text, DwBuffer.Primary, startRow, endRow,
+        return dataStore.GetDataImporter(DataFormat.Text).Import(text, DwBuffer.Primary, startRow, endRow,
             startColumn, endColumn, dwStartColumn);
     }
 
@@ -629,7 +629,7 @@ public static class DataStoreDataExtensions
     {
         // Unlike the JSON and XML ranged exports, this takes no buffer or mapping method, so the
         // buffer exported is chosen by the exporter.
-        return dataStore.GetDataExporter(DataFormat.Tabbed).Export(startRow, endRow, startColumn, endColumn, colheading);
+        return dataStore.GetDataExporter(DataFormat.Text).Export(startRow, endRow, startColumn, endColumn, colheading);
     }
 
     #endregion
@@ -818,8 +818,8 @@ public static class DataStoreDataExtensions
     /// <returns>The xml string export from the <see cref="IDataStore" />.</returns>
     public static string ExportXml(this IDataStoreBase dataStore)
     {
-        // The default export uses MappingMethod.Name, as the JSON default does.
-        return ExportXml(dataStore, MappingMethod.Name);
+        // The default export uses MappingMethod.Key, as the JSON default does.
+        return ExportXml(dataStore, MappingMethod.Key);
     }
 
     /// <summary>
@@ -1128,7 +1128,7 @@ public static class DataStoreDataExtensions
     public static int ImportRowFromString(this IDataStoreBase dataStore, string text, int row,
         DwBuffer dwBuffer = DwBuffer.Primary)
     {
-        return dataStore.GetDataImporter(DataFormat.Tabbed).ImportRow(text, row, dwBuffer);
+        return dataStore.GetDataImporter(DataFormat.Text).ImportRow(text, row, dwBuffer);
     }
 
     /// <summary>
@@ -1155,7 +1155,7 @@ public static class DataStoreDataExtensions
     public static string ExportRowAsString(this IDataStoreBase dataStore, int row,
         DwBuffer dwBuffer = DwBuffer.Primary)
     {
-        return dataStore.GetDataExporter(DataFormat.Tabbed).ExportRow(row, dwBuffer);
+        return dataStore.GetDataExporter(DataFormat.Text).ExportRow(row, dwBuffer);
     }
 
     #endregion

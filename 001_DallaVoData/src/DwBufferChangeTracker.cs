@@ -444,7 +444,7 @@ namespace DallaVo.Data
           public int ModifiedCount()
           {
                 return GetCount(ToModelState(StateTrackable.Modified)) +
-                      GetCount(ToModelState(StateTrackable.Inserted));
+                      GetCount(ToModelState(StateTrackable.NewModified));
           }
 
           public void UpdateValidate(IDwColumn dwColumn)
@@ -621,7 +621,7 @@ namespace DallaVo.Data
                 var contextOptions = dataStore.DataContext.ContextOptions as DataContextOptions;
 
                 if (contextOptions != null
-                     && contextOptions.CreatorKind == CreatorKind.DataWindow)
+                     && contextOptions.CreatorKind == CreatorKind.PowerServer)
                 {
                       return true;
                 }

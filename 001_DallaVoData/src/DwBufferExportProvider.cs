@@ -56,9 +56,9 @@ namespace DallaVo.Data
             IEnumerable<IDwDataRow> rows;
             if (changedOnly)
             {
-                // Changed only means the Added, Deleted, Modified and Detached states. Rows in any
+                // Changed only means the NewModified, Deleted, Modified and NotTracked states. Rows in any
                 // other state are left out.
-                rows = dataBuffer.FindRows(x => x.State == ModelState.Added || x.State == ModelState.Deleted || x.State == ModelState.Modified || x.State == ModelState.Detached);
+                rows = dataBuffer.FindRows(x => x.State == ModelState.NewModified || x.State == ModelState.Deleted || x.State == ModelState.Modified || x.State == ModelState.NotTracked);
             }
             else
             {

@@ -51,7 +51,7 @@ namespace DallaVo.Data
 			{
 				if (this._validation == null)
 				{
-					this._validation = this.CreateExpression("");
+					this._validation = this.CreateExpression<string>("");
 				}
 
 				return this._validation;
@@ -78,7 +78,7 @@ namespace DallaVo.Data
 			{
 				if (this._validationMsg == null)
 				{
-					this._validationMsg = this.CreateExpression("");
+					this._validationMsg = this.CreateExpression<string>("");
 				}
 				return this._validationMsg;
 			}

@@ -15,9 +15,9 @@ namespace DallaVo.Data
             DwColumn = column;
         }
 
-        public DwColumnAttribute(string tableAlias, string column) : base(tableAlias, column)
+        public DwColumnAttribute(string tableAlias, string fieldName) : base(tableAlias, fieldName)
         {
-            DwColumn = column;
+            DwColumn = fieldName;
             DwTableAlias = tableAlias;
         }
 

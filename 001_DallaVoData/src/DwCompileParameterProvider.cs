@@ -1,4 +1,3 @@
-using DallaVo.Data.Extensions;
 using RalmeLia.Expressions;
 using System.Linq.Expressions;
 using System.Reflection;

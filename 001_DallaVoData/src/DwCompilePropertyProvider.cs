@@ -1,4 +1,3 @@
-using DallaVo.Drawing;
 using Microsoft.Extensions.DependencyInjection;
 using RalmeLia.Data;
 using RalmeLia.Expressions;

@@ -146,14 +146,14 @@ namespace DallaVo.Data
             if (isTracking && CanTrackChanges && !_tracker.IsTracked(model))
             {
                 _tracker.TrackNew(row.Value, isModified);
-                // A modified new row becomes Added. An unmodified one becomes InsertedDraft with
+                // A modified new row becomes NewModified. An unmodified one becomes New with
                 // every property marked not modified, so a blank row counts as new without having
                 // edited columns.
                 if (isModified)
-                    row.State = ModelState.Added;
+                    row.State = ModelState.NewModified;
                 else
                 {
-                    row.State = ModelState.InsertedDraft;
+                    row.State = ModelState.New;
                     _tracker.MarkAllPropertiesNotModified(model); 
                 }
             }
@@ -239,7 +239,7 @@ namespace DallaVo.Data
         }
 
         /// <summary>
-        /// The empty row is tracked as InsertedDraft, a new row with no modified columns.
+        /// The empty row is tracked as New, a new row with no modified columns.
         /// </summary>
         public void AddEmpty()
         {
@@ -324,7 +324,7 @@ namespace DallaVo.Data
         private bool IsNew(int index)
         {
             var oriState = _tracker.GetModelOriginalState(_rows[index].Value);
-            return oriState == ModelState.Added || oriState == ModelState.InsertedDraft;
+            return oriState == ModelState.NewModified || oriState == ModelState.New;
         }
 
         /// <summary>
@@ -485,7 +485,7 @@ namespace DallaVo.Data
 
         public IReadOnlyList<IDwDataRow> FindRows(Predicate<IDwDataRow> predicate)
         {
-            return _rows.Where(m => predicate(m)).ToList();
+            return _rows.Where(m => predicate == null || predicate(m)).ToList();
         }
 
         public IEnumerable<IDwDataRow> FindRows(Predicate<object> predicate, bool changedOnly)
@@ -616,12 +616,12 @@ namespace DallaVo.Data
         }
         private int SharedMoveTo(DwDataRow<TModel> row, IDwDataBuffer target, bool isDelete = false)
         {
-            // Rows that are new to the tracker (Added or InsertedDraft) have nothing to delete at
+            // Rows that are new to the tracker (NewModified or New) have nothing to delete at
             // the source. When deleting, they are dropped and untracked instead of being moved
             // into the delete buffer.
             if (isDelete && (target.BufferType == DwBuffer.Delete))
             {
-                if (row.State == ModelState.Added || row.State == ModelState.InsertedDraft)
+                if (row.State == ModelState.NewModified || row.State == ModelState.New)
                 {
                     if (_rows.Remove(row))
                     {

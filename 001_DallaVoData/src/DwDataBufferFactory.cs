@@ -19,7 +19,7 @@ namespace DallaVo.Data
         public IDwDataBuffer Filter { get; }
         public IDwDataBuffer Delete { get; }
 
-        private readonly ChangeTrackingStrategy _changeTrackingStrategy = ChangeTrackingStrategy.ChangedOnly;
+        private readonly ChangeTrackingStrategy _changeTrackingStrategy = ChangeTrackingStrategy.PropertyState;
 
         public DwDataBufferFactory(IDwMeta dwMeta, IDwComputeAccessor computeAccessor, IDwChildWindowAccessor childAccessor)
         {
@@ -29,7 +29,7 @@ namespace DallaVo.Data
             // here.
             if (dwMeta.DataWindow.Processing == DwStyle.Composite)
             {
-                _changeTrackingStrategy = ChangeTrackingStrategy.None;
+                _changeTrackingStrategy = ChangeTrackingStrategy.NotTrack;
             }
 
             _tracker      = DwBufferChangeTrackerFactory.Create<TModel>(_modelFactory, _changeTrackingStrategy);
@@ -117,14 +117,14 @@ namespace DallaVo.Data
         /// </summary>
         private bool TryTrack<T>(IModelEntry entry, out T model)
         {
-            if (entry.ModelState == ModelState.Added ||
+            if (entry.ModelState == ModelState.NewModified ||
                 entry.ModelState == ModelState.Modified ||
                 entry.ModelState == ModelState.Deleted)
             {
                 var bufferState = entry.ModelState == ModelState.Deleted ? DwBuffer.Delete : DwBuffer.Primary;
                 var result = _tracker.Track((IModelEntry<TModel>)entry, bufferState);
 
-                model = (T)result;
+                model = (T)(object)result;
                 return true;
             }
 

@@ -55,7 +55,7 @@ namespace DallaVo.Data
             validationResults = new List<ValidationResult>();
             // The final true argument makes all properties get validated, not only the required
             // ones.
-            return RalmeLia.Data.Validator.TryValidateObject(model, validationContext, validationResults, true);
+            return System.ComponentModel.DataAnnotations.Validator.TryValidateObject(model, validationContext, validationResults, true);
         }
 
         /// <summary>

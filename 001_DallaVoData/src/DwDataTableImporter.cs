@@ -106,7 +106,7 @@ internal class DwDataTableImporter : IDataTableImporter
             case ModelState.Modified:
                 dataRow.SetModified();
                 break;
-            case ModelState.Added:
+            case ModelState.NewModified:
                 dataRow.SetAdded();
                 break;
             case ModelState.Deleted:

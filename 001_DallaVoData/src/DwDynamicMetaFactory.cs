@@ -248,13 +248,13 @@ namespace DallaVo.Data
 
                     var procInfo = analyzer.Analyse(context, sqlText, v, false);
                     var dbParameters = ParamValue.CreateProcedureParameters(procInfo.Name, context, procInfo.UsedParamValues.ToArray(), false);
-                    if (procInfo.StatementType == SqlStatementType.StoreProcedure)
+                    if (procInfo.StatementType == SqlStatementType.Procedure)
                     {
                         columnSchema = context.AdoDbSchemaProvider.GetProcedureColumnSchema(procInfo.Name, dbParameters).FirstOrDefault();
                     }
-                    else if (procInfo.StatementType == SqlStatementType.StoreFunction)
+                    else if (procInfo.StatementType == SqlStatementType.Function)
                     {
-                        columnSchema = context.AdoDbSchemaProvider.GetFunctionColumnSchema(procInfo.Name, FunctionReturnType.Cursor, dbParameters).FirstOrDefault();
+                        columnSchema = context.AdoDbSchemaProvider.GetFunctionColumnSchema(procInfo.Name, FunctionReturnType.Table, dbParameters).FirstOrDefault();
                     }
                     else
                     {

@@ -91,11 +91,11 @@ internal class DwDynamicModelMeta : DynamicModelMeta, IModelMeta
             // Expression and identity columns are never written back to the table.
             if (columnsSchema.IsExpression || columnsSchema.IsIdentity)
             {
-                property.SaveStrategy = SaveStrategy.None;
+                property.SaveStrategy = SaveStrategy.Ignore;
             }
             else
             {
-                property.SaveStrategy = SaveStrategy.Both;
+                property.SaveStrategy = SaveStrategy.Save;
             }
         }
 
@@ -117,7 +117,7 @@ internal class DwDynamicModelMeta : DynamicModelMeta, IModelMeta
             return true;
         }
 
-        if (value.SaveStrategy == SaveStrategy.None)
+        if (value.SaveStrategy == SaveStrategy.Ignore)
         {
             return false;
         }

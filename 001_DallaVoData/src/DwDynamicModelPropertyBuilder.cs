@@ -55,16 +55,16 @@ internal class DwDynamicModelPropertyBuilder : IDwModelPropertyBuilder
         {
             // A strategy that is already non-None is kept, so a narrower strategy is not widened
             // to Both.
-            if (_property.SaveStrategy == SaveStrategy.None)
+            if (_property.SaveStrategy == SaveStrategy.Ignore)
             {
-                _property.SaveStrategy = SaveStrategy.Both;
+                _property.SaveStrategy = SaveStrategy.Save;
             }
         }
         else
         {
-            if (_property.SaveStrategy != SaveStrategy.None)
+            if (_property.SaveStrategy != SaveStrategy.Ignore)
             {
-                _property.SaveStrategy = SaveStrategy.None;
+                _property.SaveStrategy = SaveStrategy.Ignore;
             }
         }
 

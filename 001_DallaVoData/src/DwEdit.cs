@@ -1,4 +1,3 @@
-using DallaVo.Data.Configuration;
 
 namespace DallaVo.Data
 {

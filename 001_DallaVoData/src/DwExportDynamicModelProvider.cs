@@ -56,11 +56,11 @@ namespace DallaVo.Data
             var buffer = _bufferFactory.GetDataBuffer(dwBuffer);
             DynamicModel dynamicModel = buffer.GetModel<DynamicModel>(row);
             // Only JSON and XML are supported. Any other format throws NotSupportedException.
-            if (format == DataFormat.JSON)
+            if (format == DataFormat.Json)
             {
                 return dynamicModel.ToJsonString();
             }
-            else if (format == DataFormat.XML)
+            else if (format == DataFormat.Xml)
             {
                 return dynamicModel.ToXmlString();
             }
@@ -73,11 +73,11 @@ namespace DallaVo.Data
             // IEnumerable covariance. Otherwise it throws.
             if (data is IEnumerable<DynamicModel> dynamicModels)
             {
-                if (dataFormat == DataFormat.XML)
+                if (dataFormat == DataFormat.Xml)
                 {
                     return dynamicModels.ToXmlString();
                 }
-                else if (dataFormat == DataFormat.JSON)
+                else if (dataFormat == DataFormat.Json)
                 {
                     return dynamicModels.ToJsonString();
                 }

@@ -22,7 +22,7 @@ namespace DallaVo.Data
         public override bool CanSupport(bool isStandardFormat, DataFormat format, DataFormatSetting setting)
         {
             return !isStandardFormat
-                && format == DataFormat.JSON
+                && format == DataFormat.Json
                 && (setting == null || (setting.StartProperty == -1 && setting.EndProperty == -1 && setting.DwStartColumn == -1));
         }
 

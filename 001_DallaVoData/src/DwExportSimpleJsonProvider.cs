@@ -29,7 +29,7 @@ namespace DallaVo.Data
         {
             return !isStandardFormat
                 && !ModelHelper.IsDynamicModel(typeof(TModel))
-                && format == DataFormat.JSON
+                && format == DataFormat.Json
                 && (setting == null || (setting.StartProperty == -1 && setting.EndProperty == -1 && setting.DwStartColumn == -1));
         }
 

@@ -57,6 +57,13 @@ namespace DallaVo.Data
             // whole buffer is written with a fixed column set.
             return Export(bufferType);
         }
+        /// <summary>
+        /// Metoda eksportuje jeden wiersz wybranego bufora.
+        /// </summary>
+        public override string ExportRow(int row, DataFormat format, DwBuffer dwBuffer = DwBuffer.Primary)
+        {
+            return JsonProviderFactory.Create().SerializeObject(GetBufferData(dwBuffer)[row]);
+        }
 
         /// <summary>
         /// Metoda eksportuje wybrany bufor.

@@ -18,7 +18,7 @@ namespace DallaVo.Data
 
 		#region Constructors
 
-		public DwExpressionManager(IDwMeta dwMeta)
+		public DwExpressionManager(IDwMeta dwMeta = null)
 		{
 			this._observers = new Dictionary<Guid, IDwExpression>();
 			this.DwMeta = dwMeta;

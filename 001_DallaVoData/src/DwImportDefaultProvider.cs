@@ -46,7 +46,7 @@ namespace DallaVo.Data
             int count = 0;
 
             // For plain data with a target buffer, the primary rows are loaded into that buffer.
-            if (formater.Type == FormatType.Plain && dwbuffer.HasValue)
+            if (formater.Type == FormatType.Simple && dwbuffer.HasValue)
             {
                 var primaryRows = formater.GetModelEntries(DwBuffer.Primary);
                 // Any value other than Filter or Delete selects Primary.

@@ -31,7 +31,7 @@ namespace DallaVo.Data
                 // A setting is accepted only if it asks for no column range and maps by property
                 // name, because rows are deserialized straight into TModel.
                 return isBlockFormat && (setting == null || (setting.StartProperty == -1 && setting.EndProperty == -1
-                    && setting.DwStartColumn == -1 && setting.MappingMethod == MappingMethod.PropertyName));
+                    && setting.DwStartColumn == -1 && setting.MappingMethod == MappingMethod.Key));
             }
 
             return false;
@@ -53,7 +53,7 @@ namespace DallaVo.Data
             if (setting == null)
             {
                 count = transformations.Count();
-                dataBuffer.AddRange(transformations, true);
+                dataBuffer.AddRange(transformations.Cast<object>(), true);
             }
             else
             {
@@ -84,7 +84,7 @@ namespace DallaVo.Data
                     transformations = transformations.Skip(setting.StartRow).Take(setting.EndRow - setting.StartRow + 1);
 
                 count = transformations.Count();
-                dataBuffer.AddRange(transformations, true);
+                dataBuffer.AddRange(transformations.Cast<object>(), true);
             }
 
             return count;

@@ -11,7 +11,7 @@ namespace DallaVo.Data
     [AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
     public class DwInkPictureAttribute : PropertySaveAttribute
     {
-        public DwInkPictureAttribute(string table, string column, string backImageColumn, string keyClause) : base(SaveStrategy.CloneValue)
+        public DwInkPictureAttribute(string table, string column, string backImageColumn, string keyClause) : base(SaveStrategy.Ignore)
         {
             Table = table;
             Column = column;

@@ -142,18 +142,18 @@ namespace DallaVo.Data
         {
             // With headings this uses exact mapping in the tagged format. Without them it writes
             // the primary buffer, all rows, in the simple format.
-            return colheading ? Export(MappingMethod.Exact) : ExportPlain(DwBuffer.Primary, false);
+            return colheading ? Export(MappingMethod.Key) : ExportPlain(DwBuffer.Primary, false);
         }
 
         public string Export(int startRow, int endRow, bool colheading = true)
         {
-            return colheading ? Export(DwBuffer.Primary, startRow, endRow, MappingMethod.Exact) 
+            return colheading ? Export(DwBuffer.Primary, startRow, endRow, MappingMethod.Key) 
                 : ExportPlain(DwBuffer.Primary, startRow, endRow);
         }
 
         public string Export(int startRow, int endRow, int startColumn, int endColumn, bool colheading = true)
         {
-            return colheading ? Export(DwBuffer.Primary, startRow, endRow, startColumn, endColumn, MappingMethod.Exact) :
+            return colheading ? Export(DwBuffer.Primary, startRow, endRow, startColumn, endColumn, MappingMethod.Key) :
                 ExportPlain(DwBuffer.Primary, startRow, endRow, startColumn, endColumn);
         }
 

@@ -9,7 +9,7 @@ namespace DallaVo.Data
     internal class DwJsonImporter : IDwDataImporter
     {
         private readonly IDataSource _dataStore;
-        private readonly DataFormat _dataFormat = DataFormat.JSON;
+        private readonly DataFormat _dataFormat = DataFormat.Json;
 
         public DwJsonImporter(IDataSource dataSource)
         {

@@ -117,7 +117,7 @@ namespace DallaVo.Data
         protected virtual void CreateModelFactory()
         {
             // Dynamic models have no typed factory, so ModelMeta stays unset for them.
-            if (ModelType != null && !ModelType.IsDynamicModel())
+            if (ModelType != null && !ModelHelper.IsDynamicModel(ModelType))
             {
                 // Below codes are called according to model type
                 // e.g. CreateFactory<Car>();

@@ -35,7 +35,7 @@ namespace DallaVo.Data
         public static DwMeta GetDwMeta(Type modelType)
         {
             // Dynamic models cannot be given a typed meta and are rejected.
-            if (!modelType.IsDynamicModel())
+            if (!ModelHelper.IsDynamicModel(modelType))
             {
                 return new DwMeta(modelType, _logger);
             }

@@ -1,3 +1,5 @@
+using System.Reflection;
+
 namespace DallaVo.Data;
 
 /// <summary>
@@ -183,7 +185,7 @@ internal class DwModelMeta : PocoModelMeta, IModelMeta
 
         // Save strategy is checked before compute and report flags, so only columns that are still
         // savable reach those checks.
-        if(convetedProperty.SaveStrategy == SaveStrategy.None)
+        if(convetedProperty.SaveStrategy == SaveStrategy.Ignore)
         {
             return false;
         }

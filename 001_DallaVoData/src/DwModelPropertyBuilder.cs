@@ -56,10 +56,10 @@ internal class DwModelPropertyBuilder : IDwModelPropertyBuilder
             // A new attribute is created instead of editing the old one; a strategy that is
             // already non-None is left as it is.
             if (_property.Attribute.PropertySave is null || (_property.Attribute.PropertySave is not null
-                && _property.Attribute.PropertySave.SaveStrategy == SaveStrategy.None))
+                && _property.Attribute.PropertySave.SaveStrategy == SaveStrategy.Ignore))
 
             {
-                _property.Attribute.PropertySave = new PropertySaveAttribute(SaveStrategy.Both);
+                _property.Attribute.PropertySave = new PropertySaveAttribute(SaveStrategy.Save);
             }
         }
         else
@@ -67,9 +67,9 @@ internal class DwModelPropertyBuilder : IDwModelPropertyBuilder
             // When no save attribute exists, one with None is still created, so the property is
             // always marked explicitly as not updatable.
             if (_property.Attribute.PropertySave is null || (_property.Attribute.PropertySave is not null 
-                && _property.Attribute.PropertySave.SaveStrategy != SaveStrategy.None))
+                && _property.Attribute.PropertySave.SaveStrategy != SaveStrategy.Ignore))
             {
-                _property.Attribute.PropertySave = new PropertySaveAttribute(SaveStrategy.None);
+                _property.Attribute.PropertySave = new PropertySaveAttribute(SaveStrategy.Ignore);
             }
         }
 

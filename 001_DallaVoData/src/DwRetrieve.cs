@@ -1,4 +1,3 @@
-using DallaVo.Expressions;
 
 namespace DallaVo.Data
 {

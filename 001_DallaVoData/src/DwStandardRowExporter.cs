@@ -45,38 +45,38 @@ namespace DallaVo.Data
         public string Export(DwBuffer dwBuffer)
         {
             //如果试图输出一些不支持的属性，则返回一个特定的输出器(例如输出InkPicture类型)
-            var provider = GetProvider(true, DataFormat.JSON, null);
-            return provider.Export(true, false, dwBuffer, DataFormat.JSON, null);
+            var provider = GetProvider(true, DataFormat.Json, null);
+            return provider.Export(true, false, dwBuffer, DataFormat.Json, null);
         }
 
         public string ExportPlain()
         {
             //如果试图输出一些不支持的属性，则返回一个特定的输出器(例如输出InkPicture类型)
-            var provider = GetProvider(false, DataFormat.JSON, null);
-            return provider.Export(false, false, DwBuffer.Primary, DataFormat.JSON, null);
+            var provider = GetProvider(false, DataFormat.Json, null);
+            return provider.Export(false, false, DwBuffer.Primary, DataFormat.Json, null);
         }
 
         public string ExportPlain(DwBuffer dwBuffer)
         {
             //如果试图输出一些不支持的属性，则返回一个特定的输出器(例如输出InkPicture类型)
-            var provider = GetProvider(false, DataFormat.JSON, null);
-            return provider.Export(false, false, dwBuffer, DataFormat.JSON, null);
+            var provider = GetProvider(false, DataFormat.Json, null);
+            return provider.Export(false, false, dwBuffer, DataFormat.Json, null);
         }
 
         public string ExportPlain(bool changedOnly)
         {
             //如果试图输出一些不支持的属性，则返回一个特定的输出器(例如输出InkPicture类型)
-            var provider = GetProvider(false, DataFormat.JSON, null);
+            var provider = GetProvider(false, DataFormat.Json, null);
             // Covers all four buffer flags (primary, filter, delete and the last one) with no row
             // or column range.
-            return provider.Export(false, changedOnly, true, true, true, true, DataFormat.JSON, null);
+            return provider.Export(false, changedOnly, true, true, true, true, DataFormat.Json, null);
         }
 
         public string ExportPlain(bool changedOnly, bool exportPrimary, bool exportFilter, bool exportDelete, bool exportDwc)
         {
             //如果试图输出一些不支持的属性，则返回一个特定的输出器(例如输出InkPicture类型)
-            var provider = GetProvider(false, DataFormat.JSON, null);
-            return provider.Export(false, changedOnly, exportPrimary, exportFilter, exportDelete, exportDwc, DataFormat.JSON, null);
+            var provider = GetProvider(false, DataFormat.Json, null);
+            return provider.Export(false, changedOnly, exportPrimary, exportFilter, exportDelete, exportDwc, DataFormat.Json, null);
         }
 
         /// <summary>

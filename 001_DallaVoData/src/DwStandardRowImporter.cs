@@ -42,7 +42,7 @@ namespace DallaVo.Data
             {
                 MappingMethod = mappingMethod
             };
-            return _provider.Import(raw, DataFormat.JSON, setting, dwBuffer);
+            return _provider.Import(raw, DataFormat.Json, setting, dwBuffer);
         }
 
         private IDwBufferImportProvider CreateProvider<TModel>()

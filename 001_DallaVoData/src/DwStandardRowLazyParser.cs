@@ -29,7 +29,7 @@ namespace DallaVo.Data
                 INodeReader nodeReader,
                 IModelMeta modelMeta,
                 DataFormatSetting setting,
-                IDictionary<string, MetaColumn> metaColumns, RowFormat rowFormat = RowFormat.JSON)
+                IDictionary<string, MetaColumn> metaColumns, RowFormat rowFormat = RowFormat.Normal)
                 : base(nodeReader, modelMeta, setting, metaColumns, rowFormat)
             {
                 // Blob and ink picture columns are matched by name ignoring case, so they go
@@ -77,10 +77,10 @@ namespace DallaVo.Data
                 var row = reader.ValueReader.ToInt32();
 
                 reader.Read();
-                // .Value throws when the status is missing; in RowFormat.NULL the read status is
-                // replaced by Insert.
+                // .Value throws when the status is missing; in RowFormat.Delete the read status is
+                // replaced by Deleted.
                 ModelState state = (ModelState)reader.ValueReader.ToInt32().Value;
-                state = _rowFormat == RowFormat.NULL ? ModelState.Insert : state;
+                state = _rowFormat == RowFormat.Delete ? ModelState.Deleted : state;
 
                 var entries = new ModelEntry<TModel>(state);
 
@@ -94,7 +94,7 @@ namespace DallaVo.Data
                         var tuple = this.GetNodeData(node, i);
                         // Columns are matched by position i, so their order in the JSON must match
                         // the model's property order.
-                        SetPropertyEntry(entries, i, null, tuple.value, tuple.propertyState, tuple.orgValue, false);
+                        SetPropertyEntry(entries, i, null, tuple.currentValue, tuple.state, tuple.originalValue, false);
 
                         i++;
                     }

@@ -1,4 +1,3 @@
-using DallaVo.Expressions;
 using RalmeLia.Data;
 using System;
 using System.Collections.Generic;

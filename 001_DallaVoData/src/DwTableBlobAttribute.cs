@@ -11,7 +11,7 @@ namespace DallaVo.Data
     [AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
     public class DwTableBlobAttribute : PropertySaveAttribute
     {
-        public DwTableBlobAttribute(string table, string column, string keyClause, DwFileType fileType) : base(SaveStrategy.CloneValue)
+        public DwTableBlobAttribute(string table, string column, string keyClause, DwFileType fileType) : base(SaveStrategy.Ignore)
         {
             Table = table;
             Column = column;

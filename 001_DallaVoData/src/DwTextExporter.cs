@@ -9,7 +9,7 @@ namespace DallaVo.Data
     internal class DwTextExporter : IDwDataExporter
     {
         private readonly IDataSource _dataSource;
-        private readonly DataFormat _dataFormat = DataFormat.TEXT;
+        private readonly DataFormat _dataFormat = DataFormat.Text;
 
         public DwTextExporter(IDataSource dataSource)
         {

@@ -8,7 +8,7 @@ namespace DallaVo.Data
     internal class DwTextImporter : IDwDataImporter
     {
         private readonly IDataSource _dataSource;
-        private readonly DataFormat _dataFormat = DataFormat.TEXT;
+        private readonly DataFormat _dataFormat = DataFormat.Text;
 
         public DwTextImporter(IDataSource dataSource)
         {

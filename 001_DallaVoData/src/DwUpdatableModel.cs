@@ -31,7 +31,7 @@ namespace DallaVo.Data
 
       // Only updated models get extra statements; new, deleted or unchanged models yield an empty
       // list.
-      if (ModelState != ModelState.Updated)
+      if (ModelState != ModelState.Modified)
         return updatabelSqls;
 
       foreach (var property in ModelMeta.Properties.Where(m => (m as DwPropertyMeta)?.IsDwTableBlob == true || (m as DwPropertyMeta)?.IsInkPicture == true).Cast<DwPropertyMeta>())

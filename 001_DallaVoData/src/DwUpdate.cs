@@ -1,4 +1,3 @@
-using DallaVo.Expressions;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -30,7 +30,7 @@ namespace DallaVo.Data
             {
                 // Only DbUpdate items are handled; the first item of any other type stops the loop
                 // with NotSupportedException.
-                if (item.UpdateType == UpdateType.DbUpdate)
+                if (item.UpdateType == UpdateType.ModelUpdate)
                 {
                     UpdateResult actionResult = new();
                     IUpdatableModel model = (IUpdatableModel)item;
@@ -84,7 +84,7 @@ namespace DallaVo.Data
 
             foreach (IUpdatable item in updatables)
             {
-                if (item.UpdateType == UpdateType.DbUpdate)
+                if (item.UpdateType == UpdateType.ModelUpdate)
                 {
                     UpdateResult actionResult = new();
                     IUpdatableModel model = (IUpdatableModel)item;

@@ -10,7 +10,7 @@ namespace DallaVo.Data
     internal class DwXmlExporter : IDwDataExporter
     {
         private readonly IDataSource _dataSource;
-        private readonly DataFormat _dataFormat = DataFormat.XML;
+        private readonly DataFormat _dataFormat = DataFormat.Xml;
 
         public DwXmlExporter(IDataSource dataSource)
         {

@@ -11,7 +11,7 @@ namespace DallaVo.Data
     {
         private readonly IDataSource _dataSource;
 
-        private readonly DataFormat _dataFormat = DataFormat.XML;
+        private readonly DataFormat _dataFormat = DataFormat.Xml;
 
         public DwXmlImporter(IDataSource dataSource)
         {

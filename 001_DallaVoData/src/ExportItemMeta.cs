@@ -8,7 +8,7 @@ namespace DallaVo.Data
     /// Represents default implementation of export item meta.
     /// </summary>
     /// <typeparam name="TNode"></typeparam>
-    internal abstract class ExportItemMeta<TNode> : DwElement<TNode>, IExportItemMeta<TNode>
+    internal abstract class ExportItemMeta<TNode> : DwElement<TNode>, IExportItemMeta<TNode> where TNode : IDw<TNode>, IDwo
     {
         public ExportItemMeta(IDwExpressionManager exprManager) : base(exprManager)
         {

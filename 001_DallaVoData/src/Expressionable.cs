@@ -9,7 +9,7 @@ namespace DallaVo.Data
 	/// An expression with an optional constant; non-expression-only text "value\texpression" splits
 	/// into the constant and the expression.
 	/// </summary>
-	internal class Expressionable<TValue> : DwElement<IExpressionable<TValue>>, IDwExpression
+	internal class Expressionable<TValue> : DwElement<IExpressionable<TValue>>, IExpressionable<TValue>, IDwExpression
 	{
 		private string _expression;
 		private TValue _value;

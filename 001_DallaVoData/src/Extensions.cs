@@ -143,7 +143,7 @@ namespace DallaVo.Data
             var right = items[count == 2 ? 1 : (count / 2)];
             // The mean is converted back to the type of the left item, so integer columns give 2
             // for the pair 1 and 4.
-            return Utils.ChangeType(((dynamic)left + (dynamic)right) / 2, left.GetType());
+            return RalmeLia.Commons.Utils.ChangeType(((dynamic)left + (dynamic)right) / 2, left.GetType());
         }
 
         public static double StDevP(IDataStoreBase dataStore, IDwRow row, [NotBeNull] ForQuery forQuery)

@@ -156,7 +156,7 @@ internal class ForQueryExpressionVisitor
         {
             var returnType = lambdaExpr.Body.Type;
             var expr = !returnType.CanAssignedNull() ?
-                    Expression.Constant(true)
+                    (Expression)Expression.Constant(true)
                     : Expression.NotEqual(lambdaExpr.Body, Expression.Constant(null, returnType)); //不是就會都會有判斷式
             return Expression.Lambda(expr, lambdaExpr.Parameters);
         }

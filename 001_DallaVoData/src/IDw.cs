@@ -7,3 +7,10 @@ public interface IDw
 {
     string Name { get; }
 }
+
+/// <summary>
+/// A named element whose clones are of type TNode.
+/// </summary>
+public interface IDw<TNode> : IDw
+{
+}

@@ -22,7 +22,7 @@ namespace DallaVo.Data
             T values = treeVisitor.Visit(context.expression_list(), options);
             // NOT is passed as a flag rather than wrapped here, so the provider owns the negation.
             bool isNot = context.TOKEN_KEY_NOT() != null;
-            return _dwProvider.In(factor, values, isNot, options);
+            return _policyProvider.In(factor, values, isNot, options);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace DallaVo.Data
         {
             T value = treeVisitor.Visit(context.dw_expression(), options);
             // The value is boxed to object before the comparison, so value types compile as well.
-            return _dwProvider.IsNull(value);
+            return _policyProvider.IsNull(value);
         }
     }
 }

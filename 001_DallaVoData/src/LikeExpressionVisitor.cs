@@ -28,7 +28,7 @@ namespace DallaVo.Data
                 escape = treeVisitor.Visit(context.literal(1), options);
             }
             bool isNot = context.TOKEN_KEY_NOT() != null;
-            return _dwProvider.Like(factor, pattern, escape, isNot, options);
+            return _policyProvider.Like(factor, pattern, escape, isNot, options);
         }
     }
 }

@@ -17,7 +17,7 @@ internal class LinearGetter : ModelGetter, ILinearGetter
     {
         Key = key;
         Level = level;
-        NodeType = isBegin ? LinearGetterType.Begin : LinearGetterType.End;
+        NodeType = isBegin ? LinearGetterType.GroupBegin : LinearGetterType.GroupEnd;
     }
 
     public LinearGetterType NodeType { get; }

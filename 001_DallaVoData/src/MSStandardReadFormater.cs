@@ -62,7 +62,7 @@ namespace DallaVo.Data
             _isPrev = false;
 
             // Rows are parsed lazily from the node. Every entry is treated as a new row.
-            return new ModelEntryLazyParser<TModel>(_store.ReadAsNode(), _modelMeta, _setting, _metaColumns, RowFormat.NewRow);
+            return new ModelEntryLazyParser<TModel>(_store.ReadAsNode(), _modelMeta, _setting, _metaColumns, RowFormat.Normal);
         }
 
         /// <summary>

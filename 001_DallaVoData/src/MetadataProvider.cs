@@ -161,7 +161,7 @@ namespace DallaVo.Data
                 {
                     // Computed fields are recomputed on every lookup rather than read from the
                     // row, and a compute that fails to evaluate makes the lookup fail.
-                    if (dataStore.ComputeAccessor.TryGetValue(-1, name, (IDwDataRow)parserData.Row, ignoreInvalidID: false, out object computeValue))
+                    if (dataStore.ComputeAccessor.TryGetValue(-1, name, (IDwDataRow)parserData.Row, calcCompute: false, out object computeValue))
                     {
                         metadata = new PropertyMetadata<EvaluateResult>(name, new EvaluateResult(computeValue, type));
                         return true;

@@ -4,7 +4,7 @@ internal class
     ModelGetGrouping : List<IModelGetter>,
     IGrouping<object, IModelGetter>
 {
-    public ModelGetGrouping(object key, IGrouping<object, IDwDataRow> rows, IDwMeta dataObject, short offset)
+    public ModelGetGrouping(object key, IGrouping<object, IDwDataRow> rows, IDwMeta dataObject, short offset = 1)
     {
         Key = key;
 

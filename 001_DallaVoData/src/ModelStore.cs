@@ -13,11 +13,11 @@ namespace DallaVo.Data
         /// Defaults to tracking all changes, with an empty list.
         /// </summary>
         public ModelStore()
-            : this(ChangeTrackingStrategy.TrackingAllChanges)
+            : this(ChangeTrackingStrategy.Snapshot)
         { 
         }
 
-        public ModelStore(ChangeTrackingStrategy strategy = ChangeTrackingStrategy.TrackingAllChanges)
+        public ModelStore(ChangeTrackingStrategy strategy = ChangeTrackingStrategy.Snapshot)
             : this(new List<TModel>(), strategy)
         {
         }
@@ -25,7 +25,7 @@ namespace DallaVo.Data
         /// <summary>
         /// The model factory comes from ModelFactoryFactory for TModel.
         /// </summary>
-        public ModelStore(IEnumerable<TModel> models, ChangeTrackingStrategy strategy = ChangeTrackingStrategy.TrackingAllChanges)
+        public ModelStore(IEnumerable<TModel> models, ChangeTrackingStrategy strategy = ChangeTrackingStrategy.Snapshot)
             : this(models, ModelFactoryFactory.Create<TModel>(), strategy)
         {
         }

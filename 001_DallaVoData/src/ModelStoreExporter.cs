@@ -30,7 +30,7 @@ namespace DallaVo.Data
         {
             // The standard format writes the model type name and column metadata; the basic format
             // writes them only when colheading is true.
-            var dataFormat = isStandardFormat ? DataTextFormat.Standard : DataTextFormat.Basic;
+            var dataFormat = isStandardFormat ? DataTextFormat.MSStandard : DataTextFormat.MSSimple;
             var formater = DwDataFormaterFactory.GetWriteFormater(_factory, dataFormat, format, setting);
 
             ExportMetaColumns(isStandardFormat, formater, setting, colheading);

@@ -40,9 +40,9 @@ namespace DallaVo.Data
 				case DataFormat.Json:
 					// The standard format always exports with ByValueIndex mapping; the smart
 					// format exports plain JSON.
-					return _isStandardFormat ? _modelStore.ExportJson<TModel>(_changedOnly, MappingMethod.ByValueIndex) : _modelStore.ExportPlainJson<TModel>(_changedOnly);
+					return _isStandardFormat ? _modelStore.ExportJson<TModel>(_changedOnly, MappingMethod.Index) : _modelStore.ExportPlainJson<TModel>(_changedOnly);
 				case DataFormat.Xml:
-					return _isStandardFormat ? _modelStore.ExportXml<TModel>(_changedOnly, MappingMethod.ByValueIndex) : _modelStore.ExportPlainXml<TModel>(_changedOnly);
+					return _isStandardFormat ? _modelStore.ExportXml<TModel>(_changedOnly, MappingMethod.Index) : _modelStore.ExportPlainXml<TModel>(_changedOnly);
 			}
 			// Only Json and Xml are handled; any other format throws.
 			throw new NotSupportedException(format.ToString());

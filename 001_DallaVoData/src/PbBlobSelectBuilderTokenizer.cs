@@ -77,7 +77,7 @@ internal class PbBlobSelectBuilderTokenizer : SqlTokenizer
                     // "P_H_TABLE_BLOB_ALIAS_P_H.col".
                     dotTokens.Add(_tokens[i]);
                 }
-                else if (token.Type == SqlTokenType.Comma)
+                else if (token.IsCharacter(SqlCharacters.Comma))
                 {
                     if (dotTokens.Count > 0)
                     {
@@ -101,7 +101,7 @@ internal class PbBlobSelectBuilderTokenizer : SqlTokenizer
                         break;
                     }
                 }
-                else if (token.Type == SqlTokenType.SubExpression)
+                else if (token.Type == SqlTokenType.Statement)
                 {
                     containsAll = false;
                     break;

@@ -212,7 +212,7 @@ namespace DallaVo.Data
                 return null;
             }
 
-            return Utils.ChangeType(value, type, CultureInfo.InvariantCulture);
+            return Utils.ChangeType(value, type);
         }
     }
 }

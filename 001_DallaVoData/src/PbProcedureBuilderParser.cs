@@ -140,7 +140,7 @@ namespace DallaVo.Data
             PbSelectArgument result = null;
             // Blanks, NULL, commas, semicolons and bare identifiers yield no argument.
             if (string.IsNullOrWhiteSpace(token.Text) ||
-                token.Type == SqlTokenType.Null ||
+                token.Type == SqlTokenType.None ||
                 token.IsCharacter(SqlCharacters.Comma) ||
                 token.IsCharacter(SqlCharacters.Semicolon) ||
                     (token.Type == SqlTokenType.Identifier && !token.Text.StartsWith(":")))
@@ -150,7 +150,7 @@ namespace DallaVo.Data
 
             if (token.Text.StartsWith(":"))
             {
-                var name = Utils.TrimStartPunctuation(token.Text);
+                var name = token.Text.TrimStartPunctuation();
                 result = arguments.FirstOrDefault(m => name.Equals(m.Name, StringComparison.OrdinalIgnoreCase));
                 if (result == null)
                 {
@@ -191,7 +191,7 @@ namespace DallaVo.Data
 
         private ISqlBuilderParameter[] ParseSqlBuilderParameter(PbSelectArgument[] arguments)
         {
-            var generator = new ParameterNameGenerator();
+            var generator = new ParameterNameGenerator(0);
             var list = new List<ISqlBuilderParameter>();
             foreach (var argument in arguments)
             {

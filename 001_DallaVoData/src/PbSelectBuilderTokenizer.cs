@@ -111,7 +111,7 @@ namespace DallaVo.Data {
 						_tokens[i]   = sqlParameterIdentifier;
 
 						if(!Parameters.ContainsKey(name)) {
-							Parameters.Add(name, new AdoDbParameter(sqlParameterIdentifier, null));
+							Parameters.Add(name, new AdoDbParameter(sqlParameterIdentifier, null, typeof(object)));
 						}
 					}
 				}
@@ -123,7 +123,7 @@ namespace DallaVo.Data {
 						var name = $"P{Parameters.Count}";
 						// Add throws if the SQL already holds a named parameter called P followed
 						// by that number.
-						Parameters.Add(name, new AdoDbParameter(name, null));
+						Parameters.Add(name, new AdoDbParameter(name, null, typeof(object)));
 						_tokens[i]   = $"{_helper.ParameterIdentifier}{name}";
 						_pbTokens[i] = $"{PBPARAMETERIDENTIFIER}{name}";
 					}

@@ -12,7 +12,7 @@ namespace DallaVo.Data
 
         public RefactorCaseFunctionExpressionVisitor(IServiceProvider services) : base(services)
         {
-            _provider = (RefactorPolicyProvider)li;
+            _provider = (RefactorPolicyProvider)_policyProvider;
         }
 
         public override RefactorNode Visit(IExpressionVisitor<RefactorNode> treeVisitor, DataWindowParser.Expression_case_functionContext context, ParserOptions<RefactorNode> options)
@@ -61,12 +61,12 @@ namespace DallaVo.Data
                 switch (isContext.op.Type)
                 {
                     // "IS = x" reduces to x alone, the same as a plain WHEN value.
-                    case DataWindowParser.OP_EQ: value = right; break;
-                    case DataWindowParser.OP_NE: value = _provider.NotEqual(op, right, options); break;
-                    case DataWindowParser.OP_GT: value = _provider.GreaterThan(op, right, options); break;
-                    case DataWindowParser.OP_LT: value = _provider.LessThan(op, right, options); break;
-                    case DataWindowParser.OP_GE: value = _provider.GreaterThanOrEqual(op, right, options); break;
-                    case DataWindowParser.OP_LE: value = _provider.LessThanOrEqual(op, right, options); break;
+                    case DataWindowParser.TOKEN_OP_EQUAL: value = right; break;
+                    case DataWindowParser.TOKEN_OP_NEQ: value = _provider.NotEqual(op, right, options); break;
+                    case DataWindowParser.TOKEN_OP_GT: value = _provider.GreaterThan(op, right, options); break;
+                    case DataWindowParser.TOKEN_OP_LT: value = _provider.LessThan(op, right, options); break;
+                    case DataWindowParser.TOKEN_OP_GE: value = _provider.GreaterThanOrEqual(op, right, options); break;
+                    case DataWindowParser.TOKEN_OP_LE: value = _provider.LessThanOrEqual(op, right, options); break;
                     default:
                         throw new NotSupportedException($"is operator type: {isContext.op.Type}");
                 }

@@ -280,7 +280,7 @@ namespace DallaVo.Data
                 .ToList();
 
             // Methods marked DwReturnIndex return an index that the refactor must adjust.
-            bool hasReturnIndex = method.GetCustomAttribute<DwReturnIndexAttribute>() != null;
+            bool hasReturnIndex = method.ReturnParameter.GetCustomAttribute<DwReturnIndexAttribute>() != null;
 
             return new RefactorMethodDataInfo(
                 method.Name,

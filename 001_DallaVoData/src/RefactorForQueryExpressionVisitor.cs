@@ -17,16 +17,16 @@ namespace DallaVo.Data
         {
             var forQueryContext = context.expression_for_query();
 
-            var visitor = new RefactorForQueryVisitor(li, treeVisitor);
+            var visitor = new RefactorForQueryVisitor(_policyProvider, treeVisitor);
             var node = visitor.Visit(forQueryContext, options);
 
             // The query node becomes the single argument of the named aggregate method.
-            var parameter = li.List(new[] { node });
+            var parameter = _policyProvider.List(new[] { node });
             //获取方法名称
             string methodName = context.TOKEN_IDENTIFIER().GetText();
 
             //调用函数转换逻辑
-            if (li.TryInvokeMethod(methodName, parameter, options, out var refactoredMethodNode))
+            if (_policyProvider.TryInvokeMethod(methodName, parameter, options, out var refactoredMethodNode))
             {
                 //if type is strNode,then set the raw type of the refactored expressioon as it's inner type
                 if (options.StatementTypes.TryGetValue(node.Text, out var type))

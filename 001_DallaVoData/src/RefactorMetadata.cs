@@ -17,7 +17,7 @@ namespace DallaVo.Data
     /// <summary>
     /// Marks a method whose return value is a positional index.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.ReturnValue, AllowMultiple = false)]
     public class DwReturnIndexAttribute : Attribute
     {
         public DwReturnIndexAttribute()
@@ -127,7 +127,7 @@ namespace DallaVo.Data
         /// </summary>
         public RefactorMethodDataInfo(string name, List<RefactorMethodParamInfo> parameters, Type returnType,
                                       bool isReturnIndex = false, int variableParamIndex = -1, int optionalParamIndex = -1)
-            : base(name, null, parameters, variableParamIndex, optionalParamIndex)
+            : base(name, null, parameters.Cast<MethodParamInfo<ParameterInfo>>().ToList(), variableParamIndex, optionalParamIndex)
         {
             ReturnType = returnType;
             IsReturnIndex = isReturnIndex;

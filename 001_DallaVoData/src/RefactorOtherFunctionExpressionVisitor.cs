@@ -33,7 +33,7 @@ namespace DallaVo.Data
             if (exprCtx is not null)
             {
                 // The whole argument list is treated as the query source.
-                var visitor = new RefactorForQueryExpressionVisitor.RefactorForQueryVisitor(_provider, treeVisitor);
+                var visitor = new RefactorForQueryExpressionVisitor.RefactorForQueryVisitor((IDwPolicyProvider<RefactorNode>)_provider, treeVisitor);
                 var sourceNode = visitor.Visit(exprCtx, options);
                 var parameter = _provider.List(new[] { sourceNode });
                 if (_provider.TryInvokeMethod(method, parameter, options, out var node))

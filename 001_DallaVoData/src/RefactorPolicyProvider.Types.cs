@@ -493,7 +493,7 @@ namespace DallaVo.Data
             throw new InvalidOperationException();
         }
 
-        public RefactorNode Case(IEnumerable<(RefactorNode Whens, RefactorNode Thens)> whens, RefactorNode elseValue)
+        public RefactorNode Case(IEnumerable<(RefactorNode when, RefactorNode then)> whens, RefactorNode elseValue)
         {
             throw new InvalidOperationException();
         }

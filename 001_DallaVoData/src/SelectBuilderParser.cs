@@ -202,7 +202,7 @@ namespace DallaVo.Data
 					var nestBuilder = PbSelectToSqlBuilder(wc.Nest);
 					// The first condition becomes the root and later ones are chained onto it; a
 					// nested select turns into a subquery on the right side of the operator.
-					var nestCondition = new SqlWhereCondition(true).Create(wc.Exp1, op, ((SqlBuilderBase)nestBuilder).Statement, SqlRightType.SubQuery);
+					var nestCondition = new SqlWhereCondition(true).Create(wc.Exp1, op, ((SqlBuilderBase)nestBuilder).Statement, SqlRightType.Statement);
 					if (condition == null)
 						condition = nestCondition;
 					else
@@ -216,7 +216,7 @@ namespace DallaVo.Data
 					// unaided.
 					var unaided = IsUnaided(col);
 					var col1 = new SqlWhereCondition(false);
-					var newCondition = col1.Create(col, op, val, SqlRightType.Raw, unaided);
+					var newCondition = col1.Create(col, op, val, SqlRightType.Clause, unaided);
 					if (condition == null)
 						condition = newCondition;
 					else

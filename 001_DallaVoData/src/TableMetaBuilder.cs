@@ -91,7 +91,7 @@ namespace DallaVo.Data
             {
                 case RalmeLia.Data.UpdateWhereStrategy.KeyColumns:
                     return DwUpdateWhere.KeyColumns;
-                case RalmeLia.Data.UpdateWhereStrategy.KeyAndUpdatableColumns:
+                case RalmeLia.Data.UpdateWhereStrategy.KeyAndConcurrencyCheckColumns:
                     return DwUpdateWhere.KeyAndUpdatableColumns;
                 case RalmeLia.Data.UpdateWhereStrategy.KeyAndModifiedColumns:
                     return DwUpdateWhere.KeyAndModifiedColumns;
@@ -249,7 +249,7 @@ namespace DallaVo.Data
         /// </summary>
         private bool IsUpdatable(DwPropertyMeta property)
         {
-            if (property.IsEmbedded || property.IsNotMapped || property.Attribute.PropertySave.SaveStrategy == SaveStrategy.WriteOnRetrieval ||
+            if (property.IsEmbedded || property.IsNotMapped || property.Attribute.PropertySave.SaveStrategy == SaveStrategy.ReadAfterSave ||
                 property.Attribute.SqlComputerDefined || property.Attribute.DatabaseGeneratedDefined || property.IsDwCompute || property.IsReport)
             {
                 return false;

@@ -11,7 +11,7 @@ internal class
         AddRange(groups.Select(group => new WrapModelGetter(group)));
     }
 
-    public WrapModelGetGrouping(object key, IEnumerable<IDwDataRow> rows, IDwMeta dataObject, short offset) : this(key)
+    public WrapModelGetGrouping(object key, IEnumerable<IDwDataRow> rows, IDwMeta dataObject, short offset = 1) : this(key)
 
     {
         // Row leaves keep the metadata and offset, so column lookups on them still work.

@@ -237,7 +237,7 @@ namespace RalmeLia.Data.PostgreSql
             }
 
 
-            return ResultSetMapping.NoResults;
+            return ResultSetMapping.RowCountAndLastInResultSet;
         }
 
         /// <summary>
@@ -312,7 +312,7 @@ namespace RalmeLia.Data.PostgreSql
                 AppendUpdateSql(sqlStringBuilder, name, schema, writeOperations, conditionOperations);
             }
 
-            return ResultSetMapping.NoResults;
+            return writeOperations.Count > 0 ? ResultSetMapping.RowCountAndLastInResultSet : ResultSetMapping.NoResults;
         }
 
 

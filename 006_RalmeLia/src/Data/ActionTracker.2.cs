@@ -29,7 +29,9 @@ public enum ChangeTrackingStrategy
 internal enum CreatorKind
 {
     RalmeLia,
-    PowerServer
+    PowerServer,
+    // The SQL Server provider asks for this creator to fill in date parameter types.
+    SqlSugarDb
 }
 
 /// <summary>

@@ -1,4 +1,6 @@
 // ReSharper disable once CheckNamespace
+using DallaVo.Data;
+
 namespace RalmeLia.Data;
 
 public static class DwFunctionManager

@@ -1,0 +1,23 @@
+namespace RalmeLia.Data.PostgreSql
+{
+    /// <summary>
+    /// Options of a PostgreSQL data context.
+    /// </summary>
+    public class PostgreSqlDataContextOptions : DataContextOptions
+    {
+        public PostgreSqlDataContextOptions(string connectionString)
+            : base(DatabaseType.PostgreSql)
+        {
+            ConnectionString = connectionString;
+        }
+    }
+
+    public class PostgreSqlDataContextOptions<TAdoDbContext> : PostgreSqlDataContextOptions, IDataContextOptions<TAdoDbContext>
+        where TAdoDbContext : PostgreSqlDataContext
+    {
+        public PostgreSqlDataContextOptions(string connectionString)
+            : base(connectionString)
+        {
+        }
+    }
+}
