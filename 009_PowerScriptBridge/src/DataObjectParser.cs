@@ -5,7 +5,7 @@ using Microsoft.Extensions.Logging;
 // ReSharper disable once CheckNamespace
 namespace PowerScript.Bridge
 {
-	internal class DataObjectParser : IDataObjectParser
+	public class DataObjectParser : IDataObjectParser
 	{
 		private readonly IDwSyntaxTreeParser _parser;
 
@@ -33,7 +33,7 @@ namespace PowerScript.Bridge
 
 			// With no name given, the name is taken from the syntax node value up to its first
 			// dot.
-			if (string.IsNullOrWhiteSpace(m.Name) && syntaxTree.Node == DwNodeType.Syntax)
+			if (string.IsNullOrWhiteSpace(m.Name) && syntaxTree.Node == DwNodeType.PBExportHeader)
 			{
 				m.Name = syntaxTree.Value.Split('.')[0];
 			}
@@ -48,7 +48,7 @@ namespace PowerScript.Bridge
 						new DwReleaseParser().TryParse(node, m.Release);
 						break;
 
-					case DwNodeType.Datawindow:
+					case DwNodeType.DataWindow:
 						new DwoDataWindowParser().TryParse(node, m.DataWindow);
 						break;
 
@@ -92,7 +92,7 @@ namespace PowerScript.Bridge
 						m.Data = dataParser.Parse(node);
 						break;
 
-					case DwNodeType.Picture:
+					case DwNodeType.Bitmap:
 						var dwoPicVal = new DwoPicture(m.ExprManager);
 						var dwoPicPsr = new DwoPictureParser();
 						dwoPicPsr.TryParse(node, dwoPicVal);
@@ -140,7 +140,7 @@ namespace PowerScript.Bridge
 						((DwoList<IDwoGroupBox>)m.GroupBoxes).Add(dwoGrpVal);
 						break;
 
-					case DwNodeType.InkPicture:
+					case DwNodeType.InkPic:
 						var dwoInkVal = new DwoInkPicture(m.ExprManager);
 						var dwoInkPsr = new DwoInkPictureParser();
 						dwoInkPsr.TryParse(node, dwoInkVal);
@@ -156,7 +156,7 @@ namespace PowerScript.Bridge
 						((DwoList<IDwoLine>)m.Lines).Add(dwoLinVal);
 						break;
 
-					case DwNodeType.Oval:
+					case DwNodeType.Ellipse:
 						var dwoOvlVal = new DwoOval(m.ExprManager);
 						var dwoOvlPsr = new DwoOvalParser();
 						dwoOvlPsr.TryParse(node, dwoOvlVal);
@@ -164,7 +164,7 @@ namespace PowerScript.Bridge
 						((DwoList<IDwoOval>)m.Ovals).Add(dwoOvlVal);
 						break;
 
-					case DwNodeType.OleObject:
+					case DwNodeType.Ole:
 						var dwoOleVal = new DwoOleObject(m.ExprManager);
 						var dwoOlePsr = new DwoOleObjectParser();
 						dwoOlePsr.TryParse(node, dwoOleVal);

@@ -108,11 +108,11 @@ namespace PowerScript.Bridge
             try
             {
                 var result = dataStore.Update(resetFlag);
-                // ResultNoMsg always reports 1 whatever Update returned. In every style, an
+                // Flags always reports 1 whatever Update returned. In every style, an
                 // exception becomes -1 with no message kept.
                 return resultStyle switch
                 {
-                    PbResultStyle.ResultNoMsg => 1,
+                    PbResultStyle.Flags => 1,
                     _ => result,
                 };
             }
@@ -155,6 +155,23 @@ namespace PowerScript.Bridge
             // Values are joined with the "~N" separator in request order.
             return string.Join("~N", values);
         }
+        /// <summary>
+        /// Reads each property path through the property locator. A path that names nothing gives
+        /// "!" and a property without a value gives "?".
+        /// </summary>
+        private static List<string> GetPropertyValue(IDataStore dataStore, InstructionData data)
+        {
+            var values = new List<string>();
+            var exprManager = ((DwElement)dataStore.DwMeta).ExprManager;
+            foreach (var key in data.Properties)
+            {
+                var (found, _) = PropertyLocator.Instance.Locate(key, dataStore, exprManager, false, out var accessor);
+                var value = found ? accessor?.GetValue()?.ToString() : "!";
+                values.Add(value ?? "?");
+            }
+            return values;
+        }
+
         private static List<string> GetEvaluateValue(IDataStore dataStore, InstructionData data)
         {
             var values = new List<string>();

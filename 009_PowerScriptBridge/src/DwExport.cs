@@ -49,7 +49,7 @@ internal class DwExport : DwElement<IDwExport>, IDwExport
         {
             Pdf = DwClone.Clone(this.Pdf, exprManager),
             Xhtml = DwClone.Clone(this.Xhtml, exprManager),
-            Xml = DwClone.Clone(this.Xml, exprManager),
+            Xml = DwClone.Clone<IDwExportXml>(this.Xml, exprManager),
         };
 }
 #pragma warning restore CS1591

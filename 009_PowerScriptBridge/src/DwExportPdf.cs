@@ -37,7 +37,7 @@ internal class DwExportPdf : DwNode<IDwExportPdf>, IDwExportPdf
     }
 
     /// <inheritdoc />
-    public override DwNodeType Node => DwNodeType.ExportPDF;
+    public override DwNodeType Node => DwNodeType.ExportPdf;
 
     /// <inheritdoc />
     public IDwPdfDistill Distill { get; set; }

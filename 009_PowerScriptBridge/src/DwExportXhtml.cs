@@ -34,7 +34,7 @@ internal class DwExportXhtml : DwNode<IDwExportXhtml>, IDwExportXhtml
         => this.Templates = [.. templates.Select(m => DwClone.Clone(m, exprManager))];
 
     /// <inheritdoc />
-    public override DwNodeType Node => DwNodeType.ExportXHTML;
+    public override DwNodeType Node => DwNodeType.ExportXhtml;
 
     /// <inheritdoc />
     public IExpressionable<string>? UseTemplate { get; set; }

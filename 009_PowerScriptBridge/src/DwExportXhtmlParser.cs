@@ -13,7 +13,7 @@ internal class DwExportXhtmlParser : DwNodeParser<IDwExportXhtml>
 {
     public override IDwExportXhtml Parse(string syntax)
     {
-        var result = new DwExportXhtml(new DwExpressionManager());
+        var result = new DwExportXhtml(new DwExpressionManager(null));
         // The result of TryParse is ignored, so when the syntax has no matching section, an object
         // with unset values is still returned.
         TryParse(syntax, result);

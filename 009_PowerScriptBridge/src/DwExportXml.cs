@@ -34,7 +34,7 @@ internal class DwExportXml : DwNode<IDwExportXml>, IDwExportXml
         => this.Templates = [.. templates.Select(m => DwClone.Clone(m, exprManager))];
 
     /// <inheritdoc />
-    public override DwNodeType Node => DwNodeType.ExportXML;
+    public override DwNodeType Node => DwNodeType.ExportXml;
 
     /// <inheritdoc />
     public IExpressionable<bool>? HeadGroups { get; set; }

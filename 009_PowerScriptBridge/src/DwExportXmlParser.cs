@@ -13,7 +13,7 @@ namespace PowerScript.Bridge
         /// <inheritdoc />
         public override IDwExportXml Parse(string syntax)
         {
-            var result = new DwExportXml(new DwExpressionManager());
+            var result = new DwExportXml(new DwExpressionManager(null));
             TryParse(syntax, result);
             return result;
         }

@@ -22,7 +22,7 @@ namespace PowerScript.Bridge
         internal DwHtmlGen(IDwExpressionManager exprManager) : base(exprManager)
         { }
 
-        public override DwNodeType Node => DwNodeType.Htmlgen;
+        public override DwNodeType Node => DwNodeType.HtmlGen;
 
         public IExpressionable<string> Browser { get; set; }
 

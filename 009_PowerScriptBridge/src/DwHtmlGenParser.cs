@@ -9,7 +9,7 @@ internal class DwHtmlGenParser : DwNodeParser<IDwHtmlGen>
     /// <inheritdoc />
     public override IDwHtmlGen Parse(string syntax)
     {
-        var result = new DwHtmlGen(new DwExpressionManager());
+        var result = new DwHtmlGen(new DwExpressionManager(null));
         TryParse(syntax, result);
         return result;
     }

@@ -9,7 +9,7 @@ internal class DwHtmlTableParser : DwNodeParser<IDwHtmlTable>
     /// <inheritdoc />
     public override IDwHtmlTable Parse(string syntax)
     {
-        var result = new DwHtmlTable(new DwExpressionManager());
+        var result = new DwHtmlTable(new DwExpressionManager(null));
         TryParse(syntax, result);
         return result;
     }

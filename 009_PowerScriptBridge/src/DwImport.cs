@@ -32,7 +32,7 @@ namespace PowerScript.Bridge
         {
             return new DwImport(exprManager)
             {
-                Xml = Xml.Clone(exprManager)
+                Xml = Xml.Clone<IDwImportXml>(exprManager)
             };
         }
     }

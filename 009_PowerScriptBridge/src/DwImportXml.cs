@@ -18,7 +18,7 @@ namespace PowerScript.Bridge
         internal DwImportXml(IDwExpressionManager exprManager) : base(exprManager)
         { }
 
-        public override DwNodeType Node => DwNodeType.Xml;
+        public override DwNodeType Node => DwNodeType.ImportXml;
 
         /// <summary>
         /// Trace and TraceFile are plain values and are copied directly by Clone.

@@ -9,7 +9,7 @@ internal class DwImportXmlParser : DwNodeParser<IDwImportXml>
     /// <inheritdoc />
     public override IDwImportXml Parse(string syntax)
     {
-        var result = new DwImportXml(new DwExpressionManager());
+        var result = new DwImportXml(new DwExpressionManager(null));
         TryParse(syntax, result);
         return result;
     }

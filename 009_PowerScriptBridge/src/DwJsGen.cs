@@ -18,7 +18,7 @@ namespace PowerScript.Bridge
         internal DwJsGen(IDwExpressionManager exprManager) : base(exprManager)
         { }
 
-        public override DwNodeType Node => DwNodeType.Jsgen; 
+        public override DwNodeType Node => DwNodeType.JsGen; 
 
         public IExpressionable<string> PublishPath { get; set; }
 

@@ -9,7 +9,7 @@ internal class DwJsGenParser : DwNodeParser<IDwJsGen>
     /// <inheritdoc />
     public override IDwJsGen Parse(string syntax)
     {
-        var result = new DwJsGen(new DwExpressionManager());
+        var result = new DwJsGen(new DwExpressionManager(null));
         TryParse(syntax, result);
         return result;
     }

@@ -64,7 +64,7 @@ namespace PowerScript.Bridge
 				case DwUpdateWhere.KeyAndModifiedColumns:
 					return UpdateWhereStrategy.KeyAndModifiedColumns;
 				case DwUpdateWhere.KeyAndUpdatableColumns:
-					return UpdateWhereStrategy.KeyAndUpdatableColumns;
+					return UpdateWhereStrategy.KeyAndConcurrencyCheckColumns;
 				default:
 					// Any update-where value other than the three handled ones throws, so a new
 					// value must be added here.

@@ -4,6 +4,7 @@ using DallaVo.Data;
 namespace PowerScript.Bridge
 {
 	public abstract class DwNode<TNode> : DwElement<TNode>, IDwNode<TNode>
+		where TNode : IDwNode<TNode>
 	{
 		internal IDwNodeParser<TNode> _parser;
 

@@ -22,7 +22,7 @@ public interface IDwRelease : IDwNode<IDwRelease>
 /// than fixed.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwRepetition : IDwReadOnlyRepetition
+public interface IDwRepetition : IDwReadOnlyRepetition, IDw<IDwRepetition>
 {
     /// <summary>
     /// Mode and Count are short expressions, while Length is int. The type must match when
@@ -38,7 +38,7 @@ public interface IDwRepetition : IDwReadOnlyRepetition
 /// differ from row to row.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwRichEdit : IDwReadOnlyRichEdit
+public interface IDwRichEdit : IDwReadOnlyRichEdit, IDw<IDwRichEdit>
 {
     bool AutoSelect { get; set; }
     bool DisplayOnly { get; set; }
@@ -55,7 +55,7 @@ public interface IDwRichEdit : IDwReadOnlyRichEdit
 /// Writable rich-text settings. All of them are fixed values rather than expressions.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwRichText : IDwReadOnlyRichText
+public interface IDwRichText : IDwReadOnlyRichText, IDw<IDwRichText>
 {
     /// <summary>
     /// Colors here are plain int values. Tooltip colors in this file are expressions instead.
@@ -115,7 +115,7 @@ public interface IDwRichText : IDwReadOnlyRichText
 /// Writable row properties. Only Resize is added on top of the read-only view.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwRowProperty : IDwReadOnlyRowProperty
+public interface IDwRowProperty : IDwReadOnlyRowProperty, IDw<IDwRowProperty>
 {
     bool Resize { get; set; }
 }
@@ -123,7 +123,7 @@ public interface IDwRowProperty : IDwReadOnlyRowProperty
 /// Writable selection settings. Only Mouse is added on top of the read-only view.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwSelected : IDwReadOnlySelected
+public interface IDwSelected : IDwReadOnlySelected, IDw<IDwSelected>
 {
     bool Mouse { get; set; }
 }
@@ -132,7 +132,7 @@ public interface IDwSelected : IDwReadOnlySelected
 /// Writable sparse settings. Names is a string expression.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwSparse : IDwReadOnlySparse
+public interface IDwSparse : IDwReadOnlySparse, IDwNode<IDwSparse>
 {
     IExpressionable<string> Names { get; set; }
 }
@@ -153,7 +153,7 @@ internal interface IDwSyntaxTreeParser
 /// A band that also carries text. Header, Footer and Detail use this type.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwTextBand : IDwBand, IDwReadOnlyTextBand
+public interface IDwTextBand : IDwBand, IDwReadOnlyTextBand, IDwNode<IDwTextBand>
 {
     string Text { get; set; }
 }
@@ -161,7 +161,7 @@ public interface IDwTextBand : IDwBand, IDwReadOnlyTextBand
 /// Writable graph title. DispAttr is nullable, so a title may have no display attributes.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwTitle : IDwReadOnlyTitle
+public interface IDwTitle : IDwReadOnlyTitle, IDw<IDwTitle>
 {
     IDwDispAttr? DispAttr { get; set; }
 }
@@ -169,7 +169,7 @@ public interface IDwTitle : IDwReadOnlyTitle
 /// Writable tooltip. Most members are expressions, but Delay is a nested object.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwTooltip : IDwReadOnlyTooltip
+public interface IDwTooltip : IDwReadOnlyTooltip, IDw<IDwTooltip>
 {
     /// <summary>
     /// The names Backcolor, Isbubble and Textcolor use this casing. Callers bind to them exactly as
@@ -207,7 +207,7 @@ public interface IDwTooltip : IDwReadOnlyTooltip
 /// Writable tooltip delay. Both values are short expressions.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwTooltipDelay : IDwReadOnlyTooltipDelay
+public interface IDwTooltipDelay : IDwReadOnlyTooltipDelay, IDw<IDwTooltipDelay>
 {
     IExpressionable<short> Initial { get; set; }
     IExpressionable<short> Visible { get; set; }
@@ -217,7 +217,7 @@ public interface IDwTooltipDelay : IDwReadOnlyTooltipDelay
 /// Writable tree-view settings.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwTree : IDwReadOnlyTree
+public interface IDwTree : IDwReadOnlyTree, IDwNode<IDwTree>
 {
     IExpressionable<int> DefaultExpandToLevel { get; set; }
 
@@ -255,7 +255,7 @@ public interface IDwTreeLevel : IDwReadOnlyTreeLevel
 /// Writable XHTML generation settings. Hidden as obsolete where the DataWindow exposes it.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwXhtmlGen : IDwReadOnlyXhtmlGen
+public interface IDwXhtmlGen : IDwReadOnlyXhtmlGen, IDwNode<IDwXhtmlGen>
 {
     IExpressionable<string> Browser { get; set; }
 }
@@ -264,7 +264,7 @@ public interface IDwXhtmlGen : IDwReadOnlyXhtmlGen
 /// expressions.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwXmlGen : IDwReadOnlyXmlGen
+public interface IDwXmlGen : IDwReadOnlyXmlGen, IDwNode<IDwXmlGen>
 {
     IExpressionable<bool> Inline { get; set; }
 
@@ -276,16 +276,22 @@ public interface IDwXmlGen : IDwReadOnlyXmlGen
 /// Writable XML template. Name is a plain string, not an expression.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwXmlTemplate : IDwReadOnlyXmlTemplate
+public interface IDwXmlTemplate : IDwReadOnlyXmlTemplate, IDw<IDwXmlTemplate>, IDw
 {
     string Name { get; set; }
+
+    string? Comment { get; set; }
+
+    string? Encoding { get; set; }
+
+    string? Xml { get; set; }
 }
 /// <summary>
 /// Writable XSLT generation settings. It shares PublishPath and ResourceBase with IDwXmlGen but has
 /// no Inline.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwXsltGen : IDwReadOnlyXsltGen
+public interface IDwXsltGen : IDwReadOnlyXsltGen, IDwNode<IDwXsltGen>
 {
     IExpressionable<string> PublishPath { get; set; }
 
@@ -295,7 +301,7 @@ public interface IDwXsltGen : IDwReadOnlyXsltGen
 /// DataWindow对象基础读写模型特性
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwoBase<TDwo> : IDwoReadOnlyBase, IDwo<TDwo>
+public interface IDwoBase<TDwo> : IDwoReadOnlyBase, IDwo<TDwo> where TDwo : IDwNode<TDwo>
 {
     /// <summary>
     /// 获取或者设置元素描述信息表达式
@@ -545,7 +551,7 @@ public interface IDwoCompute : IDwoReadOnlyCompute, IDwoControlBase<IDwoCompute>
 /// DataWindow控件基础读写模型特性接口
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwoControlBase<TDwo> : IDwoReadOnlyControlBase, IDwo<TDwo>
+public interface IDwoControlBase<TDwo> : IDwoReadOnlyControlBase, IDwo<TDwo> where TDwo : IDwNode<TDwo>
 {
     /// <summary>
     /// 获取或者设置元素描述信息表达式
@@ -593,7 +599,7 @@ public interface IDwoControlBase<TDwo> : IDwoReadOnlyControlBase, IDwo<TDwo>
 /// changes what callers can set on that band.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwoDataWindow : IDwoReadOnlyDataWindow, IWindowMeta
+public interface IDwoDataWindow : IDwoReadOnlyDataWindow, IWindowMeta, IDwNode<IDwoDataWindow>
 {
     /// <summary>
     /// Nullable, so callers must handle a DataWindow object that has no table section.
@@ -929,7 +935,7 @@ public interface IDwoLine : IDwoReadOnlyLine, IDwoLineBase<IDwoLine>
 /// IDwBackground on IDwoControlBase, so callers may assume it is present.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Advanced)]
-public interface IDwoLineBase<TDwo> : IDwoReadOnlyLineBase, IDwo<TDwo>
+public interface IDwoLineBase<TDwo> : IDwoReadOnlyLineBase, IDwo<TDwo> where TDwo : IDwNode<TDwo>
 {
     /// <summary>
     /// Declared non-nullable; assigning null goes against the declared contract.

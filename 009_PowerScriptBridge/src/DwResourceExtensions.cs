@@ -54,7 +54,7 @@ namespace PowerScript.Bridge
 		/// <summary>
 		/// TDwo must match the control's real Dwo type, or the cast throws.
 		/// </summary>
-		public static byte[] GetPointerFile<TDwo>(this IDwoReadOnly dwo)
+		public static byte[] GetPointerFile<TDwo>(this IDwoReadOnly dwo) where TDwo : DallaVo.Data.IDwNode<TDwo>
 		{
 			var o = (Dwo<TDwo>) dwo;
 			return GetFileInternal(o.ExprManager, o.Pointer.Value);

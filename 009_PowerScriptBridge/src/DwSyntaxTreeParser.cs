@@ -11,9 +11,9 @@ internal class DwSyntaxTreeParser : IDwSyntaxTreeParser
         // ParseText materialises the whole token list first, so this enumerator walks a finished
         // list and the tokenizer itself is already drained.
         using var dwList = DwTokenizer.ParseText(sourceText).GetEnumerator();
-        // The header is only recognised as the exact sequence "$", the release keyword, "$" and
-        // one more token; any other opening yields an Unknow root and the tokens consumed here are
-        // not replayed.
+        // The header is only recognised as the exact sequence "$", the export header keyword, "$"
+        // and one more token; any other opening yields an Unknow root and the tokens consumed here
+        // are not replayed.
         if (ParseHeader(dwList, out DwToken? token, out string? name))
         {
             root = new DwSyntaxTree(0, token) { Value = name };
@@ -38,7 +38,7 @@ internal class DwSyntaxTreeParser : IDwSyntaxTreeParser
             // the enumerator past the mismatching token.
             if (tokenizer.Current is DwCharacter currentChar && currentChar.Text == "$")
             {
-                if (tokenizer.MoveNext() && (tokenizer.Current is DwKeyword currentKeyword) && currentKeyword.IsKeyword(DwNodeType.Release))
+                if (tokenizer.MoveNext() && (tokenizer.Current is DwKeyword currentKeyword) && currentKeyword.IsKeyword(DwNodeType.PBExportHeader))
                 {
                     if (tokenizer.MoveNext() && tokenizer.Current.Type == DwTokenType.Character
                         && tokenizer.Current.Text == "$" && tokenizer.MoveNext())
@@ -69,9 +69,9 @@ internal class DwSyntaxTreeParser : IDwSyntaxTreeParser
             if (tokenizer.Current is DwKeyword keyword)
             {
                 item = ParseKeyword(tokenizer, keyword, id++);
-                // ParseKeyword may stop on an End keyword; skipping the MoveNext below keeps that
-                // keyword as the next item instead of swallowing it.
-                if (tokenizer.Current is DwKeyword keyword1 && keyword1.Keyword == DwNodeType.End)
+                // ParseKeyword may stop on the next keyword (after a comments line); skipping the
+                // MoveNext below keeps that keyword as the next item instead of swallowing it.
+                if (tokenizer.Current is DwKeyword)
                 {
                     list.Add(item);
                     continue;
@@ -123,7 +123,7 @@ internal class DwSyntaxTreeParser : IDwSyntaxTreeParser
                     itemid++;
                     break; //语法树层级只有 1 层属性
                 }
-                else if (keyword.Keyword == DwNodeType.SyntaxOrDescriptionOf && item.Type == DwTokenType.Identifier)
+                else if (keyword.Keyword == DwNodeType.PBExportComments && item.Type == DwTokenType.Identifier)
                 {
                     ParseComents(tokenizer, item);
                     node.Items.Add(item);

@@ -26,7 +26,7 @@ namespace PowerScript.Bridge
         {
             // The result is returned even if parsing fails, so callers always get a table,
             // possibly only partly filled.
-            DwTable result = new DwTable(new DwExpressionManager());
+            DwTable result = new DwTable(new DwExpressionManager(null));
             TryParse(syntax, result);
 
             return result;
@@ -153,8 +153,8 @@ namespace PowerScript.Bridge
 
             switch (result.Source)
             {
-                case DwArgumentSource.Database:
-                    // A Database argument needs at least three items: column name, "orig" or
+                case DwArgumentSource.Column:
+                    // A Column argument needs at least three items: column name, "orig" or
                     // another marker, and direction. Fewer items throw an index error.
                     result.ColumnName = tree.Items[0].Name;
                     result.UseOriginal = tree.Items[1].Name.Equals("orig", StringComparison.OrdinalIgnoreCase);
@@ -177,13 +177,13 @@ namespace PowerScript.Bridge
                     }
 
                     break;
-                case DwArgumentSource.Computed:
+                case DwArgumentSource.Compute:
                     result.ComputeName = tree.Items[0].Name;
                     break;
                 case DwArgumentSource.Expression:
                     result.Expression = new Expressionable<object>(tree.Items[0].Name, exprManager);
                     break;
-                case DwArgumentSource.Null:
+                case DwArgumentSource.UnUsed:
                 default:
                     break;
             }
@@ -247,9 +247,9 @@ namespace PowerScript.Bridge
             int columnSize;
             // The size parsed from the type text becomes Length, which ParseInitial uses for
             // "spaces".
-            string typeName = column.Type.ParseType(out columnSize);
+            string typeName = DallaVo.Data.DwExtensions.ParseType(column.Type, out columnSize);
             column.Length = columnSize;
-            column.ClrType = DwExtensions.GetClrType(typeName, true);
+            column.ClrType = DallaVo.Data.DwExtensions.GetClrType(typeName, true);
 
             // Parse Initial
             ParseInitial(tree, column);
@@ -294,7 +294,7 @@ namespace PowerScript.Bridge
                 DwSyntaxTree argSyntax = tree.Items[i];
                 // The trimmed type text is stored with its CLR type; a duplicate argument name
                 // makes Dictionary.Add throw.
-                Type type = DwExtensions.GetClrType(argSyntax.Value.Trim(), true);
+                Type type = DallaVo.Data.DwExtensions.GetClrType(argSyntax.Value.Trim(), true);
 
                 var kv = new KeyValuePair<Type, string>(type, argSyntax.Value.Trim());
                 arguments.Add(argSyntax.Name, kv);

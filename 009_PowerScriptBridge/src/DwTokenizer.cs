@@ -104,7 +104,7 @@ internal class DwTokenizer : IDwTokenizer, IEnumerator<DwToken>, IEnumerable<DwT
                     case '=':
                         // Inside the syntax/description section only a carriage return ends a
                         // token.
-                        if (_preKeyWord?.IsKeyword(DwNodeType.SyntaxOrDescriptionOf) == true 
+                        if (_preKeyWord?.IsKeyword(DwNodeType.PBExportComments) == true 
                             && _character.Current.Equals('\r') == false)
                         {
                             goto default;
@@ -127,7 +127,7 @@ internal class DwTokenizer : IDwTokenizer, IEnumerator<DwToken>, IEnumerable<DwT
                                 (prevchar != '~' || 
                                 (noOfTildes > 0 && noOfTildes % 2 == 0)))
                                 //描述语法和语法签名 迷之
-                                || (_preKeyWord?.IsKeyword(DwNodeType.SyntaxOrDescriptionOf) == true 
+                                || (_preKeyWord?.IsKeyword(DwNodeType.PBExportComments) == true 
                                     && _character.Current.Equals('\r')))
                                 goto end;
                             if (_character.Current != '~') noOfTildes = 0;

@@ -31,7 +31,7 @@ namespace PowerScript.Bridge
             Levels = new List<IDwTreeLevel>(levels);
         }
 
-        public override DwNodeType Node => DwNodeType.Treeview;
+        public override DwNodeType Node => DwNodeType.Tree;
 
         public IExpressionable<int> DefaultExpandToLevel { get; set; }
 

@@ -7,7 +7,7 @@ namespace PowerScript.Bridge
     {
         public override IDwTree Parse(string syntax)
         {
-            DwTree tree = new DwTree(new DwExpressionManager());
+            DwTree tree = new DwTree(new DwExpressionManager(null));
             TryParse(syntax, tree);
             return tree;
         }

@@ -13,7 +13,7 @@ namespace PowerScript.Bridge
         
         internal DwXhtmlGen(IDwExpressionManager exprManager) : base(exprManager) { }
 
-        public override DwNodeType Node { get => DwNodeType.XhtmlGenerator; }
+        public override DwNodeType Node { get => DwNodeType.XhtmlGen; }
         
         public IExpressionable<string>? Browser { get; set; }
         IReadOnlyExpressionable<string>? IDwReadOnlyXhtmlGen.Browser { get => Browser; }

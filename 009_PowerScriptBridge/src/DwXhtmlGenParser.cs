@@ -9,7 +9,7 @@ namespace PowerScript.Bridge
     {
         public override IDwXhtmlGen Parse(string syntax)
         {
-            DwXhtmlGen gen = new DwXhtmlGen(new DwExpressionManager());
+            DwXhtmlGen gen = new DwXhtmlGen(new DwExpressionManager(null));
             TryParse(syntax, gen);
             return gen;
         }

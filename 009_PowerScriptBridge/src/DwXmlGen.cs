@@ -12,7 +12,7 @@ namespace PowerScript.Bridge
         
         internal DwXmlGen(IDwExpressionManager exprManager) : base(exprManager) { }
 
-        public override DwNodeType Node { get => DwNodeType.XmlGenerator; }
+        public override DwNodeType Node { get => DwNodeType.XmlGen; }
 
         public IExpressionable<bool>? Inline { get; set; }
         IReadOnlyExpressionable<bool>? IDwReadOnlyXmlGen.Inline { get => Inline; }

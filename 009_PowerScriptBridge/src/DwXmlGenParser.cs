@@ -9,7 +9,7 @@ namespace PowerScript.Bridge
     {
         public override IDwXmlGen Parse(string syntax)
         {
-            DwXmlGen gen = new DwXmlGen(new DwExpressionManager());
+            DwXmlGen gen = new DwXmlGen(new DwExpressionManager(null));
             TryParse(syntax, gen);
             return gen;
         }

@@ -11,7 +11,7 @@ namespace PowerScript.Bridge
         
         internal DwXsltGen(IDwExpressionManager exprManager) : base(exprManager) { }
 
-        public override DwNodeType Node { get => DwNodeType.XsltGenerator; }
+        public override DwNodeType Node { get => DwNodeType.XsltGen; }
         
         public IExpressionable<string>? PublishPath { get; set; }
         IReadOnlyExpressionable<string>? IDwReadOnlyXsltGen.PublishPath { get => PublishPath; }

@@ -9,7 +9,7 @@ namespace PowerScript.Bridge
     {
         public override IDwXsltGen Parse(string syntax)
         {
-            DwXsltGen gen = new DwXsltGen(new DwExpressionManager());
+            DwXsltGen gen = new DwXsltGen(new DwExpressionManager(null));
             TryParse(syntax, gen);
             return gen;
         }

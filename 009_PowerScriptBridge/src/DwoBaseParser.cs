@@ -14,13 +14,13 @@ internal abstract class DwoBaseParser<TDwo> : DwoParser<TDwo>
     {
         ParseDwoProperty(tree, property);
 
-        property.AccessibleDescription = ParseExprNode<string>(tree.GetValue(nameof(IDwoProperties.AccessibleDescription)), property.ExprManager);
-        property.AccessibleName = ParseExprNode<string>(tree.GetValue(nameof(IDwoProperties.AccessibleName)), property.ExprManager);
-        property.AccessibleRole = ParseExprNode<DwAccessibleRole>(tree.GetValue(nameof(IDwoProperties.AccessibleRole)), property.ExprManager);
-        property.Border = ParseExprNode<DwBorderType>(tree.GetValue(nameof(IDwoProperties.Border)), property.ExprManager);
-        property.Enabled = ParseExprNode<bool>(tree.GetValue(nameof(IDwoProperties.Enabled)), property.ExprManager);
-        property.Width = ParseExprNode<int>(tree.GetValue(nameof(IDwoProperties.Width)), property.ExprManager);
-        property.X = ParseExprNode<int>(tree.GetValue(nameof(IDwoProperties.X)), property.ExprManager);
-        property.Y = ParseExprNode<int>(tree.GetValue(nameof(IDwoProperties.Y)), property.ExprManager);
+        property.AccessibleDescription = ParseExprNode<string>(tree.GetValue(nameof(IDwoReadOnlyBase.AccessibleDescription)), property.ExprManager);
+        property.AccessibleName = ParseExprNode<string>(tree.GetValue(nameof(IDwoReadOnlyBase.AccessibleName)), property.ExprManager);
+        property.AccessibleRole = ParseExprNode<DwAccessibleRole>(tree.GetValue(nameof(IDwoReadOnlyBase.AccessibleRole)), property.ExprManager);
+        property.Border = ParseExprNode<DwBorderType>(tree.GetValue(nameof(IDwoReadOnlyBase.Border)), property.ExprManager);
+        property.Enabled = ParseExprNode<bool>(tree.GetValue(nameof(IDwoReadOnlyBase.Enabled)), property.ExprManager);
+        property.Width = ParseExprNode<int>(tree.GetValue(nameof(IDwoReadOnlyBase.Width)), property.ExprManager);
+        property.X = ParseExprNode<int>(tree.GetValue(nameof(IDwoReadOnlyBase.X)), property.ExprManager);
+        property.Y = ParseExprNode<int>(tree.GetValue(nameof(IDwoReadOnlyBase.Y)), property.ExprManager);
     }
 }

@@ -42,7 +42,7 @@ namespace PowerScript.Bridge
         
         public IExpressionable<int> Width { get; set; }
 
-        public override DwNodeType Node => DwNodeType.CommandButton;
+        public override DwNodeType Node => DwNodeType.Button;
 
         bool IDwoReadOnlyButton.DefaultPicture => DefaultPicture;
 

@@ -9,7 +9,7 @@ internal class DwoButtonParser : DwoControlBaseParser<IDwoButton>, IDwNodeParser
     /// <inheritdoc/>
     public override IDwoButton Parse(string syntax)
     {
-        var result = new DwoButton(new DwExpressionManager());
+        var result = new DwoButton(new DwExpressionManager(null));
         TryParse(syntax, result);
         return result;
     }

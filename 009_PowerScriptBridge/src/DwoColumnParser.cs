@@ -259,14 +259,14 @@ namespace PowerScript.Bridge
         /// <returns></returns>
         protected DwEditStyle ParseEditStyle(DwSyntaxTree tree)
         {
-            // The scan starts from None so that a tree with no style block produces no match.
-            var style = DwEditStyle.None;
+            // The scan starts from Edit, the plain style, which a tree with no style block keeps.
+            var style = DwEditStyle.Edit;
             foreach (var item in tree.Items)
             {
                 // Only the part of an item name before the first dot is matched, ignoring case, so
                 // "dddw.Name" counts as the dddw style. The first item that names a style other
-                // than None wins.
-                if (Enum.TryParse(item.Name.Split('.')[0], true, out style) && style != DwEditStyle.None)
+                // than Edit wins.
+                if (Enum.TryParse(item.Name.Split('.')[0], true, out style) && style != DwEditStyle.Edit)
                 {
                     break;
                 }

@@ -279,16 +279,16 @@ namespace PowerScript.Bridge
         {
             return new DwoDataWindow(exprManager)
             {
-                Header = DwClone.Clone(Header, exprManager),
+                Header = DwClone.Clone<IDwTextBand>(Header, exprManager),
                 Summary = DwClone.Clone<IDwTextBand>((IDw<IDwTextBand>)Summary, exprManager),
-                Detail = DwClone.Clone(Detail, exprManager),
-                Footer = DwClone.Clone(Footer, exprManager),
+                Detail = DwClone.Clone<IDwTextBand>(Detail, exprManager),
+                Footer = DwClone.Clone<IDwTextBand>(Footer, exprManager),
                 Crosstab = DwClone.Clone(Crosstab, exprManager),
                 CssGen = DwClone.Clone(CssGen, exprManager),
-                Export = DwClone.Clone(Export, exprManager),
+                Export = DwClone.Clone<IDwExport>(Export, exprManager),
                 HtmlTable = DwClone.Clone(HtmlTable, exprManager),
                 HtmlGen = DwClone.Clone(HtmlGen, exprManager),
-                Import = DwClone.Clone(Import, exprManager),
+                Import = DwClone.Clone<IDwImport>(Import, exprManager),
                 JsGen = DwClone.Clone(JsGen, exprManager),
                 Sparse = DwClone.Clone(Sparse, exprManager),
                 Tree = DwClone.Clone(Tree, exprManager),

@@ -38,7 +38,7 @@ namespace PowerScript.Bridge
             var brushMode = syntaxTree.GetValue<short>("BrushMode");
             dwoDataWindow.BrushMode = (DwBrushModeType)brushMode;
             dwoDataWindow.Color = syntaxTree.GetValue<int>("Color");
-            ParseGradient(syntaxTree, (DwGradient)dwoDataWindow.Gradient, dwoDataWindow.ExprManager);
+            ParseGradient(syntaxTree, (DwGradient)dwoDataWindow.Gradient);
             dwoDataWindow.Grid.ColumnMove = syntaxTree.GetValue<bool>("Grid", "ColumnMove");
             // Grid lines are cast from a raw integer in the same unchecked way.
             dwoDataWindow.Grid.Lines = (DwGridLineType)syntaxTree.GetValue<int>("Grid", "Lines");

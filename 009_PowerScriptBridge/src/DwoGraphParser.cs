@@ -9,7 +9,7 @@ namespace PowerScript.Bridge
         {
             // Each Parse call builds its own expression manager, so expressions from one parsed
             // graph are never registered with another.
-            var graph = new DwoGraph(new DwExpressionManager());
+            var graph = new DwoGraph(new DwExpressionManager(null));
             // The bool result of TryParse is discarded, so the caller always gets the graph object
             // back.
             TryParse(syntax, graph);
@@ -29,7 +29,7 @@ namespace PowerScript.Bridge
             // The axis object has to exist before ParseAxis, which only fills its members under
             // the "Category" prefix.
             property.Category = new DwAxis(syntaxTree.GetValue("Category"), property.ExprManager);
-            ParseAxis(syntaxTree, property.Category, "Category");
+            ParseAxis(syntaxTree, (DwAxis)property.Category, "Category");
             property.Color = ParseExprNode<int>(syntaxTree.GetValue("Color"), property.ExprManager, false);
             property.Depth = ParseExprNode<short>(syntaxTree.GetValue("Depth"), property.ExprManager, false);
             property.Elevation = ParseExprNode<short>(syntaxTree.GetValue("Elevation"), property.ExprManager, false);
@@ -41,26 +41,26 @@ namespace PowerScript.Bridge
             // Legend and Title are created before ParseDispAttr because that method writes into
             // their DispAttr objects.
             property.Legend = new DwLegend(syntaxTree.GetValue("Legend"), property.ExprManager);
-            ParseDispAttr(syntaxTree, property.Legend.DispAttr, "Legend", "DispAttr");
+            ParseDispAttr(syntaxTree, (DwDispAttr)property.Legend.DispAttr, "Legend", "DispAttr");
             property.OverlapPercent = ParseExprNode<short>(syntaxTree.GetValue("OverlapPercent"), property.ExprManager, false);
             property.Perspective = ParseExprNode<short>(syntaxTree.GetValue("Perspective"), property.ExprManager, false);
             // Pie is not created here, so its DispAttr must already exist on the graph model or
             // this line fails.
-            ParseDispAttr(syntaxTree, property.Pie.DispAttr, "Pie", "DispAttr");
+            ParseDispAttr(syntaxTree, (DwDispAttr)property.Pie.DispAttr, "Pie", "DispAttr");
             property.PlotNullData = syntaxTree.GetValue<bool>("PlotNullData");
             property.Range = syntaxTree.GetValue<short>("Range");
             property.Render3D = syntaxTree.GetValue<bool>("Render3D");
             property.Rotation = ParseExprNode<short>(syntaxTree.GetValue("Rotation"), property.ExprManager, false);
             property.Series = new DwAxis(syntaxTree.GetValue("Series"), property.ExprManager);
-            ParseAxis(syntaxTree, property.Series, "Series");
+            ParseAxis(syntaxTree, (DwAxis)property.Series, "Series");
             property.ShadeColor = ParseExprNode<int>(syntaxTree.GetValue("ShadeColor"), property.ExprManager, false);
             property.SizeToDisplay = ParseExprNode<bool>(syntaxTree.GetValue("SizeToDisplay"), property.ExprManager, false);
             property.Spacing = ParseExprNode<short>(syntaxTree.GetValue<string>("Spacing"), property.ExprManager, false);
             property.TabSequence = syntaxTree.GetValue<short>("TabSequence");
             property.Title = new DwTitle(syntaxTree.GetValue("Title"), property.ExprManager);
-            ParseDispAttr(syntaxTree, property.Title.DispAttr, "Title", "DispAttr");
+            ParseDispAttr(syntaxTree, (DwDispAttr)property.Title.DispAttr, "Title", "DispAttr");
             property.Values = new DwAxis(syntaxTree.GetValue("Values"), property.ExprManager);
-            ParseAxis(syntaxTree, property.Values, "Values");
+            ParseAxis(syntaxTree, (DwAxis)property.Values, "Values");
             return true;
         }
         /// <summary>
@@ -70,14 +70,14 @@ namespace PowerScript.Bridge
         private void ParseAxis(DwSyntaxTree syntaxTree, DwAxis axis, string prefix)
         {
             axis.AutoScale = ParseExprNode<bool>(syntaxTree.GetValue(prefix, "AutoScale"), axis.ExprManager, false);
-            ParseDispAttr(syntaxTree, axis.DispAttr, prefix, "DispAttr");
+            ParseDispAttr(syntaxTree, (DwDispAttr)axis.DispAttr, prefix, "DispAttr");
             axis.DisplayEveryNLabels = ParseExprNode<short>(syntaxTree.GetValue(prefix, "DisplayEveryNLabels"), axis.ExprManager, false);
             axis.DropLines = ParseExprNode<DwAxisDropLinesType>(syntaxTree.GetValue(prefix, "DropLines"), axis.ExprManager, false);
             // Frame, the grid lines, the origin line and the primary and secondary lines all share
             // the drop-lines enum type.
             axis.Frame = ParseExprNode<DwAxisDropLinesType>(syntaxTree.GetValue(prefix, "Frame"), axis.ExprManager, false);
             axis.Label = ParseExprNode<string>(syntaxTree.GetValue(prefix, "Label"), axis.ExprManager, false);
-            ParseDispAttr(syntaxTree, axis.LabelDispAttr, prefix, "LabelDispAttr");
+            ParseDispAttr(syntaxTree, (DwDispAttr)axis.LabelDispAttr, prefix, "LabelDispAttr");
             axis.MajorDivisions = ParseExprNode<short>(syntaxTree.GetValue(prefix, "MajorDivisions"), axis.ExprManager, false);
             axis.MajorGridLine = ParseExprNode<DwAxisDropLinesType>(syntaxTree.GetValue(prefix, "MajorGridLine"), axis.ExprManager, false);
             axis.MajorTic = ParseExprNode<DwAxisTickType>(syntaxTree.GetValue(prefix, "MajorTic"), axis.ExprManager, false);
@@ -115,7 +115,7 @@ namespace PowerScript.Bridge
             dispAttr.DisplayExpression = ParseExprNode<string>(syntaxTree.GetValue(join, "DisplayExpression"), dispAttr.ExprManager, true);
             // Joining a single string leaves it unchanged, so the font is read under the same
             // prefix as the other attributes.
-            ParseFont(syntaxTree, dispAttr.Font, string.Join(".", join));
+            ParseFont(syntaxTree, (DwFont)dispAttr.Font, string.Join(".", join));
             dispAttr.Format = ParseExprNode<string>(syntaxTree.GetValue(join, "Format"), dispAttr.ExprManager, false);
             dispAttr.TextColor = ParseExprNode<int>(syntaxTree.GetValue(join, "TextColor"), dispAttr.ExprManager, false);
         }

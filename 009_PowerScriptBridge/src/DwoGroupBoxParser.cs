@@ -6,7 +6,7 @@ namespace PowerScript.Bridge
     {
         public override IDwoGroupBox Parse(string syntax)
         {
-            var groupBox = new DwoGroupBox(new DwExpressionManager());
+            var groupBox = new DwoGroupBox(new DwExpressionManager(null));
             TryParse(syntax, groupBox);
             return groupBox;
         }

@@ -7,7 +7,7 @@ namespace PowerScript.Bridge
     {
         public override IDwoGroup Parse(string syntax)
         {
-            var group = new DwoGroup(new DwExpressionManager());
+            var group = new DwoGroup(new DwExpressionManager(null));
             TryParse(syntax, group);
             return group;
         }

@@ -44,7 +44,7 @@ namespace PowerScript.Bridge
         {
             get
             {
-                return DwNodeType.InkPicture;
+                return DwNodeType.InkPic;
             }
         }
 

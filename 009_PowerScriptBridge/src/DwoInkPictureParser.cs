@@ -6,7 +6,7 @@ namespace PowerScript.Bridge
     {
         public override IDwoInkPicture Parse(string syntax)
         {
-            var inkPicture = new DwoInkPicture(new DwExpressionManager());
+            var inkPicture = new DwoInkPicture(new DwExpressionManager(null));
             TryParse(syntax, inkPicture);
             return inkPicture;
         }
@@ -17,8 +17,8 @@ namespace PowerScript.Bridge
             // BackImage is kept as raw text and not parsed as an expression.
             property.BackImage = syntaxTree.GetValue("BackImage");
             property.Height = ParseExprNode<int>(syntaxTree.GetValue("Height"), property.ExprManager, false);
-            ParseInk(syntaxTree, property.Ink);
-            ParseInkPic(syntaxTree, property.InkPic);
+            ParseInk(syntaxTree, (DwInk)property.Ink);
+            ParseInkPic(syntaxTree, (DwInkPic)property.InkPic);
             property.KeyClause = ParseExprNode<string>(syntaxTree.GetValue("KeyClause"), property.ExprManager, false);
             property.Table = ParseExprNode<string>(syntaxTree.GetValue("Table"), property.ExprManager, false);
             return true;

@@ -11,7 +11,7 @@ namespace PowerScript.Bridge
         protected void ParseLineBaseProperty(DwSyntaxTree tree, DwoLineBase<TDwo> property)
         {
             ParseDwoProperty(tree, property);
-            ParseBackground(tree, property.Background);
+            ParseBackground(tree, (DwBackground)property.Background);
         }
         /// <summary>
         /// Pen attributes are read under the "pen" prefix and registered with the pen's own

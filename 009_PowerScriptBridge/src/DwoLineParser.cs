@@ -6,7 +6,7 @@ namespace PowerScript.Bridge
     {
         public override IDwoLine Parse(string syntax)
         {
-            var line = new DwoLine(new DwExpressionManager());
+            var line = new DwoLine(new DwExpressionManager(null));
             TryParse(syntax, line);
             return line;
         }
@@ -18,7 +18,7 @@ namespace PowerScript.Bridge
         {
             var property = (DwoLine)node;
             ParseLineBaseProperty(syntaxTree, property);
-            ParsePen(syntaxTree, property.Pen);
+            ParsePen(syntaxTree, (DwPen)property.Pen);
             // The endpoints are independent values, so either coordinate pair may be an
             // expression, and nothing here checks their order.
             property.X1 = ParseExprNode<int>(syntaxTree.GetValue("X1"), property.ExprManager, false);

@@ -29,7 +29,7 @@ namespace PowerScript.Bridge
         {
             get
             {
-                return DwNodeType.OleObject;
+                return DwNodeType.Ole;
             }
         }
 

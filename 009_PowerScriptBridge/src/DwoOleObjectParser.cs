@@ -6,7 +6,7 @@ namespace PowerScript.Bridge
     {
         public override IDwoOleObject Parse(string syntax)
         {
-            var ole = new DwoOleObject(new DwExpressionManager());
+            var ole = new DwoOleObject(new DwExpressionManager(null));
             TryParse(syntax, ole);
             return ole;
         }

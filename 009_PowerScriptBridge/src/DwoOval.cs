@@ -48,7 +48,7 @@ namespace PowerScript.Bridge
         IReadOnlyExpressionable<int> IDwoReadOnlyOval.X => X;
 
         IReadOnlyExpressionable<int> IDwoReadOnlyOval.Y => Y;
-        public override DwNodeType Node => DwNodeType.Oval;
+        public override DwNodeType Node => DwNodeType.Ellipse;
 
         /// <summary>
         /// Every expression-valued member is cloned against the target manager, so the copy

@@ -6,7 +6,7 @@ namespace PowerScript.Bridge
     {
         public override IDwoOval Parse(string syntax)
         {
-            var oval = new DwoOval(new DwExpressionManager());
+            var oval = new DwoOval(new DwExpressionManager(null));
             TryParse(syntax, oval);
             return oval;
         }
@@ -18,9 +18,9 @@ namespace PowerScript.Bridge
         {
             var property = (DwoOval)node;
             ParseLineBaseProperty(syntaxTree, property);
-            ParseBrush(syntaxTree, property.Brush);
+            ParseBrush(syntaxTree, (DwBrush)property.Brush);
             property.Height = ParseExprNode<int>(syntaxTree.GetValue("Height"), property.ExprManager, false);
-            ParsePen(syntaxTree, property.Pen);
+            ParsePen(syntaxTree, (DwPen)property.Pen);
             property.Width = ParseExprNode<int>(syntaxTree.GetValue("Width"), property.ExprManager, false);
             // X and Y give the position while Width and Height give the size; each of them may be
             // an expression.

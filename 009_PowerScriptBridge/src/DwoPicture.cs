@@ -50,7 +50,7 @@ namespace PowerScript.Bridge
         short IDwoReadOnlyPicture.TabSequence => TabSequence;
         IReadOnlyExpressionable<short> IDwoReadOnlyPicture.Transparency => Transparency;
         int IDwoReadOnlyPicture.TransparentColor => TransparentColor;
-        public override DwNodeType Node => DwNodeType.Picture;
+        public override DwNodeType Node => DwNodeType.Bitmap;
 
         /// <summary>
         /// Value-typed settings are copied directly, while expression-valued members and Html are

@@ -18,7 +18,7 @@ public class PbArray<T> : IEnumerable<T>
     public PbArray()
     {
         // Parameterless form starts unbounded, so elements can be appended.
-        InternalPbArray = new PbUnboundedArray<T>(isPowerBuilderMode: true);
+        InternalPbArray = new PbUnboundedArray<T>(zeroBased: false);
     }
 
     /// <summary>
@@ -27,7 +27,7 @@ public class PbArray<T> : IEnumerable<T>
     /// <param name="length">The upper bounds of single-dimensional array</param>
     public PbArray(int length)
     {
-        InternalPbArray = new PbBoundedArray<T>(length, isPowerBuilderMode: true);
+        InternalPbArray = new PbBoundedArray<T>(length, zeroBased: false);
     }
 
     /// <summary>
@@ -37,7 +37,7 @@ public class PbArray<T> : IEnumerable<T>
     /// <param name="length2">The upper bound of second dimension for bounded array</param>
     public PbArray(int length1, int length2)
     {
-        InternalPbArray = new PbBoundedArray<T>(length1, length2, isPowerBuilderMode: true);
+        InternalPbArray = new PbBoundedArray<T>(length1, length2, zeroBased: false);
     }
 
     /// <summary>

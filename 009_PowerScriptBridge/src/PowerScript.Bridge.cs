@@ -484,7 +484,7 @@ namespace PowerScript.Bridge
     /// type passed to the generic DallaVo.Data base interfaces.
     /// </summary>
     public interface IDwo<TDwo> : IDwoReadOnly, DallaVo.Data.IReadOnlyDwoElement, DallaVo.Data.IDw,
-        DallaVo.Data.IDwoElement<TDwo>, DallaVo.Data.IDwNode<TDwo>, DallaVo.Data.IDw<TDwo>
+        DallaVo.Data.IDwoElement<TDwo>, DallaVo.Data.IDwNode<TDwo>, DallaVo.Data.IDw<TDwo> where TDwo : DallaVo.Data.IDwNode<TDwo>
     {
         /// <summary>
         /// Band and Level are separate settings, so moving an object to another band may also

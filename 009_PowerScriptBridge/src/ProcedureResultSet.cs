@@ -191,7 +191,7 @@ internal class ProcedureResultSet : DbResultSet
 
     public override Type GetDataType(string columnName)
     {
-        var propertyInfo = _models[_currentRow].Properties.Where<IPropertyInfo>((o) => o.Name.Equals(columnName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+        var propertyInfo = _models[_currentRow].Properties.Where((o) => o.Name.Equals(columnName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
         if (propertyInfo is null)
         {
             throw new InvalidOperationException("Invalid column name: " + columnName);

@@ -213,13 +213,14 @@ namespace PowerScript.Bridge
     /// </summary>
     private IReadOnlyDwoElement GetDwo<TIndex>(IDwMeta dwMeta, TIndex index)
     {
-      IReadOnlyDwoElement GetElement<TElementMeta>(IReadOnlyDwoElementRegistry<TElementMeta> registry) where TElementMeta : IReadOnlyDwoElement
+      // Column, compute and group metas are all dwo elements, though only IGroupMeta says so.
+      IReadOnlyDwoElement GetElement<TElementMeta>(IMetaList<TElementMeta> registry)
       {
         IReadOnlyDwoElement element = null;
         if (typeof(TIndex) == typeof(int))
-          element = ChausiableGet(registry, index);
+          element = (IReadOnlyDwoElement)ChausiableGet(registry, index);
         else if (typeof(TIndex) == typeof(string))
-          element = registry[index.ToString()];
+          element = (IReadOnlyDwoElement)registry.Find(index.ToString());
 
         return element;
       }
@@ -235,6 +236,18 @@ namespace PowerScript.Bridge
         return group;
 
       return null;
+    }
+
+    /// <summary>
+    /// Gets the element at a 1-based position like #2; a position outside the list gives null
+    /// instead of throwing.
+    /// </summary>
+    private static TElementMeta ChausiableGet<TElementMeta, TIndex>(IMetaList<TElementMeta> registry, TIndex index)
+    {
+      var position = (int)(object)index;
+      if (position < 1 || position > registry.Count)
+        return default;
+      return registry[position - 1];
     }
 
     private IPropertyAccessor GetProperty(AccessKey accessKey, object source, IDwExpressionManager exprManager) => GetProperty(accessKey, source, exprManager, null, null);

@@ -80,7 +80,7 @@ public static class SqlExecutorExtensions
             else
             {
                 var dynamicResults = sqlExecutor.SelectLazy<DynamicModel>(sqlText, parameters);
-                resultSet = new CursorResultSet(dynamicResults, 0);
+                resultSet = new CursorResultSet(dynamicResults.GetEnumerator(), 0);
             }
         }
         catch (Exception ex)

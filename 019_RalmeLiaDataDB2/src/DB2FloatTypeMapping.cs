@@ -1,4 +1,4 @@
-using IBM.Data.DB2.Core;
+using IBM.Data.Db2;
 using System.Data;
 
 namespace RalmeLia.Data.DB2

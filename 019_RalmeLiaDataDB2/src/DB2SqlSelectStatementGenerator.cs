@@ -67,11 +67,11 @@ namespace RalmeLia.Data.DB2
 
                 switch (kvp.Value)
                 {
-                    case SqlUnionType.UNION:
+                    case SqlUnionType.Union:
                         tokens.Add(new SqlKeywordToken(SqlKeywords.UNION));
                         break;
 
-                    case SqlUnionType.UNION_ALL:
+                    case SqlUnionType.UnionAll:
                         // UNION ALL is emitted as two keyword tokens separated by whitespace.
                         tokens.Add(new SqlKeywordToken(SqlKeywords.UNION));
                         tokens.Add(SqlWhitespaceToken.Whitespace);

@@ -1,4 +1,4 @@
-using IBM.Data.DB2.Core;
+using IBM.Data.Db2;
 using RalmeLia.Commons;
 using System;
 using System.Collections.Generic;
@@ -268,7 +268,7 @@ namespace RalmeLia.Data.DB2
                 .Append(SqlGenerationHelper.StatementTerminator)
                 .AppendLine();
 
-            return ResultSetMapping.LastInResultSet;
+            return ResultSetMapping.RowCountAndNotLastInResultSet;
         }
         private void AppendUpdateSelectWhereAffectedClause(StringBuilder sqlStringBuilder, IReadOnlyList<ColumnModification> operations)
         {

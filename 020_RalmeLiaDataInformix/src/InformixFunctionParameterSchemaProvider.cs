@@ -21,7 +21,7 @@ namespace RalmeLia.Data.Informix
 
         protected override ProcedureSchema CreateParameterSchema(string name, IReadOnlyList<AdoDbParameter> adoDbParameters, IReadOnlyList<DynamicModel> dbParameters)
         {
-            return new ProcedureSchema(name, adoDbParameters, FunctionReturnType.Inline);
+            return new ProcedureSchema(name, adoDbParameters, FunctionReturnType.Scalar);
         }
     }
 

@@ -12,7 +12,7 @@ namespace RalmeLia.Data.Informix
         /// </summary>
         public override SqlStatement Parse(string sqlText)
         {
-            return Parse(sqlText, FunctionReturnType.Value);
+            return Parse(sqlText, FunctionReturnType.Scalar);
         }
 
         public override SqlStatement Parse(string sqlText, FunctionReturnType returnType)

@@ -19,6 +19,20 @@ namespace RalmeLia.Data.Informix
             ISqlGenerationHelper helper, ITypeMapper typeMapper) : base(factory, helper, typeMapper)
         { }
 
+        /// <summary>
+        /// SKIP and FIRST page in the select list, so a paged select keeps its ORDER BY at the end.
+        /// </summary>
+        protected override System.Collections.Generic.IReadOnlyList<SqlToken> SpliceStatement(SqlStatement statement)
+        {
+            var tokens = (System.Collections.Generic.List<SqlToken>)base.SpliceStatement(statement);
+            var select = (SqlSelectStatement)statement;
+            if (select.Skip != -1)
+            {
+                CreateOrderBy(tokens, select);
+            }
+            return tokens;
+        }
+
 	    /// <summary>
         /// Creates the select component of a select statement.
         /// </summary>

@@ -1,5 +1,5 @@
 using System.Data;
-using IBM.Data.DB2.Core;
+using IBM.Data.Db2;
 
 namespace RalmeLia.Data.Informix
 {
@@ -14,76 +14,76 @@ namespace RalmeLia.Data.Informix
         /// not entries in the name table.
         /// </summary>
         private readonly InformixStringTypeMapping _unboundedUnicodeString = new InformixStringTypeMapping("nvarchar(max)",
-            IBM.Data.DB2.Core.DB2Type.NVarChar, hasNationalCharacterSet: true);
+            IBM.Data.Db2.DB2Type.NVarChar, hasNationalCharacterSet: true);
 
         /// <summary>
         /// Key columns get a fixed length of 450 national characters, half the 900 used for the
         /// non-national key string.
         /// </summary>
         private readonly InformixStringTypeMapping _keyUnicodeString = new InformixStringTypeMapping("nvarchar(450)",
-            IBM.Data.DB2.Core.DB2Type.NVarChar, hasNationalCharacterSet: true, size: 450);
+            IBM.Data.Db2.DB2Type.NVarChar, hasNationalCharacterSet: true, size: 450);
 
         private readonly InformixStringTypeMapping _unboundedAnsiString = new InformixStringTypeMapping("varchar(max)",
-            IBM.Data.DB2.Core.DB2Type.VarChar, hasNationalCharacterSet: false);
+            IBM.Data.Db2.DB2Type.VarChar, hasNationalCharacterSet: false);
 
         private readonly InformixStringTypeMapping _keyAnsiString = new InformixStringTypeMapping("varchar(900)",
-            IBM.Data.DB2.Core.DB2Type.VarChar, hasNationalCharacterSet: false, size: 900);
+            IBM.Data.Db2.DB2Type.VarChar, hasNationalCharacterSet: false, size: 900);
 
         // Maps to 'char'
         private readonly InformixStringTypeMapping _char = new InformixStringTypeMapping("char",
-            IBM.Data.DB2.Core.DB2Type.Char, hasNationalCharacterSet: false);
+            IBM.Data.Db2.DB2Type.Char, hasNationalCharacterSet: false);
 
         // Maps to 'nchar'
         private readonly InformixStringTypeMapping _nchar = new InformixStringTypeMapping("nchar",
-            IBM.Data.DB2.Core.DB2Type.NChar, hasNationalCharacterSet: true);
+            IBM.Data.Db2.DB2Type.NChar, hasNationalCharacterSet: true);
 
         // Maps to 'varchar'
         private readonly InformixStringTypeMapping _varchar = new InformixStringTypeMapping("varchar",
-            IBM.Data.DB2.Core.DB2Type.VarChar, hasNationalCharacterSet: false);
+            IBM.Data.Db2.DB2Type.VarChar, hasNationalCharacterSet: false);
 
         // Maps to 'nvarchar'
         private readonly InformixStringTypeMapping _nvarchar = new InformixStringTypeMapping("nvarchar",
-            IBM.Data.DB2.Core.DB2Type.NVarChar, hasNationalCharacterSet: true);
+            IBM.Data.Db2.DB2Type.NVarChar, hasNationalCharacterSet: true);
 
         // Maps to 'character varying'
         private readonly InformixStringTypeMapping _characterVarying = new InformixStringTypeMapping("character varying",
-            IBM.Data.DB2.Core.DB2Type.VarChar, hasNationalCharacterSet: false);
+            IBM.Data.Db2.DB2Type.VarChar, hasNationalCharacterSet: false);
 
         // Maps to 'lvarchar'
         private readonly InformixStringTypeMapping _lvarchar = new InformixStringTypeMapping("lvarchar",
-            IBM.Data.DB2.Core.DB2Type.LongVarChar, hasNationalCharacterSet: false);
+            IBM.Data.Db2.DB2Type.LongVarChar, hasNationalCharacterSet: false);
 
         private readonly InformixStringTypeMapping _clob = new InformixStringTypeMapping("clob",
-            IBM.Data.DB2.Core.DB2Type.Clob, hasNationalCharacterSet: false);
+            IBM.Data.Db2.DB2Type.Clob, hasNationalCharacterSet: false);
 
         private readonly InformixLongTypeMapping _bigserial = new InformixLongTypeMapping("bigserial",
-            IBM.Data.DB2.Core.DB2Type.BigSerial);
+            IBM.Data.Db2.DB2Type.BigSerial);
 
         private readonly InformixLongTypeMapping _bigint = new InformixLongTypeMapping("bigint",
-            IBM.Data.DB2.Core.DB2Type.BigInt);
+            IBM.Data.Db2.DB2Type.BigInt);
 
         /// <summary>
         /// Shares the "blob" store name and Blob provider type with _blob but is a separate
         /// instance, used only as the unbounded binary mapping.
         /// </summary>
         private readonly InformixByteArrayTypeMapping _unboundedBinary = new InformixByteArrayTypeMapping("blob",
-            dbType: IBM.Data.DB2.Core.DB2Type.Blob, System.Data.DbType.Binary);
+            dbType: IBM.Data.Db2.DB2Type.Blob, System.Data.DbType.Binary);
 
         /// <summary>
         /// Key binary columns map to "byte" with no size, so a key column gets the same store type
         /// as any other "byte" column.
         /// </summary>
         private readonly InformixByteArrayTypeMapping _keyBinary = new InformixByteArrayTypeMapping("byte",
-            dbType: IBM.Data.DB2.Core.DB2Type.Blob, System.Data.DbType.Binary);
+            dbType: IBM.Data.Db2.DB2Type.Blob, System.Data.DbType.Binary);
 
         private readonly InformixByteArrayTypeMapping _byte = new InformixByteArrayTypeMapping("byte",
-            dbType: IBM.Data.DB2.Core.DB2Type.Blob, System.Data.DbType.Binary);
+            dbType: IBM.Data.Db2.DB2Type.Blob, System.Data.DbType.Binary);
 
         private readonly InformixByteArrayTypeMapping _blob = new InformixByteArrayTypeMapping("blob",
-            dbType: IBM.Data.DB2.Core.DB2Type.Blob, System.Data.DbType.Binary);
+            dbType: IBM.Data.Db2.DB2Type.Blob, System.Data.DbType.Binary);
 
         private readonly InformixShortTypeMapping _smallint = new InformixShortTypeMapping("smallint",
-            IBM.Data.DB2.Core.DB2Type.SmallInt, storeType: System.Data.DbType.Int16);
+            IBM.Data.Db2.DB2Type.SmallInt, storeType: System.Data.DbType.Int16);
 
         /// <summary>
         /// Declared as the base BoolTypeMapping, so only base members are reachable through this
@@ -92,34 +92,34 @@ namespace RalmeLia.Data.Informix
         private readonly BoolTypeMapping _boolean = new InformixBoolTypeMapping();
 
         private readonly InformixIntTypeMapping _int = new InformixIntTypeMapping("integer",
-            IBM.Data.DB2.Core.DB2Type.Integer, storeType: DbType.Int32);
+            IBM.Data.Db2.DB2Type.Integer, storeType: DbType.Int32);
 
         private readonly InformixIntTypeMapping _serial = new InformixIntTypeMapping("serial",
-            IBM.Data.DB2.Core.DB2Type.Serial, storeType: DbType.Int32);
+            IBM.Data.Db2.DB2Type.Serial, storeType: DbType.Int32);
 
         private readonly InformixDateTimeTypeMapping _date = new InformixDateTimeTypeMapping("date",
-            IBM.Data.DB2.Core.DB2Type.Date, storeType: DbType.Date);
+            IBM.Data.Db2.DB2Type.Date, storeType: DbType.Date);
 
         /// <summary>
         /// Holds every datetime qualifier that reaches below the day, so those columns read and
         /// write as DateTime.
         /// </summary>
         private readonly InformixDateTimeTypeMapping _datetime = new InformixDateTimeTypeMapping("datetime year to fraction",
-            dbType: IBM.Data.DB2.Core.DB2Type.DateTime, storeType: DbType.DateTime);
+            dbType: IBM.Data.Db2.DB2Type.DateTime, storeType: DbType.DateTime);
 
         private readonly InformixTimeSpanTypeMapping _time = new InformixTimeSpanTypeMapping("time",
-            IBM.Data.DB2.Core.DB2Type.Time, storeType: DbType.Time);
+            IBM.Data.Db2.DB2Type.Time, storeType: DbType.Time);
 
         // Double precision type
         private readonly DoubleTypeMapping _double = new InformixDoubleTypeMapping("double",
-            IBM.Data.DB2.Core.DB2Type.Double, storeType: DbType.Double);
+            IBM.Data.Db2.DB2Type.Double, storeType: DbType.Double);
 
         // Real type
         private readonly FloatTypeMapping _real = new InformixFloatTypeMapping("real",
-            IBM.Data.DB2.Core.DB2Type.Real, storeType: DbType.Single);
+            IBM.Data.Db2.DB2Type.Real, storeType: DbType.Single);
 
         private readonly InformixDecimalTypeMapping _decimal = new InformixDecimalTypeMapping("decimal",
-            IBM.Data.DB2.Core.DB2Type.Decimal, storeType: DbType.Decimal);
+            IBM.Data.Db2.DB2Type.Decimal, storeType: DbType.Decimal);
 
         private readonly System.Collections.Generic.Dictionary<string, TypeMapping> _dbTypeMappings;
 
@@ -261,7 +261,7 @@ namespace RalmeLia.Data.Informix
             // size and always yields an unsized "blob".
             ByteArrayMapper = new ByteArrayTypeMapper(8000,
                 _unboundedBinary, _unboundedBinary, _keyBinary,
-                (int size) => new InformixByteArrayTypeMapping("blob", dbType: IBM.Data.DB2.Core.DB2Type.Blob, System.Data.DbType.Binary));
+                (int size) => new InformixByteArrayTypeMapping("blob", dbType: IBM.Data.Db2.DB2Type.Blob, System.Data.DbType.Binary));
 
             // Ansi strings switch to the unbounded mapping above 8000 and Unicode above 4000;
             // within those limits the size goes into the name, e.g. 200 gives "varchar(200)" or

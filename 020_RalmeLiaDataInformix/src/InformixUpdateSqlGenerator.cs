@@ -162,7 +162,7 @@ namespace RalmeLia.Data.Informix
                 .Append(SqlGenerationHelper.StatementTerminator)
                 .AppendLine().AppendLine();
 
-            return ResultSetMapping.LastInResultSet;
+            return ResultSetMapping.RowCountAndNotLastInResultSet;
         }
 
         private void AppendUpdateSelectWhereAffectedClause(StringBuilder sqlStringBuilder, IReadOnlyList<ColumnModification> operations)

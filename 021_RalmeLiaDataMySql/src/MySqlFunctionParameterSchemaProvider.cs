@@ -42,9 +42,9 @@ namespace RalmeLia.Data.MySql
             IReadOnlyList<AdoDbParameter> adoDbParameters,
             IReadOnlyList<DynamicModel> dbParameters)
         {
-            // A function schema is always marked with the Temporary return type, whatever the
+            // A function schema is always marked with the Scalar return type, whatever the
             // parameter rows say.
-            var resultType = FunctionReturnType.Temporary;
+            var resultType = FunctionReturnType.Scalar;
             return new ProcedureSchema(name, adoDbParameters, resultType);
         }
 

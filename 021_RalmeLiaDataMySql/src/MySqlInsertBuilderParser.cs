@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using RalmeLia.Data.Generator;
-using RalmeLia.Data.Parser;
-using RalmeLia.Data.Tokenizer;
 
 namespace RalmeLia.Data.MySql;
 

@@ -59,7 +59,7 @@ namespace RalmeLia.Data.MySql
                     paramName = GetParameterNameWithoutIdentifier(token);
                 }
 
-                paramType = ParameterType.ParameterPlaceholder;
+                paramType = ParameterType.Parameter;
                 result = ParamValue.New(paramName, paramValue, direction);
             }
             else

@@ -37,7 +37,7 @@ namespace RalmeLia.Data.MySql
                 .AppendLine();
 
             // The count row is the final result of the batch, so the caller reads it last.
-            return ResultSetMapping.LastInResultSet;
+            return ResultSetMapping.RowCountAndLastInResultSet;
         }
 
         /// <inheritdoc />

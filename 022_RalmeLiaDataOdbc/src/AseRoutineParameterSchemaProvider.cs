@@ -33,11 +33,9 @@ internal abstract class AseRoutineParameterSchemaProvider : RoutineParameterSche
     /// <summary>
     /// Keeps the type name from the base and changes only the CLR mapping.
     /// </summary>
-    protected override (string dataTypeName, TypeMapping mapping) GetParameterType(DynamicModel parameter, byte precision, byte scale)
+    protected override (string, TypeMapping) GetParameterType(DynamicModel parameter, byte precision, byte scale)
     {
-        var parameterType = base.GetParameterType(parameter, precision, scale);
-        var dataTypeName = parameterType.dataTypeName;
-        var mapping = parameterType.mapping;
+        var (dataTypeName, mapping) = base.GetParameterType(parameter, precision, scale);
         mapping = this.ChangeMappingType(mapping, precision, scale);
         return (dataTypeName, mapping);
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using RalmeLia.Commons;
+using System.Diagnostics.CodeAnalysis;
 
 using System.Data;
 using System.Text;

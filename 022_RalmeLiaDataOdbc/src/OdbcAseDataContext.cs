@@ -1,7 +1,5 @@
 using System.Data.Odbc;
 
-using RalmeLia.Data.Adapters;
-
 namespace RalmeLia.Data.Odbc;
 
 /// <summary>

@@ -10,8 +10,8 @@ public class OdbcAseDataContextOptions : DataContextOptions
     public OdbcAseDataContextOptions(string connectionString)
         : base(DatabaseType.Ase)
     {
-        // The base is built for Ase, then the type is switched to AseOdbc.
-        this.DatabaseType = DatabaseType.AseOdbc;
+        // The base is built for Ase, and Ase stays the type.
+        this.DatabaseType = DatabaseType.Ase;
         this.ConnectionString = connectionString;
         this.DelimitIdentifier = false;
     }

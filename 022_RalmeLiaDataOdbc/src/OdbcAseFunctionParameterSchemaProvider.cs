@@ -14,7 +14,7 @@ internal class OdbcAseFunctionParameterSchemaProvider : AseRoutineParameterSchem
     /// </summary>
     protected override ProcedureSchema CreateParameterSchema(string name, IReadOnlyList<AdoDbParameter> adoDbParameters, IReadOnlyList<DynamicModel> dbParameters)
     {
-        var returnType = FunctionReturnType.NotKnow;
+        var returnType = FunctionReturnType.None;
         return new ProcedureSchema(name, adoDbParameters, returnType);
     }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Data;
 using RalmeLia.Commons;
+using System.Diagnostics.CodeAnalysis;
 
 namespace RalmeLia.Data.Odbc
 {

@@ -54,11 +54,11 @@ namespace RalmeLia.Data.Odbc
                 
             switch (table.TableType)
             {
-                case SqlTableType.RawString:
+                case SqlTableType.Clause:
                     tokens.AddRange(this.ParseRawString(statement, table.Table));
                     break;
                 
-                case SqlTableType.Table:
+                case SqlTableType.TableName:
                 {
                     string schemaToken = null;
                     string tableToken = null;
@@ -131,7 +131,25 @@ namespace RalmeLia.Data.Odbc
                 // element that is not a table is never cast.
                 if (table.ElementName.Equals(element.ElementName, StringComparison.OrdinalIgnoreCase) && 
                     element.ElementType == SqlElementType.Table && 
-                    ((TableElement)element).TableType == SqlTableType.Table)
+                    ((TableElement)element).TableType == SqlTableType.TableName)
+                {
+                    schema = ((TableElement)element).Schema;
+                    tableName = ((TableElement)element).Table;
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Like FindTableInFrom, over the JOIN tables.
+        /// </summary>
+        private void FindTableInJoin(SqlBuildClause clause, TableElement table, ref string schema, ref string tableName)
+        {
+            foreach (SqlElement element in clause)
+            {
+                if (table.ElementName.Equals(element.ElementName, StringComparison.OrdinalIgnoreCase) &&
+                    element.ElementType == SqlElementType.Join &&
+                    ((TableElement)element).TableType == SqlTableType.TableName)
                 {
                     schema = ((TableElement)element).Schema;
                     tableName = ((TableElement)element).Table;

@@ -125,7 +125,7 @@ namespace RalmeLia.Data.Odbc
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 tokens.Add(new SqlOtherToken(_rowNumberName));
                 // A strict greater-than: with Skip 10 the first row kept is number 11.
-                tokens.Add(new SqlOperatorToken(SqlOperator.MoreThan));
+                tokens.Add(new SqlOperatorToken(SqlOperator.GreaterThan));
                 tokens.Add(new SqlNumericToken(select.Skip.ToString()));
             }
             return hasWhere;

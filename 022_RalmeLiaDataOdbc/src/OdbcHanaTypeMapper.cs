@@ -1,4 +1,5 @@
 using System;
+using RalmeLia.Commons;
 using System.Collections.Generic;
 using System.Data;
 

@@ -12,7 +12,7 @@ public class OracleDataContextOptions : DataContextOptions
 		ConnectionString = connectionString;
 		InitialLOBFetchSize = -1;
 		SuppressGetDecimalInvalidCastException = true;
-        OutJoinSyntax = OutJoinSyntax.Current;
+        OutJoinSyntax = OutJoinSyntax.PB;
         MapDateTimeAndTimeToTimeStamp = true;
     }
 

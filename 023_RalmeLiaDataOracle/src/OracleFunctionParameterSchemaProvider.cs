@@ -35,10 +35,10 @@ namespace RalmeLia.Data.Oracle
             var adoDbParameter = adoDbParameters.Any(m => m.ClrType == typeof(ICursor));
             // Otherwise a table return is recognised from the catalog: an unnamed OUT argument of
             // datatype TABLE is the function's return slot. All three tests must hold, since named
-            // OUT arguments or other return types leave the function as NonQuery.
+            // OUT arguments or other return types leave the function as Scalar.
             var returnType = adoDbParameter || dbParameters.Any(m => "table".Equals(m.GetValue<string>("parameter_datatype"), StringComparison.OrdinalIgnoreCase)
                                                                                 && "out".Equals(m.GetValue<string>("parameter_mode"), StringComparison.OrdinalIgnoreCase)
-                                                                                && string.IsNullOrWhiteSpace(m.GetValue<string>("parameter_name"))) ? FunctionReturnType.Table : FunctionReturnType.NonQuery;
+                                                                                && string.IsNullOrWhiteSpace(m.GetValue<string>("parameter_name"))) ? FunctionReturnType.Table : FunctionReturnType.Scalar;
             // The return type is carried on the schema so callers know whether to read rows or
             // just execute.
             return new ProcedureSchema(name, adoDbParameters, returnType);

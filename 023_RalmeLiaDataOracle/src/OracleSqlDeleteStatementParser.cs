@@ -21,7 +21,7 @@ namespace RalmeLia.Data.Oracle
                 {
                     tokenizer.Reset();
 
-                    statement = ParseStatement(tokenizer, throwOnUnrecognizedToken: false);
+                    statement = ParseStatement(tokenizer, false);
                 }
             }
 

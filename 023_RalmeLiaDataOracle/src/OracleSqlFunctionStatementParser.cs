@@ -26,7 +26,7 @@ namespace RalmeLia.Data.Oracle
                 {
                     tokenizer.Reset();
 
-                    statement = ParseStatement(tokenizer, throwOnUnrecognizedToken: false, returnType);
+                    statement = ParseStatement(tokenizer, false, returnType);
                 }
             }
 

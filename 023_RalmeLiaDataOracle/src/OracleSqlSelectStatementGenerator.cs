@@ -151,20 +151,20 @@ namespace RalmeLia.Data.Oracle
                 {
                     tokens.Add(SqlWhitespaceToken.Whitespace);
                     tokens.Add(new SqlOtherToken(ROWNUMBERALIAS));
-                    tokens.Add(new SqlOperatorToken(SqlOperator.GreaterThanEquals));
-                    tokens.Add(new SqlNumericToken(Math.Abs(select.Skip - select.Take).ToString()));
+                    tokens.Add(new SqlOperatorToken(SqlOperator.GreaterThanOrEquals));
+                    tokens.Add(new SqlNumericToken((select.Skip + 1).ToString()));
                     tokens.Add(SqlWhitespaceToken.Whitespace);
                     tokens.Add(new SqlKeywordToken(SqlKeywords.AND));
                     tokens.Add(SqlWhitespaceToken.Whitespace);
                     tokens.Add(new SqlOtherToken(ROWNUMBERALIAS));
-                    tokens.Add(new SqlOperatorToken(SqlOperator.LessThanEquals));
-                    tokens.Add(new SqlNumericToken(select.Skip.ToString()));
+                    tokens.Add(new SqlOperatorToken(SqlOperator.LessThanOrEquals));
+                    tokens.Add(new SqlNumericToken((select.Skip + select.Take).ToString()));
                 }
                 else if (select.Take > 0)
                 {
                     tokens.Add(SqlWhitespaceToken.Whitespace);
                     tokens.Add(new SqlOtherToken(ROWNUMBERALIAS));
-                    tokens.Add(new SqlOperatorToken(SqlOperator.LessThanEquals));
+                    tokens.Add(new SqlOperatorToken(SqlOperator.LessThanOrEquals));
                     tokens.Add(new SqlNumericToken(select.Take.ToString()));
                 }
 

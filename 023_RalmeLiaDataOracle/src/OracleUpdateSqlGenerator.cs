@@ -166,7 +166,7 @@ namespace RalmeLia.Data.Oracle
         /// </summary>
         protected override ResultSetMapping AppendSelectAffectedCountSql(StringBuilder sqlStringBuilder, string name, string schema, int sqlPosition)
         {
-            return ResultSetMapping.NoResults;
+            return ResultSetMapping.RowCountAndLastInResultSet;
         }
 
         /// <summary>

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using RalmeLia.Data.Builder;
-using RalmeLia.Data.SqlGenerator;
 
 namespace RalmeLia.Data.SqlServer
 {

@@ -32,15 +32,15 @@ namespace RalmeLia.Data.SqlServer
             // Every row repeats the object's type column, so the first row is enough to tell the
             // function kind.
             DynamicModel returnTypeTable = dbParameters.FirstOrDefault();
-            FunctionReturnType returnType = FunctionReturnType.Unknown;
+            FunctionReturnType returnType = FunctionReturnType.None;
             if (returnTypeTable != null)
             {
                 string type = returnTypeTable.GetValue<string>("type");
                 // Only "TF" (table-valued) is recognized; scalar "FN" functions and missing rows
-                // stay Unknown.
+                // stay None.
                 if ("TF".Equals(type, StringComparison.OrdinalIgnoreCase))
                 {
-                    returnType = FunctionReturnType.TableValued;
+                    returnType = FunctionReturnType.Table;
                 }
             }
             return new ProcedureSchema(name, adoDbParameters, returnType);

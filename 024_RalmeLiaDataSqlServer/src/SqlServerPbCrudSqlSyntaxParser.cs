@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RalmeLia.Data.SqlExpressionBuilder;
 using System.Data.Common;
 
 namespace RalmeLia.Data.SqlServer

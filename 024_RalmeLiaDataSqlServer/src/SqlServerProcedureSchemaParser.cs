@@ -36,10 +36,10 @@ namespace RalmeLia.Data.SqlServer
                 }
 
                 procedureInfo = new ProcedureInfo(
-                    parameters,
+                    tokenizer.GetProcedureParameters(),
                     dbParameters,
                     pSchema,
-                    SqlStatementType.Unknown,
+                    SqlStatementType.SqlRaw,
                     tokenizer.RawParameters);
 
                 return true;

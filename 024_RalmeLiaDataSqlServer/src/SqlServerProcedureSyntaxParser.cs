@@ -32,8 +32,8 @@ namespace RalmeLia.Data.SqlServer
         {
             procedureInfo = null;
             string procedureName = tokenizer.GetProcedureName();    //获取存储过程的名字
-            // The "as" form is handled only when no schema was found, and is treated as a
-            // non-query whose parameters are taken as written.
+            // The "as" form is handled only when no schema was found, and is run as raw SQL whose
+            // parameters are taken as written.
             if (schemas.Count < 1 && "as".Equals(procedureName, StringComparison.OrdinalIgnoreCase))
             {
                 IReadOnlyList<KeyValuePair<ParameterType, ParamValue>> rawArguments = tokenizer.GetProcedureParameters();   //获取原始的存储过程参数
@@ -45,7 +45,7 @@ namespace RalmeLia.Data.SqlServer
                     AdoDbParameter dbParam = new AdoDbParameter(param.Name, param.Value, param.DataType, param.Direction);
                     parameters2.Add(dbParam);
                 }
-                procedureInfo = new ProcedureInfo(rawArguments, parameters2, retSchema, SqlStatementType.NonQuery, tokenizer.RawParameters, false);
+                procedureInfo = new ProcedureInfo(rawArguments, parameters2, retSchema, SqlStatementType.SqlRaw, tokenizer.RawParameters, false);
                 return true;
             }
 

@@ -7,11 +7,11 @@ namespace RalmeLia.Data.SqlServer
         { }
 
         /// <summary>
-        /// No return type supplied, so the statement is parsed with FunctionReturnType.Unknown.
+        /// No return type supplied, so the statement is parsed with FunctionReturnType.None.
         /// </summary>
         public override SqlStatement Parse(string sqlText)
         {
-            return Parse(sqlText, FunctionReturnType.Unknown);
+            return Parse(sqlText, FunctionReturnType.None);
         }
 
         public override SqlStatement Parse(string sqlText, FunctionReturnType returnType)

@@ -53,9 +53,9 @@ internal class SqlServerSqlSelectStatementGenerator : SqlSelectStatementGenerato
             tokens.Add(new SqlCharacterToken(SqlCharacters.CloseParentheses));
 
             // With Skip as well, the query is wrapped. For example, Take 10 and Skip 20 yields
-            // SELECT TOP(10) cols FROM (SELECT cols, ROW_NUMBER() ... AS alias ... WHERE alias >
-            // 20) AS __TABLE_NAME__. The base column list is written for the outer level, and the
-            // inner level gets the numbered column.
+            // SELECT TOP(10) cols FROM (SELECT cols, ROW_NUMBER() ... AS alias ... WHERE ...) AS
+            // __TABLE_NAME__ WHERE alias > 20 ORDER BY alias. The base column list is written for
+            // the outer level, and the inner level gets the numbered column.
             if (select.Skip > -1 && base.CreateSelectColumns(tokens, select))
             {
                 tokens.Add(SqlWhitespaceToken.Whitespace);
@@ -118,48 +118,12 @@ internal class SqlServerSqlSelectStatementGenerator : SqlSelectStatementGenerato
         return false;
     }
 
-    protected override bool CreateWhere(List<SqlToken> tokens, SqlSelectStatement select)
+    protected override bool CreateHaving(List<SqlToken> tokens, SqlSelectStatement select)
     {
-        bool result;
+        bool result = base.CreateHaving(tokens, select);
 
-        // Assignment inside the test: result records whether the base wrote a WHERE, and that
-        // decides between appending AND and starting a new WHERE.
-        if (result = base.CreateWhere(tokens, select))
-        {
-            if (select.Skip > -1)
-            {
-                tokens.Add(SqlWhitespaceToken.Whitespace);
-                tokens.Add(new SqlKeywordToken(SqlKeywords.AND));
-                tokens.Add(SqlWhitespaceToken.Whitespace);
-
-                tokens.Add(new SqlOtherToken(_rowNumberName));
-                tokens.Add(new SqlOperatorToken(SqlOperator.Greater));
-                // Row numbers start at 1, so "> Skip" drops exactly Skip rows. For example, with
-                // Skip 20 the first row kept is row 21. Skip 0 keeps every row.
-                tokens.Add(new SqlNumericToken(select.Skip.ToString()));
-            }
-        }
-        else
-        {
-            // Opens a WHERE when the base wrote none, so the paging filter is still applied.
-            if (select.Skip > -1)
-            {
-                tokens.Add(SqlWhitespaceToken.Whitespace);
-                tokens.Add(new SqlKeywordToken(SqlKeywords.WHERE));
-                tokens.Add(SqlWhitespaceToken.Whitespace);
-
-                tokens.Add(new SqlOtherToken(_rowNumberName));
-                tokens.Add(new SqlOperatorToken(SqlOperator.Greater));
-                tokens.Add(new SqlNumericToken(select.Skip.ToString()));
-            }
-        }
-
-        return result;
-    }
-
-    protected override void CreateTerminator(List<SqlToken> tokens, SqlSelectStatement select)
-    {
-        // Closes the derived table opened in CreateSelectKeyword. SQL Server requires an alias for
+        // Closes the derived table opened in CreateSelectKeyword after its own WHERE, GROUP BY
+        // and HAVING, so the rows are numbered after the filter. SQL Server requires an alias for
         // a derived table, and this one is fixed.
         if (select.Skip > -1)
         {
@@ -168,7 +132,29 @@ internal class SqlServerSqlSelectStatementGenerator : SqlSelectStatementGenerato
             tokens.Add(new SqlKeywordToken(SqlKeywords.AS));
             tokens.Add(SqlWhitespaceToken.Whitespace);
             tokens.Add(new SqlOtherToken("__TABLE_NAME__"));
+
+            tokens.Add(SqlWhitespaceToken.Whitespace);
+            tokens.Add(new SqlKeywordToken(SqlKeywords.WHERE));
+            tokens.Add(SqlWhitespaceToken.Whitespace);
+            tokens.Add(new SqlOtherToken(_rowNumberName));
+            tokens.Add(new SqlOperatorToken(SqlOperator.GreaterThan));
+            // Row numbers start at 1, so "> Skip" drops exactly Skip rows. For example, with
+            // Skip 20 the first row kept is row 21. Skip 0 keeps every row.
+            tokens.Add(new SqlNumericToken(select.Skip.ToString()));
+
+            // TOP keeps the page in row-number order; a union member after it takes no ORDER BY.
+            if (select.Unions.Count == 0)
+            {
+                tokens.Add(SqlWhitespaceToken.Whitespace);
+                tokens.Add(new SqlKeywordToken(SqlKeywords.ORDER));
+                tokens.Add(SqlWhitespaceToken.Whitespace);
+                tokens.Add(new SqlKeywordToken(SqlKeywords.BY));
+                tokens.Add(SqlWhitespaceToken.Whitespace);
+                tokens.Add(new SqlOtherToken(_rowNumberName));
+            }
         }
+
+        return result;
     }
 
     #endregion

@@ -76,8 +76,9 @@ internal class SqlServerUpdateSqlGenerator : UpdateSqlGenerator
                 .Append(this.SqlGenerationHelper.StatementTerminator)
                 .AppendLine()
                 .AppendLine();
-        // The re-read SELECT is the last result set this command adds to the batch.
-        return ResultSetMapping.LastInResultSet;
+        // The count comes first and the re-read SELECT after it, as the last result set this
+        // command adds to the batch.
+        return ResultSetMapping.RowCountAndNotLastInResultSet;
     }
 
     protected override ResultSetMapping AppendSelectAffectedCountSql(StringBuilder sqlStringBuilder, string name, string schema, int sqlPosition)

@@ -127,9 +127,9 @@ namespace RalmeLia.Data
                 }
             }
 
-            // A value that was not converted must already be a TValue, or this cast throws
-            // InvalidCastException.
-            return (TValue)value;
+            // A null gives the type's default; a value that was not converted must already be a
+            // TValue, or this cast throws InvalidCastException.
+            return value is null ? default : (TValue)value;
         }
 
         private bool CanCompatible(TypeCode typeCode)

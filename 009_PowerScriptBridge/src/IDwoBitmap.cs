@@ -1,0 +1,8 @@
+namespace PowerScript.Bridge;
+
+/// <summary>
+/// Editable bitmap object; it adds nothing to the control base.
+/// </summary>
+public interface IDwoBitmap : IDwoControlBase<IDwoBitmap>
+{
+}

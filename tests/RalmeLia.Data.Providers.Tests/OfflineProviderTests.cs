@@ -1,0 +1,105 @@
+using RalmeLia.Data;
+using RalmeLia.Data.DB2;
+using RalmeLia.Data.Informix;
+using RalmeLia.Data.Oracle;
+using RalmeLia.Data.SqlServer;
+using Xunit;
+
+namespace RalmeLia.Data.Providers.Tests;
+
+/// <summary>
+/// The providers without a server here: the SQL their own generation gives and their type
+/// mappings. The contexts never open a connection.
+/// </summary>
+public class OfflineProviderTests
+{
+    private static DataContext Open(string provider) => provider switch
+    {
+        "sqlserver" => new SqlServerDataContext(new SqlServerDataContextOptions("Server=none")),
+        "oracle" => new OracleDataContext(new OracleDataContextOptions("Data Source=none")),
+        "db2" => new DB2DataContext(new DB2DataContextOptions("Server=none")),
+        _ => new InformixDataContext(new InformixDataContextOptions("Server=none")),
+    };
+
+    private static string OneLine(string sql)
+        => string.Join(" ", sql.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+
+    /// <summary>
+    /// The model's save SQL as the provider builds it for the given state; an update changes
+    /// Name after the snapshot.
+    /// </summary>
+    private static string ModelSql(DataContext context, ProvItem item, ModelState state)
+    {
+        var type = typeof(ProvItem);
+        var meta = ModelMetaManager.GetModelMeta(type);
+        var stateful = PocoStatefulModelFactory.Create(type, CompositeModelAccessorFactory.Create(type), item, state, ChangeTrackingStrategy.Snapshot);
+        if (state == ModelState.Modified)
+        {
+            item.Name = "changed";
+        }
+        var updatable = new UpdatableModel(meta, ChangeTrackingStrategy.Snapshot, meta.UpdateWhereStrategy, stateful, true);
+        var info = new ModelUpdateInfo(meta.MappedTable, meta.MappedSchema, updatable, new ParameterNameGenerator("p").GenerateNext, false);
+        var builder = new ModelCommandBuilder(context);
+        builder.BuildCommand(info);
+        return OneLine(builder.BuiltSql);
+    }
+
+    [Theory]
+    [InlineData("sqlserver", "SELECT TOP(10) [id] FROM(SELECT [id], ROW_NUMBER() OVER( ORDER BY [id] ASC) AS __P_P_H_S__ROW_NUMBER__P_P_H_E__ FROM [prov_item] WHERE ([id] = @id)) AS __TABLE_NAME__ WHERE __P_P_H_S__ROW_NUMBER__P_P_H_E__ > 20 ORDER BY __P_P_H_S__ROW_NUMBER__P_P_H_E__")]
+    [InlineData("oracle", "SELECT id FROM(SELECT id, ROW_NUMBER() OVER( ORDER BY 1) AS P_P_H_S_ROW_NUMBER_P_P_H_E FROM(SELECT id FROM prov_item WHERE (id = :id) ORDER BY id ASC) ) P_P_H_S_TABLE_ALIAS_P_P_H_E WHERE( P_P_H_S_ROW_NUMBER_P_P_H_E >= 21 AND P_P_H_S_ROW_NUMBER_P_P_H_E <= 30)")]
+    [InlineData("db2", "SELECT id FROM prov_item WHERE (id = @id) ORDER BY id ASC LIMIT 10 OFFSET 20")]
+    [InlineData("informix", "SELECT SKIP 20 FIRST 10 id FROM prov_item WHERE (id = @id) ORDER BY id ASC")]
+    public void SelectWithPagingAndParameter(string provider, string expected)
+    {
+        using var context = Open(provider);
+        var query = SqlBuilder.Select("id");
+        query.From("prov_item").Where("id", SqlBuilder.Parameter<int>("id")).OrderByAscending("id");
+        query.Page(3, 10);
+
+        Assert.Equal(expected, OneLine(query.ToSqlString(context)));
+    }
+
+    [Theory]
+    [InlineData("sqlserver", "INSERT INTO [prov_item] ([Id], [Name], [Price]) VALUES (@p0, @p1, @p2);")]
+    [InlineData("oracle", "INSERT INTO prov_item (Id, Name, Price) VALUES (:p0, :p1, :p2) ;")]
+    [InlineData("db2", "INSERT INTO prov_item (Id, Name, Price) VALUES (@p0, @p1, @p2)")]
+    [InlineData("informix", "INSERT INTO prov_item (Id, Name, Price) VALUES (@p0, @p1, @p2);")]
+    public void InsertOfAModel(string provider, string expected)
+    {
+        using var context = Open(provider);
+
+        Assert.Equal(expected, ModelSql(context, new ProvItem { Id = 4, Name = "four", Price = 4.25m }, ModelState.NewModified));
+    }
+
+    [Theory]
+    [InlineData("sqlserver", "UPDATE [prov_item] SET [Name] = @p0 WHERE [Id] = @po1; SELECT @@ROWCOUNT;")]
+    [InlineData("oracle", "UPDATE prov_item SET Name = :p0 WHERE Id = :po1; :p2:=sql%rowcount;")]
+    [InlineData("db2", "SELECT COUNT(1) FROM final table(UPDATE prov_item SET Name = @p0 WHERE Id = @po1);")]
+    [InlineData("informix", "UPDATE prov_item SET Name = @p0 WHERE Id = @po1; SELECT dbinfo('sqlca.sqlerrd2') from systables where tabid=1;")]
+    public void UpdateOfAModel(string provider, string expected)
+    {
+        using var context = Open(provider);
+
+        Assert.Equal(expected, ModelSql(context, new ProvItem { Id = 4, Name = "four", Price = 4.25m }, ModelState.Modified));
+    }
+
+    [Theory]
+    [InlineData("sqlserver", "nvarchar(20)", typeof(string), "N'a''b'")]
+    [InlineData("sqlserver", "datetime2", typeof(DateTime), "'2024-01-31 13:05:00.0000000'")]
+    [InlineData("oracle", "number(9,0)", typeof(int), "12")]
+    [InlineData("oracle", "nvarchar2(20)", typeof(string), "N'a''b'")]
+    [InlineData("db2", "decimal(10,2)", typeof(decimal), "12")]
+    [InlineData("db2", "varchar(20)", typeof(string), "'a''b'")]
+    [InlineData("informix", "datetime year to fraction", typeof(DateTime), "DATETIME(2024-01-31 13:05:00.00000) YEAR TO FRACTION(5)")]
+    [InlineData("informix", "boolean", typeof(bool), "'t'")]
+    public void TypeMappingOfAColumnType(string provider, string dbTypeName, Type clrType, string literal)
+    {
+        using var context = Open(provider);
+        var mapping = context.AdoDbSqlProvider.TypeMapper.FindMapping(dbTypeName);
+
+        Assert.Equal(clrType, mapping.ClrType);
+        object value = clrType == typeof(string) ? "a'b" : clrType == typeof(DateTime) ? new DateTime(2024, 1, 31, 13, 5, 0) :
+            clrType == typeof(bool) ? true : Convert.ChangeType(12, clrType);
+        Assert.Equal(literal, mapping.GenerateSqlLiteral(value));
+    }
+}
