@@ -200,7 +200,7 @@ internal static class DwExtensions
         return (decimal)(double)Convert.ChangeType(value.Trim([' ', 'm', 'M']), typeof(double));
     }
 
-    public static bool ToBoolean(string value)
+    public static bool ToBoolean(this string value)
     {
         value = value.Trim();
         // Only "0", "false" and "no" (case-insensitive) are false; any other text, including an

@@ -106,7 +106,7 @@ namespace DallaVo.Data
 
         /// <summary>
         /// The select of the model becomes the table's select (or procedure). Its columns
-        /// placeholder is replaced by one COLUMN (or COMPUTE) clause a mapped table column.
+        /// placeholder is replaced by one COLUMN (or COMPUTE) clause per mapped table column.
         /// </summary>
         private void BuildSelect(IDwTable table)
         {

@@ -150,7 +150,7 @@ namespace DallaVo.Data
 
             if (token.Text.StartsWith(":"))
             {
-                var name = token.Text.TrimStartPunctuation();
+                var name = Utils.TrimStartPunctuation(token.Text);
                 result = arguments.FirstOrDefault(m => name.Equals(m.Name, StringComparison.OrdinalIgnoreCase));
                 if (result == null)
                 {
@@ -191,7 +191,7 @@ namespace DallaVo.Data
 
         private ISqlBuilderParameter[] ParseSqlBuilderParameter(PbSelectArgument[] arguments)
         {
-            var generator = new ParameterNameGenerator(0);
+            var generator = new ParameterNameGenerator();
             var list = new List<ISqlBuilderParameter>();
             foreach (var argument in arguments)
             {

@@ -6,7 +6,7 @@ public static class QueryExtensions
     /// Sums the column as a typed numeric sequence and returns the result boxed; the branch picks
     /// the Sum overload from the declared return type, not the runtime value.
     /// </summary>
-    public static object? Sum(IQueryable<IDwRow> query, Func<IDwRow, object> selector, Type selectorReturnType)
+    public static object? Sum(this IQueryable<IDwRow> query, Func<IDwRow, object> selector, Type selectorReturnType)
     {
         // Any constructed generic type is treated as Nullable<T> and its first type argument is
         // taken as the underlying numeric type.
@@ -54,7 +54,7 @@ public static class QueryExtensions
     /// Mirrors Sum: the declared return type picks the Average overload. Integer columns average to
     /// double, and float columns average to float.
     /// </summary>
-    public static object? Average(IQueryable<IDwRow> query, Func<IDwRow, object> selector, Type selectorReturnType)
+    public static object? Average(this IQueryable<IDwRow> query, Func<IDwRow, object> selector, Type selectorReturnType)
     {
         var isNullable = selectorReturnType.IsConstructedGenericType;
 

@@ -140,7 +140,7 @@ namespace DallaVo.Data
         /// </summary>
         /// <param name="forQuery"></param>
         /// <returns></returns>
-        public static object Small(IDataStoreBase dataStore, [NotBeNull] ForQuery forQuery) => forQuery.SelectorReturnType.DefaultValue();
+        public static object Small(IDataStoreBase dataStore, [NotBeNull] ForQuery forQuery) => RalmeLia.Commons.Extensions.DefaultValue(forQuery.SelectorReturnType);
         /// <summary>
         /// Fallback return raw string
         /// </summary>

@@ -22,18 +22,6 @@ namespace RalmeLia.Data.PostgreSql
                 AdoDbSqlProvider.TypeMapper, ContextOptions);
         }
 
-        public PostgreSqlDataContext(NpgsqlConnection dbConnection)
-            : base(dbConnection, new PostgreSqlDataContextOptions(string.Empty))
-        {
-            AdoDbProviderFactory = new PostgreSqlAdoDbProviderFactory(this);
-            AdoDbSqlProvider = new PostgreSqlAdoDbSqlProvider(ContextOptions);
-            AdoDbSchemaProvider = new PostgreSqlAdoDbSchemaProvider(this);
-            PbFunctionSyntaxParser = new PostgreSqlFunctionSyntaxParser(this);
-            PbProcedureSyntaxParser = new PostgreSqlProcedureSyntaxParser(this);
-            PbCrudSqlSyntaxParser = new PostgreSqlPbCrudSqlSyntaxParser(AdoDbSqlProvider.SqlGenerationHelper,
-                AdoDbSqlProvider.TypeMapper, ContextOptions);
-        }
-
         internal override IAdoDbProviderFactory AdoDbProviderFactory { get; }
 
         internal override IAdoDbSchemaProvider AdoDbSchemaProvider { get; }

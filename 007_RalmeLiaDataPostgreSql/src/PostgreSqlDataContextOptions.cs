@@ -11,13 +11,4 @@ namespace RalmeLia.Data.PostgreSql
             ConnectionString = connectionString;
         }
     }
-
-    public class PostgreSqlDataContextOptions<TAdoDbContext> : PostgreSqlDataContextOptions, IDataContextOptions<TAdoDbContext>
-        where TAdoDbContext : PostgreSqlDataContext
-    {
-        public PostgreSqlDataContextOptions(string connectionString)
-            : base(connectionString)
-        {
-        }
-    }
 }

@@ -3,9 +3,8 @@ using DallaVo.Data;
 namespace PowerScript.Bridge;
 
 /// <summary>
-/// Writable XHTML template. Name is a plain string, not an expression.
+/// Writable XHTML template.
 /// </summary>
 public interface IDwXhtmlTemplate : IDwReadOnlyXhtmlTemplate, IDw<IDwXhtmlTemplate>, IDw
 {
-    new string Name { get; set; }
 }

@@ -5,8 +5,5 @@ namespace PowerServer.NetBuild.ESqlExport;
 /// </summary>
 public enum ESqlT4AccessModifier
 {
-    Public,
-    Internal,
-    Protected,
-    Private
+    Public
 }

@@ -1,4 +1,3 @@
-using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Extensions.Logging;
 using PowerServer.Tools.Sdk;
@@ -19,7 +18,7 @@ internal class DataProviderUpdater : ConfigurationUpdaterBase
         _logger = loggerFactory.CreateLogger<DataProviderUpdater>();
     }
 
-    public async Task UpdateAsync(UpdateConfigurationOptions options, CancellationToken cancellationToken)
+    public Task UpdateAsync(UpdateConfigurationOptions options, CancellationToken cancellationToken)
     {
         var dbConfig = ReadDBConfig(options.DBConfig);
         var providers = dbConfig.Environments.Values
@@ -61,13 +60,9 @@ internal class DataProviderUpdater : ConfigurationUpdaterBase
             }
         }
 
-        var settings = new XmlWriterSettings { Async = true, OmitXmlDeclaration = document.Declaration == null, Encoding = new System.Text.UTF8Encoding(false) };
-        await using (var writer = XmlWriter.Create(fileName, settings))
-        {
-            await document.SaveAsync(writer, cancellationToken);
-        }
-
+        SaveProject(document, fileName);
         _logger.LogDebug(Lang.UPDATECONFIGURATION_PROJECTFILE_UPDATED, fileName);
+        return Task.CompletedTask;
     }
 
     /// <summary>

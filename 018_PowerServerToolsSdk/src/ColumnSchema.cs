@@ -38,5 +38,5 @@ public class ColumnSchema : IColumnSchema
 
     public string ColumnDefault { get; set; }
 
-    public IReadOnlyList<IColumnSchema> ForeignKeyList { get; set; } = new List<IColumnSchema>();
+    public IReadOnlyList<IColumnSchema> ForeignKeyList { get; } = new List<IColumnSchema>();
 }

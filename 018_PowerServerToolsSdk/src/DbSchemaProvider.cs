@@ -226,6 +226,19 @@ public abstract class DbSchemaProvider : IDbSchemaProvider
         return result;
     }
 
+    /// <summary>
+    /// GetRoutines with the parameters of each routine.
+    /// </summary>
+    private async Task<List<DbObjectSchema>> GetRoutinesWithParametersAsync(string database, string routineType, CancellationToken cancellationToken)
+    {
+        var result = GetRoutines(database, routineType, cancellationToken);
+        foreach (var routine in result)
+        {
+            routine.Parameters = await GetParameterSchemasAsync(routine.Schema, routine.Name, cancellationToken);
+        }
+        return result;
+    }
+
     public virtual Task<IReadOnlyList<IProcedureSchema>> GetProceduresAsync(string database, CancellationToken cancellationToken)
     {
         return Task.FromResult<IReadOnlyList<IProcedureSchema>>(GetRoutines(database, "PROCEDURE", cancellationToken));
@@ -233,12 +246,7 @@ public abstract class DbSchemaProvider : IDbSchemaProvider
 
     public virtual async Task<IReadOnlyList<IProcedureSchema>> GetProceduresWithAllDataAsync(string database, CancellationToken cancellationToken)
     {
-        var result = GetRoutines(database, "PROCEDURE", cancellationToken);
-        foreach (var procedure in result)
-        {
-            procedure.Parameters = await GetParameterSchemasAsync(procedure.Schema, procedure.Name, cancellationToken);
-        }
-        return result;
+        return await GetRoutinesWithParametersAsync(database, "PROCEDURE", cancellationToken);
     }
 
     public virtual Task<IReadOnlyList<IFunctionSchema>> GetFunctionsAsync(string database, CancellationToken cancellationToken)
@@ -248,12 +256,7 @@ public abstract class DbSchemaProvider : IDbSchemaProvider
 
     public virtual async Task<IReadOnlyList<IFunctionSchema>> GetFunctionsWithAllDataAsync(string database, CancellationToken cancellationToken)
     {
-        var result = GetRoutines(database, "FUNCTION", cancellationToken);
-        foreach (var function in result)
-        {
-            function.Parameters = await GetParameterSchemasAsync(function.Schema, function.Name, cancellationToken);
-        }
-        return result;
+        return await GetRoutinesWithParametersAsync(database, "FUNCTION", cancellationToken);
     }
 
     /// <summary>

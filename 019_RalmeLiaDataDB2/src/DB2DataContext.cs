@@ -22,18 +22,6 @@ namespace RalmeLia.Data.DB2
                 AdoDbSqlProvider.TypeMapper, ContextOptions);
         }
 
-        public DB2DataContext(DB2Connection dbConnection)
-            : base(dbConnection, new DB2DataContextOptions(string.Empty))
-        {
-            AdoDbProviderFactory = new DB2AdoDbProviderFactory(this);
-            AdoDbSqlProvider = new DB2AdoDbSqlProvider(ContextOptions);
-            AdoDbSchemaProvider = new DB2AdoDbSchemaProvider(this);
-            PbFunctionSyntaxParser = new DB2FunctionSyntaxParser(this);
-            PbProcedureSyntaxParser = new DB2ProcedureSyntaxParser(this);
-            PbCrudSqlSyntaxParser = new DB2PbCrudSqlSyntaxParser(AdoDbSqlProvider.SqlGenerationHelper,
-                AdoDbSqlProvider.TypeMapper, ContextOptions);
-        }
-
         internal override IAdoDbProviderFactory AdoDbProviderFactory { get; }
 
         internal override IAdoDbSchemaProvider AdoDbSchemaProvider { get; }
@@ -63,15 +51,6 @@ namespace RalmeLia.Data.DB2
             : base(DatabaseType.DB2)
         {
             ConnectionString = connectionString;
-        }
-    }
-
-    public class DB2DataContextOptions<TAdoDbContext> : DB2DataContextOptions, IDataContextOptions<TAdoDbContext>
-        where TAdoDbContext : DB2DataContext
-    {
-        public DB2DataContextOptions(string connectionString)
-            : base(connectionString)
-        {
         }
     }
 

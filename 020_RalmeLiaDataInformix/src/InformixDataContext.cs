@@ -22,18 +22,6 @@ namespace RalmeLia.Data.Informix
                 AdoDbSqlProvider.TypeMapper, ContextOptions);
         }
 
-        public InformixDataContext(DB2Connection dbConnection)
-            : base(dbConnection, new InformixDataContextOptions(string.Empty))
-        {
-            AdoDbProviderFactory = new DB2AdoDbProviderFactory(this);
-            AdoDbSqlProvider = new InformixAdoDbSqlProvider(ContextOptions);
-            AdoDbSchemaProvider = new InformixAdoDbSchemaProvider(this);
-            PbFunctionSyntaxParser = new InformixFunctionSyntaxParser(this);
-            PbProcedureSyntaxParser = new InformixProcedureSyntaxParser(this);
-            PbCrudSqlSyntaxParser = new InformixPbCrudSqlSyntaxParser(AdoDbSqlProvider.SqlGenerationHelper,
-                AdoDbSqlProvider.TypeMapper, ContextOptions);
-        }
-
         internal override IAdoDbProviderFactory AdoDbProviderFactory { get; }
 
         internal override IAdoDbSchemaProvider AdoDbSchemaProvider { get; }

@@ -22,18 +22,6 @@ namespace RalmeLia.Data.MySql
                 AdoDbSqlProvider.TypeMapper, ContextOptions);
         }
 
-        public MySqlDataContext(MySqlConnection dbConnection)
-            : base(dbConnection, new MySqlDataContextOptions(string.Empty))
-        {
-            AdoDbProviderFactory = new MySqlAdoDbProviderFactory(this);
-            AdoDbSqlProvider = new MySqlAdoDbSqlProvider(ContextOptions);
-            AdoDbSchemaProvider = new MySqlAdoDbSchemaProvider(this);
-            PbFunctionSyntaxParser = new MySqlFunctionSyntaxParser(this);
-            PbProcedureSyntaxParser = new MySqlProcedureSyntaxParser(this);
-            PbCrudSqlSyntaxParser = new MySqlPbCrudSqlSyntaxParser(AdoDbSqlProvider.SqlGenerationHelper,
-                AdoDbSqlProvider.TypeMapper, ContextOptions);
-        }
-
         internal override IAdoDbProviderFactory AdoDbProviderFactory { get; }
 
         internal override IAdoDbSchemaProvider AdoDbSchemaProvider { get; }
@@ -69,12 +57,4 @@ namespace RalmeLia.Data.MySql
         }
     }
 
-    public class MySqlDataContextOptions<TAdoDbContext> : MySqlDataContextOptions, IDataContextOptions<TAdoDbContext>
-        where TAdoDbContext : MySqlDataContext
-    {
-        public MySqlDataContextOptions(string connectionString)
-            : base(connectionString)
-        {
-        }
-    }
 }

@@ -10,7 +10,7 @@ internal class OdbcAseFunctionParameterSchemaProvider : AseRoutineParameterSchem
     }
 
     /// <summary>
-    /// The catalog query gives no return type, so it is always recorded as NotKnow.
+    /// The catalog query gives no return type, so it is always recorded as None.
     /// </summary>
     protected override ProcedureSchema CreateParameterSchema(string name, IReadOnlyList<AdoDbParameter> adoDbParameters, IReadOnlyList<DynamicModel> dbParameters)
     {

@@ -24,18 +24,6 @@ namespace RalmeLia.Data.Odbc
                 AdoDbSqlProvider.TypeMapper, ContextOptions);
         }
 
-        public OdbcSqlAnywhereDataContext(OdbcConnection dbConnection)
-            : base(dbConnection, new OdbcSqlAnywhereDataContextOptions(string.Empty))
-        {
-            AdoDbProviderFactory = new OdbcAdoDbProviderFactory(this);
-            AdoDbSqlProvider = new OdbcAdoDbSqlProvider(ContextOptions);
-            AdoDbSchemaProvider = new OdbcAseAdoDbSchemaProvider(this);
-            PbFunctionSyntaxParser = new OdbcFunctionSyntaxParser(this);
-            PbProcedureSyntaxParser = new OdbcProcedureSyntaxParser(this);
-            PbCrudSqlSyntaxParser = new OdbcSqlAnywherePbCrudSqlSyntaxParser(AdoDbSqlProvider.SqlGenerationHelper,
-                AdoDbSqlProvider.TypeMapper, ContextOptions);
-        }
-
         internal override IAdoDbProviderFactory AdoDbProviderFactory { get; }
 
         internal override IAdoDbSchemaProvider AdoDbSchemaProvider { get; }
@@ -76,11 +64,6 @@ namespace RalmeLia.Data.Odbc
     {
         public OdbcDataContext(IDataContextOptions dataContextOptions)
             : base(dataContextOptions)
-        {
-        }
-
-        public OdbcDataContext(OdbcConnection dbConnection)
-            : base(dbConnection)
         {
         }
     }

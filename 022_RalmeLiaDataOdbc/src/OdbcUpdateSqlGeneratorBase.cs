@@ -11,10 +11,7 @@ namespace RalmeLia.Data.Odbc
         protected OdbcUpdateSqlGeneratorBase(OdbcSqlGenerationHelperBase sqlGenerationHelper, ITypeMapper typeMapper)
             : base(sqlGenerationHelper)
         {
-            TypeMapper = typeMapper;
         }
-
-        protected ITypeMapper TypeMapper { get; }
 
         protected override void AppendIdentityWhereCondition(StringBuilder sqlStringBuilder, ColumnModification columnModification)
         {

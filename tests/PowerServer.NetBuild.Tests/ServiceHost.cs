@@ -23,6 +23,16 @@ internal static class ServiceHost
     }
 
     /// <summary>
+    /// Runs the command line's Main with the services of 016 and 017 beside it, as the README's
+    /// commands do, and gives its exit code.
+    /// </summary>
+    public static int RunMain(params string[] args)
+    {
+        var main = System.Reflection.Assembly.Load("PowerServer.NetBuild.Cli").EntryPoint!;
+        return (int)main.Invoke(null, new object[] { args })!;
+    }
+
+    /// <summary>
     /// A fresh copy of tests/samples/netbuild: a small server solution, its database configuration
     /// (dbconfig.json) and an embedded SQL file (orders.est).
     /// </summary>

@@ -10,18 +10,14 @@ public class UpdateConfigurationTests
         JsonNode.Parse(File.ReadAllText(Path.Combine(dir, Path.Combine(path))))!;
 
     [Fact]
-    public async Task Update_sets_url_database_configuration_and_target_framework()
+    public void Update_sets_url_database_configuration_and_target_framework()
     {
         var dir = ServiceHost.CopySample();
-        var options = new UpdateConfigurationOptions
-        {
-            SolutionDirectory = dir, ApplicationName = "app",
-            IsUpdateAPIUrl = true, APIUrl = "http://example.com:5099/api",
-            IsUpdateDBConfig = true, DBConfig = File.ReadAllText(Path.Combine(dir, "dbconfig.json")),
-            IsUpdateTargetFramework = true, TargetFramework = "net10.0",
-        };
 
-        Assert.True(await ServiceHost.Get<IUpdateConfigurationService>().UpdateConfigAsync(options, CancellationToken.None));
+        Assert.Equal(0, ServiceHost.RunMain("UpdateProjectConfig", "--SolutionDirectory", dir, "--ApplicationName", "app",
+            "--IsUpdateAPIUrl", "true", "--APIUrl", "http://example.com:5099/api",
+            "--IsUpdateDBConfig", "true", "--DBConfig", File.ReadAllText(Path.Combine(dir, "dbconfig.json")),
+            "--IsUpdateTargetFramework", "true", "--TargetFramework", "net10.0"));
 
         var profile = ReadJson(dir, "ServerAPIs", "Properties", "launchSettings.json")["profiles"]!["ServerAPIs"]!;
         Assert.Equal("http://0.0.0.0:5099/", (string?)profile["applicationUrl"]);
@@ -62,14 +58,9 @@ public class UpdateConfigurationTests
     }
 
     [Fact]
-    public async Task Update_of_a_missing_solution_folder_fails()
+    public void Update_of_a_missing_solution_folder_fails()
     {
-        var options = new UpdateConfigurationOptions
-        {
-            SolutionDirectory = Path.Combine(ServiceHost.CopySample(), "missing"),
-            IsUpdateAPIUrl = true, APIUrl = "http://localhost:5000/",
-        };
-
-        Assert.False(await ServiceHost.Get<IUpdateConfigurationService>().UpdateConfigAsync(options, CancellationToken.None));
+        Assert.Equal(-1, ServiceHost.RunMain("UpdateProjectConfig", "--SolutionDirectory", Path.Combine(ServiceHost.CopySample(), "missing"),
+            "--IsUpdateAPIUrl", "true", "--APIUrl", "http://localhost:5000/"));
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using RalmeLia.Data;
 
 namespace RalmeLia.Commons
@@ -15,6 +16,14 @@ namespace RalmeLia.Commons
         public static object ChangeType(object value, Type type)
         {
             return ValueConvert.Convert(value, type);
+        }
+
+        /// <summary>
+        /// Drops the leading punctuation of a parameter reference, e.g. ":name" gives "name".
+        /// </summary>
+        public static string TrimStartPunctuation(this string value)
+        {
+            return value == null ? null : new string(value.SkipWhile(char.IsPunctuation).ToArray());
         }
     }
 }

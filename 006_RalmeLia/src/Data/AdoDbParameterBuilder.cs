@@ -25,6 +25,16 @@ namespace RalmeLia.Data
         /// </summary>
         public static DbParameter AddDbParameter(DbCommand command, IAdoDbParameter adoDbParameter)
         {
+            var parameter = CreateDbParameter(command, adoDbParameter);
+            command.Parameters.Add(parameter);
+            return parameter;
+        }
+
+        /// <summary>
+        /// The command's parameter with name, direction and value (null as DBNull) set.
+        /// </summary>
+        internal static DbParameter CreateDbParameter(DbCommand command, IAdoDbParameter adoDbParameter)
+        {
             var parameter = command.CreateParameter();
             parameter.Direction = adoDbParameter.Direction;
             parameter.ParameterName = adoDbParameter.ParameterName;
@@ -34,7 +44,6 @@ namespace RalmeLia.Data
                 parameter.IsNullable = true;
             }
 
-            command.Parameters.Add(parameter);
             return parameter;
         }
     }

@@ -87,26 +87,8 @@ namespace RalmeLia.Data
             CancellationToken cancellationToken)
         {
             var adoParameters = ParamValue.CreateProcedureParameters(procedureName, _context, parameters, true);
-            await _context.CurrentConnection.OpenAsync(cancellationToken);
-            try
-            {
-                var visitor = await _provider.ExecuteSqlProcedureAsync(procedureName, adoParameters, cancellationToken);
-                IList<IList<TModel>> value;
-                try
-                {
-                    value = await ReadAllAsync<TModel>(visitor, cancellationToken);
-                }
-                finally
-                {
-                    await visitor.DisposeAsync();
-                }
-
-                return new ProcedureExecuteResult<IList<IList<TModel>>>(value, SetOutputValues(visitor.GetOutputParameters(), parameters));
-            }
-            finally
-            {
-                await _context.CurrentConnection.CloseAsync();
-            }
+            return await SelectWithOutputsAsync<TModel>(() => _provider.ExecuteSqlProcedureAsync(procedureName, adoParameters, cancellationToken),
+                parameters, cancellationToken);
         }
 
         public IList<IList<TModel>> SelectFunction<TModel>(string functionName, object[] parameters)
@@ -128,10 +110,20 @@ namespace RalmeLia.Data
             CancellationToken cancellationToken)
         {
             var (sqlText, adoParameters) = BuildFunction(functionName, parameters, true);
+            return await SelectWithOutputsAsync<TModel>(() => _provider.ExecuteSqlQueryAsync(sqlText, adoParameters, cancellationToken),
+                parameters, cancellationToken);
+        }
+
+        /// <summary>
+        /// Reads every result set, then hands back the arguments that received output values.
+        /// </summary>
+        private async Task<ProcedureExecuteResult<IList<IList<TModel>>>> SelectWithOutputsAsync<TModel>(Func<Task<IAdoDbDataVisitor>> execute,
+            object[] parameters, CancellationToken cancellationToken)
+        {
             await _context.CurrentConnection.OpenAsync(cancellationToken);
             try
             {
-                var visitor = await _provider.ExecuteSqlQueryAsync(sqlText, adoParameters, cancellationToken);
+                var visitor = await execute();
                 IList<IList<TModel>> value;
                 try
                 {

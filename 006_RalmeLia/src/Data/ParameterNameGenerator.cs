@@ -9,14 +9,15 @@ internal class ParameterNameGenerator
     private readonly string _prefix;
     private int _next;
 
-    public ParameterNameGenerator(int start) : this("p", start)
+    public ParameterNameGenerator(int start = 0)
     {
+        _prefix = "p";
+        _next = start;
     }
 
-    public ParameterNameGenerator(string prefix, int start = 0)
+    public ParameterNameGenerator(string prefix)
     {
         _prefix = prefix;
-        _next = start;
     }
 
     /// <summary>

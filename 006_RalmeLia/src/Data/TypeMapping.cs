@@ -54,16 +54,7 @@ namespace RalmeLia.Data
         /// </summary>
         public virtual DbParameter CreateParameter(DbCommand command, IAdoDbParameter adoDbParameter)
         {
-            var parameter = command.CreateParameter();
-            parameter.Direction = adoDbParameter.Direction;
-            parameter.ParameterName = adoDbParameter.ParameterName;
-            parameter.Value = adoDbParameter.Value ?? DBNull.Value;
-
-            if (adoDbParameter.Nullable)
-            {
-                parameter.IsNullable = true;
-            }
-
+            var parameter = AdoDbParameterBuilder.CreateDbParameter(command, adoDbParameter);
             ConfigureParameter(parameter, adoDbParameter);
 
             return parameter;

@@ -5,8 +5,8 @@ using System.Reflection;
 namespace RalmeLia.Expressions
 {
     /// <summary>
-    /// One overload of a method: its body in the parser's form and its parameters. An index of -1
-    /// means there is no params parameter or no optional parameter. An open generic method is
+    /// One overload of a method: its body in the parser's form and its parameters. A
+    /// VariableParamIndex of -1 means there is no params parameter. An open generic method is
     /// known by name only, with no parameters and no body.
     /// </summary>
     public class MethodDataInfo<TData, TParam>
@@ -16,7 +16,6 @@ namespace RalmeLia.Expressions
             Name = method.Name;
             Parameters = new List<MethodParamInfo<TParam>>();
             VariableParamIndex = -1;
-            OptionalParamIndex = -1;
         }
 
         public MethodDataInfo(string name, TData body, List<MethodParamInfo<TParam>> parameters, int variableParamIndex = -1, int optionalParamIndex = -1)
@@ -25,7 +24,6 @@ namespace RalmeLia.Expressions
             Body = body;
             Parameters = parameters;
             VariableParamIndex = variableParamIndex;
-            OptionalParamIndex = optionalParamIndex;
         }
 
         public string Name { get; }
@@ -35,7 +33,5 @@ namespace RalmeLia.Expressions
         public IReadOnlyList<MethodParamInfo<TParam>> Parameters { get; }
 
         public int VariableParamIndex { get; }
-
-        public int OptionalParamIndex { get; }
     }
 }

@@ -24,8 +24,6 @@ namespace RalmeLia.Expressions
 
         public override MetadataType Type => MetadataType.Method;
 
-        public string Name => (string)Key;
-
         public IReadOnlyList<MethodDataInfo<TData, TParam>> OverLoads => _overLoads;
 
         public virtual void AddMethod(MethodDataInfo<TData, TParam> method)

@@ -13,8 +13,6 @@ namespace RalmeLia.Expressions
             Name = name;
             Value = value;
             Type = type;
-            IsNotNull = isNotNull;
-            IsOptional = isOptional;
             Default = defaultValue;
         }
 
@@ -23,10 +21,6 @@ namespace RalmeLia.Expressions
         public TParam Value { get; }
 
         public Type Type { get; }
-
-        public bool IsNotNull { get; }
-
-        public bool IsOptional { get; }
 
         public object Default { get; }
     }

@@ -1,7 +1,5 @@
-// Parser of DataWindow expressions, the grammar of the committed DataWindowParser.cs: generated
-// with the command below it gives the same rules, labels, token uses and serialized ATN.
-// DataWindowParser.cs itself is kept as committed (its visitors too); the grammar is here to
-// document it and to regenerate it.
+// Parser of DataWindow expressions, the grammar of DataWindowParser.cs: generated with the
+// command below it gives the same rules, labels, token uses and serialized ATN.
 // Generated with: antlr4 -Dlanguage=CSharp -visitor -no-listener -package DataWindow.Grammar.Antlr DataWindowParser.g4
 parser grammar DataWindowParser;
 

@@ -5,7 +5,7 @@ namespace RalmeLia.Commons
     /// <summary>
     /// Type tests used by the model metadata and the expression engine.
     /// </summary>
-    public static class TypeExtensions
+    public static class Extensions
     {
         /// <summary>
         /// True for Nullable&lt;T&gt; only; reference types are not counted.
