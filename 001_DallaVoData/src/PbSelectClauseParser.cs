@@ -171,15 +171,22 @@ namespace DallaVo.Data {
 		public PbSelectWhereClauseParser(DataContext context) : base(context) { }
 
 		/// <summary>
+		/// The keyword that opens the clause, and the clause it is read into.
+		/// </summary>
+		protected virtual PbSelectKeywords ClauseKeyword => PbSelectKeywords.WHERE;
+
+		protected virtual PbSelectWhereClause CreateClause() => new PbSelectWhereClause();
+
+		/// <summary>
 		/// Parse data for this clause
 		/// </summary>
 		/// <param name="tokenizer"></param>
 		/// <returns></returns>
 		/// <exception cref="InvalidCastException"></exception>
 		public override PbSelectClause Parse(IEnumerator<SqlToken> tokenizer) {
-			var clause    = new PbSelectWhereClause();
+			var clause    = CreateClause();
 			var pbKeyword = tokenizer.Current as PbSelectKeyword;
-			if(pbKeyword == null || pbKeyword.Keyword != PbSelectKeywords.WHERE) {
+			if(pbKeyword == null || pbKeyword.Keyword != ClauseKeyword) {
 				throw new InvalidCastException(tokenizer.Current.Text);
 			}
 

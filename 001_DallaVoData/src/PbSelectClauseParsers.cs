@@ -193,51 +193,12 @@ namespace DallaVo.Data {
 	/// <summary>
 	/// PBSELECT Clause - HAVING, read like WHERE.
 	/// </summary>
-	internal class PbSelectHavingClauseParser : PbSelectClauseParser {
+	internal class PbSelectHavingClauseParser : PbSelectWhereClauseParser {
 		public PbSelectHavingClauseParser(DataContext context) : base(context) { }
 
-		public override PbSelectClause Parse(IEnumerator<SqlToken> tokenizer) {
-			var pbKeyword = tokenizer.Current as PbSelectKeyword;
-			if(pbKeyword == null || pbKeyword.Keyword != PbSelectKeywords.HAVING) {
-				throw new InvalidCastException(tokenizer.Current.Text);
-			}
+		protected override PbSelectKeywords ClauseKeyword => PbSelectKeywords.HAVING;
 
-			var clause   = new PbSelectHavingClause();
-			var skipMove = false;
-			while(skipMove || tokenizer.MoveNext()) {
-				skipMove = false;
-				if(tokenizer.Current is PbSelectKeyword checkKw) {
-					switch(checkKw.Keyword) {
-						case PbSelectKeywords.EXP1:
-							clause.Exp1 = GetWhereExp1Identifier(ParseAfterEqual(tokenizer).Text);
-							break;
-						case PbSelectKeywords.EXP2:
-							clause.Exp2 = GetWhereExp2Identifier(ParseAfterEqual(tokenizer).Text);
-							break;
-						case PbSelectKeywords.OP:
-							clause.Op = ParseAfterEqual(tokenizer).Text;
-							break;
-						case PbSelectKeywords.NEST:
-							skipMove = true;
-							clause.Nest = (PbSelectUnionStatement)new PbSelectNestClauseParser(_context).Parse(tokenizer);
-							break;
-						case PbSelectKeywords.LOGIC: {
-							var text = ParseAfterEqual(tokenizer).Text;
-							clause.Logic = text.Equals("and", StringComparison.OrdinalIgnoreCase) ? PbSelectWhereLogic.And
-								: text.Equals("or", StringComparison.OrdinalIgnoreCase) ? PbSelectWhereLogic.Or : PbSelectWhereLogic.Nothing;
-							break;
-						}
-					}
-					continue;
-				}
-
-				if(IsCloseParentheses(tokenizer.Current)) {
-					break;
-				}
-			}
-
-			return clause;
-		}
+		protected override PbSelectWhereClause CreateClause() => new PbSelectHavingClause();
 	}
 
 	/// <summary>
