@@ -72,4 +72,14 @@ internal sealed partial class ApplicationStopHandler
             logger.LogTrace(StringResolver.Resolve(-1034318458), monitorName);
         }
     }
+
+    public void ChangeInterval(TimeSpan value)
+    {
+        interval = value;
+        timer.Change(value, value);
+    }
+
+    private bool IsExecuting() => executing;
+
+    private void SetExecuting(bool value) => executing = value;
 }

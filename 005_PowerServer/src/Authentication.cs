@@ -5,7 +5,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-[PowerServer.Shared.Injection(typeof(ILicenseInfoProvider))]
+[Injection(typeof(ILicenseInfoProvider))]
 internal sealed partial class LicenseValidator : ILicenseInfoProvider
 {
     private readonly ISettingsWriter _pblicense;

@@ -21,7 +21,7 @@ internal sealed partial class BlobSelectHandler : ProcedureHandler<SimpleParamet
     /// The result is set to success before validation. If validation fails the exception
     /// propagates, and request.Result still holds that success object.
     /// </summary>
-    public override async Task ExecuteAsync(HandlerContext<SimpleParameterizedCommand, ResponseMessage> request, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<SimpleParameterizedCommand, ResponseMessage> request, CancellationToken cancellationToken)
     {
         request.Result = new ResponseMessage { IsSuccess = true };
 

@@ -40,7 +40,7 @@ internal sealed partial class BootstrapService : IResultProvider
     /// against the manifest text. Every failure path returns Succeeded = false with a notice;
     /// nothing is thrown out of the try block.
     /// </summary>
-    public async Task<SessionHolder> InitApplicationServer()
+    public async Task<SessionHolder> GetResultsAsync(CancellationToken cancellationToken)
     {
         var assembly = GetType().Assembly;
 

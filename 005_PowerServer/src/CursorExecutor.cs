@@ -17,7 +17,7 @@ internal sealed class CursorExecutor : DynamicDataHandler<DynamicCommand, Statem
 	{
 	}
 
-	public override async Task HandleAsync(HandlerContext<DynamicCommand, StatementResponse> context, CancellationToken cancellationToken)
+	protected override async Task ExecuteQueryInternal(HandlerContext<DynamicCommand, StatementResponse> context, CancellationToken cancellationToken)
 	{
 		context.Result = new StatementResponse { IsSuccess = true };
 
@@ -37,7 +37,7 @@ internal sealed class CursorExecutor : DynamicDataHandler<DynamicCommand, Statem
 				// A cursor has no property metadata and no output parameters, so it gets an empty
 				// metadata list and null.
 				var dataSource = context.Result.AddResultSet(DynamicDeclareType.Cursor, models, new List<IReadOnlyList<IPropertyMeta>>(), null, 0, context.GetTarget().GetDataFormat());
-				RegisterResult(context.GetTarget(), dataSource, models, context.GetTarget().GetStartRow(), context.GetTarget().GetMaxRows());
+				AttachPageState(context.GetTarget(), dataSource, models, context.GetTarget().GetStartRow(), context.GetTarget().GetMaxRows());
 				break;
 			}
 
@@ -54,7 +54,7 @@ internal sealed class CursorExecutor : DynamicDataHandler<DynamicCommand, Statem
 				foreach (var models in resultSets)
 				{
 					var dataSource = context.Result.AddResultSet(DynamicDeclareType.Procedure, models, procedureResult.Properties, outputParameters, 0, context.GetTarget().GetDataFormat());
-					RegisterResult(context.GetTarget(), dataSource, models, context.GetTarget().GetStartRow(), context.GetTarget().GetMaxRows());
+					AttachPageState(context.GetTarget(), dataSource, models, context.GetTarget().GetStartRow(), context.GetTarget().GetMaxRows());
 					// Each set is cleared after it is added and registered, so the registered
 					// result must not rely on this list's rows afterwards.
 					models.Clear();

@@ -14,4 +14,9 @@ internal static class DataFormatHandlers
           { DataFormat.Json, new JsonOptionsProvider() }
         };
     }
+
+    /// <summary>
+    /// A format with no handler gives null.
+    /// </summary>
+    public static DataFormatHandler Get(DataFormat format) => handlers.TryGetValue(format, out var handler) ? handler : null;
 }

@@ -5,10 +5,23 @@ using PowerServer.Core;
 /// </summary>
 internal sealed class DataPayloadRecord : SqlCommandBase
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.DataStore_Retrieve;
+
     private object _data;
     private DwDataFormat _dataFormat;
 
     public DataPayloadRecord(string commandText, string name, string tag) : base(commandText, name, tag)
     {
     }
+
+    public void SetData(object data) => _data = data;
+
+    public object GetData() => _data;
+
+    public string GetProcedureName() => GetDataObject();
+
+    /// <summary>
+    /// A reselect sends back its one row.
+    /// </summary>
+    public int GetRowLimit() => 1;
 }

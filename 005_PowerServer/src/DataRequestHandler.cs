@@ -27,7 +27,7 @@ internal sealed class DataRequestHandler
     {
         // The data context must exist before anything else, because it is stored on the request
         // context and handed to the DatabaseTransaction.
-        var dataContext = await _dataContextFactory.CreateDataContextAsync((ConnectionRequest)request.GetConnection(), cancellationToken);
+        var dataContext = await _dataContextFactory.CreateAsync((ConnectionRequest)request.GetConnection(), cancellationToken);
         requestContext.SetDataContext(dataContext);
 
         // Logged only after the context is attached, so a failed context creation produces no

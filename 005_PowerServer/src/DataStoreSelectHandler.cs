@@ -17,7 +17,7 @@ internal sealed class DataStoreSelectHandler : ProcedureHandler<DataPayloadRecor
     {
         this.dataStoreFactory = serviceProvider.GetRequiredService<IDataStoreFactory>();
     }
-    protected override async Task ExecuteAsync(HandlerContext<DataPayloadRecord, DataQueryState> context, CancellationToken token)
+    protected override async Task ExecuteQueryInternal(HandlerContext<DataPayloadRecord, DataQueryState> context, CancellationToken token)
     {
         var result = new DataQueryState() { IsSuccess = true };
         result.SetDataFormat(context.GetTarget().GetDataFormat());
@@ -42,7 +42,7 @@ internal sealed class DataStoreSelectHandler : ProcedureHandler<DataPayloadRecor
         context.Result.SetRowId(dataStore.GetRowIdFromRow(0, DwBuffer.Primary));
         var columns = DataStoreHelpers.GetColumns(dataStore);
         context.Result.SetColumnCount(columns.Count());
-        var formatHandler = DataFormatHandlers.GetHandler(context.GetTarget().GetDataFormat());
+        var formatHandler = DataFormatHandlers.Get(context.GetTarget().GetDataFormat());
         context.Result.SetColumnsData(formatHandler.FormatColumns(columns));
         // Rows are exported in the requested format, capped by the request's row limit.
         context.Result.SetResponseData(DataStoreHelpers.ExportRows(dataStore, context.Result.GetDataFormat(), context.GetTarget().GetRowLimit()));

@@ -7,6 +7,8 @@ using PowerServer.Core;
 /// <inheritdoc cref="IDataWindowReselectRowResult"/>
 internal sealed partial class DataWindowReselectResult : BaseResult, IDataWindowReselectRowResult
 {
+	protected override ResultEnvelope CreatePayload() => new ReportPayload(this);
+
 	/// <summary>
 	/// These defaults stay in place when the response is not a DataQueryState or the query failed;
 	/// note that Data then holds "-1".

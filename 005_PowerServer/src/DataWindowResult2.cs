@@ -7,6 +7,8 @@ using RalmeLia.Data;
 /// </summary>
 internal sealed class DataWindowResult2 : BaseResult, IDataWindowUpdateResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new ResultModelNameWrapper(this);
+
     private readonly object? m_ResultSet;
 
     private readonly DataFormat m_DataFormat;

@@ -24,7 +24,7 @@ internal sealed partial class DataWindowUpdater : ProcedureHandler<WindowUpdateR
     /// Both paths replace Result, so the status reported afterwards always reflects the path just
     /// run.
     /// </summary>
-    protected override async Task ExecuteModelAsync(HandlerContext<WindowUpdateRequest, DataFormatResponse> json, CancellationToken cancellationToken = default)
+    protected override async Task ExecuteQueryInternal(HandlerContext<WindowUpdateRequest, DataFormatResponse> json, CancellationToken cancellationToken = default)
     {
         if (json.GetTarget().IsScriptExecution)
             await ExecuteOrImportAsync(json, cancellationToken);

@@ -14,6 +14,6 @@ internal sealed class DatabaseFactoryRegistry
         IEnumerable<RegistryItem<DatabaseTypeAttribute, DatabaseProvider>> items = registry.Select<DatabaseTypeAttribute, DatabaseProvider>(null);
         // ToDictionary throws if two providers claim the same DatabaseType; each lookup creates a
         // new provider instance.
-        factories = items.ToDictionary(item => item.Metadata.DatabaseType, item => (Func<DatabaseProvider>)(() => item.CreateInstance()));
+        factories = items.ToDictionary(item => item.Attribute.DatabaseType, item => (Func<DatabaseProvider>)(() => item.GetService()));
     }
 }

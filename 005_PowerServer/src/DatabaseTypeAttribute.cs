@@ -20,5 +20,7 @@ internal sealed class DatabaseTypeAttribute : RegistryAttribute
         _databaseType = databaseType;
     }
 
+    public DatabaseType DatabaseType => _databaseType;
+
     #endregion
 }

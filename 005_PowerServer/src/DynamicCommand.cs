@@ -2,6 +2,8 @@ using PowerServer.Core;
 
 internal sealed class DynamicCommand : ConnectedRequestBase
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.ECursor;
+
     #region [ Fields ]
 
     private DynamicDeclareType _declareType;
@@ -26,4 +28,21 @@ internal sealed class DynamicCommand : ConnectedRequestBase
     }
 
     #endregion
+
+    public DynamicDeclareType GetCommandType() => _declareType;
+
+    /// <summary>
+    /// Built from the model name, SQL id and SQL text, which the base holds as its three names.
+    /// </summary>
+    public string GetSqlId() => GetNamespace();
+
+    public string GetDynamicSql() => GetModuleOrModelName();
+
+    public new string GetModuleOrModelName() => GetAppName();
+
+    public object[] GetSqlParameters() => _parameters;
+
+    public int GetStartRow() => _timeout;
+
+    public int GetMaxRows() => _maxRows;
 }

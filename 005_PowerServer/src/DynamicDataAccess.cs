@@ -15,7 +15,7 @@ internal sealed partial class DynamicDataAccess : ProcedureHandler<SqlPreviewCom
     {
     }
 
-    protected override async Task ProcessInstance(HandlerContext<SqlPreviewCommand, IntegerListHolder> context, CancellationToken ctk)
+    protected override async Task ExecuteQueryInternal(HandlerContext<SqlPreviewCommand, IntegerListHolder> context, CancellationToken ctk)
     {
         context.Result = new IntegerListHolder { IsSuccess = true };
         var counts = new List<int>();

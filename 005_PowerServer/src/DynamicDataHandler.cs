@@ -39,7 +39,7 @@ internal abstract class DynamicDataHandler<TDynamicRequest, TDbRequestResult> : 
         string content = string.Empty;
         if (request.GetDataFormat() == DataFormat.Json)
         {
-            var jsonSerializer = DataFormatHandlers.GetHandler(request.GetDataFormat());
+            var jsonSerializer = DataFormatHandlers.Get(request.GetDataFormat());
             if (isFirstPage)
             {
                 content = jsonSerializer.Serialize(metaData);

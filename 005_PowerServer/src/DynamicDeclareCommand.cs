@@ -2,6 +2,8 @@ using PowerServer.Core;
 
 internal sealed class DynamicDeclareCommand : ConnectedRequestBase
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.DynamicSqlFormat3;
+
     private DynamicDeclareType declareType;
     private int firstValue;
     private int secondValue;
@@ -13,4 +15,23 @@ internal sealed class DynamicDeclareCommand : ConnectedRequestBase
     public DynamicDeclareCommand(string value1, string value2, string value3) : base(value1, value2, value3)
     {
     }
+
+    public DynamicDeclareType GetDeclareType() => declareType;
+
+    /// <summary>
+    /// Built from the model name, SQL id and statement, which the base holds as its three names.
+    /// </summary>
+    public string GetDbmsType() => GetAppName();
+
+    public string GetConnectionCaption() => GetNamespace();
+
+    public string GetStatement() => GetModuleOrModelName();
+
+    public object[] GetBindVariables() => arguments;
+
+    public RalmeLia.Data.DataFormat GetFetchSize() => GetDataFormat();
+
+    public int GetSqlInfo() => firstValue;
+
+    public int GetResultOption() => secondValue;
 }

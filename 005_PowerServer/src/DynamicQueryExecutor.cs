@@ -16,7 +16,7 @@ internal sealed partial class DynamicQueryExecutor : DynamicDataHandler<DynamicQ
 	{
 	}
 
-	public override async Task HandleAsync(HandlerContext<DynamicQueryBase, DynamicSqlResponse> context, CancellationToken cancellationToken)
+	protected override async Task ExecuteQueryInternal(HandlerContext<DynamicQueryBase, DynamicSqlResponse> context, CancellationToken cancellationToken)
 	{
 		// Starts as success; the branches below fill in data and errors.
 		context.Result = new DynamicSqlResponse { IsSuccess = true };
@@ -59,7 +59,7 @@ internal sealed partial class DynamicQueryExecutor : DynamicDataHandler<DynamicQ
 
 		// Rows are wrapped with offset 0 and registered with start row and max rows of 0.
 		var result = new DynamicModelResult((IReadOnlyList<DynamicModel>)openDynamicResults, 0, context.GetTarget().GetDataFormat());
-		RegisterResult(context.GetTarget(), result, openDynamicResults, 0, 0);
+		AttachPageState(context.GetTarget(), result, openDynamicResults, 0, 0);
 		SetResultData(context.Result, result);
 
 		// With no rows, the has-result flag and count are left unset.

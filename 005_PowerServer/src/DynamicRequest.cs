@@ -3,7 +3,13 @@
 /// </summary>
 internal sealed class DynamicRequest : ParameterizedCommand2
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.ESql_Select;
+
     public DynamicRequest(string appName, string version, string requestId) : base(appName, version, requestId)
     {
     }
+
+    public string GetDatabaseName() => GetModuleOrModelName();
+
+    public string GetStatementName() => GetSqlId();
 }

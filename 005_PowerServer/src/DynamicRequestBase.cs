@@ -28,4 +28,28 @@ internal abstract partial class DynamicRequestBase
         this.requestId = requestId;
         SetDataFormat(DataFormat.Json);
     }
+
+    public TransactionId TransactionId
+    {
+        get => transactionId;
+        set => transactionId = value;
+    }
+
+    public DataFormat GetDataFormat() => dataFormat;
+
+    public void SetDataFormat(DataFormat format) => dataFormat = format;
+
+    public string GetAppName() => appName;
+
+    /// <summary>
+    /// The requests are built from the application, namespace and model name; the fields named
+    /// version and requestId hold the last two.
+    /// </summary>
+    public string GetNamespace() => version;
+
+    public string GetModuleOrModelName() => requestId;
+
+    public string GetTypeName() => GetType().Name;
+
+    public string GetMethodName() => requestId;
 }

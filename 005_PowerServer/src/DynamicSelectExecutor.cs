@@ -15,7 +15,7 @@ internal sealed class DynamicSelectExecutor : DynamicDataHandler<DynamicRequest,
     {
 
     }
-    protected override async Task ExecuteAsync(HandlerContext<DynamicRequest, DynamicModelResult> context,
+    protected override async Task ExecuteQueryInternal(HandlerContext<DynamicRequest, DynamicModelResult> context,
         CancellationToken token)
     {
         // The procedure name is resolved once and the same value is used for the tag and the
@@ -28,7 +28,7 @@ internal sealed class DynamicSelectExecutor : DynamicDataHandler<DynamicRequest,
         // Success is set here because reaching this point means the select did not throw.
         var result = new DynamicModelResult((IReadOnlyList<DynamicModel>)models, 0, context.GetTarget().GetDataFormat())
         { IsSuccess = true };
-        PopulateResult(context.GetTarget(), result, models, 0, 0);
+        AttachPageState(context.GetTarget(), result, models, 0, 0);
         context.Result = result;
         // Column and row counts are read only after the result is populated.
         context.ReportError(result.GetColumnCount(), result.GetRowCount());

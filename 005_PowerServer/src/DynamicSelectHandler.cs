@@ -12,7 +12,7 @@ internal sealed class DynamicSelectHandler : DynamicDataHandler<DynamicDeclareCo
     /// <summary>
     /// Handles a dynamic declare for either a cursor or a procedure; any other declare type throws.
     /// </summary>
-    protected override async Task SpCallActionAsync(HandlerContext<DynamicDeclareCommand, RequestState> context, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<DynamicDeclareCommand, RequestState> context, CancellationToken cancellationToken)
     {
         context.Result = new RequestState { IsSuccess = true };
 
@@ -26,7 +26,7 @@ internal sealed class DynamicSelectHandler : DynamicDataHandler<DynamicDeclareCo
             // A cursor has a single result set, so it gets empty property metadata and no output
             // parameters.
             var dataSource = context.Result.CreateDataSource(DynamicDeclareType.Cursor, rows, new List<IReadOnlyList<IPropertyMeta>>(), null, 0, context.GetTarget().GetFetchSize());
-            ResultFilter(context.GetTarget(), dataSource, rows, context.GetTarget().GetSqlInfo(), context.GetTarget().GetResultOption());
+            AttachPageState(context.GetTarget(), dataSource, rows, context.GetTarget().GetSqlInfo(), context.GetTarget().GetResultOption());
         }
         else if (context.GetTarget().GetDeclareType() == DynamicDeclareType.Procedure)
         {
@@ -36,7 +36,7 @@ internal sealed class DynamicSelectHandler : DynamicDataHandler<DynamicDeclareCo
                 // Each procedure result set gets its own data source, with the bind variables
                 // passed along for output values.
                 var dataSource = context.Result.CreateDataSource(DynamicDeclareType.Procedure, item, rawResult.Properties, context.GetTarget().GetBindVariables(), 0, context.GetTarget().GetFetchSize());
-                ResultFilter(context.GetTarget(), dataSource, item, context.GetTarget().GetSqlInfo(), context.GetTarget().GetResultOption());
+                AttachPageState(context.GetTarget(), dataSource, item, context.GetTarget().GetSqlInfo(), context.GetTarget().GetResultOption());
                 item.Clear();
             }
         }

@@ -4,6 +4,8 @@ using System.Text.Json.Serialization;
 
 internal class DynamicSqlFormatResult : DynamicSqlResultBase, IDynamicSqlFormat1Result
 {
+    protected override ResultEnvelope CreatePayload() => new SqlStatementView(this);
+
     /// <summary>
     /// A null or failed response gives SQLCode -1 and leaves Result at its default. Only a success
     /// copies the row count into both Result and SQLNRows.

@@ -4,6 +4,8 @@ using RalmeLia.Data;
 
 internal sealed class DynamicSqlResult : DynamicSqlResultBase, IDynamicSqlFormat4Result, IDynamicSqlBaseResult, IBaseResult
 {
+	protected override ResultEnvelope CreatePayload() => new DynamicSqlDetails(this);
+
 	private readonly int rowCount;
 	private readonly string responseData;
 	private readonly int columnCount;

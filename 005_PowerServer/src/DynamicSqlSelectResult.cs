@@ -7,6 +7,8 @@ using PowerServer.Core;
 /// </summary>
 internal sealed class DynamicSqlSelectResult : DynamicSqlResultBase, IDynamicSqlFormat3Result, IDynamicSqlBaseResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new SqlSelectDetail(this);
+
     private readonly int rowCount;
     private readonly string responseData;
     private readonly int columnCount;

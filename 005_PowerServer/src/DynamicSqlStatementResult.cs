@@ -4,6 +4,8 @@ using System.Text.Json.Serialization;
 
 internal class DynamicSqlStatementResult : BaseResult, IDynamicSqlStatementResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new DynamicSqlStatementInfo(this);
+
     public DynamicSqlStatementResult(RequestMainDataBase reqData, ResultBase dbResponse) : base(reqData, dbResponse)
     {
         if (dbResponse is DynamicSqlResponse response)

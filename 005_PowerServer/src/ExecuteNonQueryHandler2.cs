@@ -11,7 +11,7 @@ internal sealed class ExecuteNonQueryHandler2 : ProcedureHandler<TripleStringQue
     /// <summary>
     /// Runs a statement that returns no rows and records how many rows it affected.
     /// </summary>
-    protected override async Task SpCallActionAsync(HandlerContext<TripleStringQuery, RowCountState> context, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<TripleStringQuery, RowCountState> context, CancellationToken cancellationToken)
     {
         context.Result = new RowCountState { IsSuccess = true };
 

@@ -9,4 +9,5 @@ internal sealed class ExecuteProcedureHandler : ProcedureHandler<NamedRequest, P
     public ExecuteProcedureHandler(IServiceProvider serviceProvider) : base(serviceProvider)
     {
     }
+protected override Task ExecuteQueryInternal(HandlerContext<NamedRequest, ParameterizedCommand> c, System.Threading.CancellationToken t) => throw null;
 }

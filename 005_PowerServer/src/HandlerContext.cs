@@ -62,7 +62,7 @@ internal class HandlerContext<TRequest, TResult> where TRequest : DynamicRequest
     /// </summary>
     public void ExecuteSqlWithTag(string tag, string sqlStatement, object[] arguments)
     {
-        this.GetRequestContext().egf(this.GetTarget().bbt(), tag, sqlStatement, arguments);
+        this.GetRequestContext().egf(this.GetTarget().GetRequestKind(), tag, sqlStatement, arguments);
     }
 
     /// <summary>

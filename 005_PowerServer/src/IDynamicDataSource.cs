@@ -16,4 +16,13 @@ internal interface IDynamicDataSource
     T GetValue<T>(int index);
 
     T Find<T>(string name);
+
+    int GetSqlCode();
+
+    int GetSqlNRows();
+
+    /// <summary>
+    /// The page of data the client fetches next, in the request's format.
+    /// </summary>
+    void SetFetchingContent(string content);
 }

@@ -12,7 +12,7 @@ internal interface IRequestHandler
 {
     Task<ITransactionResult> Execute(RequestCommit request);
 
-    Task<ITransactionResult> Process(RequestCommit request);
+    Task<ITransactionResult> CommitSessionAsync(RequestCommit request);
 
     Task<IDataWindowCompositeList> Execute(RequestDataWindowRetrieves request);
 
@@ -24,7 +24,7 @@ internal interface IRequestHandler
 
     Task<IDynamicSqlStatementResult> Execute(RequestDynamicSql request);
 
-    Task<IDynamicSqlStatementResult> Process(RequestDynamicSql request);
+    Task<IDynamicSqlStatementResult> ExecuteStatement(RequestDynamicSql request);
 
     Task<ICursorResult> Execute(RequestESqlCursor request);
 
@@ -34,7 +34,7 @@ internal interface IRequestHandler
 
     Task<IQueryResult> Execute(RequestESqlSelect request);
 
-    Task<IQueryResult> Process(RequestESqlSelect request);
+    Task<IQueryResult> ExecuteStatement(RequestESqlSelect request);
 
     Task<ISelectBlobResult> Execute(RequestESqlSelectBlob request);
 
@@ -49,7 +49,11 @@ internal interface IRequestHandler
 
     Task<ITransactionResult> Execute(RequestRollback request);
 
-    Task<ITransactionResult> Process(RequestRollback request);
+    Task<ITransactionResult> RollbackSessionAsync(RequestRollback request);
+
+    Task<IStoreProcedureResultSet> Execute(RequestESqlProcedure request);
+
+    Task<IStoreProcedureResult> ExecuteProcedureAsync(RequestESqlProcedure request);
 
     Task<IRpcProcedureResultSet> Execute(RequestRpcProcedure request);
 
@@ -58,7 +62,11 @@ internal interface IRequestHandler
     /// <summary>
     /// Connecting has only a Process form.
     /// </summary>
-    Task<IConnetionResult> Process(RequestConnect request);
+    Task<IConnetionResult> ConnectApplicationAsync(RequestConnect request);
+
+    Task<IConnetionResult> ConnectAsync(RequestConnect request);
+
+    Task<ITransactionResult> OpenTransactionAsync(RequestConnect request);
 
     Task<ITransactionResult> Execute(RequestSetTransaction request);
 

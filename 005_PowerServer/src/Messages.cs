@@ -20,5 +20,427 @@ internal sealed class Messages {
     [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
     internal Messages() {
     }
+
+    /// <summary>
+    /// The resource manager of the messages in Messages.resx.
+    /// </summary>
+    internal static global::System.Resources.ResourceManager ResourceManager =>
+        resourceMan ??= new global::System.Resources.ResourceManager("PowerServer.Core.Messages", typeof(Messages).Assembly);
+
+    internal static string ActiveCacheConnectionDescription => ResourceManager.GetString("ActiveCacheConnectionDescription", resourceCulture);
+
+    internal static string ActiveConnectionDescription => ResourceManager.GetString("ActiveConnectionDescription", resourceCulture);
+
+    internal static string ActiveSessionsKey() => ResourceManager.GetString("ActiveSessionsKey", resourceCulture);
+
+    internal static string AddressCheckDescription() => ResourceManager.GetString("AddressCheckDescription", resourceCulture);
+
+    internal static string AddressCheckFailed() => ResourceManager.GetString("AddressCheckFailed", resourceCulture);
+
+    internal static string AddressCheckHint() => ResourceManager.GetString("AddressCheckHint", resourceCulture);
+
+    internal static string AddressCheckItem() => ResourceManager.GetString("AddressCheckItem", resourceCulture);
+
+    internal static string AddressFixAdvice() => ResourceManager.GetString("AddressFixAdvice", resourceCulture);
+
+    internal static string AddressFixTitle() => ResourceManager.GetString("AddressFixTitle", resourceCulture);
+
+    internal static string AllowedSessionsKey() => ResourceManager.GetString("AllowedSessionsKey", resourceCulture);
+
+    internal static string ArgumentsLabel() => ResourceManager.GetString("ArgumentsLabel", resourceCulture);
+
+    internal static string AuthenticationFailed() => ResourceManager.GetString("AuthenticationFailed", resourceCulture);
+
+    internal static string AuthenticationNotConfigured() => ResourceManager.GetString("AuthenticationNotConfigured", resourceCulture);
+
+    internal static string AuthenticationSchemes() => ResourceManager.GetString("AuthenticationSchemes", resourceCulture);
+
+    internal static string AuthorizationHeaderMissing() => ResourceManager.GetString("AuthorizationHeaderMissing", resourceCulture);
+
+    internal static string BootstrapCheck => ResourceManager.GetString("BootstrapCheck", resourceCulture);
+
+    internal static string BootstrapDataNotFound => ResourceManager.GetString("BootstrapDataNotFound", resourceCulture);
+
+    internal static string BuildDate => ResourceManager.GetString("BuildDate", resourceCulture);
+
+    internal static string CheckCredentialsAdvice() => ResourceManager.GetString("CheckCredentialsAdvice", resourceCulture);
+
+    internal static string CheckDateKey() => ResourceManager.GetString("CheckDateKey", resourceCulture);
+
+    internal static string CheckServerAdvice() => ResourceManager.GetString("CheckServerAdvice", resourceCulture);
+
+    internal static string CheckSucceeded() => ResourceManager.GetString("CheckSucceeded", resourceCulture);
+
+    internal static string CommandLabel() => ResourceManager.GetString("CommandLabel", resourceCulture);
+
+    internal static string CompilationDate => ResourceManager.GetString("CompilationDate", resourceCulture);
+
+    internal static string ConfigurationAdvice() => ResourceManager.GetString("ConfigurationAdvice", resourceCulture);
+
+    internal static string ConfigurationAdviceTitle() => ResourceManager.GetString("ConfigurationAdviceTitle", resourceCulture);
+
+    internal static string ConfigurationCheckDescription() => ResourceManager.GetString("ConfigurationCheckDescription", resourceCulture);
+
+    internal static string ConfigurationHealthDescription() => ResourceManager.GetString("ConfigurationHealthDescription", resourceCulture);
+
+    internal static string ConfigurationProviderNotSupported() => ResourceManager.GetString("ConfigurationProviderNotSupported", resourceCulture);
+
+    internal static string ConnectionAdviceTitle() => ResourceManager.GetString("ConnectionAdviceTitle", resourceCulture);
+
+    internal static string ConnectionContextValueListenerHealthCheckDescription => ResourceManager.GetString("ConnectionContextValueListenerHealthCheckDescription", resourceCulture);
+
+    internal static string ConnectionCountKey() => ResourceManager.GetString("ConnectionCountKey", resourceCulture);
+
+    internal static string ConnectionFailed() => ResourceManager.GetString("ConnectionFailed", resourceCulture);
+
+    internal static string ConnectionFailedFormat() => ResourceManager.GetString("ConnectionFailedFormat", resourceCulture);
+
+    internal static string ConnectionFailedTitle() => ResourceManager.GetString("ConnectionFailedTitle", resourceCulture);
+
+    internal static string ConnectionRestoredMessage() => ResourceManager.GetString("ConnectionRestoredMessage", resourceCulture);
+
+    internal static string ConnectionRestoredTitle() => ResourceManager.GetString("ConnectionRestoredTitle", resourceCulture);
+
+    internal static string ConnectionResumedMessage() => ResourceManager.GetString("ConnectionResumedMessage", resourceCulture);
+
+    internal static string ConnectionResumedTitle() => ResourceManager.GetString("ConnectionResumedTitle", resourceCulture);
+
+    internal static string ConnectionTimeoutHint() => ResourceManager.GetString("ConnectionTimeoutHint", resourceCulture);
+
+    internal static string ConnectionsCheckDescription() => ResourceManager.GetString("ConnectionsCheckDescription", resourceCulture);
+
+    internal static string CurrentDateKey() => ResourceManager.GetString("CurrentDateKey", resourceCulture);
+
+    internal static string DbConnectionHint => ResourceManager.GetString("DbConnectionHint", resourceCulture);
+
+    internal static string DbConnectionHintMessage1 => ResourceManager.GetString("DbConnectionHintMessage1", resourceCulture);
+
+    internal static string DbConnectionHintMessage2 => ResourceManager.GetString("DbConnectionHintMessage2", resourceCulture);
+
+    internal static string DbConnectionHintMessage3 => ResourceManager.GetString("DbConnectionHintMessage3", resourceCulture);
+
+    internal static string DbConnectionHintMessage4 => ResourceManager.GetString("DbConnectionHintMessage4", resourceCulture);
+
+    internal static string DbConnectionHintMessage5 => ResourceManager.GetString("DbConnectionHintMessage5", resourceCulture);
+
+    internal static string DegradedRecoveredText() => ResourceManager.GetString("DegradedRecoveredText", resourceCulture);
+
+    internal static string DegradedRecoveredTitle() => ResourceManager.GetString("DegradedRecoveredTitle", resourceCulture);
+
+    internal static string DetailKey() => ResourceManager.GetString("DetailKey", resourceCulture);
+
+    internal static string DiscoveryOperation() => ResourceManager.GetString("DiscoveryOperation", resourceCulture);
+
+    internal static string DriversChecked => ResourceManager.GetString("DriversChecked", resourceCulture);
+
+    internal static string DriversInformation => ResourceManager.GetString("DriversInformation", resourceCulture);
+
+    internal static string DriversNames => ResourceManager.GetString("DriversNames", resourceCulture);
+
+    internal static string DynamicConnectionSkipped() => ResourceManager.GetString("DynamicConnectionSkipped", resourceCulture);
+
+    internal static string EmailAvailable => ResourceManager.GetString("EmailAvailable", resourceCulture);
+
+    internal static string EmailHealthCheckDescription() => ResourceManager.GetString("EmailHealthCheckDescription", resourceCulture);
+
+    internal static string EmailHelpLink => ResourceManager.GetString("EmailHelpLink", resourceCulture);
+
+    internal static string EmailHelpLinkSpec => ResourceManager.GetString("EmailHelpLinkSpec", resourceCulture);
+
+    internal static string EmailHelpLinkURL => ResourceManager.GetString("EmailHelpLinkURL", resourceCulture);
+
+    internal static string EmailRecipientsMissing() => ResourceManager.GetString("EmailRecipientsMissing", resourceCulture);
+
+    internal static string EmailSenderAccountMissing() => ResourceManager.GetString("EmailSenderAccountMissing", resourceCulture);
+
+    internal static string EmailSenderPasswordMissing() => ResourceManager.GetString("EmailSenderPasswordMissing", resourceCulture);
+
+    internal static string EmailSettingsFollowUp() => ResourceManager.GetString("EmailSettingsFollowUp", resourceCulture);
+
+    internal static string EmailSettingsSuggestion() => ResourceManager.GetString("EmailSettingsSuggestion", resourceCulture);
+
+    internal static string EmailSettingsSuggestionKey() => ResourceManager.GetString("EmailSettingsSuggestionKey", resourceCulture);
+
+    internal static string EmailValidationFailed => ResourceManager.GetString("EmailValidationFailed", resourceCulture);
+
+    internal static string EncryptedSensitiveData() => ResourceManager.GetString("EncryptedSensitiveData", resourceCulture);
+
+    internal static string ErrorReasonKey() => ResourceManager.GetString("ErrorReasonKey", resourceCulture);
+
+    internal static string ErrorTitleFormat() => ResourceManager.GetString("ErrorTitleFormat", resourceCulture);
+
+    internal static string ErrorTypeKey() => ResourceManager.GetString("ErrorTypeKey", resourceCulture);
+
+    internal static string ExpireDateKey() => ResourceManager.GetString("ExpireDateKey", resourceCulture);
+
+    internal static string GetHealthStatusOperation() => ResourceManager.GetString("GetHealthStatusOperation", resourceCulture);
+
+    internal static string GetLicenseFailedFormat() => ResourceManager.GetString("GetLicenseFailedFormat", resourceCulture);
+
+    internal static string GetLicenseOperation() => ResourceManager.GetString("GetLicenseOperation", resourceCulture);
+
+    internal static string GetVerificationError() => ResourceManager.GetString("GetVerificationError", resourceCulture);
+
+    internal static string GraceDateKey() => ResourceManager.GetString("GraceDateKey", resourceCulture);
+
+    internal static string GracePeriodFormat() => ResourceManager.GetString("GracePeriodFormat", resourceCulture);
+
+    internal static string GracePeriodKey() => ResourceManager.GetString("GracePeriodKey", resourceCulture);
+
+    internal static string GracePeriodMessage() => ResourceManager.GetString("GracePeriodMessage", resourceCulture);
+
+    internal static string GracePeriodTitle() => ResourceManager.GetString("GracePeriodTitle", resourceCulture);
+
+    internal static string HealthCheckErrorFormat() => ResourceManager.GetString("HealthCheckErrorFormat", resourceCulture);
+
+    internal static string HealthCheckName() => ResourceManager.GetString("HealthCheckName", resourceCulture);
+
+    internal static string HealthCheckTitle() => ResourceManager.GetString("HealthCheckTitle", resourceCulture);
+
+    internal static string HealthChecksUIProbeHeader => ResourceManager.GetString("HealthChecksUIProbeHeader", resourceCulture);
+
+    internal static string HealthDegradedMessage() => ResourceManager.GetString("HealthDegradedMessage", resourceCulture);
+
+    internal static string HealthDegradedText() => ResourceManager.GetString("HealthDegradedText", resourceCulture);
+
+    internal static string HealthDegradedTitle() => ResourceManager.GetString("HealthDegradedTitle", resourceCulture);
+
+    internal static string HealthDescription() => ResourceManager.GetString("HealthDescription", resourceCulture);
+
+    internal static string HealthRecoveredMessage() => ResourceManager.GetString("HealthRecoveredMessage", resourceCulture);
+
+    internal static string HealthRecoveredTitle() => ResourceManager.GetString("HealthRecoveredTitle", resourceCulture);
+
+    internal static string HealthyMessage() => ResourceManager.GetString("HealthyMessage", resourceCulture);
+
+    internal static string HostLabel() => ResourceManager.GetString("HostLabel", resourceCulture);
+
+    internal static string IdleConnectionTimeout() => ResourceManager.GetString("IdleConnectionTimeout", resourceCulture);
+
+    internal static string InstanceDataNotFound => ResourceManager.GetString("InstanceDataNotFound", resourceCulture);
+
+    internal static string InstanceKeyNotFound => ResourceManager.GetString("InstanceKeyNotFound", resourceCulture);
+
+    internal static string InstanceLabel() => ResourceManager.GetString("InstanceLabel", resourceCulture);
+
+    internal static string IntervalFormat() => ResourceManager.GetString("IntervalFormat", resourceCulture);
+
+    internal static string IntervalKey() => ResourceManager.GetString("IntervalKey", resourceCulture);
+
+    internal static string InvalidBootstrapData => ResourceManager.GetString("InvalidBootstrapData", resourceCulture);
+
+    internal static string InvalidCapacity() => ResourceManager.GetString("InvalidCapacity", resourceCulture);
+
+    internal static string InvalidHealthStatusFormat() => ResourceManager.GetString("InvalidHealthStatusFormat", resourceCulture);
+
+    internal static string InvalidIdentityServerFormat() => ResourceManager.GetString("InvalidIdentityServerFormat", resourceCulture);
+
+    internal static string InvalidPagingArguments() => ResourceManager.GetString("InvalidPagingArguments", resourceCulture);
+
+    internal static string InvalidUpdateBlobStatement() => ResourceManager.GetString("InvalidUpdateBlobStatement", resourceCulture);
+
+    internal static string LicenseCheckFailedText() => ResourceManager.GetString("LicenseCheckFailedText", resourceCulture);
+
+    internal static string LicenseCheckFailedTitle() => ResourceManager.GetString("LicenseCheckFailedTitle", resourceCulture);
+
+    internal static string LicenseDisabledMessage() => ResourceManager.GetString("LicenseDisabledMessage", resourceCulture);
+
+    internal static string LicenseDisabledTitle() => ResourceManager.GetString("LicenseDisabledTitle", resourceCulture);
+
+    internal static string LicenseEnabledMessage() => ResourceManager.GetString("LicenseEnabledMessage", resourceCulture);
+
+    internal static string LicenseEnabledTitle() => ResourceManager.GetString("LicenseEnabledTitle", resourceCulture);
+
+    internal static string LicenseExpiredMessage() => ResourceManager.GetString("LicenseExpiredMessage", resourceCulture);
+
+    internal static string LicenseExpiredTitle() => ResourceManager.GetString("LicenseExpiredTitle", resourceCulture);
+
+    internal static string LicenseInvalidMessage() => ResourceManager.GetString("LicenseInvalidMessage", resourceCulture);
+
+    internal static string LicenseNotStartedMessage() => ResourceManager.GetString("LicenseNotStartedMessage", resourceCulture);
+
+    internal static string LicenseNotStartedTitle() => ResourceManager.GetString("LicenseNotStartedTitle", resourceCulture);
+
+    internal static string LicenseRenewedMessage() => ResourceManager.GetString("LicenseRenewedMessage", resourceCulture);
+
+    internal static string LicenseRenewedTitle() => ResourceManager.GetString("LicenseRenewedTitle", resourceCulture);
+
+    internal static string LicenseRestoredMessage() => ResourceManager.GetString("LicenseRestoredMessage", resourceCulture);
+
+    internal static string LicenseRestoredTitle() => ResourceManager.GetString("LicenseRestoredTitle", resourceCulture);
+
+    internal static string LicenseUnusableAtStartupTitle() => ResourceManager.GetString("LicenseUnusableAtStartupTitle", resourceCulture);
+
+    internal static string LicenseUnusableMessage() => ResourceManager.GetString("LicenseUnusableMessage", resourceCulture);
+
+    internal static string LicenseUnusableText() => ResourceManager.GetString("LicenseUnusableText", resourceCulture);
+
+    internal static string LicenseUnusableTitle() => ResourceManager.GetString("LicenseUnusableTitle", resourceCulture);
+
+    internal static string LicenseUsableMessage() => ResourceManager.GetString("LicenseUsableMessage", resourceCulture);
+
+    internal static string LicenseUsableTitle() => ResourceManager.GetString("LicenseUsableTitle", resourceCulture);
+
+    internal static string LicenseValidation() => ResourceManager.GetString("LicenseValidation", resourceCulture);
+
+    internal static string LicenseVerificationFailedText() => ResourceManager.GetString("LicenseVerificationFailedText", resourceCulture);
+
+    internal static string LicenseVerificationFailedTitle() => ResourceManager.GetString("LicenseVerificationFailedTitle", resourceCulture);
+
+    internal static string LicensedSessionsKey() => ResourceManager.GetString("LicensedSessionsKey", resourceCulture);
+
+    internal static string MailClientValidationDetail() => ResourceManager.GetString("MailClientValidationDetail", resourceCulture);
+
+    internal static string MailClientValidationKey() => ResourceManager.GetString("MailClientValidationKey", resourceCulture);
+
+    internal static string MailClientValidationResult() => ResourceManager.GetString("MailClientValidationResult", resourceCulture);
+
+    internal static string MailSettingsValidationDetail() => ResourceManager.GetString("MailSettingsValidationDetail", resourceCulture);
+
+    internal static string MailSettingsValidationKey() => ResourceManager.GetString("MailSettingsValidationKey", resourceCulture);
+
+    internal static string MailSettingsValidationResult() => ResourceManager.GetString("MailSettingsValidationResult", resourceCulture);
+
+    internal static string ManifestName => ResourceManager.GetString("ManifestName", resourceCulture);
+
+    internal static string ManifestNotFound => ResourceManager.GetString("ManifestNotFound", resourceCulture);
+
+    internal static string MonitoringStarted() => ResourceManager.GetString("MonitoringStarted", resourceCulture);
+
+    internal static string NoDataFound() => ResourceManager.GetString("NoDataFound", resourceCulture);
+
+    internal static string NoServiceName() => ResourceManager.GetString("NoServiceName", resourceCulture);
+
+    internal static string ObviousError() => ResourceManager.GetString("ObviousError", resourceCulture);
+
+    internal static string OfflineGraceExpiredMessage() => ResourceManager.GetString("OfflineGraceExpiredMessage", resourceCulture);
+
+    internal static string OfflineGraceExpiredText() => ResourceManager.GetString("OfflineGraceExpiredText", resourceCulture);
+
+    internal static string OfflineGraceExpiredTitle() => ResourceManager.GetString("OfflineGraceExpiredTitle", resourceCulture);
+
+    internal static string OfflineGraceMessageFormat() => ResourceManager.GetString("OfflineGraceMessageFormat", resourceCulture);
+
+    internal static string OfflineGraceTextFormat() => ResourceManager.GetString("OfflineGraceTextFormat", resourceCulture);
+
+    internal static string OfflineGraceTitle() => ResourceManager.GetString("OfflineGraceTitle", resourceCulture);
+
+    internal static string OperationKey() => ResourceManager.GetString("OperationKey", resourceCulture);
+
+    internal static string PowerServerHealthCheck_ConnectionKey() => ResourceManager.GetString("PowerServerHealthCheck_ConnectionKey", resourceCulture);
+
+    internal static string PowerServerHealthCheck_Connection_FailedLoadCacheIdTemplate() => ResourceManager.GetString("PowerServerHealthCheck_Connection_FailedLoadCacheIdTemplate", resourceCulture);
+
+    internal static string PowerServerHealthCheck_Connection_LoadCacheDataFailed_ReportProblem1() => ResourceManager.GetString("PowerServerHealthCheck_Connection_LoadCacheDataFailed_ReportProblem1", resourceCulture);
+
+    internal static string PowerServerHealthCheck_Connection_LoadCacheDataFailed_ReportProblem2() => ResourceManager.GetString("PowerServerHealthCheck_Connection_LoadCacheDataFailed_ReportProblem2", resourceCulture);
+
+    internal static string PowerServerHealthCheck_Description() => ResourceManager.GetString("PowerServerHealthCheck_Description", resourceCulture);
+
+    internal static string PropertyName() => ResourceManager.GetString("PropertyName", resourceCulture);
+
+    internal static string PropertyValue() => ResourceManager.GetString("PropertyValue", resourceCulture);
+
+    internal static string RegionLabel() => ResourceManager.GetString("RegionLabel", resourceCulture);
+
+    internal static string RenewedDateKey() => ResourceManager.GetString("RenewedDateKey", resourceCulture);
+
+    internal static string RequestQueueTimeout() => ResourceManager.GetString("RequestQueueTimeout", resourceCulture);
+
+    internal static string RequestUrlKey() => ResourceManager.GetString("RequestUrlKey", resourceCulture);
+
+    internal static string SensitiveData() => ResourceManager.GetString("SensitiveData", resourceCulture);
+
+    internal static string ServerErrorHeader() => ResourceManager.GetString("ServerErrorHeader", resourceCulture);
+
+    internal static string ServiceHealthy() => ResourceManager.GetString("ServiceHealthy", resourceCulture);
+
+    internal static string ServiceResumedMessage() => ResourceManager.GetString("ServiceResumedMessage", resourceCulture);
+
+    internal static string ServiceResumedTitle() => ResourceManager.GetString("ServiceResumedTitle", resourceCulture);
+
+    internal static string SessionLimitExceeded() => ResourceManager.GetString("SessionLimitExceeded", resourceCulture);
+
+    internal static string SessionLimitTitle() => ResourceManager.GetString("SessionLimitTitle", resourceCulture);
+
+    internal static string SessionNotFound() => ResourceManager.GetString("SessionNotFound", resourceCulture);
+
+    internal static string SessionRestored() => ResourceManager.GetString("SessionRestored", resourceCulture);
+
+    internal static string SessionRestoredTitle() => ResourceManager.GetString("SessionRestoredTitle", resourceCulture);
+
+    internal static string SessionUsage() => ResourceManager.GetString("SessionUsage", resourceCulture);
+
+    internal static string ShutDownService() => ResourceManager.GetString("ShutDownService", resourceCulture);
+
+    internal static string SignatureMismatch() => ResourceManager.GetString("SignatureMismatch", resourceCulture);
+
+    internal static string SmtpServerAddressMissing() => ResourceManager.GetString("SmtpServerAddressMissing", resourceCulture);
+
+    internal static string SmtpServerPortMissing() => ResourceManager.GetString("SmtpServerPortMissing", resourceCulture);
+
+    internal static string StageKey() => ResourceManager.GetString("StageKey", resourceCulture);
+
+    internal static string StartDateKey() => ResourceManager.GetString("StartDateKey", resourceCulture);
+
+    internal static string StartTimeLabel() => ResourceManager.GetString("StartTimeLabel", resourceCulture);
+
+    internal static string SubjectPrefix() => ResourceManager.GetString("SubjectPrefix", resourceCulture);
+
+    internal static string TimeLabel() => ResourceManager.GetString("TimeLabel", resourceCulture);
+
+    internal static string TokenAddressKey() => ResourceManager.GetString("TokenAddressKey", resourceCulture);
+
+    internal static string TokenStage() => ResourceManager.GetString("TokenStage", resourceCulture);
+
+    internal static string TokenValidationFailedMessage() => ResourceManager.GetString("TokenValidationFailedMessage", resourceCulture);
+
+    internal static string TokenValidationTitle() => ResourceManager.GetString("TokenValidationTitle", resourceCulture);
+
+    internal static string TranIsNotActive() => ResourceManager.GetString("TranIsNotActive", resourceCulture);
+
+    internal static string TransactionIsInvalid() => ResourceManager.GetString("TransactionIsInvalid", resourceCulture);
+
+    internal static string TransactionIsInvalidForRollback() => ResourceManager.GetString("TransactionIsInvalidForRollback", resourceCulture);
+
+    internal static string UnhealthyRecoveredText() => ResourceManager.GetString("UnhealthyRecoveredText", resourceCulture);
+
+    internal static string UnhealthyRecoveredTitle() => ResourceManager.GetString("UnhealthyRecoveredTitle", resourceCulture);
+
+    internal static string UnsupportedCommandType() => ResourceManager.GetString("UnsupportedCommandType", resourceCulture);
+
+    internal static string UnsupportedDataFormat() => ResourceManager.GetString("UnsupportedDataFormat", resourceCulture);
+
+    internal static string UnsupportedDeclareType() => ResourceManager.GetString("UnsupportedDeclareType", resourceCulture);
+
+    internal static string UnsupportedStatement() => ResourceManager.GetString("UnsupportedStatement", resourceCulture);
+
+    internal static string UnusableReasonKey() => ResourceManager.GetString("UnusableReasonKey", resourceCulture);
+
+    internal static string UpdateSessionFailedFormat() => ResourceManager.GetString("UpdateSessionFailedFormat", resourceCulture);
+
+    internal static string UpdateSessionOperation() => ResourceManager.GetString("UpdateSessionOperation", resourceCulture);
+
+    internal static string VersionNotSupported() => ResourceManager.GetString("VersionNotSupported", resourceCulture);
+
+    internal static string WrongAddressMessage() => ResourceManager.GetString("WrongAddressMessage", resourceCulture);
+
+    internal static string cam() => ResourceManager.GetString("cam", resourceCulture);
+
+    internal static string ceb() => ResourceManager.GetString("ceb", resourceCulture);
+
+    internal static string cec() => ResourceManager.GetString("cec", resourceCulture);
+
+    internal static string ced() => ResourceManager.GetString("ced", resourceCulture);
+
+    internal static string cee() => ResourceManager.GetString("cee", resourceCulture);
+
+    internal static string cef() => ResourceManager.GetString("cef", resourceCulture);
+
+    internal static string ceg() => ResourceManager.GetString("ceg", resourceCulture);
+
+    internal static string ckj() => ResourceManager.GetString("ckj", resourceCulture);
+
+    internal static string cku() => ResourceManager.GetString("cku", resourceCulture);
 }
 #pragma warning restore 1591

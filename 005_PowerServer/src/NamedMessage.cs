@@ -3,8 +3,16 @@
 /// </summary>
 internal sealed class NamedMessage : ParameterizedCommand2
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.ESql_Command;
+
     public NamedMessage(string name, string sqlText, string syntax)
         : base(name, sqlText, syntax)
     {
     }
+
+    public string CommandText() => GetModuleOrModelName();
+
+    public string DataFormat() => GetSqlId();
+
+    public IEnumerable<object> RequestInputData() => GetArguments();
 }

@@ -13,7 +13,7 @@ internal sealed class NonQueryExecutor : ProcedureHandler<DynamicSqlRequest, Ser
     public NonQueryExecutor(IServiceProvider serviceProvider) : base(serviceProvider)
     {
     }
-    public override async Task ExecAsync(HandlerContext<DynamicSqlRequest, ServiceStateHolder> context, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<DynamicSqlRequest, ServiceStateHolder> context, CancellationToken cancellationToken)
     {
         var dynamicSqlStatement = this.ResolveProcedureName(context.GetTarget().bbs(), context.GetTarget().bad(), context.GetTarget().bae(), context.GetDataContext());
 

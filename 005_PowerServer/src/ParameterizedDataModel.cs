@@ -17,7 +17,7 @@ internal sealed partial class ParameterizedDataModel : DynamicModelSetBase
         : base(models, index, dataFormat)
     {
         // The format handler is chosen once from the data format at construction.
-        _formatHandler = DataFormatHandlers.GetHandler(dataFormat);
+        _formatHandler = DataFormatHandlers.Get(dataFormat);
         _parameters = CreateParameters(parameters);
     }
 }

@@ -75,6 +75,8 @@ internal sealed class DefaultHandler : RequestHandlerBase
 
 internal sealed class StoredProcedureResult2 : BaseResult, IStoreProcedureResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new ResultSnapshot(this);
+
     private readonly object _returnValue;
     private readonly string _outputData;
     private readonly DataFormat _dataFormat;

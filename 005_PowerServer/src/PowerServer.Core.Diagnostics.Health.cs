@@ -21,4 +21,41 @@ internal sealed partial class ServiceLifetimeObserver : IInitializable, IHealthM
         // builds all handlers once, here.
         _stopHandlers = monitors.Concat(new IHealthMonitor[] { this }).Select(monitor => CreateStopHandler(monitor, hostApplicationLifetime)).ToList();
     }
+
+    /// <summary>
+    /// How often each monitor runs once the server has started.
+    /// </summary>
+    private static readonly TimeSpan CheckInterval = TimeSpan.FromMinutes(1);
+
+    private ApplicationStopHandler CreateStopHandler(IHealthMonitor monitor, IHostApplicationLifetime hostApplicationLifetime)
+    {
+        return new ApplicationStopHandler(monitor, _logger, hostApplicationLifetime);
+    }
+
+    /// <summary>
+    /// Starts the monitors; they run until the host stops.
+    /// </summary>
+    public void Initialize()
+    {
+        foreach (var handler in _stopHandlers)
+        {
+            handler.ChangeInterval(CheckInterval);
+        }
+    }
+
+    /// <summary>
+    /// Parks every monitor once the host is stopping, so none starts a check during shutdown.
+    /// </summary>
+    public Task CheckAsync(CancellationToken cancellationToken)
+    {
+        if (cancellationToken.IsCancellationRequested && !_isClosed)
+        {
+            _isClosed = true;
+            foreach (var handler in _stopHandlers)
+            {
+                handler.ChangeInterval(Timeout.InfiniteTimeSpan);
+            }
+        }
+        return Task.CompletedTask;
+    }
 }

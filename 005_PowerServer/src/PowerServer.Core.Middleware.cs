@@ -15,11 +15,24 @@ internal sealed class ProcedureCall
 
 internal sealed class TaggedMessage : ParameterizedCommand2
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.EStoreProcedure;
+
     private string _tag = string.Empty;
 
     public TaggedMessage(string first, string second, string third) : base(first, second, third)
     {
     }
+
+    public void SetFunctionName(string functionName) => _tag = functionName;
+
+    public string GetQuery() => _tag;
+
+    public string GetDbType() => GetModuleOrModelName();
+
+    /// <summary>
+    /// The RPC arguments carry no null keyword of their own.
+    /// </summary>
+    public string GetNullKeyword() => string.Empty;
 }
 
 internal sealed class ResponseMessage : ResultBase

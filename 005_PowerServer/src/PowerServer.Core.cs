@@ -59,4 +59,6 @@ internal sealed partial class ServiceHealthMonitor : IHealthMonitor
             ((SessionTimeoutService)_connectionNotifier).ClearValidation();
         }
     }
+
+    public Task CheckAsync(CancellationToken cancellationToken) => _taskRunner.RunAsync();
 }

@@ -82,7 +82,7 @@ internal sealed partial class PowerServerService : IPowerServerService
     /// </summary>
     public Task<ITransactionResult> CreateTransactionFromPbTransactionAsync(RequestConnect request)
     {
-        return this.ResolveHandler().Execute(request);
+        return this.ResolveHandler().OpenTransactionAsync(request);
     }
 
     /// <summary>
@@ -90,12 +90,12 @@ internal sealed partial class PowerServerService : IPowerServerService
     /// </summary>
     public Task<ITransactionResult> CommitAndCreateTransactionAsync(RequestCommit request)
     {
-        return this.ResolveHandler().ExecuteAlternate(request);
+        return this.ResolveHandler().CommitSessionAsync(request);
     }
 
     public Task<IConnetionResult> ConnectAndCreateTransactionAsync(RequestConnect request)
     {
-        return this.ResolveHandler().Execute(request);
+        return this.ResolveHandler().ConnectAsync(request);
     }
 
     /// <summary>
@@ -104,7 +104,7 @@ internal sealed partial class PowerServerService : IPowerServerService
     /// </summary>
     public Task<IConnetionResult> TestConnectionAsync(RequestConnect request)
     {
-        return this.ResolveHandler().ExecuteAlternate(request);
+        return this.ResolveHandler().ConnectApplicationAsync(request);
     }
 
     /// <summary>
@@ -112,7 +112,7 @@ internal sealed partial class PowerServerService : IPowerServerService
     /// </summary>
     public Task<ITransactionResult> RollbackAndCreateTransactionAsync(RequestRollback request)
     {
-        return this.ResolveHandler().ExecuteAlternate(request);
+        return this.ResolveHandler().RollbackSessionAsync(request);
     }
 
     public Task<ITransactionResult> DisconnectAsync(RequestDisconnect request)
@@ -182,7 +182,7 @@ internal sealed partial class PowerServerService : IPowerServerService
     /// </summary>
     public Task<IQueryResult> ESqlSelectOneAsync(RequestESqlSelect request)
     {
-        return this.ResolveHandler().ExecuteAlternate(request);
+        return this.ResolveHandler().ExecuteStatement(request);
     }
     public Task<IQueryResult> ESqlSelectAsync(RequestESqlSelect request)
     {
@@ -190,7 +190,7 @@ internal sealed partial class PowerServerService : IPowerServerService
     }
     public Task<IStoreProcedureResult> EStoreProcedureAsync(RequestESqlProcedure request)
     {
-        return this.ResolveHandler().Execute(request);
+        return this.ResolveHandler().ExecuteProcedureAsync(request);
     }
 
     public Task<IStoreProcedureResultSet> EStoreProcedureReturnResultSetAsync(RequestESqlProcedure request)
@@ -214,7 +214,7 @@ internal sealed partial class PowerServerService : IPowerServerService
     /// </summary>
     public Task<IDynamicSqlStatementResult> DynamicDescribeAsync(RequestDynamicSql request)
     {
-        return this.ResolveHandler().ExecuteAlternate(request);
+        return this.ResolveHandler().ExecuteStatement(request);
     }
 
     public Task<IRpcProcedureResultSet> RpcFunctionAsync(RequestRpcProcedure request)

@@ -3,6 +3,8 @@ using System.Text.Json.Serialization;
 
 internal sealed class CommandResult : BaseResult, ICommandResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new CommandResultInfo(this);
+
     public CommandResult(PowerServer.Core.RequestMainDataBase reqData, ResultBase dbResponse) : base(reqData, dbResponse)
     {
         // Only a RowCountState response sets the SQL code; any other response type leaves the

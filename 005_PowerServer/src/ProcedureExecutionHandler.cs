@@ -11,7 +11,7 @@ internal sealed partial class ProcedureExecutionHandler : DynamicDataHandler<Tri
     /// <summary>
     /// Runs a stored procedure and maps every result set it returns into the result items.
     /// </summary>
-    protected override async Task SpCallActionAsync(HandlerContext<TripleStringRequest, ChildItems> context, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<TripleStringRequest, ChildItems> context, CancellationToken cancellationToken)
     {
         context.Result = new ChildItems { IsSuccess = true };
         context.Result.SetItems(new List<ResultBase>());

@@ -11,6 +11,8 @@ using RalmeLia.Data;
 /// </summary>
 internal sealed class ProcedureResult : BaseResult, IRpcProcedureResultSet, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new RowCountView(this);
+
     private readonly object _returnValue;
     private readonly string _outputData;
     private readonly string _resultSetData;
@@ -27,7 +29,7 @@ internal sealed class ProcedureResult : BaseResult, IRpcProcedureResultSet, IBas
         _resultSetData = String.Empty;
         _columnsData = String.Empty;
 
-        if (result is PageEntry rpcResult)
+        if (result is DynamicModelReader rpcResult)
         {
             // The RPC SQL code is applied first; a failed result then overrides it with -1.
             transactionInfo.SQLCode = rpcResult.RpcSqlCode;
@@ -66,10 +68,10 @@ internal sealed class ProcedureResult : BaseResult, IRpcProcedureResultSet, IBas
             MultiResults = multiBaseResult.Results;
             if (multiBaseResult.IsSuccess)
             {
-                // Every item must be a PageEntry, or the cast throws InvalidCastException. SQLCode
+                // Every item must be a DynamicModelReader, or the cast throws InvalidCastException. SQLCode
                 // ends up as the last item's code, and SQLNRows is the sum of all rows, for
                 // example 3 + 5 gives 8.
-                foreach (PageEntry item in MultiResults)
+                foreach (DynamicModelReader item in MultiResults)
                 {
                     transactionInfo.SQLCode = item.RpcSqlCode;
                     transactionInfo.SQLNRows += item.RowData;

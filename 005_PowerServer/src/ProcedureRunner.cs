@@ -17,7 +17,7 @@ internal sealed class ProcedureRunner : DynamicDataHandler<TaggedMessage, ChildI
     {
     }
 
-    protected override async Task SelectProcedureAsync(HandlerContext<TaggedMessage, ChildItems> context, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<TaggedMessage, ChildItems> context, CancellationToken cancellationToken)
     {
         var executor = new ChildItems();
         executor.Messages(new List<ResultBase>());
@@ -55,7 +55,7 @@ internal sealed class ProcedureRunner : DynamicDataHandler<TaggedMessage, ChildI
         {
             foreach (var message in executor.Messages())
             {
-                var code = (PageEntry)(object)message;
+                var code = (DynamicModelReader)(object)message;
                 context.ReportDetailedError(((ParameterizedCommand)code).GetCode(), ((ParameterizedCommand)code).GetLine(), code.SqlDbCode);
             }
         }

@@ -18,7 +18,7 @@ internal sealed partial class ProcedureSchemaLoader : DynamicDataHandler<Labeled
     /// The result is marked successful up front; failures are expected to surface as exceptions or
     /// as the reported SQL code.
     /// </summary>
-    protected async override Task OnRequesting(HandlerContext<LabeledNote, DataSetMetadata> context, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<LabeledNote, DataSetMetadata> context, CancellationToken cancellationToken)
     {
         context.Result = new DataSetMetadata() { IsSuccess = true };
 

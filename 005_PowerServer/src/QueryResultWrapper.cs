@@ -7,6 +7,8 @@ using PowerServer.Core;
 /// </summary>
 internal sealed class QueryResultWrapper : BaseResult, IQueryResult
 {
+    protected override ResultEnvelope CreatePayload() => new QueryStatementPayload(this);
+
     private readonly int columnCount;
     private readonly string columnsData;
     private readonly int rowCount;

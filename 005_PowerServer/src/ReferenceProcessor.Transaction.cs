@@ -58,6 +58,8 @@ internal sealed class ExtendedResult : ResultBase
 /// </summary>
 internal sealed class TransactionResult2 : BaseResult, ITransactionResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new TransactionResultView(this);
+
     private readonly string transactionIdText = string.Empty;
     private readonly TransactionId transactionId;
     private readonly TransactionStatus transactionStatus;

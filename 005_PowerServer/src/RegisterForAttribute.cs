@@ -12,4 +12,6 @@ internal sealed class RegisterForAttribute : RegistryAttribute
 	{
 		this.targetType = targetType;
 	}
+
+	public Type RequestType => targetType;
 }

@@ -11,4 +11,6 @@ internal sealed class RegistryOrderAttribute : RegistryAttribute
     {
         _order = order;
     }
+
+    public int Order => _order;
 }

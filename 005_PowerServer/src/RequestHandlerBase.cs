@@ -3,5 +3,5 @@ internal abstract class RequestHandlerBase
     /// <summary>
     /// Implementations map a name and value to a result object.
     /// </summary>
-    public abstract object Handle(string name, object value);
+    public virtual object Handle(string name, object value) => value;
 }

@@ -3,6 +3,8 @@ using PowerServer.Core;
 internal sealed class SelectBlobResult :
     BaseResult, ISelectBlobResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new SelectBlobResultSerializable(this);
+
     private readonly string charcodeType =
                            string.Empty;
 

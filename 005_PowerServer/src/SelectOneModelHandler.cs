@@ -12,7 +12,7 @@ internal sealed class SelectOneModelHandler : ProcedureHandler<TripleStringState
     {
     }
 
-    public override async Task HandleRequestAsync(HandlerContext<TripleStringStatement, DynamicModelResult> request, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<TripleStringStatement, DynamicModelResult> request, CancellationToken cancellationToken)
     {
         // 构造数据集
         request.Result = new DynamicModelResult((IReadOnlyList<DynamicModel>)null, -1, request.GetTarget().GetGroupId())

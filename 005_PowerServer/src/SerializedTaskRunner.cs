@@ -24,4 +24,32 @@ internal sealed partial class SerializedTaskRunner
         timer = new Timer(OnTimer);
         semaphore = new SemaphoreSlim(1, 1);
     }
+
+    /// <summary>
+    /// Runs the action once more; a run asked for while another is going waits for it, so two runs
+    /// never overlap.
+    /// </summary>
+    public async Task RunAsync()
+    {
+        pending.Enqueue(0);
+        await semaphore.WaitAsync();
+        try
+        {
+            pending.TryDequeue(out _);
+            await action();
+        }
+        catch (Exception ex)
+        {
+            logger.LogWarning(ex, ex.Message);
+        }
+        finally
+        {
+            semaphore.Release();
+        }
+    }
+
+    private void OnTimer(object state)
+    {
+        _ = RunAsync();
+    }
 }

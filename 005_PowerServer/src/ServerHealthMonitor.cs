@@ -62,7 +62,7 @@ internal sealed partial class ServerHealthMonitor : IHealthMonitor
 	/// Server connection figures are updated only while the stored health status is Healthy and a
 	/// status value was returned.
 	/// </summary>
-	public async Task StartingAsync(CancellationToken stoppingToken = default) {
+	public async Task CheckAsync(CancellationToken stoppingToken = default) {
 		if (_settingsWriter.GetHealthStatus() == HealthStatus.Healthy) {
 			var connStatus = await _connectivityClient.GetDbConnectionStatusAsync(stoppingToken);
 			if (connStatus.HasValue) {

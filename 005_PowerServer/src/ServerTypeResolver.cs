@@ -3,7 +3,7 @@ using System.Collections.Concurrent;
 using Microsoft.Extensions.Options;
 using PowerServer.Core;
 
-[PowerServer.Shared.Injection( typeof( IRequestContext ) )]
+[Injection( typeof( IRequestContext ) )]
 internal sealed class ServerTypeResolver : IRequestContext
 {
     private readonly IOptionsMonitor<ServerOptions> optionsMonitor;

@@ -18,7 +18,7 @@ internal sealed class ServiceFactoryMap
     {
         // Maps each request type to a factory for its processor, so every lookup builds a new
         // instance. ToDictionary throws if two processors register for the same request type.
-        _handlerMapping = serviceRegistry.Select<RegisterForAttribute, IRequestProcessor>(null!).ToDictionary(_ => _.Attribute.RequestType, _ => (Func<IRequestProcessor>)(() => _.CreateInstance()));
+        _handlerMapping = serviceRegistry.Select<RegisterForAttribute, IRequestProcessor>(null!).ToDictionary(_ => _.Attribute.RequestType, _ => (Func<IRequestProcessor>)(() => _.GetService()));
     }
 
     #endregion

@@ -7,6 +7,8 @@ using System.Text.Json.Serialization;
 /// </summary>
 internal class SessionResult3 : BaseResult, ISessionResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new SessionResultModel(this);
+
     private readonly string _sessionId;
 
     private bool _remind;

@@ -23,12 +23,12 @@ internal sealed class SqlCommandHandler : DynamicDataHandler<DeclareRequest, Par
     /// Runs either a select or a procedure, chosen by the declare type. Any other declare type
     /// throws before a result is set.
     /// </summary>
-    public override async Task ExecuteAsync(HandlerContext<DeclareRequest, ParameterizedDataModel> request, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<DeclareRequest, ParameterizedDataModel> request, CancellationToken cancellationToken)
     {
         var target = request.GetTarget();
         var sql = ResolveProcedureName(target.GetSqlText(), target.GetName(), string.Empty, request.GetDataContext());
         var sqlType = statementAnalyzer.GetSqlStatementType(sql);
-        // The statement kind is set from the resolved SQL before it runs, because PopulateResult
+        // The statement kind is set from the resolved SQL before it runs, because AttachPageState
         // reads it afterwards.
         target.StatementKind(EmptyRecord.FromSqlType(sqlType));
 
@@ -43,7 +43,7 @@ internal sealed class SqlCommandHandler : DynamicDataHandler<DeclareRequest, Par
             var models = await request.GetDataContext().SqlExecutor.PbSelectAsync<DynamicModel>(sql, target.GetParameters(), cancellationToken);
 
             result = new ParameterizedDataModel((IReadOnlyList<DynamicModel>)models, null, 0, target.GetDataFormat()) { IsSuccess = true };
-            PopulateResult(target, result, models, target.StatementKind(), target.StatementOptions());
+            AttachPageState(target, result, models, target.StatementKind(), target.StatementOptions());
         }
         else if (target.GetDeclareType() == DynamicDeclareType.Procedure)
         {
@@ -63,7 +63,7 @@ internal sealed class SqlCommandHandler : DynamicDataHandler<DeclareRequest, Par
             }
 
             result = new ParameterizedDataModel((IReadOnlyList<DynamicModel>)firstSet, outputParameters, 0, target.GetDataFormat()) { IsSuccess = true };
-            PopulateResult(target, result, firstSet, target.StatementKind(), target.StatementOptions());
+            AttachPageState(target, result, firstSet, target.StatementKind(), target.StatementOptions());
         }
         else
         {

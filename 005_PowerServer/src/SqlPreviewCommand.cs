@@ -3,6 +3,8 @@ using PowerServer.Core;
 
 sealed class SqlPreviewCommand : DynamicRequestBase
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.SqlPreview;
+
     private readonly string _sqlText;
     private readonly bool _isDynamic;
     private readonly SqlPreviewAction _action;
@@ -29,4 +31,14 @@ sealed class SqlPreviewCommand : DynamicRequestBase
         _outputParameters = outputParameters;
         _procedureCalls = procedureCalls;
     }
+
+    public IList<ProcedureCall> GetCalls() => _procedureCalls;
+
+    public string GetTableName() => _sqlText;
+
+    public bool IsProcedure() => _isDynamic;
+
+    public IList<SqlParameter> GetInputParameters() => _parameters;
+
+    public IList<SqlParameter> GetOutputParameters() => _outputParameters;
 }

@@ -13,7 +13,7 @@ internal sealed class StoredProcedureExecutor : ProcedureHandler<NamedMessage, E
     /// Runs the procedure with the text or binary arguments from the request; the result starts as
     /// success and is filled with the affected row count.
     /// </summary>
-    protected override async Task AsyncDowork(HandlerContext<NamedMessage, ExtendedResult> request, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<NamedMessage, ExtendedResult> request, CancellationToken cancellationToken)
     {
         request.Result = new ExtendedResult() { IsSuccess = true };
 

@@ -4,6 +4,8 @@ using System.Text.Json.Serialization;
 
 internal sealed class StoredProcedureResult : BaseResult, IStoreProcedureResultSet, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new StoredProcedureSummary(this);
+
     public StoredProcedureResult(RequestMainDataBase reqData, ResultBase dbMultiResponse, bool isMultiRes) : base(reqData, dbMultiResponse)
     {
         OutputData = string.Empty;

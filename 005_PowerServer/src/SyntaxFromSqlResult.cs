@@ -5,6 +5,8 @@ using PowerServer.Core;
 /// <inheritdoc cref="ISyntaxFromSqlResult"/>
 internal sealed partial class SyntaxFromSqlResult : BaseResult, ISyntaxFromSqlResult
 {
+	protected override ResultEnvelope CreatePayload() => new SyntaxResultPayload(this);
+
 	/// <inheritdoc/>
 	public SyntaxFromSqlResult(RequestMainDataBase reqData, ResultBase dbResponse) : base(reqData, dbResponse)
 	{

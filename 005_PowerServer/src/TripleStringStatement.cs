@@ -3,7 +3,17 @@
 /// </summary>
 internal sealed class TripleStringStatement : ParameterizedCommand2
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.ESql_SelectOne;
+
     public TripleStringStatement(string value1, string value2, string value3) : base(value1, value2, value3)
     {
     }
+
+    public string GetIdentifier() => GetModuleOrModelName();
+
+    public string GetTransactionType() => GetSqlId();
+
+    public object[] GetExecuteParams() => GetArguments();
+
+    public RalmeLia.Data.DataFormat GetGroupId() => GetDataFormat();
 }

@@ -3,6 +3,8 @@ using System.Text.Json.Serialization;
 
 internal sealed class UpdateBlobResult : BaseResult, IUpdateBlobResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new UpdateBlobSummary(this);
+
     private readonly int _result;
 
     public UpdateBlobResult(RequestMainDataBase reqData, ResultBase dbResponse) : base(reqData, dbResponse)

@@ -3,6 +3,8 @@ using System.Text.Json.Serialization;
 
 internal sealed partial class WrappedResult : BaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new WrappedResultContentView(this);
+
     private IBaseResult? _originalResult;
 
     #region [ Ctors ]

@@ -61,6 +61,8 @@ internal sealed class LicenseRequest : HandlerBase
 }
 internal sealed class WindowUpdateRequest : SqlCommandBase
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.DataStore_Update;
+
     private string _clientKey;
     private DataFormat _format;
     private bool _refreshFirstRow;
@@ -71,4 +73,38 @@ internal sealed class WindowUpdateRequest : SqlCommandBase
     /// defaults.
     /// </summary>
     public WindowUpdateRequest(string r, string m, string u) : base(r, m, u) { }
+
+    public void SetData(RequestDataWindowUpdateData data) => _updateData = data;
+
+    public void SetUpdateProperties(RequestDataWindowUpdateProperties properties) => _updateProperties = properties;
+
+    public void SetReturnData(bool returnData) => _refreshFirstRow = returnData;
+
+    public bool GetReturnData() => _refreshFirstRow;
+
+    public RequestDataWindowUpdateData UpdateData => _updateData ?? new RequestDataWindowUpdateData();
+
+    public RequestDataWindowUpdateProperties UpdateProperties => _updateProperties;
+
+    /// <summary>
+    /// The update path loads the rows the client sent; a script or an import is run only when the
+    /// request names one, which the server API's update never does.
+    /// </summary>
+    public DataWindowState DataWindowState => new DataWindowState(UpdateData);
+
+    public bool IsScriptExecution => false;
+
+    public bool UsingSqlInString => false;
+
+    public string SyntaxOrTable => GetDataObject();
+
+    public string ParameterText => GetSql();
+
+    public object[] DbParameters => GetParameters();
+
+    public string Syntax => GetDwSyntax();
+
+    public string Options => _clientKey;
+
+    public DataFormat TableOrientation => _format;
 }

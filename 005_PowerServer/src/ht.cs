@@ -340,6 +340,9 @@ internal sealed class LicenseInfo2
 
 internal sealed class MergeRequestResult : BaseResult, IMergeRequestResult
 {
+    // CreateResponse and GetLogInfo are overridden below, so no payload is ever built.
+    protected override ResultEnvelope CreatePayload() => null;
+
     private readonly IList<object> header;
 
     private readonly IReadOnlyList<MergeRequestResultEntity> responses;
@@ -361,7 +364,7 @@ internal sealed class MergeRequestResult : BaseResult, IMergeRequestResult
 
         // The first response whose session error code is not "0" sets the header's code and
         // message, so a later failure never overrides an earlier one.
-        var firstError = Responses.FirstOrDefault(x => x.Data.Session.ErrCode != "0");
+        var firstError = Responses.FirstOrDefault(x => x.Data.Session.ErrCode != 0);
 
         if (firstError != null)
         {
@@ -404,7 +407,7 @@ internal sealed class MergeRequestResult : BaseResult, IMergeRequestResult
         {
             // This is true when Responses is empty, and false as soon as any one session error
             // code is not "0".
-            return !Responses.Any(x => x.Data.Session.ErrCode != "0");
+            return !Responses.Any(x => x.Data.Session.ErrCode != 0);
         }
     }
 

@@ -303,13 +303,33 @@ internal sealed class ConnectionsHealthCheck : IHealthCheck
 
 internal sealed class DataRequest : SqlCommandBase
 {
+    public override PowerServer.Core.DbRequestKind GetRequestKind() => PowerServer.Core.DbRequestKind.DataStore_Retrieve;
+
     private bool flag;
     private string text = string.Empty;
     private DwDataFormat dataFormat;
+    private bool report;
 
     public DataRequest(string first, string second, string third) : base(first, second, third)
     {
     }
+
+    public DwDataFormat GetDwDataFormat() => dataFormat;
+
+    public void SetDwDataFormat(DwDataFormat format) => dataFormat = format;
+
+    public bool IsReport() => report;
+
+    public void SetReport(bool isReport) => report = isReport;
+
+    public string GetRetrieveId() => text;
+
+    public void SetRetrieveId(string retrieveId) => text = retrieveId;
+
+    /// <summary>
+    /// Whether the retrieved rows are kept on the result as models besides the exported data.
+    /// </summary>
+    public bool KeepModels() => flag;
 }
 
 /// <summary>

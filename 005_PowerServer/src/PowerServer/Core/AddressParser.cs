@@ -153,7 +153,7 @@ namespace PowerServer.Core
             int schemeDelimiterStart = address.IndexOf(Uri.SchemeDelimiter, StringComparison.Ordinal);
             if (schemeDelimiterStart < 0)
             {
-                throw new FormatException("The address " + address + StringTable.Get(-1034292699));
+                throw new FormatException("The address " + address + StringResolver.Get(-1034292699));
             }
 
             int schemeDelimiterEnd = schemeDelimiterStart + Uri.SchemeDelimiter.Length;
@@ -180,7 +180,7 @@ namespace PowerServer.Core
                     // Windows.
                     if (schemeDelimiterEnd + unixPathBase > address.Length)
                     {
-                        throw new FormatException("The address " + address + StringTable.Get(-1034292699));
+                        throw new FormatException("The address " + address + StringResolver.Get(-1034292699));
                     }
                 }
 
@@ -239,13 +239,13 @@ namespace PowerServer.Core
 
             if (string.IsNullOrEmpty(host))
             {
-                throw new FormatException("The address " + address + StringTable.Get(-1034292699));
+                throw new FormatException("The address " + address + StringResolver.Get(-1034292699));
             }
 
             if (isUnixPipe
                 && !IsPathRooted(GetUnixPipes(host)))
             {
-                throw new FormatException(StringTable.Get(-1034292726) + address + StringTable.Get(-1034292699));
+                throw new FormatException(StringResolver.Get(-1034292726) + address + StringResolver.Get(-1034292699));
             }
 
             string pathBase;

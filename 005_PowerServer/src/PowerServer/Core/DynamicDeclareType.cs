@@ -8,6 +8,7 @@ namespace PowerServer.Core
         Cursor = 0,
         Procedure,
         SelectCommand,
-        NonSelectCommand
+        NonSelectCommand,
+        SelectBlobBeginCommand
     }
 }

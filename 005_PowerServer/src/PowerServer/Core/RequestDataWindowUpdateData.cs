@@ -8,25 +8,25 @@ namespace PowerServer.Core {
         /// <summary>
         /// Gets or sets the delete rows.
         /// </summary>
-        [JsonPropertyName("deleterows"), JsonConverter(typeof(RawJsonStringConverter))]
+        [JsonPropertyName("deleterows"), JsonConverter(typeof(RawStringJsonConverter))]
         public string DeleteRows { get; set; }
 
         /// <summary>
         /// Gets or sets the primary rows.
         /// </summary>
-        [JsonPropertyName("primaryrows"), JsonConverter(typeof(RawJsonStringConverter))]
+        [JsonPropertyName("primaryrows"), JsonConverter(typeof(RawStringJsonConverter))]
         public string PrimaryRows { get; set; }
 
         /// <summary>
         /// Gets or sets the filter rows.
         /// </summary>
-        [JsonPropertyName("filterrows"), JsonConverter(typeof(RawJsonStringConverter))]
+        [JsonPropertyName("filterrows"), JsonConverter(typeof(RawStringJsonConverter))]
         public string FilterRows { get; set; }
 
         /// <summary>
         /// Gets or sets the compute rows.
         /// </summary>
-        [JsonPropertyName("computerows"), JsonConverter(typeof(RawJsonStringConverter))]
+        [JsonPropertyName("computerows"), JsonConverter(typeof(RawStringJsonConverter))]
         public string ComputeRows { get; set; }
     }
 }

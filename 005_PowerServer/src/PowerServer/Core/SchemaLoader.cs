@@ -37,17 +37,17 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
     /// <param name="input">The input.</param>
     /// <param name="cancellationToken">The cancellation token.</param>
     /// <returns>A <see cref="Task" /> representing the result of the asynchronous operation.</returns>
-    protected override async Task ixo(HandlerContext<SchemaRequest, ContextTextFields> input, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<SchemaRequest, ContextTextFields> input, CancellationToken cancellationToken)
     {
-        var formatHandler = DataFormatHandlers.ema(input.GetTarget().gqi());
+        var formatHandler = DataFormatHandlers.Get(input.GetTarget().GetDataFormat());
         input.Result = new ContextTextFields
         {
             IsSuccess = true
         };
-        input.ExecuteNamedStatement(input.GetTarget().guk(), input.GetTarget().gul());
+        input.ExecuteNamedStatement(input.GetTarget().GetSql(), input.GetTarget().GetParameters());
         // This check runs after the statement has been executed, so a blank statement is rejected
         // only once that call has returned.
-        if (string.IsNullOrWhiteSpace(input.GetTarget().guk()))
+        if (string.IsNullOrWhiteSpace(input.GetTarget().GetSql()))
         {
             throw new ArgumentNullException(Messages.cam());
         }
@@ -70,12 +70,12 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         // resolves, otherwise on the request's own context.
         var dataContext = await ResolveDataContextAsync(input, cancellationToken);
         var tableModels = await BuildTableModelsAsync(dataContext, input, tableOwner, tableNames, columns, cancellationToken);
-        input.Result.bgl(formatHandler.__n02857a823eb4311f4b8bbc52(tableModels));
+        input.Result.bgl(formatHandler.Serialize(tableModels));
         var columnRows = await BuildColumnRowsAsync(dataContext, input, columns, tableNames, tableOwner, cancellationToken);
-        input.Result.bgk(formatHandler.__n02857a823eb4311f4b8bbc52(columnRows));
+        input.Result.bgk(formatHandler.Serialize(columnRows));
         // The catalog queries below are sent only when the request asks for them; any failure
         // yields an empty result and the matching field is left unset.
-        if (input.GetTarget().bti())
+        if (input.GetTarget().GetExtendedAttributes())
         {
             // The query has two placeholders but only the owner is bound.
             var keyColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( keycolumn ) from pbcatedt where pbt_owner = ? and pbt_tnam = ?",
@@ -83,7 +83,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             if (keyColumns.Count > 0)
             {
                 var keyColumnRows = fgy(keyColumns);
-                input.Result.bgm(formatHandler.__n02857a823eb4311f4b8bbc52(keyColumnRows));
+                input.Result.bgm(formatHandler.Serialize(keyColumnRows));
             }
 
             var whereColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( updatewhereclause ) from pbcatedt where pbt_owner = ? and pbt_tnam = ? and updtime is null",
@@ -91,7 +91,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             if (whereColumns.Count > 0)
             {
                 var whereColumnRows = fgy(whereColumns);
-                input.Result.bgn(formatHandler.__n02857a823eb4311f4b8bbc52(whereColumnRows));
+                input.Result.bgn(formatHandler.Serialize(whereColumnRows));
             }
 
             // The decode maps each target id to a column type code; the subquery yields 'T' when
@@ -101,7 +101,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             if (catalogColumns.Count > 0)
             {
                 var catalogColumnRows = fgy(catalogColumns);
-                input.Result.bgo(formatHandler.__n02857a823eb4311f4b8bbc52(catalogColumnRows));
+                input.Result.bgo(formatHandler.Serialize(catalogColumnRows));
             }
         }
 
@@ -184,13 +184,13 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
     private async Task<DataContext> ResolveDataContextAsync(HandlerContext<SchemaRequest, ContextTextFields> request, CancellationToken cancellationToken)
     {
         var dataContext = request.GetDataContext();
-        if (request.GetTarget().gol != null)
+        if (request.GetTarget().TransactionId != null)
         {
-            var transactionContext = contextRegistry.gph(request.GetTarget().gol);
+            var transactionContext = contextRegistry.gph(request.GetTarget().TransactionId);
             if (transactionContext != null)
             {
                 var transactionDataContext =
-                    await dataContextFactory.__ne00d0cadd891c3fd5e958325(transactionContext.gsa(), cancellationToken);
+                    await dataContextFactory.CreateAsync(transactionContext.gsa(), cancellationToken);
                 if (transactionDataContext != null)
                 {
                     dataContext = transactionDataContext;
@@ -284,13 +284,13 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         IReadOnlyList<DbColumnInfo> list = null;
         try
         {
-            list = await dataContext.AdoDbSchemaProvider.GetDwSqlColumnSchemaAsync(request.GetTarget().guk(), adoParameters, cancellationToken);
+            list = await dataContext.AdoDbSchemaProvider.GetDwSqlColumnSchemaAsync(request.GetTarget().GetSql(), adoParameters, cancellationToken);
         }
         catch (Exception)
         {
             // Statements starting with this prefix rethrow the original error instead of trying
             // the procedure fallback.
-            if (request.GetTarget().guk().Trim()
+            if (request.GetTarget().GetSql().Trim()
                 .StartsWith(StringResolver.ffg(-1034321620), StringComparison.OrdinalIgnoreCase))
             {
                 throw;
@@ -298,7 +298,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
 
             // The statement is parsed as a procedure or function call; any other statement type
             // leaves the list null and an empty list is returned.
-            var procedureInfo = new PbProcedureAnalyzer().Analyse(dataContext, request.GetTarget().guk(), request.GetTarget().gul(), false);
+            var procedureInfo = new PbProcedureAnalyzer().Analyse(dataContext, request.GetTarget().GetSql(), request.GetTarget().GetParameters(), false);
             var procedureName = procedureInfo.Name;
             object[] parameters = procedureInfo.UsedParamValues.ToArray();
             var dataParameters = ParamValue.CreateProcedureParameters(procedureName, dataContext, parameters, false);

@@ -139,9 +139,9 @@ public static class ServiceCollectionExtensions
        {
            // Hosted services come from the registry and are sorted by Index, so lower indexes
            // start first.
-           hostedServices = serviceProvider.GetRequiredService<IServiceRegistry>().Select<RegistryKey, IHostedService>(null)
-               .OrderBy(u => u.Index)
-               .Select(u => u.Value)
+           hostedServices = serviceProvider.GetRequiredService<IServiceRegistry>().Select<RegistryOrderAttribute, IHostedService>(null)
+               .OrderBy(u => u.Attribute.Order)
+               .Select(u => u.GetService())
                .ToArray();
        }
 

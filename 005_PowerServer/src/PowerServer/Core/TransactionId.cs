@@ -23,7 +23,7 @@ public class TransactionId : IEquatable<TransactionId>, IComparable<TransactionI
    /// <summary>
    /// 分隔字符。
    /// </summary>
-   private static string Delimiter => StringTable.GetString(-1034291411);
+   private static string Delimiter => StringResolver.GetString(-1034291411);
 
    /// <summary>
    /// 初始化 <see cref="TransactionId"/> 类的新实例。

@@ -114,7 +114,7 @@ namespace PowerServer.Shared.Injection
                 // The context is built from the wrapper. The driver and the second wrapper value
                 // are copied into the outcome before opening, so they are reported even if the
                 // open fails.
-                var context = await _contextFactory.__ne00d0cadd891c3fd5e958325((ConnectionRequest)wrapper, cancelToken);
+                var context = await _contextFactory.CreateAsync((ConnectionRequest)wrapper, cancelToken);
 
                 outcome.fdi(wrapper.__n2aa5020dc543921bf3f802b7()?.Driver);
                 outcome.got = wrapper.__ne64cd9edb5b1eeab8146d5db();

@@ -1,0 +1,6 @@
+/// <summary>
+/// Sends the server's notices (licence, health, errors) out; ErrorReportMailer implements it.
+/// </summary>
+internal interface ApiClient
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Column types whose length has a special meaning.
+/// </summary>
+internal enum ColumnDataType
+{
+    VarcharMax,
+    NVarcharMax
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// ServiceClientRegistration implements it.
+/// </summary>
+internal interface ConnectionResolver
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Collects transaction statistics; TransactionStatisticsCollector implements it.
+/// </summary>
+internal interface HostEnvironment
+{
+}

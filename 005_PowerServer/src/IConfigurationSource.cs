@@ -1,0 +1,6 @@
+/// <summary>
+/// Reads the server configuration; ConfigurationBinding implements it.
+/// </summary>
+internal interface IConfigurationSource
+{
+}

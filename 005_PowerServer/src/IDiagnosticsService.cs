@@ -1,0 +1,6 @@
+/// <summary>
+/// Reports the health status; HealthStatusReporter implements it.
+/// </summary>
+internal interface IDiagnosticsService
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Checks the licence options; LicenseChecker2 implements it.
+/// </summary>
+internal interface ILicenseChecker
+{
+}

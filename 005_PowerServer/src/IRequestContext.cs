@@ -1,0 +1,6 @@
+/// <summary>
+/// Resolves a SQL statement by model name and SQL id; ServerTypeResolver implements it.
+/// </summary>
+internal interface IRequestContext
+{
+}

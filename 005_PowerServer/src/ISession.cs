@@ -1,0 +1,6 @@
+/// <summary>
+/// A client session; UserSession implements it.
+/// </summary>
+internal interface ISession
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Filters the statistics the server keeps.
+/// </summary>
+internal interface IStatisticsFilter
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Watches the licence status; LicenseStatusWatcher implements it.
+/// </summary>
+internal interface IUsageStatistics
+{
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// How the last licence heartbeat went.
+/// </summary>
+internal enum LicenseCheckPhase
+{
+    None,
+    Degraded,
+    Unavailable,
+    Offline
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The kind of licence a server runs under.
+/// </summary>
+internal enum LicenseType
+{
+    Subscription,
+    Perpetual,
+    Site,
+    SiteTrial
+}

@@ -1,0 +1,8 @@
+namespace PowerServer.Core;
+
+/// <summary>
+/// The result of a dynamic SQL select.
+/// </summary>
+public interface IDynamicSqlSelectStatementResult : IDynamicSqlStatementResult
+{
+}

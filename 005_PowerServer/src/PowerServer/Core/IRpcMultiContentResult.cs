@@ -1,0 +1,8 @@
+namespace PowerServer.Core;
+
+/// <summary>
+/// The return value and output parameters of a remote procedure call.
+/// </summary>
+public interface IRpcMultiContentResult
+{
+}

@@ -1,0 +1,8 @@
+namespace PowerServer.Core;
+
+/// <summary>
+/// The result of a remote procedure call.
+/// </summary>
+public interface IRpcProcedureResultSet : IBaseResult
+{
+}

@@ -1,0 +1,8 @@
+namespace PowerServer.Core;
+
+/// <summary>
+/// The result of a commit, rollback, disconnect or transaction update.
+/// </summary>
+public interface ITransactionResult : IBaseResult
+{
+}

@@ -1,0 +1,10 @@
+namespace PowerServer.Core;
+
+/// <summary>
+/// How an application runs; a test application takes any well-formed session id.
+/// </summary>
+public enum RunMode
+{
+    Production,
+    Test
+}

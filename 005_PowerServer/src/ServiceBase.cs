@@ -1,0 +1,6 @@
+/// <summary>
+/// Collects request statistics; RequestStatisticsService implements it.
+/// </summary>
+internal interface ServiceBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// TODO
+/// </summary>
+internal class SessionInfo
+{
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The life of a client session.
+/// </summary>
+internal enum SessionState
+{
+    None,
+    Created,
+    Actived,
+    Killed,
+    Expired
+}
