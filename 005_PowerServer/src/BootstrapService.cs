@@ -65,7 +65,7 @@ internal sealed partial class BootstrapService : IResultProvider
             // Build metadata is read only when the manifest exists; a missing attribute leaves the
             // setting unchanged.
             var compilationDate = assembly.GetCustomAttributes<AssemblyMetadataAttribute>().FirstOrDefault(op => op.Key.Equals(Messages.CompilationDate))?.Value;
-            if (compilationDate is not null) _appConfig.Region = compilationDate;
+            if (compilationDate is not null) _appConfig.Region(compilationDate);
 
             var buildDate = assembly.GetCustomAttributes<AssemblyMetadataAttribute>().FirstOrDefault(op => op.Key.Equals(Messages.BuildDate))?.Value;
             // The parsed build date is marked UTC without conversion, so the stored value keeps
@@ -81,7 +81,7 @@ internal sealed partial class BootstrapService : IResultProvider
                 // Drops the first and last manifest lines and joins the rest; for lines [header,
                 // a, b, footer] Title becomes "ab". Fewer than two lines throws, and the catch
                 // below records that.
-                _appConfig.Title = string.Join(string.Empty, lines[1..^1]);
+                _appConfig.Title(string.Join(string.Empty, lines[1..^1]));
 
                 using var bootstrapFileStream = _hostingService.GetBootStrapData();
 
@@ -89,19 +89,19 @@ internal sealed partial class BootstrapService : IResultProvider
                 {
                     (string instanceKey, string instanceData) = await GetBootStrapData(bootstrapFileStream);
 
-                    _appConfig.Description = instanceKey;
-                    _appConfig.Owner = instanceData;
+                    _appConfig.Description(instanceKey);
+                    _appConfig.Owner(instanceData);
 
                     // Both values are validated against Title, so Title must be set before this
                     // point.
-                    var validKeyResult = JsonSerializerHelper.ValidateKey(_appConfig.Description, _appConfig.Title);
-                    var validDataResult = JsonSerializerHelper.ValidateKey(_appConfig.Owner, _appConfig.Title);
+                    var validKeyResult = JsonSerializerHelper.ValidateKey(_appConfig.Description(), _appConfig.Title());
+                    var validDataResult = JsonSerializerHelper.ValidateKey(_appConfig.Owner(), _appConfig.Title());
 
                     if (validKeyResult.Succeeded && validDataResult.Succeeded)
                     {
                         // The validated values replace the raw ones only when both keys pass.
-                        _appConfig.Description = validKeyResult.GetValue();
-                        _appConfig.Owner = validDataResult.GetValue();
+                        _appConfig.Description(validKeyResult.GetValue());
+                        _appConfig.Owner(validDataResult.GetValue());
 
                         return new SessionHolder
                         {

@@ -42,6 +42,6 @@ internal sealed class DataRequestHandler
         var executor = new TransactionExecutor(
             new DatabaseTransaction(request.GetName(), dataContext, statistics, request.GetConnection(), request.GetOptions(), _logging),
             _logging);
-        await executor.ExecuteAsync(processor, requestContext, cancellationToken);
+        await executor.ExecuteRequestAsync(requestContext, processor, cancellationToken);
     }
 }

@@ -37,7 +37,7 @@ internal sealed partial class HealthCheckRunner : HealthChecker
         var check = await this.CheckWithFallbackAsync(HealthStatusReporter.TertiaryKeyName, HealthStatusReporter.QuaternaryKeyName, cancellationToken);
         // The fallback pair replaces the original result only when it succeeded with a non-healthy
         // status; otherwise the original failure is returned.
-        return !check.Succeeded() || check.GetValue() == HealthStatus.Healthy ? outcome.Result() : check;
+        return !check.IsSucceeded() || check.GetValue() == HealthStatus.Healthy ? outcome.Result() : check;
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ internal sealed partial class HealthCheckRunner : HealthChecker
     private async Task<ValueHolder<HealthStatus>> CheckWithFallbackAsync(string primaryCheckName, string fallbackCheckName, CancellationToken cancellationToken)
     {
         var check = await _client.CheckConnectionAsync(primaryCheckName, cancellationToken);
-        if (!check.Succeeded())
+        if (!check.IsSucceeded())
             check = await _client.CheckConnectionAsync(fallbackCheckName, cancellationToken);
         return check;
     }
@@ -63,7 +63,7 @@ internal sealed partial class HealthCheckRunner : HealthChecker
             _result = result;
         }
 
-        public bool IsSuccess() => Result().Succeeded();
+        public bool IsSuccess() => Result().IsSucceeded();
 
         public string Name() => _name;
 

@@ -76,7 +76,7 @@ internal sealed partial class HmacHandler : IHmacHandler
             {
                 // The signing key comes from the client's stored settings, so an unknown client
                 // cannot be checked and gets a session-not-found code.
-                if (this.connectionNotifier.TryGetContext(auth.GetClientId(), out var clientConfig) && clientConfig != null)
+                if (this.connectionNotifier.TryGetRequest(auth.GetClientId(), out var clientConfig) && clientConfig != null)
                 {
                     // The body is reduced to chunk digests before signing, so both sides must
                     // chunk the body the same way.

@@ -3,4 +3,11 @@
 /// </summary>
 internal interface ISession
 {
+    string SessionId { get; }
+
+    SessionState SessionState { get; }
+
+    DateTime CreateTime { get; }
+
+    DateTime LastVisitTime { get; }
 }

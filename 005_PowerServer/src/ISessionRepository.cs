@@ -3,4 +3,11 @@
 /// </summary>
 internal interface ISessionRepository
 {
+    ICollection<RequestContext> FindSessionCollection();
+
+    bool TryFind(string sessionId, out RequestContext request);
+
+    void Add(RequestContext request);
+
+    bool Remove(string sessionId);
 }

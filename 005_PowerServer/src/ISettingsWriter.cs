@@ -71,4 +71,51 @@ internal interface ISettingsWriter
     void Adjust(long value);
 
     void Append(long value);
+
+    /// <summary>
+    /// The licence as last received; Get and License read the same one.
+    /// </summary>
+    LicenseInfo2 GetLicense();
+
+    LicenseInfo2 Get();
+
+    LicenseInfo2 License();
+
+    LicenseStatus GetLicenseStatus();
+
+    /// <summary>
+    /// 0 while the licence status is Normal; any other status blocks new sessions.
+    /// </summary>
+    int GetActivationState();
+
+    StartupStatus GetStartupStatus();
+
+    HealthStatus GetHealthStatus();
+
+    RuntimeSettings LicenseOptions();
+
+    SourceKey Source();
+
+    string LicenseKey();
+
+    string GetLicenseKey();
+
+    string AppSecret();
+
+    string InstanceKey();
+
+    string GetInstanceKey();
+
+    string InstanceName();
+
+    string GetInstanceName();
+
+    string GetHostName();
+
+    DateTime GetStartTime();
+
+    /// <summary>
+    /// When the licence server was last found offline, as a Unix time; 0 while it is online.
+    /// </summary>
+    long GetOfflineSince();
 }

@@ -36,8 +36,8 @@ internal sealed class LicenseHealthCheck : IHealthCheck
 
         // Site and site-trial licenses skip the probes entirely, so they always report healthy
         // here.
-        if (this.settingsClient.__n5fd4eb744b6313c6cb62d730().Type != LicenseType.Site
-            && this.settingsClient.__n5fd4eb744b6313c6cb62d730().Type != LicenseType.SiteTrial)
+        if (this.settingsClient.GetLicense().Type != LicenseType.Site
+            && this.settingsClient.GetLicense().Type != LicenseType.SiteTrial)
         {
             // Both pairs are always probed, even when the first pair fails, so the reasons list
             // names every endpoint.
@@ -73,13 +73,13 @@ internal sealed class LicenseHealthCheck : IHealthCheck
     {
         int gracePeriodHours = 0;
 
-        if (this.settingsClient.__n5fd4eb744b6313c6cb62d730() == StartupStatus.Started)
+        if (this.settingsClient.GetStartupStatus() == StartupStatus.Started)
         {
-            gracePeriodHours = this.settingsClient.__n5fd4eb744b6313c6cb62d730().ClientOfflineGracePeriodHour;
+            gracePeriodHours = this.settingsClient.GetLicense().ClientOfflineGracePeriodHour;
         }
         else
         {
-            LicenseState licenseState = await this.licenseStore.__ned7b547781bdc0249feda465(this.settingsClient.__n5fd4eb744b6313c6cb62d730());
+            LicenseState licenseState = await this.licenseStore.__ned7b547781bdc0249feda465(this.settingsClient.GetLicense());
 
             if (licenseState != null)
             {
@@ -89,9 +89,9 @@ internal sealed class LicenseHealthCheck : IHealthCheck
         }
 
         // Without a positive timestamp or grace, the full grace length is returned unchanged.
-        if (gracePeriodHours > 0 && this.settingsClient.__n3556464aa6ad072a85e1719c() > 0L)
+        if (gracePeriodHours > 0 && this.settingsClient.GetOfflineSince() > 0L)
         {
-            return Math.Floor((UnixTimeConverter.bza(this.settingsClient.__n3556464aa6ad072a85e1719c()).AddHours(gracePeriodHours) - DateTime.UtcNow).TotalHours);
+            return Math.Floor((UnixTimeConverter.bza(this.settingsClient.GetOfflineSince()).AddHours(gracePeriodHours) - DateTime.UtcNow).TotalHours);
         }
 
         return gracePeriodHours;
@@ -106,12 +106,12 @@ internal sealed class LicenseHealthCheck : IHealthCheck
         var reasons = new List<string>();
 
         SessionHolder firstSession = await this.connectivityClient.__n9a539597963682216cac3ae0(firstUrl, cancellationToken);
-        reasons.Add(firstSession.gwf() ? string.Format(Messages.cec(), firstUrl.TrimEnd('/')) : string.Format(Messages.ceb(), firstUrl.TrimEnd('/')));
+        reasons.Add(firstSession.IsSucceeded() ? string.Format(Messages.cec(), firstUrl.TrimEnd('/')) : string.Format(Messages.ceb(), firstUrl.TrimEnd('/')));
 
         SessionHolder secondSession = await this.connectivityClient.__n9a539597963682216cac3ae0(secondUrl, cancellationToken);
-        reasons.Add(secondSession.gwf() ? string.Format(Messages.cec(), secondUrl.TrimEnd('/')) : string.Format(Messages.ceb(), secondUrl.TrimEnd('/')));
+        reasons.Add(secondSession.IsSucceeded() ? string.Format(Messages.cec(), secondUrl.TrimEnd('/')) : string.Format(Messages.ceb(), secondUrl.TrimEnd('/')));
 
-        return new ConnectivityResult(firstSession.gwf() && secondSession.gwf(), reasons);
+        return new ConnectivityResult(firstSession.IsSucceeded() && secondSession.IsSucceeded(), reasons);
     }
 
     private sealed class ConnectivityResult

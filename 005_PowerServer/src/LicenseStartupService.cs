@@ -36,10 +36,10 @@ internal sealed partial class LicenseStartupService : IHostedService
         // Steps run in order and each runs only if the previous succeeded: health results, then
         // API key, then licence identification.
         var check = await _health.GetResultsAsync(cancellationToken);
-        if (check.Succeeded())
+        if (check.IsSucceeded())
         {
             check = await _identity.SetApiKeyAsync(cancellationToken);
-            if (check.Succeeded())
+            if (check.IsSucceeded())
             {
                 // An unrecognised licence type throws NotSupportedException instead of reaching
                 // the shutdown path below.
@@ -53,7 +53,7 @@ internal sealed partial class LicenseStartupService : IHostedService
                 };
 
                 check = identifier;
-                if (check.Succeeded())
+                if (check.IsSucceeded())
                 {
                     // On success the status set above is left unchanged here.
                     return;

@@ -27,7 +27,7 @@ internal sealed partial class PeriodicWorker : BackgroundService
                 await Task.Delay(this.GetInterval(), stoppingToken);
                 // The token is not passed, so a clear-up that has started runs to the end even
                 // during shutdown.
-                await this.sessionTimeoutService.RemoveSessionFromIdleSessionConcurrentQueueAsync(CancellationToken.None);
+                await this.sessionTimeoutService.OnSessionHandler(CancellationToken.None);
             }
             catch (Exception ex)
             {
@@ -40,4 +40,9 @@ internal sealed partial class PeriodicWorker : BackgroundService
             }
         }
     }
+
+    /// <summary>
+    /// Idle sessions are swept once a minute.
+    /// </summary>
+    private TimeSpan GetInterval() => TimeSpan.FromMinutes(1);
 }

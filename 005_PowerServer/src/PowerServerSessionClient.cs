@@ -53,7 +53,7 @@ internal sealed class PowerServerSessionClient : IPowerServerSessionClient
 
     public async Task<ISessionResult> CreateSessionAsync(RequestSession requestSession, CancellationToken cancellation)
     {
-        var responseSession = await _sessionHandler.CreateNewSessionAsync(requestSession, cancellation);
+        var responseSession = await _sessionHandler.CreateSessionAsync(requestSession, cancellation);
         return new SessionResult3(requestSession, responseSession);
     }
 
@@ -63,7 +63,7 @@ internal sealed class PowerServerSessionClient : IPowerServerSessionClient
     /// </summary>
     public async Task<ISessionResult> KillSessionAsync(string secureSession, CancellationToken cancellation)
     {
-        var responseSession = await _sessionHandler.KillOriginalSessionAsync(secureSession, cancellation);
+        var responseSession = await _sessionHandler.KillSessionAsync(secureSession, cancellation);
         return new SessionResult3(new RequestMainDataBase(), responseSession);
     }
 
@@ -73,7 +73,7 @@ internal sealed class PowerServerSessionClient : IPowerServerSessionClient
     /// </summary>
     public async Task<ISessionResult> DestroySessionAsync(RequestSession requestSession, CancellationToken cancellation)
     {
-        var responseSession = await _sessionHandler.DestroySessionAsync(requestSession.SecureSession, requestSession.Version, cancellation);
+        var responseSession = await _sessionHandler.ExpireSessionAsync(requestSession.SecureSession, requestSession.Version, cancellation);
         return new SessionResult(requestSession, responseSession);
     }
 

@@ -18,4 +18,12 @@ internal sealed class RequestContext
         this.transactionId = transactionID;
         this.transactionName = transactionName;
     }
+
+    public string GetAppName() => dataTable;
+
+    public ISession GetISession() => session;
+
+    public string GetSessionId() => session.SessionId;
+
+    public RandomNumberRequest GetSettings() => randomNumberRequest;
 }

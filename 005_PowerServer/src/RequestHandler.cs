@@ -38,7 +38,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 		if (check.IsValid)
 		{
 			TransactionId transactionId = new TransactionId(request.Transaction.TransactionId);
-			result = await transactionCoordinator.CommitAsync(check.Session.SessionId, transactionId, CancellationToken.None);
+			result = await transactionCoordinator.CommitAsync(check.Session.SessionId, transactionId, false, CancellationToken.None);
 		}
 
 		return new TransactionResult2(request, result) { Session = check.Session };
@@ -52,7 +52,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 		if (check.IsValid)
 		{
 			TransactionId transactionId = new TransactionId(request.Transaction.TransactionId);
-			result = await transactionCoordinator.CommitSessionAsync(check.Session.SessionId, transactionId, CancellationToken.None);
+			result = await transactionCoordinator.CommitAsync(check.Session.SessionId, transactionId, true, CancellationToken.None);
 		}
 
 		return new TransactionResult2(request, result) { Session = check.Session };
@@ -66,7 +66,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 		if (check.IsValid)
 		{
 			TransactionId transactionId = new TransactionId(request.Transaction.TransactionId);
-			result = await transactionCoordinator.RollbackAsync(check.Session.SessionId, transactionId, CancellationToken.None);
+			result = await transactionCoordinator.RollbackAsync(check.Session.SessionId, transactionId, false, CancellationToken.None);
 		}
 
 		return new TransactionResult2(request, result) { Session = check.Session };
@@ -80,7 +80,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 		if (check.IsValid)
 		{
 			TransactionId transactionId = new TransactionId(request.Transaction.TransactionId);
-			result = await transactionCoordinator.RollbackSessionAsync(check.Session.SessionId, transactionId, CancellationToken.None);
+			result = await transactionCoordinator.RollbackAsync(check.Session.SessionId, transactionId, true, CancellationToken.None);
 		}
 
 		return new TransactionResult2(request, result) { Session = check.Session };
@@ -111,7 +111,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 			string cacheGroup = request.Content?.CacheGroup;
 			string cacheName = request.Content?.CacheName;
 			RequestConnectTransaction transaction = request.Content?.Transaction;
-			outcome = await transactionCoordinator.ConnectAsync(check.Session.SessionId, request.AppName, transactionName, cacheGroup, cacheName, transaction, CancellationToken.None);
+			outcome = await transactionCoordinator.PrepareResultAsync(check.Session.SessionId, request.AppName, transactionName, cacheGroup, cacheName, transaction, CancellationToken.None);
 		}
 
 		return new ConnectionCheckResult(request, outcome) { Session = check.Session };
@@ -128,7 +128,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 			string cacheGroup = request.Content?.CacheGroup;
 			string cacheName = request.Content?.CacheName;
 			RequestConnectTransaction transaction = request.Content?.Transaction;
-			outcome = await transactionCoordinator.ConnectAsync(request.AppName, transactionName, cacheGroup, cacheName, transaction, CancellationToken.None);
+			outcome = await transactionCoordinator.InitializeConnectionAsync(request.AppName, transactionName, cacheGroup, cacheName, transaction, CancellationToken.None);
 		}
 
 		return new ConnectionCheckResult(request, outcome) { Session = check.Session };
@@ -145,7 +145,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 			string cacheGroup = request.Content?.CacheGroup;
 			string cacheName = request.Content?.CacheName;
 			RequestConnectTransaction transaction = request.Content?.Transaction;
-			result = await transactionCoordinator.OpenTransactionAsync(check.Session.SessionId, request.AppName, transactionName, cacheGroup, cacheName, transaction, CancellationToken.None);
+			result = await transactionCoordinator.CreateTransactionAsync(check.Session.SessionId, request.AppName, transactionName, cacheGroup, cacheName, transaction, CancellationToken.None);
 		}
 
 		return new TransactionResult2(request, result) { Session = check.Session };
@@ -628,7 +628,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 	private async Task<SessionCheck> CheckSessionAsync(string secureSession, string operation, string version, CancellationToken cancellationToken)
 	{
 		SessionCheck check = new SessionCheck();
-		SessionResult2 sessionResult = await sessionService.ValidateAsync(secureSession, operation, version, cancellationToken);
+		SessionResult2 sessionResult = await sessionService.ResolveSessionAsync(secureSession, operation, version, cancellationToken);
 		check.Session = new SessionValidationResult();
 		if (!sessionResult.IsSuccess)
 		{

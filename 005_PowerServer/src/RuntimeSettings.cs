@@ -20,4 +20,15 @@ internal sealed class RuntimeSettings
     /// </summary>
     public bool EnabledGracePeriodReminder { get; set; } = true;
     public int OfflineStartingGracePeriodDays { get; set; }
+
+    /// <summary>
+    /// The licence server the server last reached, and the environment it reports itself in.
+    /// </summary>
+    public string LicenseServerAddress { get; set; } = string.Empty;
+
+    public string Environment { get; set; } = string.Empty;
+
+    public string ServerAddress() => LicenseServerAddress;
+
+    public string InstanceEnvironment() => Environment;
 }

@@ -47,8 +47,110 @@ internal sealed partial class LicenseNotice
     /// </summary>
     private readonly Dictionary<string, string> properties = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
+    private string category = string.Empty;
+
+    private string source = string.Empty;
+
+    private string requestId = string.Empty;
+
+    private string commandText = string.Empty;
+
+    private string operationArguments = string.Empty;
+
+    private readonly Dictionary<string, string> operationHeaders = new Dictionary<string, string>();
+
     public LicenseNotice(RequestKind kind)
     {
         this.kind = kind;
     }
+
+    public RequestKind Kind() => kind;
+
+    public int GetCode() => (int)kind;
+
+    public string GetTitle() => title;
+
+    public void Title(string value) => title = value;
+
+    public void SetTitle(string value) => title = value;
+
+    public string GetText() => message;
+
+    public void Text(string value) => message = value;
+
+    public void SetText(string value) => message = value;
+
+    public void SetMessage(string value) => message = value;
+
+    public string Message
+    {
+        get => message;
+        set => message = value;
+    }
+
+    public string ErrorLog
+    {
+        get => message;
+        set => message = value;
+    }
+
+    public Exception? Exception
+    {
+        get => exception;
+        set => exception = value;
+    }
+
+    public Exception? ExecuteException => exception;
+
+    public string Category
+    {
+        get => category;
+        set => category = value;
+    }
+
+    public string Source
+    {
+        get => source;
+        set => source = value;
+    }
+
+    public string RequestId
+    {
+        get => requestId;
+        set => requestId = value;
+    }
+
+    /// <summary>
+    /// The notice's details by key; every name reads the same dictionary.
+    /// </summary>
+    public Dictionary<string, string> Properties() => properties;
+
+    public Dictionary<string, string> GetProperties() => properties;
+
+    public Dictionary<string, string> GetData() => properties;
+
+    public Dictionary<string, string> ContextData() => properties;
+
+    public Dictionary<string, string> DebugData => properties;
+
+    public Dictionary<string, string> PropertyItems => properties;
+
+    /// <summary>
+    /// The request to the licence server that failed, when the notice reports one.
+    /// </summary>
+    public string CommandText() => commandText;
+
+    public void CommandText(string value) => commandText = value;
+
+    public string OperationArguments() => operationArguments;
+
+    public void OperationArguments(string value) => operationArguments = value;
+
+    public Dictionary<string, string> OperationHeaders() => operationHeaders;
+
+    public string Text() => message;
+
+    public void Description(string value) => message = value;
+
+    public int ErrorCode() => GetCode();
 }

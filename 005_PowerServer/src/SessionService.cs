@@ -83,7 +83,7 @@ internal sealed partial class SessionService
             sessionId = context.Context.SessionId;
             // The session is only reported Actived after the notifier refresh succeeds; a refresh
             // failure code replaces Success.
-            context.ErrorCode = await _connectionNotifier.RefreshSessionAsync(context.Context.SessionId, cancellationToken);
+            context.ErrorCode = await _connectionNotifier.ActiveSession(context.Context.SessionId, cancellationToken);
             if (context.ErrorCode == SessionErrorCode.Success)
             {
                 return new SessionResult2(true, context.Context.SessionId, SessionState.Actived);
@@ -186,7 +186,7 @@ internal sealed partial class SessionService
 
     public async Task<SessionResult2> KillSessionAsync(string sessionId, CancellationToken cancellationToken)
     {
-        var errorCode = await _connectionNotifier.KillSessionAsync(sessionId, cancellationToken);
+        var errorCode = await _connectionNotifier.KillSession(sessionId, cancellationToken);
         if (errorCode == SessionErrorCode.Success)
         {
             return new SessionResult2(true, sessionId, SessionState.Killed);

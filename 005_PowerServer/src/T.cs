@@ -68,7 +68,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                         notice.Title(Messages.LicenseRenewedTitle());
 
-                        notice.Message(Messages.LicenseRenewedMessage());
+                        notice.SetMessage(Messages.LicenseRenewedMessage());
 
                         string? expireDate = UnixTimeConverter.ToText(settings.GetLicense().ExpireDate, null);
 
@@ -87,7 +87,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                         notice.Title(Messages.LicenseUsableTitle());
 
-                        notice.Message(Messages.LicenseUsableMessage());
+                        notice.SetMessage(Messages.LicenseUsableMessage());
                     }
                     else if (settings.GetLicenseStatus() == LicenseStatus.Disabled)
                     {
@@ -97,7 +97,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                         notice.Title(Messages.LicenseEnabledTitle());
 
-                        notice.Message(Messages.LicenseEnabledMessage());
+                        notice.SetMessage(Messages.LicenseEnabledMessage());
                     }
                     else
                     {
@@ -120,11 +120,11 @@ internal sealed class LicenseChecker : IHealthMonitor
                     // whether it reports expiry or another failure.
                     if (notice.Kind() == RequestKind.LicenseExpired)
                     {
-                        notice.Message(Messages.LicenseExpiredMessage());
+                        notice.SetMessage(Messages.LicenseExpiredMessage());
                     }
                     else
                     {
-                        notice.Message(Messages.LicenseInvalidMessage());
+                        notice.SetMessage(Messages.LicenseInvalidMessage());
                     }
 
                     await apiClient.SendNoticeAsync(notice, cancellationToken, true);
@@ -140,7 +140,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                 notice.Title(Messages.LicenseUnusableTitle());
 
-                notice.Message(Messages.LicenseUnusableMessage());
+                notice.SetMessage(Messages.LicenseUnusableMessage());
 
                 // Prefix() reads back the unusable message stored just above.
                 notice.Properties()[Messages.UnusableReasonKey()] = settings.Prefix();
@@ -164,7 +164,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                 notice.Title(Messages.LicenseDisabledTitle());
 
-                notice.Message(Messages.LicenseDisabledMessage());
+                notice.SetMessage(Messages.LicenseDisabledMessage());
 
                 // Properties from the received notice are copied onto the new notice, so its
                 // details reach the outgoing notice.
@@ -175,7 +175,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                 settings.Set(LicenseStatus.Disabled);
 
-                settings.Prefix(notice.Message());
+                settings.Prefix(notice.GetText());
 
                 await apiClient.SendNoticeAsync(notice, cancellationToken, true);
             }

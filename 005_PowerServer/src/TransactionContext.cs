@@ -15,4 +15,14 @@ internal sealed class TransactionContext
         _transactionId = transactionId;
         _transaction = transaction;
     }
+
+    public string GetKey() => _key;
+
+    public TransactionId GetName() => _transactionId;
+
+    public TransactionWrapper GetConnection() => _transaction;
+
+    public string GetOptions() => _transaction.GetApplicationName();
+
+    public ConnectionRequest gsa() => _transaction;
 }

@@ -20,4 +20,66 @@ internal sealed partial class TransactionOutcome : ResultBase
     {
         Initialize(isSuccess);
     }
+
+    private bool _delimitIdentifier;
+    private int _caseConversion;
+    private string _driver = string.Empty;
+    private bool _dynamicConnection;
+    private bool _useRequestSettings;
+
+    /// <summary>
+    /// The name the client's statements are recorded under.
+    /// </summary>
+    public string got;
+
+    private void Initialize(bool isSuccess)
+    {
+        _isSuccess = isSuccess;
+        IsSuccess = isSuccess;
+        _status = TransactionStatus.Created;
+        _message = string.Empty;
+        _sqlSyntax = string.Empty;
+    }
+
+    /// <summary>
+    /// Whether the probe connected.
+    /// </summary>
+    public bool fdh() => _isCommitted;
+
+    public void fdh(bool canConnect) => _isCommitted = canConnect;
+
+    /// <summary>
+    /// The outer join syntax the connection uses.
+    /// </summary>
+    public void fdh(string ojSyntax) => _sqlSyntax = ojSyntax;
+
+    public string gvl() => _sqlSyntax;
+
+    public void fdh(int caseConversion) => _caseConversion = caseConversion;
+
+    public void fdh(TransactionId transactionId) => _transactionId = transactionId;
+
+    public void fdh(TransactionStatus status) => _status = status;
+
+    public void fdi(string driver) => _driver = driver ?? string.Empty;
+
+    public void fdi(bool delimitIdentifier) => _delimitIdentifier = delimitIdentifier;
+
+    public void fdj(bool dynamicConnection) => _dynamicConnection = dynamicConnection;
+
+    public void fdk(bool useRequestSettings) => _useRequestSettings = useRequestSettings;
+
+    public bool CanConnect => _isCommitted;
+
+    public TransactionId TransactionId => _transactionId;
+
+    public TransactionStatus TransactionStatus => _status;
+
+    public bool DelimitIdentifier => _delimitIdentifier;
+
+    public string Ojsyntax => _sqlSyntax;
+
+    public int CaseConversion => _caseConversion;
+
+    public string Driver => _driver;
 }

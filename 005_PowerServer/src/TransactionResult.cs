@@ -14,4 +14,12 @@ internal sealed class TransactionResult : ResultBase
         _transactionId = transactionId;
         _transactionStatus = transactionStatus;
     }
+
+    public TransactionId TransactionId() => _transactionId;
+
+    public TransactionStatus TransactionStatus() => _transactionStatus;
+
+    public TransactionId bfo() => _transactionId;
+
+    public TransactionStatus gqm() => _transactionStatus;
 }

@@ -336,6 +336,27 @@ internal sealed class LicenseInfo2
             unusableMessage = value;
         }
     }
+
+    /// <summary>
+    /// The grace the licence server allows, sent with the licence's settings.
+    /// </summary>
+    public int SessionGracePercent { get; set; }
+
+    public int LicenseGracePeriodDay { get; set; }
+
+    public int ClientOfflineGracePeriodHour { get; set; }
+
+    /// <summary>
+    /// The licence's own text, sent back to the licence server where it asks for the licence.
+    /// </summary>
+    public string Attachment { get; set; } = string.Empty;
+
+    public string GetEdition() => CategoryName;
+
+    /// <summary>
+    /// The expiry date as yyyy-MM-dd, or empty when the licence has none.
+    /// </summary>
+    public string GetExpiration() => UnixTimeConverter.ToText(ExpireDate, "yyyy-MM-dd") ?? string.Empty;
 }
 
 internal sealed class MergeRequestResult : BaseResult, IMergeRequestResult

@@ -92,7 +92,7 @@ namespace PowerServer.Shared.Injection
         /// throw: they are returned as SqlDbCode -1 with the message, and an exception is attached
         /// when there is one.
         /// </summary>
-        private async Task<TransactionOutcome> InitializeConnectionAsync(
+        public async Task<TransactionOutcome> InitializeConnectionAsync(
             string server,
             string database,
             string userName,
