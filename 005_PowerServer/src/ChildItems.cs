@@ -18,4 +18,17 @@ internal sealed class ChildItems : ResultBase
     }
 
     #endregion
+
+    /// <summary>
+    /// The result sets of the call, one item each.
+    /// </summary>
+    public IList<ResultBase> GetItems() => _items ??= new List<ResultBase>();
+
+    public void SetItems(IList<ResultBase> items) => _items = items;
+
+    public IList<ResultBase> Messages() => GetItems();
+
+    public void Messages(IList<ResultBase> items) => _items = items;
+
+    public IList<ResultBase> Results => GetItems();
 }

@@ -55,7 +55,7 @@ internal sealed partial class ConnectionHealthCheck : IHealthCheck
                 conn.CommandTimeout = ConnectionConfiguration.DEFAULTCOMMANDTIMEOUT;
                 conn.ConnectionTimeout = 15;
 
-                var datacontext = _dataContextFactory.CreateContext(conn);
+                var datacontext = _dataContextFactory.Create(conn);
 
                 try
                 {

@@ -8,4 +8,28 @@ internal sealed class ContextTextFields : ResultBase
     private string _tertiaryText;
     private string _detailText;
     private string _extraText;
+
+    /// <summary>
+    /// The DataWindow syntax parts made from a select: its columns, tables, edit styles, display
+    /// formats and validation rules, each in the request's data format.
+    /// </summary>
+    public void bgk(string columnsInfo) => _primaryText = columnsInfo;
+
+    public void bgl(string tablesInfo) => _secondaryText = tablesInfo;
+
+    public void bgm(string editStyles) => _tertiaryText = editStyles;
+
+    public void bgn(string displayFormats) => _detailText = displayFormats;
+
+    public void bgo(string validationRules) => _extraText = validationRules;
+
+    public string GetColumnsInfo() => _primaryText;
+
+    public string GetTablesInfo() => _secondaryText;
+
+    public string GetEditStyles() => _tertiaryText;
+
+    public string GetDisplayFormats() => _detailText;
+
+    public string GetValidationRules() => _extraText;
 }

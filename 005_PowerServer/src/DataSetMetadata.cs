@@ -12,4 +12,8 @@ internal sealed class DataSetMetadata : DynamicSqlResponse
     public DataSetMetadata()
     {
     }
+
+    public void SetResultSchemaJson(IList<ColumnDescriptor> schema) => columns = schema;
+
+    public IList<ColumnDescriptor> GetResultSchema() => columns;
 }

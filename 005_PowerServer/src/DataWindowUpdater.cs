@@ -102,9 +102,9 @@ internal sealed partial class DataWindowUpdater : ProcedureHandler<WindowUpdateR
         }
 
         var repResult = new RequestDataWindowUpdateData();
-        // Rows are exported only when some column reports ColumnId 4; otherwise an empty update
+        // Rows are exported only when some column reports ID 4; otherwise an empty update
         // entry is still added.
-        bool hasKeyColumn = store.DwMeta.DataWindow.Table.Columns.Any(indx => indx.ColumnId == 4);
+        bool hasKeyColumn = store.DwMeta.DataWindow.Table.Columns.Any(indx => indx.ID == 4);
         if (json.Result.AffectedRowCount > -1 && hasKeyColumn)
         {
             var rowHandler = new DwStandardRowExporter(store);

@@ -13,4 +13,17 @@ internal sealed class DependencyBinder
         this.service = service;
         this.environment = environment;
     }
+
+    /// <summary>
+    /// The requests kept; the flag asks for the calculated values, which the entries already hold.
+    /// </summary>
+    public IReadOnlyList<IRequestStatistics> fkw(bool includeCalculatedValues) => ((RequestStatisticsService)service).GetRequests();
+
+    public IRequestSummaryStatistics fkw() => ((RequestStatisticsService)service).GetSummary();
+
+    public IReadOnlyList<ITransactionStatistics> gwi() => ((TransactionStatisticsCollector)environment).GetSucceeded();
+
+    public IReadOnlyList<ITransactionStatistics> fkx() => ((TransactionStatisticsCollector)environment).GetFailed();
+
+    public ITransactionSummaryStatistics gwh() => ((TransactionStatisticsCollector)environment).GetSummary();
 }

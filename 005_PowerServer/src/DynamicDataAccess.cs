@@ -105,7 +105,7 @@ internal sealed partial class DynamicDataAccess : ProcedureHandler<SqlPreviewCom
             // one output slot per requested variable, matching the placeholders in the generated
             // SQL.
             var parameters = new List<object>(cmd.GetParamValues());
-            parameters.AddRange(paramValues.Select(c => (object)c.Value));
+            parameters.AddRange(paramValues.Select(c => (object)c.ParameterValue));
 
             sql.Insert(0, dataSession.AdoDbSqlProvider.SqlGenerationHelper.SqlBegin);
             sql.Append(dataSession.AdoDbSqlProvider.SqlGenerationHelper.SqlEnd);
@@ -227,7 +227,7 @@ internal sealed partial class DynamicDataAccess : ProcedureHandler<SqlPreviewCom
             }
 
             // Values are bound in the same order as the conditions appended above.
-            var allValues = primaryKeys.Select(c => (object)c.Value).ToArray();
+            var allValues = primaryKeys.Select(c => (object)c.ParameterValue).ToArray();
             var result = await dataSession.SqlExecutor.PbSelectOneAsync<DynamicModel>(sql.ToString(), allValues, ctk);
 
             return new QueryResult(selectCount, this.ExecuteCommandDynamicModel(result));

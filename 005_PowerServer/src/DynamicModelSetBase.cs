@@ -112,4 +112,8 @@ internal abstract partial class DynamicModelSetBase : ResultBase, IDynamicDataSo
     public string SQLReturnData => _content;
 
     public DataFormat GetDataFormat() => _format;
+
+    public string GetFetchingContent() => _content;
+
+    public string GetColumnsData() => _columnsData;
 }

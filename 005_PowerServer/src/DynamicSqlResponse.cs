@@ -18,4 +18,29 @@ internal class DynamicSqlResponse : ResultBase
     private bool isMultiple;
     private IDynamicDataSource primaryResult;
     private IList<IDynamicDataSource> results = new List<IDynamicDataSource>();
+
+    public void SetDataFormat(DataFormat format) => dataFormat = format;
+
+    /// <summary>
+    /// The result's rows, reported with its code.
+    /// </summary>
+    public int GetDataFormat() => rowCount;
+
+    public DataFormat GetFormat() => dataFormat;
+
+    public int GetResultCode() => sqlCode;
+
+    public void SetResultCode(int code) => sqlCode = code;
+
+    public void SetHasResult(bool value) => hasResult = value;
+
+    public void SetResultCount(int count) => rowCount = count;
+
+    public int GetRowCount() => rowCount;
+
+    public IDynamicDataSource GetPrimaryResult() => primaryResult;
+
+    public void SetPrimaryResult(IDynamicDataSource result) => primaryResult = result;
+
+    public IList<IDynamicDataSource> GetResults() => results;
 }

@@ -3,4 +3,5 @@
 /// </summary>
 internal interface HostEnvironment
 {
+    TransactionStatistics GetStatistics(PowerServer.Core.TransactionId transactionId);
 }

@@ -25,4 +25,12 @@ internal interface IDynamicDataSource
     /// The page of data the client fetches next, in the request's format.
     /// </summary>
     void SetFetchingContent(string content);
+
+    string GetFetchingContent();
+
+    int GetColumnCount();
+
+    string GetColumnsData();
+
+    DataFormat GetDataFormat();
 }

@@ -73,4 +73,11 @@ internal interface IRequestHandler
     Task<IMergeRequestResult> Execute(RequestMerge request);
 
     Task<ISqlPreviewResult> Execute(RequestSqlPreview request);
+
+    /// <summary>
+    /// A data queue and a bare statement come without a request that names their session.
+    /// </summary>
+    Task<IDataQueueResult> Execute(string dataQueue);
+
+    Task<ICommandResult> ExecuteCommand(string statement);
 }

@@ -11,4 +11,14 @@ internal sealed class IntegerListHolder : ResultBase
     public IntegerListHolder()
     {
     }
+
+    /// <summary>
+    /// One count for each statement of the preview, in order.
+    /// </summary>
+    public IList<int> GetCounts() => values;
+
+    /// <summary>
+    /// The output values of the first statement, in the order they were asked for.
+    /// </summary>
+    public IList<object> GetOutputValues() => items;
 }

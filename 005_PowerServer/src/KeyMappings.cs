@@ -26,4 +26,9 @@ internal static class KeyMappings
     };
 
     #endregion
+
+    /// <summary>
+    /// The run settings a client reads at session start, as JSON.
+    /// </summary>
+    public static string Encode(RunSettings runSettings, string clientVersion) => System.Text.Json.JsonSerializer.Serialize(runSettings);
 }

@@ -20,4 +20,34 @@ internal static class JsonDeserializer
             return new T();
         }
     }
+
+    public static void AddRange<T>(ICollection<T> target, IEnumerable<T> items)
+    {
+        foreach (var item in items)
+        {
+            target.Add(item);
+        }
+    }
+
+    /// <summary>
+    /// Copies every entry, replacing those the target already has.
+    /// </summary>
+    public static void AddRange<TKey, TValue>(IDictionary<TKey, TValue> target, IDictionary<TKey, TValue> items)
+    {
+        foreach (var item in items)
+        {
+            target[item.Key] = item.Value;
+        }
+    }
+
+    public static List<string> ReadLines(StreamReader reader)
+    {
+        var lines = new List<string>();
+        string line;
+        while ((line = reader.ReadLine()) is not null)
+        {
+            lines.Add(line);
+        }
+        return lines;
+    }
 }

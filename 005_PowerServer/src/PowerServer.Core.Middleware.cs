@@ -11,6 +11,13 @@ internal sealed class ProcedureCall
         _parameters = parameters;
         _name = name;
     }
+
+    /// <summary>
+    /// The statement the call runs.
+    /// </summary>
+    public string GetDataSourceFullName() => _name;
+
+    public object[] GetParamValues() => _parameters ?? new object[0];
 }
 
 internal sealed class TaggedMessage : ParameterizedCommand2
@@ -46,6 +53,32 @@ internal sealed class ResponseMessage : ResultBase
     /// </summary>
     private readonly int _version = 1;
     private string _encoding = StringResolver.GetString(-1034314894);
+
+    /// <summary>
+    /// The row count of the blob select, later the code of the format its payload is in.
+    /// </summary>
+    public void RowCount(int value) => _status = value;
+
+    public int RowCount() => _status;
+
+    public int GetRowCount() => _status;
+
+    /// <summary>
+    /// The blob as text; read back as its length.
+    /// </summary>
+    public void Payload(string text) => _text = text;
+
+    public int Payload() => _text?.Length ?? 0;
+
+    public string GetResult() => _text;
+
+    public byte[] GetData() => _content ?? (_text is null ? null : System.Text.Encoding.UTF8.GetBytes(_text));
+
+    public int GetColumnCount() => _text is null ? 0 : 1;
+
+    public string GetColumnsData() => _contentType;
+
+    public string GetCharcode() => _encoding;
 }
 
 internal sealed class PlaceholderType

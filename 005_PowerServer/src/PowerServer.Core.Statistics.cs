@@ -23,6 +23,39 @@ internal sealed class TransactionStatisticsCollector : HostEnvironment
         // failures out.
         _failedTransactionDetails = new BoundedQueue<ITransactionStatistics>(_optionsMonitor.CurrentValue.StatisticsOptions.CountOfFailedTransactionDetailsToKeep);
     }
+
+    public TransactionStatistics GetStatistics(TransactionId transactionId)
+    {
+        _summaryStatistics.Created();
+        return new TransactionStatistics(transactionId, _filter, this, _optionsMonitor);
+    }
+
+    /// <summary>
+    /// Keeps a finished transaction's statistics, the failed ones apart.
+    /// </summary>
+    public void Collect(ITransactionStatistics statistics, bool succeeded)
+    {
+        _summaryStatistics.Ended(succeeded);
+        var options = _optionsMonitor.CurrentValue.StatisticsOptions;
+        if (succeeded && options.TrackTransactionDetails)
+        {
+            _transactionDetails.Enqueue(statistics);
+        }
+        else if (!succeeded && options.TrackFailedTransactionDetails)
+        {
+            _failedTransactionDetails.Enqueue(statistics);
+        }
+    }
+
+    public void Started() => _summaryStatistics.Started();
+
+    public void Request() => _summaryStatistics.Request();
+
+    public IReadOnlyList<ITransactionStatistics> GetSucceeded() => _transactionDetails.ToList().ToList();
+
+    public IReadOnlyList<ITransactionStatistics> GetFailed() => _failedTransactionDetails.ToList().ToList();
+
+    public ITransactionSummaryStatistics GetSummary() => _summaryStatistics;
 }
 
 internal sealed class RequestStatistics : IRequestStatistics
@@ -92,4 +125,37 @@ internal sealed class RequestStatistics : IRequestStatistics
     public int SqlDbCode => _sqlDbCode;
 
     public string ErrorMessage => _errorMessage;
+
+    /// <summary>
+    /// Records the statement a request runs; the clock starts here.
+    /// </summary>
+    public void egf(DbRequestKind kind, string sqlId, string sqlStatement, object[] arguments)
+    {
+        _dbRequestKind = kind;
+        SqlId = sqlId;
+        _sqlStatement = sqlStatement;
+        SqlParameters = arguments ?? new object[0];
+        _executionStart = DateTime.UtcNow;
+        _sequence++;
+    }
+
+    /// <summary>
+    /// Records how the request ended and hands the statistics to the service.
+    /// </summary>
+    public void egf(bool isError, int sqlCode, int sqlDbCode, int affectedRows)
+    {
+        _isSuccess = !isError;
+        _sqlDbCode = sqlDbCode;
+        _rowCount = affectedRows;
+        _hasResultSet = sqlCode >= 0 && affectedRows > 0;
+        _executionTime = DateTime.UtcNow - _executionStart;
+        _statisticsService.Add(this);
+    }
+
+    public void SetTransaction(TransactionId transactionId, string moduleOrModelName, RalmeLia.Data.DataFormat dataFormat)
+    {
+        TransactionId = transactionId;
+        _moduleOrModelName = moduleOrModelName;
+        _requestDataFormat = dataFormat;
+    }
 }

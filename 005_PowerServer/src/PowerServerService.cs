@@ -77,8 +77,8 @@ internal sealed partial class PowerServerService : IPowerServerService
     }
 
     /// <summary>
-    /// Execute and ExecuteAlternate pick different handler overloads for the same request type, so
-    /// swapping them changes which operation runs.
+    /// Opening a transaction, connecting, and testing a connection take the same request and call
+    /// different handler methods, so swapping them changes which operation runs.
     /// </summary>
     public Task<ITransactionResult> CreateTransactionFromPbTransactionAsync(RequestConnect request)
     {
@@ -121,8 +121,8 @@ internal sealed partial class PowerServerService : IPowerServerService
     }
 
     /// <summary>
-    /// The string overload of Execute here serves a data queue, while ESqlCommandAsync calls it
-    /// with SQL text, so the result type decides which one is bound.
+    /// The string overload of Execute here serves a data queue, while ESqlCommandAsync hands its
+    /// SQL text to ExecuteCommand.
     /// </summary>
     public Task<IDataQueueResult> DataQueueImplementAsync(string dataQueueStr)
     {
@@ -154,7 +154,7 @@ internal sealed partial class PowerServerService : IPowerServerService
     }
     public Task<ICommandResult> ESqlCommandAsync(string sqlStatement)
     {
-        return this.ResolveHandler().Execute(sqlStatement);
+        return this.ResolveHandler().ExecuteCommand(sqlStatement);
     }
 
     public Task<ICommandResult> ESqlInsertAsync(RequestESqlInsert request)
@@ -241,4 +241,9 @@ internal sealed partial class PowerServerService : IPowerServerService
     {
         return this.ResolveHandler().Execute(request);
     }
+}
+
+internal sealed partial class PowerServerService
+{
+    private IRequestHandler ResolveHandler() => this.requestHandler;
 }

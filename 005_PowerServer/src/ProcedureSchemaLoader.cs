@@ -35,7 +35,7 @@ internal sealed partial class ProcedureSchemaLoader : DynamicDataHandler<Labeled
             context.ExecuteSqlWithTag(context.GetTarget().GetRequestId(), sql, context.GetTarget().GetArguments());
             var descriptors = await context.GetDataContext().AdoDbSchemaProvider.GetSqlColumnSchemaAsync(sql, Enumerable.Empty<IAdoDbParameter>(), cancellationToken);
             // Columns are numbered by their position in the schema, starting at 0.
-            var schemas = descriptors.Select((column, index) => new ColumnDescriptor(index, column.Name, column.DataType)).ToList();
+            var schemas = descriptors.Select((column, index) => new ColumnDescriptor(index, column.ColumnName, column.DataType)).ToList();
             context.Result.SetResultSchemaJson(schemas);
         }
         else if (context.GetTarget().GetDynamicCommand() == DynamicDeclareType.Procedure)

@@ -55,8 +55,8 @@ internal sealed class QueryResultWrapper : BaseResult, IQueryResult
 
         public QueryStatementPayload(QueryResultWrapper queryResult) : base(queryResult)
         {
-            this.sqlId = queryResult.esi();
-            this.secureSqlStatement = queryResult.esj();
+            this.sqlId = queryResult.GetSqlId();
+            this.secureSqlStatement = queryResult.GetSqlStatement();
             this.affectedRows = queryResult.Transaction.SQLNRows;
         }
 

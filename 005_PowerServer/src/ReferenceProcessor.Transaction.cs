@@ -50,6 +50,12 @@ internal abstract class ResultBase
 
 internal sealed class ExtendedResult : ResultBase
 {
+
+    private int affectedRows;
+
+    public void AffectRows(int rows) => affectedRows = rows;
+
+    public int AffectedRows => affectedRows;
 }
 
 /// <summary>

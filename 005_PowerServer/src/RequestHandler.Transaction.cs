@@ -36,13 +36,27 @@ internal sealed partial class RequestHandler
 		return new TransactionResult2(request, result) { Session = check.Session };
 	}
 
+	public Task<IDataQueueResult> Execute(string dataQueue)
+	{
+		return Task.FromResult<IDataQueueResult>(new ApiResult());
+	}
+
+	public Task<ICommandResult> ExecuteCommand(string statement)
+	{
+		return Task.FromResult<ICommandResult>(new CommandResult(new RequestMainDataBase(), NoSessionResult()));
+	}
+
+	private static ExtendedResult NoSessionResult()
+	{
+		return new ExtendedResult { IsSuccess = false, FailedException = new InvalidOperationException(Localization.InvalidTransactionId()) };
+	}
+
 	/// <summary>
 	/// A statement that comes without a request names no session or transaction to run on, so it
-	/// is answered with a failure.
+	/// is answered with a failure, as are a data queue and a bare command.
 	/// </summary>
 	public Task<IUpdateBlobResult> Execute(string statement, IList<KeyValuePair<Encoding, object>> parameters)
 	{
-		var response = new ExtendedResult { IsSuccess = false, FailedException = new InvalidOperationException(Localization.InvalidTransactionId()) };
-		return Task.FromResult<IUpdateBlobResult>(new UpdateBlobResult(new RequestMainDataBase(), response));
+		return Task.FromResult<IUpdateBlobResult>(new UpdateBlobResult(new RequestMainDataBase(), NoSessionResult()));
 	}
 }

@@ -725,7 +725,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 			if (cachedResults.TryGetValue(retrieve.Parent, out DynamicQueryState parentMetaData) && parentMetaData.IsSuccess && !retrieve.IsDynamic)
 			{
 				IColumnMeta item = parentMetaData.GetDataStore().DwMeta.Columns.FirstOrDefault(column => column.Name == retrieve.ParentColumn);
-				if (item != null && item.Edit.Style == DwEditStyle.DropDownDW)
+				if (item != null && item.Edit.Style == DwEditStyle.Dddw)
 				{
 					IDataStoreBase child = parentMetaData.GetDataStore().GetChild(retrieve.ParentColumn);
 					if (child != null)

@@ -35,4 +35,21 @@ internal sealed class RequestStatisticsService : ServiceBase
         statisticsLogger = provider.GetRequiredService<StatisticsLogger>();
     }
     #endregion Constructors
+
+    public void Add(IRequestStatistics statistics)
+    {
+        var options = this.powerServerOptions.CurrentValue.StatisticsOptions;
+        this.summaryStatistics.Count(statistics.DbRequestKind, statistics.IsSuccess, statistics.TransactionId is not null);
+        if ((statistics.IsSuccess && options.TrackRequestDetails) || (!statistics.IsSuccess && options.TrackFailedRequestDetails))
+        {
+            this.toCollectingQueue.Enqueue(statistics);
+        }
+        this.statisticsLogger.LogTrace($"{statistics.DbRequestKind} {statistics.SqlStatement} {statistics.ExecutionTime}");
+    }
+
+    public IReadOnlyList<IRequestStatistics> GetRequests() => this.toCollectingQueue.ToList().ToList();
+
+    public IRequestSummaryStatistics GetSummary() => this.summaryStatistics;
+
+    public StatisticsLogger GetLogger() => this.statisticsLogger;
 }

@@ -77,4 +77,38 @@ internal sealed class RequestSummaryStatistics : IRequestSummaryStatistics
             return this.failedRequests;
         }
     }
+
+    /// <summary>
+    /// Counts one finished request under its kind.
+    /// </summary>
+    public void Count(DbRequestKind kind, bool isSuccess, bool transactional)
+    {
+        switch (kind)
+        {
+            case DbRequestKind.DataStore_Retrieve:
+            case DbRequestKind.DataStore_Update:
+                System.Threading.Interlocked.Increment(ref dataStoreRequests);
+                break;
+            case DbRequestKind.ESql_SelectOne:
+            case DbRequestKind.ESql_Select:
+            case DbRequestKind.DynamicSql_Select:
+                System.Threading.Interlocked.Increment(ref queryRequests);
+                break;
+            default:
+                System.Threading.Interlocked.Increment(ref commandRequests);
+                break;
+        }
+        if (kind is DbRequestKind.ESql_SelectOne or DbRequestKind.ESql_Select or DbRequestKind.ESql_Command or DbRequestKind.EStoreProcedure or DbRequestKind.ECursor)
+        {
+            System.Threading.Interlocked.Increment(ref eSqlRequests);
+        }
+        if (transactional)
+        {
+            System.Threading.Interlocked.Increment(ref transactionalRequests);
+        }
+        if (!isSuccess)
+        {
+            System.Threading.Interlocked.Increment(ref failedRequests);
+        }
+    }
 }

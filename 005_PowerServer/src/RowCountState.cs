@@ -16,4 +16,8 @@ internal sealed class RowCountState : ResultBase
     }
 
     #endregion
+
+    public void SetRowsAffect(int rowCount) => _rowCount = rowCount;
+
+    public int GetRowCount() => _rowCount;
 }

@@ -3,4 +3,13 @@ using PowerServer.Core;
 internal class ServiceStateHolder : ResultBase
 {
 	private int base_SQLCode;
+
+	/// <summary>
+	/// The rows the statement affected.
+	/// </summary>
+	public void ekz(int rowCount) => base_SQLCode = rowCount;
+
+	public int ekz() => base_SQLCode;
+
+	public int GetSqlNRows() => base_SQLCode;
 }

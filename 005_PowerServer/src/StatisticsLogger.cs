@@ -1,3 +1,4 @@
+using Microsoft.Extensions.Logging;
 using PowerServer.Core;
 using PowerServer.Shared;
 
@@ -17,4 +18,10 @@ internal sealed class StatisticsLogger
         // logs.
         this.logger = LoggerFactoryHelper.GetStatisticsLogger(loggerFactory);
     }
+
+    public void Log(string message) => this.logger.LogDebug(message);
+
+    public void LogTrace(string message) => this.logger.LogTrace(message);
+
+    public void LogInformation(string message) => this.logger.LogInformation(message);
 }

@@ -43,4 +43,27 @@ internal sealed class TransactionStatistics : ITransactionStatistics
     /// Each read allocates a new list, so later additions do not show up in an earlier result.
     /// </summary>
     public IReadOnlyList<IRequestStatistics> RequestsStatistics => _requestsStatistics.ToList();
+
+    public void AddRequest(IRequestStatistics statistics)
+    {
+        if (_startedTime == default)
+        {
+            _startedTime = DateTime.UtcNow;
+            _collector.Started();
+        }
+        _transactionStatus = TransactionStatus.Active;
+        _requestsStatistics.Enqueue(statistics);
+        _collector.Request();
+    }
+
+    public void AddCommit() => End(TransactionStatus.Committed, true);
+
+    public void AddRollback() => End(TransactionStatus.Rollbacked, false);
+
+    private void End(TransactionStatus status, bool succeeded)
+    {
+        _transactionStatus = status;
+        _executionTime = _startedTime == default ? TimeSpan.Zero : DateTime.UtcNow - _startedTime;
+        _collector.Collect(this, succeeded);
+    }
 }

@@ -79,4 +79,28 @@ internal sealed class TransactionSummaryStatistics : ITransactionSummaryStatisti
             }
         }
     }
+
+    public void Created()
+    {
+        lock (syncRoot) transactionsCreated++;
+    }
+
+    public void Started()
+    {
+        lock (syncRoot) transactionsStarted++;
+    }
+
+    public void Ended(bool succeeded)
+    {
+        lock (syncRoot)
+        {
+            if (succeeded) transactionsSucceeded++;
+            else transactionsFailed++;
+        }
+    }
+
+    public void Request()
+    {
+        lock (syncRoot) totalRequests++;
+    }
 }

@@ -29,6 +29,18 @@ internal sealed class SqlErrorResult : ResultBase
     public SqlErrorResult(string message) : this(new InvalidOperationException(message))
     {
     }
+
+    public void SetError(string sql, object[] arguments)
+    {
+        primaryDetail = sql;
+        ErrorArguments = arguments;
+    }
+
+    public string GetErrorSql() => primaryDetail;
+
+    public object[] GetErrorArguments() => ErrorArguments;
+
+    private object[] ErrorArguments { get; set; }
 }
 
 internal sealed class LicenseState

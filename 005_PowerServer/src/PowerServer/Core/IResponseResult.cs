@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace PowerServer.Core;
 
 /// <summary>
@@ -5,4 +7,13 @@ namespace PowerServer.Core;
 /// </summary>
 public interface IResponseResult
 {
+    bool IsSuccess { get; }
+
+    /// <summary>
+    /// The status values in fixed positions: version, type, then the session's and the SQL's codes
+    /// and texts.
+    /// </summary>
+    IList<object> Header { get; }
+
+    string LogInfo { get; }
 }

@@ -327,4 +327,15 @@ public class RequestDataWindowParameters
 			}
 		}
 	}
+
+	/// <summary>
+	/// Secure syntax and SQL, when the client sent them, replace the plain ones.
+	/// </summary>
+	public void DescryptSyntax(string protocolVersion)
+	{
+	    if (!string.IsNullOrWhiteSpace(SecureDWSyntax))
+	        DWSyntax = ProtocolText.Descrypt(SecureDWSyntax, protocolVersion);
+	    if (!string.IsNullOrWhiteSpace(SecureSql))
+	        Sql = ProtocolText.Descrypt(SecureSql, protocolVersion);
+	}
 }

@@ -91,7 +91,7 @@ namespace PowerServer.Core {
                 if (args != null && args.Count > 0) {
                     // Each parameter appears as "name@value". For example, two arguments give
                     // "a@1,b@2".
-                    var argArray = args.Select(p => $"{p.Name}@{p.Value}");
+                    var argArray = args.Select(p => $"{p.ParameterName}@{p.ParameterValue}");
                     Argument = string.Join(",", argArray);
                 }
                 // Only a prefix of the syntax is logged, so that the log entries stay short.

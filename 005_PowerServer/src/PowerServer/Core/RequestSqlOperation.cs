@@ -90,4 +90,15 @@ public class RequestSqlOperation
             SqlParameters.Add(sqlParm);
         }
     }
+
+    /// <summary>
+    /// A secure statement, when the client sent one, replaces the plain one.
+    /// </summary>
+    public void DescryptSqlSyntax(string protocolVersion)
+    {
+        if (!string.IsNullOrWhiteSpace(_secureDynamicSql))
+        {
+            _dynamicSql = ProtocolText.Descrypt(_secureDynamicSql, protocolVersion);
+        }
+    }
 }

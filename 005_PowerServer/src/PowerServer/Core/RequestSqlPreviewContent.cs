@@ -69,4 +69,12 @@ public class RequestSqlPreviewContent
     {
         return String.Join(';', SqlStatements.Select(stmt => stmt.SqlStatement));
     }
+
+    public void DescryptSqlSyntax(string protocolVersion)
+    {
+        foreach (var statement in SqlStatements)
+        {
+            statement.DescryptSqlSyntax(protocolVersion);
+        }
+    }
 }

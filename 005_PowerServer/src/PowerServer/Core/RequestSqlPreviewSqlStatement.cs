@@ -35,4 +35,12 @@ public class RequestSqlPreviewSqlStatement
     { 
         get { return _parameters; } 
     }
+
+    public void DescryptSqlSyntax(string protocolVersion)
+    {
+        if (!string.IsNullOrWhiteSpace(_secureSql))
+        {
+            _sql = ProtocolText.Descrypt(_secureSql, protocolVersion);
+        }
+    }
 }

@@ -57,7 +57,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         var columns = await ResolveColumnsAsync(input.GetDataContext(), input, cancellationToken);
         // Columns marked not-in-SQL are left out so computed columns add no table; Distinct keeps
         // each table once, compared with the default case-sensitive string comparison.
-        var tableNames = columns.Where(c => !c.IsNotInSql).Select(c => c.Table).Distinct().ToList();
+        var tableNames = columns.Where(c => !c.IsExpression).Select(c => c.Table).Distinct().ToList();
         var tableOwner = statementAnalyzer.GetDbOwner(input.GetDataContext());
         // A non-blank owner gets a trailing dot so it can be prefixed to table names; a blank
         // owner stays as it is.
@@ -113,7 +113,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
     /// column schema and edit settings read from the catalog.
     /// </summary>
     private async Task<IList<TableDefinition>> BuildTableModelsAsync(DataContext dataContext, HandlerContext<SchemaRequest, ContextTextFields> request,
-        string ownerName, IList<string> tableNames, IReadOnlyList<DbColumnInfo> columns, CancellationToken cancellationToken)
+        string ownerName, IList<string> tableNames, IReadOnlyList<RalmeLia.Data.DbColumnInfo> columns, CancellationToken cancellationToken)
     {
         var items = new List<TableDefinition>();
         foreach (var tableName in tableNames)
@@ -121,11 +121,11 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             // Expression columns report their column name, since they have no base column; the
             // others report the base column name.
             var primaryKeyNames = columns.Select(c =>
-                !c.IsNotInSql && c.IsPrimaryKey && string.Equals(c.Table, tableName, StringComparison.OrdinalIgnoreCase)
+                !c.IsExpression && c.IsPrimaryKey && string.Equals(c.Table, tableName, StringComparison.OrdinalIgnoreCase)
                     ? (!c.IsExpression ? c.BaseColumnName : c.ColumnName)
                     : null);
             var uniqueIndexNames = columns.Select(c =>
-                !c.IsNotInSql && c.IsUnique && string.Equals(c.Table, tableName, StringComparison.OrdinalIgnoreCase)
+                !c.IsExpression && c.IsUnique && string.Equals(c.Table, tableName, StringComparison.OrdinalIgnoreCase)
                     ? (!c.IsExpression ? c.BaseColumnName : c.ColumnName)
                     : null);
             var tableMetadataItem = new TableDefinition
@@ -227,7 +227,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
     /// what the receiver reads.
     /// </summary>
     private async Task<IList<IList<object>>> BuildColumnRowsAsync(DataContext dataContext, HandlerContext<SchemaRequest, ContextTextFields> request,
-        IReadOnlyList<DbColumnInfo> columns, IList<string> columnNames, string ownerName, CancellationToken cancellationToken)
+        IReadOnlyList<RalmeLia.Data.DbColumnInfo> columns, IList<string> columnNames, string ownerName, CancellationToken cancellationToken)
     {
         var list = new List<IList<object>>();
         var columnTypeHandler = LegacyPlaceholder.bmd(dataContext);
@@ -277,11 +277,11 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         return list;
     }
 
-    private async Task<IReadOnlyList<DbColumnInfo>> ResolveColumnsAsync(DataContext dataContext, HandlerContext<SchemaRequest, ContextTextFields> request,
+    private async Task<IReadOnlyList<RalmeLia.Data.DbColumnInfo>> ResolveColumnsAsync(DataContext dataContext, HandlerContext<SchemaRequest, ContextTextFields> request,
         CancellationToken cancellationToken)
     {
         var adoParameters = fgy(request);
-        IReadOnlyList<DbColumnInfo> list = null;
+        IReadOnlyList<RalmeLia.Data.DbColumnInfo> list = null;
         try
         {
             list = await dataContext.AdoDbSchemaProvider.GetDwSqlColumnSchemaAsync(request.GetTarget().GetSql(), adoParameters, cancellationToken);
@@ -321,6 +321,6 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             }
         }
 
-        return list ?? new List<DbColumnInfo>();
+        return list ?? new List<RalmeLia.Data.DbColumnInfo>();
     }
 }

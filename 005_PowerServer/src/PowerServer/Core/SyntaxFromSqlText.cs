@@ -37,4 +37,12 @@ public class SyntaxFromSqlText
    /// 获取或设置是否获取 SQL 文本的扩展属性。
    /// </summary>
    public bool GetExtendedAttributes { get => getExtendedAttributes; set => getExtendedAttributes = value; }
+
+    public void DescryptSqlSyntax(string protocolVersion)
+    {
+        if (!string.IsNullOrWhiteSpace(secureSqlText))
+        {
+            sqlText = ProtocolText.Descrypt(secureSqlText, protocolVersion);
+        }
+    }
 }

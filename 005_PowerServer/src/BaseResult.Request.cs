@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using PowerServer.Core;
+
+internal abstract partial class BaseResult
+{
+    /// <summary>
+    /// Keeps the SQL id, statement and model a request named, for the log and the payload.
+    /// </summary>
+    private void SetRequestInfo(RequestMainDataBase reqData)
+    {
+        if (reqData.GetType().GetProperty("Content")?.GetValue(reqData) is RequestSqlOperation operation)
+        {
+            SqlId = operation.SqlId;
+            SqlStatement = operation.DynamicSql;
+            ModuleOrModelName = operation.ModuleOrModelName;
+        }
+    }
+
+    public string GetSqlId() => SqlId;
+
+    public string GetSqlStatement() => SqlStatement;
+
+    public string GetModuleOrModelName() => ModuleOrModelName;
+
+    /// <summary>
+    /// The header of the reply: version, type, the session's code and message, then the SQL code,
+    /// database code, error text and row count.
+    /// </summary>
+    protected virtual IList<object> GetObjects()
+    {
+        return new List<object>
+        {
+            Version,
+            Type,
+            Session?.ErrCode,
+            Session?.ErrMsg,
+            Transaction?.SQLCode,
+            Transaction?.SQLDBCode,
+            Transaction?.SQLErrText,
+            Transaction?.SQLNRows
+        };
+    }
+
+    protected virtual object GetHead() => Content;
+}
