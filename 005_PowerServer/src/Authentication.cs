@@ -81,8 +81,8 @@ internal sealed partial class LicenseValidator : ILicenseInfoProvider
             wNotice.GetProperties()[Messages.ExpireDateKey()] = expireDate.Date.ToString(dateFormat);
             wNotice.GetProperties()[Messages.GraceDateKey()] = graceDate.ToString(dateFormat);
             // The notice is sent and awaited before the result is returned, so a failure in
-            // SendAsync stops validation from returning true.
-            await _pbmgtService.SendAsync(wNotice, cancellationToken, true);
+            // SendNoticeAsync stops validation from returning true.
+            await _pbmgtService.SendNoticeAsync(wNotice, cancellationToken, true);
             var wProperties = new SessionHolder();
             wProperties.Set(true);
             return wProperties;

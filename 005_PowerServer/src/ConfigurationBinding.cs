@@ -12,4 +12,21 @@ internal sealed class ConfigurationBinding : IConfigurationSource
     {
         _settingsWriter = settingsWriter;
     }
+
+    /// <summary>
+    /// A server runs with its configuration only under a usable licence.
+    /// </summary>
+    public Task<SessionHolder> LoadAsync(CancellationToken cancellationToken)
+    {
+        var result = new SessionHolder();
+        if (!_settingsWriter.GetLicense().IsUsable)
+        {
+            var notice = new LicenseNotice(RequestKind.LicenseUnusable);
+            notice.SetTitle(Messages.LicenseUnusableTitle());
+            notice.SetMessage(_settingsWriter.GetLicense().UnusableMessage);
+            result.Set(false);
+            result.Set(notice);
+        }
+        return Task.FromResult(result);
+    }
 }

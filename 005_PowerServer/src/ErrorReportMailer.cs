@@ -24,7 +24,7 @@ internal sealed partial class ErrorReportMailer : ApiClient
   /// Builds a text report of the failed request, logs it, optionally emails it and always
   /// broadcasts it.
   /// </summary>
-  public async Task RaiseExceptionAsync(LicenseNotice errorReport, bool sendCopy, CancellationToken cancellationToken)
+  public async Task SendNoticeAsync(LicenseNotice errorReport, CancellationToken cancellationToken, bool sendCopy)
   {
     // A cancelled operation is not reported at all.
     if (errorReport.ExecuteException is OperationCanceledException)
@@ -98,7 +98,7 @@ internal sealed partial class ErrorReportMailer : ApiClient
 
     try
     {
-      await connectivityClient.ValidateAsync(validationInput, ValidationExceptionType.ClientValidation, cancellationToken);
+      await connectivityClient.SendCreateErrorLogRequestAsync(ValidationExceptionType.ClientValidation, validationInput, cancellationToken);
     }
     catch (Exception ex)
     {

@@ -30,7 +30,7 @@ internal sealed partial class HealthCheckRunner : HealthChecker
             // Only a healthy result goes on to check the stored source; any other successful
             // status is returned as is.
             if (outcome.Result().GetValue() == HealthStatus.Healthy)
-                return await _client.CheckSourceAsync(_settings.Source().Key(), cancellationToken);
+                return await _client.ValidateSystemIdentityServerAsync(_settings.Source().Key(), cancellationToken);
             return outcome.Result();
         }
 
@@ -46,9 +46,9 @@ internal sealed partial class HealthCheckRunner : HealthChecker
     /// </summary>
     private async Task<ValueHolder<HealthStatus>> CheckWithFallbackAsync(string primaryCheckName, string fallbackCheckName, CancellationToken cancellationToken)
     {
-        var check = await _client.CheckConnectionAsync(primaryCheckName, cancellationToken);
+        var check = await _client.GetLicenseServerStatusAsync(primaryCheckName);
         if (!check.IsSucceeded())
-            check = await _client.CheckConnectionAsync(fallbackCheckName, cancellationToken);
+            check = await _client.GetLicenseServerStatusAsync(fallbackCheckName);
         return check;
     }
 
@@ -68,5 +68,19 @@ internal sealed partial class HealthCheckRunner : HealthChecker
         public string Name() => _name;
 
         public ValueHolder<T> Result() => _result;
+    }
+
+    /// <summary>
+    /// Checks the primary licence server, then the fallback when the primary fails, and names the
+    /// one that answered last.
+    /// </summary>
+    private CheckOutcome<HealthStatus> SelectCheck(string primaryCheckName, string fallbackCheckName, CancellationToken cancellationToken)
+    {
+        var result = _client.GetLicenseServerStatusAsync(primaryCheckName).GetAwaiter().GetResult();
+        if (result.IsSucceeded())
+        {
+            return new CheckOutcome<HealthStatus>(result, primaryCheckName);
+        }
+        return new CheckOutcome<HealthStatus>(_client.GetLicenseServerStatusAsync(fallbackCheckName).GetAwaiter().GetResult(), fallbackCheckName);
     }
 }

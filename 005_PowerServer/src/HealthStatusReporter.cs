@@ -70,14 +70,14 @@ internal sealed class HealthStatusReporter : IDiagnosticsService
     private async Task<ValueHolder<string>> ResolveValueAsync(string primaryKey, string secondaryKey,
         CancellationToken cancellationToken)
     {
-        SessionHolder session = await connectivityClient.ConnectAsync(primaryKey, cancellationToken);
+        SessionHolder session = await connectivityClient.ProbeEndpointAsync(primaryKey, cancellationToken);
 
         if (session.IsSucceeded())
         {
             return new ValueHolder<string>(primaryKey);
         }
 
-        session = await connectivityClient.ConnectAsync(secondaryKey, cancellationToken);
+        session = await connectivityClient.ProbeEndpointAsync(secondaryKey, cancellationToken);
 
         if (session.IsSucceeded())
         {

@@ -1,6 +1,10 @@
+using System.Threading;
+using System.Threading.Tasks;
+
 /// <summary>
-/// Reads the server configuration; ConfigurationBinding implements it.
+/// Loads the configuration a licensed server runs with; ConfigurationBinding implements it.
 /// </summary>
 internal interface IConfigurationSource
 {
+    Task<SessionHolder> LoadAsync(CancellationToken cancellationToken);
 }

@@ -1,6 +1,10 @@
+using System.Threading;
+using System.Threading.Tasks;
+
 /// <summary>
-/// TODO
+/// Gives the server the key it identifies itself with to the licence server.
 /// </summary>
 internal interface IPowerServerIdentityProvider
 {
+    Task<SessionHolder> SetApiKeyAsync(CancellationToken cancellationToken);
 }

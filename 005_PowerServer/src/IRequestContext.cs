@@ -3,4 +3,5 @@
 /// </summary>
 internal interface IRequestContext
 {
+    string Resolve(string moduleOrDataModelName, string sqlId);
 }

@@ -1,6 +1,10 @@
+using System.Threading;
+using System.Threading.Tasks;
+
 /// <summary>
-/// Watches the licence status; LicenseStatusWatcher implements it.
+/// Submits the server's usage under its licence; LicenseStatusWatcher implements it.
 /// </summary>
 internal interface IUsageStatistics
 {
+    Task<SessionHolder> SubmitAsync(CancellationToken cancellationToken);
 }

@@ -34,7 +34,7 @@ internal sealed partial class LicenseEnforcer : ISessionManager
         // without touching the license status.
         if (TryCountSessions(out _))
         {
-            var sessionCount = await _connectivityClient.GetSessionCountAsync(cancellationToken);
+            var sessionCount = await _connectivityClient.UpdateSessionInformationAsync(cancellationToken);
             if (!sessionCount.IsSuccess())
             {
                 return;
@@ -60,7 +60,7 @@ internal sealed partial class LicenseEnforcer : ISessionManager
                     if (_settingsWriter.GetActivationState() == 0)
                     {
                         var notice = new LicenseNotice(RequestKind.SessionLimitExceeded);
-                        notice.Title(Messages.SessionLimitTitle());
+                        notice.SetTitle(Messages.SessionLimitTitle());
                         notice.Text(Messages.SessionLimitExceeded());
                         notice.Properties()[Messages.LicensedSessionsKey()] = licensedSessions.ToString();
                         notice.Properties()[Messages.AllowedSessionsKey()] = allowedSessions.ToString();
@@ -80,7 +80,7 @@ internal sealed partial class LicenseEnforcer : ISessionManager
                     // Within the limit a usage notice is sent on every call, and the method
                     // returns without restoring; restoring only happens below when counting fails.
                     var notice = new LicenseNotice(RequestKind.SessionUsage);
-                    notice.Title(Messages.SessionLimitTitle());
+                    notice.SetTitle(Messages.SessionLimitTitle());
                     notice.Text(Messages.SessionUsage());
                     notice.Properties()[Messages.LicensedSessionsKey()] = licensedSessions.ToString();
                     notice.Properties()[Messages.AllowedSessionsKey()] = allowedSessions.ToString();
@@ -100,7 +100,7 @@ internal sealed partial class LicenseEnforcer : ISessionManager
             _settingsWriter.Set(LicenseStatus.Normal);
 
             var notice = new LicenseNotice(RequestKind.SessionLimitRestored);
-            notice.Title(Messages.SessionRestoredTitle());
+            notice.SetTitle(Messages.SessionRestoredTitle());
             notice.Text(Messages.SessionRestored());
 
             // The result is ignored; activeSessions holds whatever the failed count produced.
@@ -112,5 +112,14 @@ internal sealed partial class LicenseEnforcer : ISessionManager
 
             await _apiClient.SendNoticeAsync(notice, cancellationToken, true);
         }
+    }
+
+    /// <summary>
+    /// Sessions are counted only under a licence that limits them; the count is of the active ones.
+    /// </summary>
+    private bool TryCountSessions(out int activeSessions)
+    {
+        activeSessions = _connectionNotifier.GetSessionCount();
+        return _settingsWriter.GetLicense().SessionNumber > 0;
     }
 }

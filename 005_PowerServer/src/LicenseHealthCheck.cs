@@ -105,10 +105,10 @@ internal sealed class LicenseHealthCheck : IHealthCheck
     {
         var reasons = new List<string>();
 
-        SessionHolder firstSession = await this.connectivityClient.__n9a539597963682216cac3ae0(firstUrl, cancellationToken);
+        SessionHolder firstSession = await this.connectivityClient.ProbeEndpointAsync(firstUrl, cancellationToken);
         reasons.Add(firstSession.IsSucceeded() ? string.Format(Messages.cec(), firstUrl.TrimEnd('/')) : string.Format(Messages.ceb(), firstUrl.TrimEnd('/')));
 
-        SessionHolder secondSession = await this.connectivityClient.__n9a539597963682216cac3ae0(secondUrl, cancellationToken);
+        SessionHolder secondSession = await this.connectivityClient.ProbeEndpointAsync(secondUrl, cancellationToken);
         reasons.Add(secondSession.IsSucceeded() ? string.Format(Messages.cec(), secondUrl.TrimEnd('/')) : string.Format(Messages.ceb(), secondUrl.TrimEnd('/')));
 
         return new ConnectivityResult(firstSession.IsSucceeded() && secondSession.IsSucceeded(), reasons);

@@ -33,7 +33,7 @@ sealed partial class LicenseHeartbeatService
                 newRequest.PropertyItems, baseResponse.PropertyItems);
         }
 
-        await _apiClient.SendAsync(
+        await _apiClient.SendNoticeAsync(
             newRequest, cancellationToken, true);
     }
 
@@ -83,7 +83,7 @@ sealed partial class LicenseHeartbeatService
         newRequest.PropertyItems[Messages.GracePeriodKey()] = string.Format(
             Messages.GracePeriodFormat(), GetHeartbeatInterval().Hours);
 
-        await _apiClient.SendAsync(
+        await _apiClient.SendNoticeAsync(
             newRequest, cancellationToken, true);
     }
 }

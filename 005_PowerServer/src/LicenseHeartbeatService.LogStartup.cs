@@ -17,7 +17,7 @@ partial class LicenseHeartbeatService
             var newRequest = new LicenseNotice(RequestKind.HealthRecovered);
             newRequest.Title = Messages.HealthRecoveredTitle();
             newRequest.Message = Messages.HealthRecoveredMessage();
-            await _apiClient.SendAsync(
+            await _apiClient.SendNoticeAsync(
                 newRequest, cancellationToken, true);
         }
         else if (phase == LicenseCheckPhase.Unavailable)
@@ -36,7 +36,7 @@ partial class LicenseHeartbeatService
                 newRequest.Title = Messages.ServiceResumedTitle();
                 newRequest.Message = Messages.ServiceResumedMessage();
             }
-            await _apiClient.SendAsync(
+            await _apiClient.SendNoticeAsync(
                 newRequest, cancellationToken, true);
         }
         else if (phase == LicenseCheckPhase.Offline)
@@ -55,7 +55,7 @@ partial class LicenseHeartbeatService
                 newRequest.Title = Messages.ConnectionResumedTitle();
                 newRequest.Message = Messages.ConnectionResumedMessage();
             }
-            await _apiClient.SendAsync(
+            await _apiClient.SendNoticeAsync(
                 newRequest, cancellationToken, true);
         }
     }

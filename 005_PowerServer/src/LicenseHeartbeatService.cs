@@ -66,7 +66,7 @@ sealed partial class LicenseHeartbeatService : Microsoft.Extensions.Hosting.Back
                 // Checks are skipped, but the loop keeps waiting, until startup has completed.
                 if (_applicationState.GetStartupStatus() != StartupStatus.Started)
                     continue;
-                var healthChecksResult = await _healthChecksService.CheckAsync(cancellationToken);
+                var healthChecksResult = await _healthChecksService.CheckHealthAsync(cancellationToken);
                 if (healthChecksResult.IsSuccess())
                 {
                     // An Unhealthy result is stored as Degraded, so the stored health status is
@@ -137,7 +137,7 @@ sealed partial class LicenseHeartbeatService : Microsoft.Extensions.Hosting.Back
                 if (_applicationState.GetStartupStatus() != StartupStatus.Started)
                     continue;
 
-                var result = await _auditor.CheckAsync(cancellationToken);
+                var result = await _auditor.TryValidateLicenseAsync(cancellationToken);
                 if (result.IsSuccess())
                 {
                     _logger.LogTrace(Messages.CheckSucceeded());
@@ -161,7 +161,7 @@ sealed partial class LicenseHeartbeatService : Microsoft.Extensions.Hosting.Back
                 newRequest.PropertyItems[Messages.ExpireDateKey()] =
                     graceDate.Date.ToString(StringResolver.Resolve(-1034293904));
 
-                await _apiClient.SendAsync(newRequest, cancellationToken, true);
+                await _apiClient.SendNoticeAsync(newRequest, cancellationToken, true);
             }
             catch (Exception ex)
             {
@@ -170,4 +170,17 @@ sealed partial class LicenseHeartbeatService : Microsoft.Extensions.Hosting.Back
             }
         }
     }
+
+    /// <summary>
+    /// The licence server gives the intervals in seconds; until it has, an hour.
+    /// </summary>
+    private TimeSpan GetHeartbeatInterval() => IntervalOf(_applicationState.LicenseOptions().HeartbeatIntervalSecond);
+
+    private TimeSpan GetLicenseCheckInterval() => IntervalOf(_applicationState.LicenseOptions().SynchronIntervalSecond);
+
+    private static TimeSpan IntervalOf(int seconds) => TimeSpan.FromSeconds(seconds > 0 ? seconds : 3600);
+
+    private void MarkHealthy() => _applicationState.Set(HealthStatus.Healthy);
+
+    private void MarkUnhealthy() => _applicationState.Set(HealthStatus.Unhealthy);
 }

@@ -82,4 +82,15 @@ internal sealed partial class LicenseStartupService : IHostedService
     {
         return Task.CompletedTask;
     }
+
+    /// <summary>
+    /// Each licence type is identified by reaching the licence server, which reports its health.
+    /// </summary>
+    private Task<SessionHolder> IdentifySubscriptionAsync(CancellationToken cancellationToken) => _diagnostics.ReportHealthAsync(cancellationToken);
+
+    private Task<SessionHolder> IdentifyPerpetualAsync(CancellationToken cancellationToken) => _diagnostics.ReportHealthAsync(cancellationToken);
+
+    private Task<SessionHolder> IdentifySiteAsync(CancellationToken cancellationToken) => _diagnostics.ReportHealthAsync(cancellationToken);
+
+    private Task<SessionHolder> IdentifyTrialAsync(CancellationToken cancellationToken) => _diagnostics.ReportHealthAsync(cancellationToken);
 }

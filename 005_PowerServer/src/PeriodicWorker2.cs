@@ -44,4 +44,9 @@ internal sealed partial class PeriodicWorker2 : BackgroundService
             }
         }
     }
+
+    /// <summary>
+    /// Idle transactions are looked for once a minute.
+    /// </summary>
+    private static TimeSpan GetDelay() => TimeSpan.FromMinutes(1);
 }

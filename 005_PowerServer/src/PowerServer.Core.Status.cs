@@ -19,6 +19,21 @@ internal sealed class ServiceInitializer : SessionHolder
         _licenseInfo = licenseInfo;
         _runtimeSettings = runtimeSettings;
     }
+
+    private void Configure(bool succeeded) => SetSucceeded(succeeded);
+
+    private void Configure(LicenseNotice notice) => SetNotice(notice);
+
+    /// <summary>
+    /// The licence the licence server sent, and the settings that came with it.
+    /// </summary>
+    public LicenseInfo2 GetLicenseData() => _licenseInfo;
+
+    public LicenseInfo2 GetLicenseState() => _licenseInfo;
+
+    public RuntimeSettings GetSettings() => _runtimeSettings;
+
+    public RuntimeSettings GetStatusData() => _runtimeSettings;
 }
 
 internal class OperationResult

@@ -55,7 +55,7 @@ internal sealed partial class ServiceHealthMonitor : IHealthMonitor
         {
             // Validation is cleared only after the report completes; if the report throws, the
             // clear is skipped.
-            await _connectivityClient.ReportStatusAsync(_connectionNotifier.GetBaseUrl(), cancellationToken);
+            await _connectivityClient.SendOnlineHeartbeatRequestAsync(cancellationToken);
             ((SessionTimeoutService)_connectionNotifier).ClearValidation();
         }
     }

@@ -31,4 +31,11 @@ internal sealed class RuntimeSettings
     public string ServerAddress() => LicenseServerAddress;
 
     public string InstanceEnvironment() => Environment;
+
+    public string IdentityServer { get; set; } = string.Empty;
+
+    /// <summary>
+    /// The identity server the licence server's tokens come from; its own address when it names none.
+    /// </summary>
+    public string IdentityServerAddress() => string.IsNullOrWhiteSpace(IdentityServer) ? LicenseServerAddress : IdentityServer;
 }

@@ -70,7 +70,11 @@ internal sealed partial class LicenseNotice
 
     public string GetTitle() => title;
 
-    public void Title(string value) => title = value;
+    public string Title
+    {
+        get => title;
+        set => title = value;
+    }
 
     public void SetTitle(string value) => title = value;
 

@@ -64,7 +64,7 @@ internal sealed partial class ServerHealthMonitor : IHealthMonitor
 	/// </summary>
 	public async Task CheckAsync(CancellationToken stoppingToken = default) {
 		if (_settingsWriter.GetHealthStatus() == HealthStatus.Healthy) {
-			var connStatus = await _connectivityClient.GetDbConnectionStatusAsync(stoppingToken);
+			var connStatus = await _connectivityClient.UpdateSessionInformationAsync(stoppingToken);
 			if (connStatus.HasValue) {
 				_settingsWriter.Set((long)connStatus.ActiveConnections);
 				_settingsWriter.Adjust((long)connStatus.Access);

@@ -91,7 +91,7 @@ internal sealed partial class ServerHostedService : IHostedService
         // connection was set up.
         if (_settings.GetHealthStatus() == HealthStatus.Healthy && _settings.GetStartupStatus() == StartupStatus.Started)
         {
-            await _connectivityClient.DisconnectAsync(cancellationToken);
+            await _connectivityClient.ReportSessionNumberAsync(0, cancellationToken);
         }
     }
 
@@ -192,7 +192,7 @@ internal sealed partial class ServerHostedService : IHostedService
             // on the stored state alone.
             if (attempt == 1)
             {
-                verified = (await _licenseInfoProvider.VerifyAsync(cancellationToken)).IsSuccess();
+                verified = (await _licenseInfoProvider.TryValidateLicenseAsync(cancellationToken)).IsSuccess();
             }
 
             if (!verified)
@@ -258,7 +258,7 @@ internal sealed partial class ServerHostedService : IHostedService
         // is Healthy and startup is Started, so site licenses need this set for a clean
         // disconnect.
         _settings.Set(HealthStatus.Healthy);
-        ServiceInitializer initResult = await _connectivityClient.InitializeAsync(cancellationToken);
+        ServiceInitializer initResult = await _connectivityClient.GetLicenseInformationAsync(cancellationToken);
         // Each step overwrites the result, so the failure path below reports the message and
         // notice of the first step that failed.
         SessionHolder result = initResult;
@@ -270,14 +270,14 @@ internal sealed partial class ServerHostedService : IHostedService
                 _settings.Set(initResult.GetLicenseState());
                 _settings.Set(initResult.GetSettings());
 
-                SessionCountResult sessionCount = await _connectivityClient.GetSessionCountAsync(cancellationToken);
+                SessionCountResult sessionCount = await _connectivityClient.UpdateSessionInformationAsync(cancellationToken);
                 result = sessionCount;
                 if (result.IsSuccess())
                 {
                     _settings.Set(sessionCount.GetCount());
                     _settings.Adjust(sessionCount.GetDelta());
 
-                    result = await _licenseInfoProvider.VerifyAsync(cancellationToken);
+                    result = await _licenseInfoProvider.TryValidateLicenseAsync(cancellationToken);
                     if (result.IsSuccess())
                     {
                         result = await _configurationSource.LoadAsync(cancellationToken);
@@ -297,7 +297,7 @@ internal sealed partial class ServerHostedService : IHostedService
                                 // callback.
                                 if (_appLifetime.ApplicationStarted.IsCancellationRequested)
                                 {
-                                    await _connectivityClient.ConnectAsync(_appLifetime.ApplicationStopping);
+                                    await _connectivityClient.SendInstanceDetailsAsync(_appLifetime.ApplicationStopping);
                                 }
                                 else
                                 {
@@ -368,7 +368,7 @@ internal sealed partial class ServerHostedService : IHostedService
 
         while (!cancellationToken.IsCancellationRequested)
         {
-            ValueHolder<HealthStatus> healthStatus = await _healthChecker.CheckAsync(cancellationToken);
+            ValueHolder<HealthStatus> healthStatus = await _healthChecker.CheckHealthAsync(cancellationToken);
 
             if (healthStatus.IsSuccess() && healthStatus.GetValue() == HealthStatus.Healthy)
             {
@@ -441,7 +441,7 @@ internal sealed partial class ServerHostedService : IHostedService
 
     private async Task ActivatePerpetualAsync(CancellationToken cancellationToken)
     {
-        SessionHolder result = await _licenseInfoProvider.VerifyAsync(cancellationToken);
+        SessionHolder result = await _licenseInfoProvider.TryValidateLicenseAsync(cancellationToken);
         if (result.IsSuccess())
         {
             _settings.Set(LicenseStatus.Normal);

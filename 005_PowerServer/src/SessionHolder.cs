@@ -55,4 +55,6 @@ internal class SessionHolder
     public string ErrorMessage => Message;
 
     public string Error => Message;
+
+    public void Set(LicenseNotice value) => notice = value;
 }

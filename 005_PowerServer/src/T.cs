@@ -36,7 +36,7 @@ internal sealed class LicenseChecker : IHealthMonitor
             return;
         }
 
-        ServiceInitializer result = await connectivityClient.ConnectAsync(cancellationToken);
+        ServiceInitializer result = await connectivityClient.GetLicenseInformationAsync(cancellationToken);
 
         if (result.IsSuccess())
         {
@@ -48,7 +48,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
             if (settings.GetLicense().IsUsable)
             {
-                SessionHolder session = await licenseInfoProvider.FetchAsync(cancellationToken);
+                SessionHolder session = await licenseInfoProvider.TryValidateLicenseAsync(cancellationToken);
 
                 if (session.IsSuccess())
                 {
@@ -66,7 +66,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                         notice = new LicenseNotice(RequestKind.LicenseRenewed);
 
-                        notice.Title(Messages.LicenseRenewedTitle());
+                        notice.SetTitle(Messages.LicenseRenewedTitle());
 
                         notice.SetMessage(Messages.LicenseRenewedMessage());
 
@@ -85,7 +85,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                         notice = new LicenseNotice(RequestKind.LicenseUsable);
 
-                        notice.Title(Messages.LicenseUsableTitle());
+                        notice.SetTitle(Messages.LicenseUsableTitle());
 
                         notice.SetMessage(Messages.LicenseUsableMessage());
                     }
@@ -95,7 +95,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                         notice = new LicenseNotice(RequestKind.LicenseEnabled);
 
-                        notice.Title(Messages.LicenseEnabledTitle());
+                        notice.SetTitle(Messages.LicenseEnabledTitle());
 
                         notice.SetMessage(Messages.LicenseEnabledMessage());
                     }
@@ -138,7 +138,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                 LicenseNotice notice = new LicenseNotice(RequestKind.LicenseUnusable);
 
-                notice.Title(Messages.LicenseUnusableTitle());
+                notice.SetTitle(Messages.LicenseUnusableTitle());
 
                 notice.SetMessage(Messages.LicenseUnusableMessage());
 
@@ -162,7 +162,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                 LicenseNotice notice = new LicenseNotice(received.Kind());
 
-                notice.Title(Messages.LicenseDisabledTitle());
+                notice.SetTitle(Messages.LicenseDisabledTitle());
 
                 notice.SetMessage(Messages.LicenseDisabledMessage());
 
