@@ -343,4 +343,13 @@ internal sealed partial class CompositeListResponse : IDataWindowCompositeList, 
             }
         }
     }
+
+    /// <summary>
+    /// The summary of each DataWindow the request retrieved.
+    /// </summary>
+    private CompositeResponseBody CreateResponseContent()
+    {
+        var summaries = (this.dwCompositeResults ?? new List<IDataWindowCompositeResult>()).Select(result => new DwResultSummary(result)).ToList();
+        return new CompositeResponseBody(summaries, this);
+    }
 }

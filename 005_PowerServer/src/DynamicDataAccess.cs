@@ -181,7 +181,7 @@ internal sealed partial class DynamicDataAccess : ProcedureHandler<SqlPreviewCom
         var paramValues = new List<object>();
         foreach (var paramVariable in paramVariables)
         {
-            var outputParam = result.OutputParameters.FirstOrDefault(c => c.ParameterName.Equals(paramVariable.ParameterName));
+            var outputParam = result.OutputParameters.FirstOrDefault(c => c.Name.Equals(paramVariable.ParameterName));
             if (outputParam is not null)
             {
                 paramValues.Add(outputParam.Value!);

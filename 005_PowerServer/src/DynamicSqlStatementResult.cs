@@ -4,7 +4,7 @@ using System.Text.Json.Serialization;
 
 internal class DynamicSqlStatementResult : BaseResult, IDynamicSqlStatementResult, IBaseResult
 {
-    protected override ResultEnvelope CreatePayload() => new DynamicSqlStatementInfo(this);
+    protected override ResultEnvelope CreatePayload() => new DynamicSqlStatementInfo(this, Content);
 
     public DynamicSqlStatementResult(RequestMainDataBase reqData, ResultBase dbResponse) : base(reqData, dbResponse)
     {
