@@ -27,7 +27,7 @@ internal sealed partial class BootstrapService : IResultProvider
     {
         _appConfig = appConfig;
         _environment = environment;
-        _logger = loggerFactory.CreatePowerServerLogger();
+        _logger = loggerFactory.GetPowerLogger();
         _hostingService = hostingService;
     }
 
@@ -190,4 +190,9 @@ internal sealed partial class BootstrapService : IResultProvider
 
         public string MachineName { get; set; } = string.Empty;
     }
+
+    /// <summary>
+    /// Records the directory the server's libraries and their manifest are read from.
+    /// </summary>
+    private void DirectoryManager(string libDir) => _logger.LogDebug("Server libraries: {Directory}", libDir);
 }

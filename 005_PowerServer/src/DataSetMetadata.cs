@@ -8,6 +8,7 @@ internal sealed class DataSetMetadata : DynamicSqlResponse
     private IList<ColumnDescriptor> columns;
     private ColumnDescriptor keyColumn;
     private IList<ColumnDescriptor> updateColumns;
+    private string outputParameterJson = string.Empty;
 
     public DataSetMetadata()
     {
@@ -16,4 +17,11 @@ internal sealed class DataSetMetadata : DynamicSqlResponse
     public void SetResultSchemaJson(IList<ColumnDescriptor> schema) => columns = schema;
 
     public IList<ColumnDescriptor> GetResultSchema() => columns;
+
+    /// <summary>
+    /// The parameters of a described procedure, as JSON.
+    /// </summary>
+    public void SetOutputParameterJson(string json) => outputParameterJson = json;
+
+    public string GetOutputParameterJson() => outputParameterJson;
 }

@@ -73,4 +73,22 @@ internal abstract class DynamicDataHandler<TDynamicRequest, TDbRequestResult> : 
         // The content is always set, even when it is empty.
         executor.SetFetchingContent(content);
     }
+
+    /// <summary>
+    /// A remote procedure call runs under its function name with its arguments as given; the
+    /// procedure runner builds its call from them.
+    /// </summary>
+    protected (string, object[]) GetProcedureNameAndParameters(string functionName, string modelName, object[] arguments, DataContext context, string nullKeyword, bool isRpc)
+    {
+        return (functionName, arguments ?? new object[0]);
+    }
+
+    /// <summary>
+    /// Keeps one result set of a remote procedure call, with its columns and output parameters.
+    /// </summary>
+    protected static void SetSignal(DynamicRequestBase request, IList<DynamicModel> rows, IList<IReadOnlyList<IPropertyMeta>> properties, ParamValue[] outputParameters, IList<ResultBase> messages, DatabaseType databaseType)
+    {
+        var schema = properties.Count > messages.Count ? properties[messages.Count] : null;
+        messages.Add(new DynamicModelReader(rows.ToList(), outputParameters, schema is null ? null : new List<IReadOnlyList<IPropertyMeta>> { schema }, 0, request.GetDataFormat()) { IsSuccess = true });
+    }
 }

@@ -14,7 +14,10 @@ internal partial class DynamicModelReader
 
     private IReadOnlyList<IPropertyMeta> CollectModelMetas() => ModelMeta;
 
-    public override int GetRowCount() => this.rowCount;
+    /// <summary>
+    /// The rows the reader holds.
+    /// </summary>
+    public override int GetRowCount() => this.modelCount;
 
     public override IList<DynamicModel> GetModels(int start, int count) => this.models.Skip(start).Take(count).ToList();
 
@@ -26,7 +29,7 @@ internal partial class DynamicModelReader
 
     public int RpcSqlCode => GetSqlCode();
 
-    public int RowData => this.rowCount;
+    public int RowData => GetRowCount();
 
     public int ColumnCount => GetColumnCount();
 

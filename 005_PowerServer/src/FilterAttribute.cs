@@ -17,4 +17,6 @@ internal abstract partial class FilterAttribute : Attribute
     {
         FilterOperatorType.AddRange(filterOperatorTypes);
     }
+
+    public List<FilterOperator> FilterOperatorType => _filterOperatorTypes;
 }

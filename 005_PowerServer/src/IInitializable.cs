@@ -1,7 +1,9 @@
 /// <summary>
-/// Single initialization hook.
+/// Puts the server's monitors in their first state, and starts them.
 /// </summary>
 internal interface IInitializable
 {
     void Initialize();
+
+    void Activate();
 }

@@ -118,4 +118,11 @@ internal interface ISettingsWriter
     /// When the licence server was last found offline, as a Unix time; 0 while it is online.
     /// </summary>
     long GetOfflineSince();
+
+    /// <summary>
+    /// The sessions the licence server counted last, and when this server was built.
+    /// </summary>
+    long GetSessionCount();
+
+    DateTime GetBuildTime();
 }

@@ -11,4 +11,11 @@ internal sealed class JsonSettings
         PropertyNamingPolicy = new LowerCaseNamingPolicy(),
         WriteIndented = true
     };
+
+    /// <summary>
+    /// The values a client sent as JSON, as plain values.
+    /// </summary>
+    public static IList<object>? ReverseCopy(IList<object>? values) => values?.Select(ArgumentArrayConverter.Normalize).ToList();
+
+    public static JsonSerializerOptions Options => options;
 }

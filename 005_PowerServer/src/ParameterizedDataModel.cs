@@ -20,4 +20,11 @@ internal sealed partial class ParameterizedDataModel : DynamicModelSetBase
         _formatHandler = DataFormatHandlers.Get(dataFormat);
         _parameters = CreateParameters(parameters);
     }
+
+    /// <summary>
+    /// The output parameters the result set came with; none when it came with none.
+    /// </summary>
+    private static IReadOnlyList<ParamValue> CreateParameters(IEnumerable<ParamValue> parameters) => parameters?.ToList() ?? new List<ParamValue>();
+
+    public IReadOnlyList<ParamValue> GetParameters() => _parameters;
 }

@@ -33,9 +33,20 @@ internal sealed partial class ServiceLifetimeObserver : IInitializable, IHealthM
     }
 
     /// <summary>
-    /// Starts the monitors; they run until the host stops.
+    /// Puts the monitors back in their first state: none runs until they are activated.
     /// </summary>
     public void Initialize()
+    {
+        foreach (var handler in _stopHandlers)
+        {
+            handler.ChangeInterval(Timeout.InfiniteTimeSpan);
+        }
+    }
+
+    /// <summary>
+    /// Starts the monitors once the server has started; they run until the host stops.
+    /// </summary>
+    public void Activate()
     {
         foreach (var handler in _stopHandlers)
         {

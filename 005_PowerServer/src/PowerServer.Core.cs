@@ -61,4 +61,15 @@ internal sealed partial class ServiceHealthMonitor : IHealthMonitor
     }
 
     public Task CheckAsync(CancellationToken cancellationToken) => _taskRunner.RunAsync();
+
+    /// <summary>
+    /// A change of the connection options sends a heartbeat at once.
+    /// </summary>
+    private void OptionsChanged(bool changed)
+    {
+        if (changed)
+        {
+            _ = _taskRunner.RunAsync();
+        }
+    }
 }

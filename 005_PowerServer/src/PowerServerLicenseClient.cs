@@ -42,7 +42,7 @@ internal sealed class PowerServerLicenseClient : IPowerServerLicenseClient
             IsUsable = activator.GetLicense().IsUsable,
             Watermark = activator.GetLicense().Watermark,
             ProductEdition = activator.GetLicense().CategoryName,
-            SessionUsed = activator.GetLicense().Attachment,
+            SessionUsed = activator.GetSessionCount(),
         });
     }
 
@@ -56,7 +56,7 @@ internal sealed class PowerServerLicenseClient : IPowerServerLicenseClient
             InstanceKey = activator.GetInstanceKey(),
             InstanceName = activator.GetInstanceName(),
             PowerServerVersion = activator.Region(),
-            PowerServerReleaseDate = activator.GetLicense().Attachment
+            PowerServerReleaseDate = activator.GetBuildTime()
         });
     }
 

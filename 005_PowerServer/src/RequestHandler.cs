@@ -161,7 +161,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 			List<ProcedureCall> calls = new List<ProcedureCall>();
 			foreach (RequestSqlPreviewSqlStatement statement in request.Content.SqlStatements)
 			{
-				object[] parameters = statement.Parameters.Select(parameter => parameter.Value).ToArray();
+				object[] parameters = statement.Parameters.Select(parameter => parameter.ParameterValue).ToArray();
 				calls.Add(new ProcedureCall(statement.SqlStatement, parameters));
 			}
 

@@ -43,4 +43,9 @@ internal abstract partial class RequestHeader
     public string TransactionId => transactionId;
 
     public string TransactionName => transactionName;
+
+    /// <summary>
+    /// A client names its session by the session id itself.
+    /// </summary>
+    private static string GetSessionId(string secureSession) => secureSession;
 }

@@ -97,7 +97,7 @@ internal sealed class SelectBlobResult :
         public SelectBlobResultSerializable(SelectBlobResult result) : base(result)
         {
             sqlid = result.GetSqlId();
-            sqllist = result.GetSqlList();
+            sqllist = result.GetSqlStatement();
             length = result.Length;
             charcode = result.ContentType;
         }

@@ -458,4 +458,11 @@ internal sealed partial class ServerHostedService : IHostedService
         await _apiClient.SendNoticeAsync(result.GetNotice(), cancellationToken, true);
         _appLifetime.StopApplication();
     }
+
+    /// <summary>
+    /// Once the host has started, the licence server is told of this instance.
+    /// </summary>
+    private void OnSiteApplicationStarted() => _ = _connectivityClient.SendInstanceDetailsAsync(_appLifetime.ApplicationStopping);
+
+    private void OnSiteTrialApplicationStarted() => OnSiteApplicationStarted();
 }

@@ -22,4 +22,19 @@ internal sealed class ServiceFactoryMap
     }
 
     #endregion
+
+    /// <summary>
+    /// The processor registered for the request's type, or else for the nearest base type it has.
+    /// </summary>
+    public IRequestProcessor GetTransactionContext(DynamicRequestBase request)
+    {
+        for (var type = request.GetType(); type is not null; type = type.BaseType)
+        {
+            if (_handlerMapping.TryGetValue(type, out var factory))
+            {
+                return factory();
+            }
+        }
+        throw new NotSupportedException(request.GetType().Name);
+    }
 }

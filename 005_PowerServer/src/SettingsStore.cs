@@ -156,4 +156,8 @@ internal sealed class SettingsStore : ISettingsWriter
     public DateTime GetStartTime() => _startTime;
 
     public long GetOfflineSince() => _offlineSince;
+
+    public long GetSessionCount() => _sessionCount;
+
+    public DateTime GetBuildTime() => _buildTime;
 }

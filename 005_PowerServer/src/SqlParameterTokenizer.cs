@@ -31,4 +31,8 @@ internal sealed partial class SqlParameterTokenizer : SqlTokenizerBase
         // Starts with an empty parameter list, so parameters is set even before any are added.
         this.SetParameters(new List<IAdoDbParameter>());
     }
+
+    private void SetParameters(IReadOnlyList<IAdoDbParameter> value) => parameters = value;
+
+    public IReadOnlyList<IAdoDbParameter> GetParameters() => parameters;
 }

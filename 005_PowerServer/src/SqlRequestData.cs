@@ -32,4 +32,6 @@ internal partial class SqlRequestData : RequestHeader
 	/// </summary>
 	[JsonPropertyOrder(20)]
 	public string ModuleOrModelName { get; set; }
+
+	private static object SelectParameterValue(SqlParameter parameter) => parameter.ParameterValue;
 }

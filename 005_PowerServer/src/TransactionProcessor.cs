@@ -48,4 +48,6 @@ internal sealed class TransactionProcessor
             await model.GetTransactionModel().ExecutionHandler(transactionContext, requestContext, cancellationToken);
         }
     }
+
+    public TransactionContext GetContext(TransactionId transactionId) => _transactionStorage.gph(transactionId);
 }

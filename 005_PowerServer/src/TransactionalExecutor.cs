@@ -17,4 +17,38 @@ internal sealed class TransactionalExecutor
         this.transactionProcessor = transactionProcessor;
         this.service = service;
     }
+
+    /// <summary>
+    /// Runs a request in the transaction it names: on the transaction's own connection when it holds
+    /// a long connection, on a connection of its own otherwise. A failure becomes the request's
+    /// result.
+    /// </summary>
+    public async Task<ResultBase> ExecuteAsync(DynamicRequestBase request, CancellationToken cancellationToken)
+    {
+        var statisticsService = (RequestStatisticsService)service;
+        var statistics = new RequestStatistics(statisticsService, statisticsService.GetLogger());
+        statistics.SetTransaction(request.TransactionId, request.GetModuleOrModelName(), request.GetDataFormat());
+        var handler = new DynamicRequestHandler(request, statistics);
+        try
+        {
+            var context = transactionProcessor.GetContext(request.TransactionId);
+            if (context is null)
+            {
+                throw new InvalidOperationException(string.Format(Localization.InvalidTransactionId(), request.TransactionId));
+            }
+            if (context.GetConnection().UseLongConnection())
+            {
+                await transactionProcessor.HandleTransactionStartAsync(request.TransactionId, handler, cancellationToken);
+            }
+            else
+            {
+                await dataRequestHandler.ProcessRequestAsync(context, handler, cancellationToken);
+            }
+        }
+        catch (Exception ex)
+        {
+            handler.Result = new SqlErrorResult(ex);
+        }
+        return handler.Result ?? new SqlErrorResult(Messages.NoDataFound());
+    }
 }

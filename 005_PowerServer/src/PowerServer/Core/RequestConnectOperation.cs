@@ -101,4 +101,18 @@ public class RequestConnectOperation
 		}
 	}
 	#endregion
+
+	/// <summary>
+	/// The transaction settings come as a JSON array of positional values in Params, in their secure
+	/// form.
+	/// </summary>
+	internal void DescryptDbParam(string protocolVersion)
+	{
+		if (string.IsNullOrWhiteSpace(_params))
+		{
+			return;
+		}
+		var values = ArgumentArrayConverter.Normalize(System.Text.Json.JsonSerializer.Deserialize<System.Text.Json.JsonElement>(ProtocolText.Descrypt(_params, protocolVersion)));
+		DescryptDbParam((values as IList<object>)?.Cast<dynamic?>().ToList());
+	}
 }

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using RalmeLia.Data;
+
+internal partial struct ColumnType
+{
+    private void SetDataType(ColumnDataType dataType) => _dataType = dataType;
+
+    private void SetLength(int length) => _length = length;
+
+    private void SetScale(int scale) => _scale = scale;
+
+    public ColumnDataType GetDataType() => _dataType;
+
+    public int GetLength() => _length;
+
+    public int GetScale() => _scale;
+}
+
+internal sealed partial class SqlParameterSet
+{
+    private void SetParameters(IReadOnlyList<IAdoDbParameter> parameters) => _parameters = parameters;
+
+    public IReadOnlyList<IAdoDbParameter> GetParameters() => _parameters;
+}

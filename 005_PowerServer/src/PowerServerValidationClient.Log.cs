@@ -1,0 +1,6 @@
+using Microsoft.Extensions.Logging;
+
+internal sealed partial class ValidationClient
+{
+    private void ErrorInfo(string message) => logger.LogError(message);
+}
