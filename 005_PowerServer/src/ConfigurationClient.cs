@@ -32,7 +32,7 @@ internal sealed class ConfigurationClient : IPowerServerConfigurationClient
     {
         var apps = await GetApplicationsAsync(cancellationToken);
         // If several applications share a name, the first one in provider order wins.
-        var app = apps.FirstOrDefault(a => a.Name == name);
+        var app = apps.FirstOrDefault(a => a.ApplicationName == name);
         if (app is null)
             throw new InvalidOperationException($"Application with name '{name}' not found.");
         return app;
@@ -61,7 +61,7 @@ internal sealed class ConfigurationClient : IPowerServerConfigurationClient
     {
         var connections = await GetConnectionsAsync(group, cancellationToken);
         // Matching is exact and case-sensitive; only the first duplicate is returned.
-        var conn = connections.FirstOrDefault(a => a.Name == name);
+        var conn = connections.FirstOrDefault(a => a.CacheName == name);
         // An unknown name throws instead of returning null, so callers need not null-check.
         if (conn is null)
             throw new InvalidOperationException($"Connection with name '{name}' not found.");

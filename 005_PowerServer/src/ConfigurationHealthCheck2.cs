@@ -37,13 +37,13 @@ internal sealed class ConfigurationHealthCheck2 : IHealthCheck
         var configurationConnectionGroups = await this.configurationClient.GetConnectionsAsync( cancellationToken );
 
         // Transactions are key/value pairs, and only the value's CacheName is checked.
-        var tuples = configurationAppGroups.SelectMany( app => app.Transactions );
+        var tuples = configurationAppGroups.SelectMany( app => app.Configuration.CloudTransactions );
 
         foreach ( var trans in tuples )
         {
             // The match uses == on strings, so it is ordinal and case-sensitive. A cache name
             // differing only in case counts as missing.
-            var firstConnectionCacheId = configurationConnectionGroups.FirstOrDefault( cg => cg.Id == trans.Value.CacheName );
+            var firstConnectionCacheId = configurationConnectionGroups.FirstOrDefault( cg => cg.CacheGroup == trans.Value.CacheName );
 
             if ( firstConnectionCacheId == null )
             {

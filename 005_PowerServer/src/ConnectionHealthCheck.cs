@@ -41,7 +41,7 @@ internal sealed partial class ConnectionHealthCheck : IHealthCheck
 
         // Connection configurations are grouped, so the groups are flattened into a single
         // sequence of items.
-        foreach (var connConfigItem in dbConnectionConfigurations.SelectMany(p => p))
+        foreach (var connConfigItem in dbConnectionConfigurations.SelectMany(p => p.Items))
         {
             // Dynamic connections are only listed, not opened or timed.
             if (connConfigItem.Configuration.DynamicConnection)

@@ -78,9 +78,9 @@ internal sealed partial class HmacHandler : IHmacHandler
                 // cannot be checked and gets a session-not-found code.
                 if (this.connectionNotifier.TryGetRequest(auth.GetClientId(), out var clientConfig) && clientConfig != null)
                 {
-                    // The body is reduced to chunk digests before signing, so both sides must
-                    // chunk the body the same way.
-                    var message = CreateSigningKey(clientConfig.GetSettings().RandomNumber);
+                    // The session's random number is the signing key. The body is reduced to chunk
+                    // digests before signing, so both sides must chunk the body the same way.
+                    var message = clientConfig.GetSettings().RandomNumber;
                     var stream = await ReadBodyToMemoryAsync(httpContext.Request.Body, cancellation);
                     string body = await ComputeSignatureAsync(stream, message, cancellation);
 

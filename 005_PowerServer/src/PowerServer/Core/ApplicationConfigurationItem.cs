@@ -36,5 +36,11 @@ namespace PowerServer.Core
             get { return configuration; }
             set { configuration = value; }
         }
+
+        /// <summary>
+        /// A configuration-file entry: the key is the application name.
+        /// </summary>
+        public static implicit operator ApplicationConfigurationItem(KeyValuePair<string, ApplicationConfiguration> entry)
+            => new(entry.Key, entry.Value);
     }
 }

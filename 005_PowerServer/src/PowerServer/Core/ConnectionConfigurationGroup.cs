@@ -40,4 +40,11 @@ public class ConnectionConfigurationGroup
 	/// é…ç½®ç»„ä¸­çš„é¡¹
 	/// </summary>
 	public ICollection<ConnectionConfigurationItem> Items { get => _Items; set => _Items = value; }
+
+	/// <summary>
+	/// A configuration-file entry: the key names the group and each cache name in the value becomes
+	/// one item.
+	/// </summary>
+	public static implicit operator ConnectionConfigurationGroup(KeyValuePair<string, ConnectionGroupOptions> entry)
+		=> new(entry.Key, entry.Value.Select(c => new ConnectionConfigurationItem(c.Key, c.Value)));
 }

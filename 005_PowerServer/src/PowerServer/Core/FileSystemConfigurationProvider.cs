@@ -74,7 +74,7 @@ public class FileSystemConfigurationProvider : IPowerServerConfigurationProvider
         }
         // Group names match with ordinal, case-sensitive string equality; the first match is used
         // if names repeat.
-        ConnectionConfigurationGroup group = (await GetConnectionsAsync(cancellationToken)).FirstOrDefault((conn) => conn.Name == cacheGroup);
+        ConnectionConfigurationGroup group = (await GetConnectionsAsync(cancellationToken)).FirstOrDefault((conn) => conn.CacheGroup == cacheGroup);
         // An unknown group is an error rather than an empty list, so callers learn of a misspelled
         // group name.
         if (group == null)

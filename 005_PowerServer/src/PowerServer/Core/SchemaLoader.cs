@@ -82,7 +82,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
                 new object[] { tableOwner }, cancellationToken);
             if (keyColumns.Count > 0)
             {
-                var keyColumnRows = fgy(keyColumns);
+                var keyColumnRows = ToRows(keyColumns);
                 input.Result.bgm(formatHandler.Serialize(keyColumnRows));
             }
 
@@ -90,7 +90,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
                 new object[] { tableOwner }, cancellationToken);
             if (whereColumns.Count > 0)
             {
-                var whereColumnRows = fgy(whereColumns);
+                var whereColumnRows = ToRows(whereColumns);
                 input.Result.bgn(formatHandler.Serialize(whereColumnRows));
             }
 
@@ -100,7 +100,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             var catalogColumns = await SelectOrEmptyAsync(dataContext, catalogQuery, new object[] { tableOwner }, cancellationToken);
             if (catalogColumns.Count > 0)
             {
-                var catalogColumnRows = fgy(catalogColumns);
+                var catalogColumnRows = ToRows(catalogColumns);
                 input.Result.bgo(formatHandler.Serialize(catalogColumnRows));
             }
         }
@@ -146,7 +146,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
                     new object[] { ownerName, tableName.ToUpperInvariant() }, cancellationToken);
                 if (dynamicModels is { Count: > 0 })
                 {
-                    fgy(tableMetadataItem, dynamicModels);
+                    ApplyCatalogAttributes(tableMetadataItem, dynamicModels);
                 }
             }
             catch (Exception ex)
@@ -267,7 +267,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             // 13 fields depending on that lookup.
             if (metaDatas is { Count: > 0 })
             {
-                var value = fgy(dbColumnInfo.ColumnName, metaDatas);
+                var value = IsCatalogKeyColumn(dbColumnInfo.ColumnName, metaDatas);
                 row.Add(value);
             }
 
@@ -280,7 +280,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
     private async Task<IReadOnlyList<RalmeLia.Data.DbColumnInfo>> ResolveColumnsAsync(DataContext dataContext, HandlerContext<SchemaRequest, ContextTextFields> request,
         CancellationToken cancellationToken)
     {
-        var adoParameters = fgy(request);
+        var adoParameters = CreateSchemaParameters(request);
         IReadOnlyList<RalmeLia.Data.DbColumnInfo> list = null;
         try
         {

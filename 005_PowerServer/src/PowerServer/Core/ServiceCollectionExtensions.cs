@@ -64,9 +64,9 @@ public static class ServiceCollectionExtensions
            serviceBuilder.Services.AddSingleton(_ => serviceProvider.GetRequiredService<IPowerServerConfigurationProvider>());
            serviceBuilder.Services.AddSingleton(_ => serviceProvider.GetRequiredService<IOptionsMonitor<PowerServerOptions>>());
            serviceBuilder.Services.AddSingleton(_ => serviceProvider.GetRequiredService<IOptionsMonitor<ServerOptions>>());
-           // HostStatus must already be registered in the host container, or resolving it from the
-           // inner container throws.
-           serviceBuilder.Services.AddSingleton(_ => serviceProvider.GetRequiredService<HostStatus>());
+           // The server status is registered in the host container below; the inner container shares
+           // that instance.
+           serviceBuilder.Services.AddSingleton(_ => serviceProvider.GetRequiredService<ServerStatusState>());
 
            // 生成服务提供器
            RootServiceProvider = serviceBuilder.Build();
@@ -78,6 +78,8 @@ public static class ServiceCollectionExtensions
            // resolves the registry from it.
            return new RegistryHostedService(RootServiceProvider);
        });
+
+       services.TryAddSingleton<ServerStatusState>();
 
        // 添加服务器服务配置
        services.Configure<PowerServerOptions>(configuration.GetSection(nameof(PowerServer)));
