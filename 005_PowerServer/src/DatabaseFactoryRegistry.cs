@@ -16,4 +16,10 @@ internal sealed class DatabaseFactoryRegistry
         // new provider instance.
         factories = items.ToDictionary(item => item.Attribute.DatabaseType, item => (Func<DatabaseProvider>)(() => item.GetService()));
     }
+
+    /// <summary>
+    /// A new provider for the database type, or null when none is registered for it.
+    /// </summary>
+    public DatabaseProvider Get(RalmeLia.Data.DatabaseType databaseType)
+        => factories.TryGetValue(databaseType, out var factory) ? factory() : null;
 }

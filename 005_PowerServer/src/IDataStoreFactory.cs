@@ -3,11 +3,12 @@ using DallaVo.Data;
 using RalmeLia.Data;
 
 /// <summary>
-/// One overload builds from a data object and source, the other from a command and context.
+/// One overload builds a named DataWindow model of a namespace, the other the DataWindow of a
+/// command on its context.
 /// </summary>
 internal interface IDataStoreFactory
 {
-    IDataStoreBase Create(string dataObject, string source);
+    IDataStoreBase Create(string namespaceName, string dataObject);
 
     IDataStoreBase Create(SqlCommandBase command, DataContext context);
 }

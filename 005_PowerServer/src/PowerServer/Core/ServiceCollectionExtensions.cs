@@ -67,6 +67,8 @@ public static class ServiceCollectionExtensions
            // The server status is registered in the host container below; the inner container shares
            // that instance.
            serviceBuilder.Services.AddSingleton(_ => serviceProvider.GetRequiredService<ServerStatusState>());
+           // The data providers the host registers make the data contexts.
+           serviceBuilder.Services.AddSingleton(_ => serviceProvider.GetServices<DataProvider>());
 
            // 生成服务提供器
            RootServiceProvider = serviceBuilder.Build();

@@ -1,6 +1,0 @@
-/// <summary>
-/// ServiceClientRegistration implements it.
-/// </summary>
-internal interface ConnectionResolver
-{
-}

@@ -1,0 +1,46 @@
+using DallaVo.Data;
+
+using PowerServer.Shared;
+
+using RalmeLia.Data;
+
+/// <summary>
+/// Builds the data stores the request handlers work on: a loaded DataWindow model by name, or a
+/// dynamic DataWindow from its syntax or its SQL.
+/// </summary>
+[Injection(typeof(IDataStoreFactory))]
+internal sealed class DataStoreFactory : IDataStoreFactory
+{
+    /// <summary>
+    /// Of the models loaded under the name, the one in the namespace is taken, else the first; an
+    /// unknown name throws the model manager's not-found error.
+    /// </summary>
+    public IDataStoreBase Create(string namespaceName, string dataObject)
+    {
+        if (DwModelManager.DataWindows.TryGetValue(dataObject, out var types) && types.Count > 0)
+        {
+            return new DataStore(types.FirstOrDefault(t => string.Equals(t.Namespace, namespaceName, StringComparison.OrdinalIgnoreCase)) ?? types[0]);
+        }
+
+        return new DataStore(dataObject);
+    }
+
+    /// <summary>
+    /// A dynamic command is built from its syntax, or from its SQL when it has none; any other from
+    /// its model name.
+    /// </summary>
+    public IDataStoreBase Create(SqlCommandBase command, DataContext context)
+    {
+        if (!command.IsDynamic())
+        {
+            var store = Create(command.GetNamespace(), command.GetDataObject());
+            store.DataContext = context;
+            return store;
+        }
+
+        var meta = string.IsNullOrWhiteSpace(command.GetDwSyntax())
+            ? DwDynamicMetaFactory.GetDwMeta(command.GetSql(), context, command.GetSqlParameters())
+            : new PowerScript.Bridge.DataObject(command.GetDwSyntax());
+        return DataStore.Create(meta, context);
+    }
+}
