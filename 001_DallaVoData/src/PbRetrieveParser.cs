@@ -32,9 +32,7 @@ namespace DallaVo.Data
         /// </summary>
         public ISqlBuilder ParserSqlSelect(string name, string syntax, IReadOnlyDictionary<string, Type> arguments, DataContext context)
         {
-            var args = (arguments ?? new Dictionary<string, Type>())
-                .Select(m => new PbSelectArgument(m.Key, string.Empty, m.Value, false, ParameterDirection.Input))
-                .ToArray();
+            var args = ToArguments(arguments);
             var text = syntax.Trim();
 
             IPbSqlBuilderParser parser;
@@ -55,6 +53,21 @@ namespace DallaVo.Data
             }
 
             return parser.Parse(text, args);
+        }
+
+        /// <summary>
+        /// A procedure call (the DataWindow's procedure syntax), parsed for its arguments.
+        /// </summary>
+        public ISqlBuilder ParserProcedure(string name, string syntax, IReadOnlyDictionary<string, Type> arguments)
+        {
+            return new PbProcedureBuilderParser(name).Parse(syntax.Trim(), ToArguments(arguments));
+        }
+
+        private static PbSelectArgument[] ToArguments(IReadOnlyDictionary<string, Type> arguments)
+        {
+            return (arguments ?? new Dictionary<string, Type>())
+                .Select(m => new PbSelectArgument(m.Key, string.Empty, m.Value, false, ParameterDirection.Input))
+                .ToArray();
         }
     }
 }

@@ -208,6 +208,12 @@ public class DataObject : DwMeta, IDataObject
         return clone;
     }
 
+    /// <summary>
+    /// The XML templates of the DataWindow's export; a DataWindow source holds no other format's.
+    /// </summary>
+    public IDictionary<string, string> GetExportTemplates(DataFormat dataFormat) =>
+        dataFormat == DataFormat.Xml ? ((IDwMeta)this).DataWindow.Export.Xml.Templates : new Dictionary<string, string>();
+
     IDwoReadOnlyDataWindow IReadOnlyDataObject.DataWindow => DataWindow;
     IDwoReadOnlyList<IDwoReadOnlyGroup> IReadOnlyDataObject.Groups => Groups.ToReadOnly<IDwoReadOnlyGroup>();
     IDwoReadOnlyList<IDwoReadOnlyColumn> IReadOnlyDataObject.Columns => Columns.ToReadOnly<IDwoReadOnlyColumn>();

@@ -50,4 +50,9 @@ public interface IDataObject : IReadOnlyDataObject, IDw, IDwMeta, ICloneable<IDw
     /// Bands stays get-only here, so the band collection itself cannot be replaced, only edited.
     /// </summary>
     new IDwBands Bands { get; }
+
+    /// <summary>
+    /// The export templates of a data format, by name.
+    /// </summary>
+    IDictionary<string, string> GetExportTemplates(RalmeLia.Data.DataFormat dataFormat);
 }

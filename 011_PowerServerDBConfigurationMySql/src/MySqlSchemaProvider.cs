@@ -15,4 +15,13 @@ internal class MySqlSchemaProvider(IDbConnection connection) : DbSchemaProvider(
     {
         return [null, schema ?? database, name];
     }
+
+    /// <summary>
+    /// MariaDB gives the text NULL as the default of a column that has none; such columns are left out.
+    /// </summary>
+    public override async Task<IReadOnlyList<IColumnSchema>> GetDefaultValueColumnsAsync(string database, string table, string schema, CancellationToken cancellationToken)
+    {
+        var columns = await base.GetDefaultValueColumnsAsync(database, table, schema, cancellationToken);
+        return columns.Where(x => x.ColumnDefault != "NULL").ToList();
+    }
 }

@@ -13,7 +13,7 @@ public static class ESqlExportExtensions
     /// so the backslashes added in front of quotes are not doubled again. Null or empty input
     /// yields an empty string.
     /// </summary>
-    internal static string SqlFormatExpression(this string text)
+    public static string SqlFormatExpression(this string text)
     {
         if (!string.IsNullOrEmpty(text))
         {
@@ -59,7 +59,7 @@ public static class ESqlExportExtensions
     /// tildes is copied as is together with the next character. A trailing lone '~' at the end of
     /// the input is dropped.
     /// </summary>
-    internal static string TrimEscapeCharacter(string sourceText)
+    public static string TrimEscapeCharacter(this string sourceText)
     {
         var builder = new StringBuilder();
         var waitText = string.Empty;

@@ -39,4 +39,20 @@ public static class NameUtils
 
         return char.ToUpperInvariant(name[0]) + name.Substring(1);
     }
+
+    /// <summary>
+    /// The name, or the name with the first free suffix (_1, _2, ...), whose file with the given
+    /// extension does not yet stand in the folder, e.g. "Orders" gives "Orders_1" when Orders.cs exists.
+    /// </summary>
+    public static string GetUniqueFileName(string directory, string name, string extension)
+    {
+        extension = extension.StartsWith('.') ? extension : "." + extension;
+        var unique = name;
+        for (var i = 1; File.Exists(Path.Combine(directory, unique + extension)); i++)
+        {
+            unique = $"{name}_{i}";
+        }
+
+        return unique;
+    }
 }

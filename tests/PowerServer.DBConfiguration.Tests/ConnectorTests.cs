@@ -56,7 +56,7 @@ public class ConnectorTests
     {
         var context = Find(databaseType).BuildDbConnectionContext("test", connectionString + "backend", null);
         context.Connection.Open();
-        foreach (var sql in new[] { createSchema, "CREATE TABLE hconn_t.item (id int NOT NULL PRIMARY KEY, name varchar(20) DEFAULT 'x')" })
+        foreach (var sql in new[] { createSchema, "CREATE TABLE hconn_t.item (id int NOT NULL PRIMARY KEY, name varchar(20) DEFAULT 'x', note varchar(20))" })
         {
             using var command = context.Connection.CreateCommand();
             command.CommandText = sql;
@@ -68,8 +68,8 @@ public class ConnectorTests
         var columns = await context.SchemaProvider.GetColumnsAsync(database, "item", "hconn_t", default);
 
         Assert.Contains(tables, t => t.Schema == "hconn_t" && t.Name == "item");
-        Assert.Equal(["id", "name"], columns.OrderBy(c => c.Ordinal).Select(c => c.Name));
-        Assert.Equal([false, true], columns.OrderBy(c => c.Ordinal).Select(c => c.IsNullable));
+        Assert.Equal(["id", "name", "note"], columns.OrderBy(c => c.Ordinal).Select(c => c.Name));
+        Assert.Equal([false, true, true], columns.OrderBy(c => c.Ordinal).Select(c => c.IsNullable));
         Assert.Equal("name", Assert.Single(await context.SchemaProvider.GetDefaultValueColumnsAsync(database, "item", "hconn_t", default)).Name);
     }
 

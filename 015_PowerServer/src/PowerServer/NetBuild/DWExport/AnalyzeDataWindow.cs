@@ -637,7 +637,7 @@ namespace PowerServer.NetBuild.DWExport
                                                                !m.Dddw.Name.Equals("none", StringComparison.OrdinalIgnoreCase) &&
                                                                !m.Dddw.DataColumn.Equals("none", StringComparison.OrdinalIgnoreCase) &&
                                                                !m.Dddw.DisplayColumn.Equals("none", StringComparison.OrdinalIgnoreCase) &&
-                                                                m.ID == dwColumnId && m.Edit.Style == DallaVo.Data.DwEditStyle.DropDownDataWindow);
+                                                                m.ID == dwColumnId && m.Edit.Style == DallaVo.Data.DwEditStyle.Dddw);
         }
 
         /// <summary>
@@ -769,7 +769,7 @@ namespace PowerServer.NetBuild.DWExport
 
                 var subDWMetadata = new DWMetadata(childDwName, null, null, null)
                 {
-                    Name = RalmeLia.Commons.Utils.ToUpperTitle(childDwName),
+                    Name = NameUtils.ToUpperTitle(childDwName),
                 };
                 dwList.Add(subDWMetadata);
             }
@@ -836,15 +836,15 @@ namespace PowerServer.NetBuild.DWExport
             {
                 switch (currentColumn.Edit.Style)
                 {
-                    case DallaVo.Data.DwEditStyle.DropDownDataWindow:
+                    case DallaVo.Data.DwEditStyle.Dddw:
                         return currentColumn?.Dddw.Required ?? false;
                     case DallaVo.Data.DwEditStyle.EditMask:
                         return dwoColumn?.EditMask?.Required ?? false;
                     case DallaVo.Data.DwEditStyle.InkEdit:
                         return dwoColumn?.InkEdit?.Required ?? false;
-                    case DallaVo.Data.DwEditStyle.RichTextEdit:
+                    case DallaVo.Data.DwEditStyle.RichEdit:
                         return dwoColumn?.RichEdit?.Required ?? false;
-                    case DallaVo.Data.DwEditStyle.DropDownListBox:
+                    case DallaVo.Data.DwEditStyle.Ddlb:
                         return dwoColumn?.Ddlb?.Required ?? false;
                     default:
                         return currentColumn?.Edit?.Required ?? false;
@@ -865,13 +865,13 @@ namespace PowerServer.NetBuild.DWExport
             {
                 switch (currentColumn.Edit.Style)
                 {
-                    case DallaVo.Data.DwEditStyle.DropDownDataWindow:
+                    case DallaVo.Data.DwEditStyle.Dddw:
                         return currentColumn?.Dddw.Limit ?? 0;
                     case DallaVo.Data.DwEditStyle.InkEdit:
                         return dwoColumn?.InkEdit?.Limit ?? 0;
-                    case DallaVo.Data.DwEditStyle.RichTextEdit:
+                    case DallaVo.Data.DwEditStyle.RichEdit:
                         return dwoColumn?.RichEdit?.Limit ?? 0;
-                    case DallaVo.Data.DwEditStyle.DropDownListBox:
+                    case DallaVo.Data.DwEditStyle.Ddlb:
                         return dwoColumn?.Ddlb?.Limit ?? 0;
                     default:
                         return currentColumn?.Edit?.Limit ?? 0;
@@ -913,7 +913,7 @@ namespace PowerServer.NetBuild.DWExport
 
             columnList.ForEach(x =>
             {
-                x.Name = RalmeLia.Commons.Utils.ToUpperTitle(x.Name);
+                x.Name = NameUtils.ToUpperTitle(x.Name);
             });
         }
 
@@ -924,7 +924,7 @@ namespace PowerServer.NetBuild.DWExport
             // Appends a counter to the original name, for example Id, Id_1, Id_2. It also retries
             // while the title-cased name equals the layout's own name, so a column never shares
             // the class name.
-            while (columnList.Any(x => x != column && x.Name.Equals(name)) || RalmeLia.Commons.Utils.ToUpperTitle(name).Equals(dwMetadataName))
+            while (columnList.Any(x => x != column && x.Name.Equals(name)) || NameUtils.ToUpperTitle(name).Equals(dwMetadataName))
             {
                 name = $"{column.Name}_{i}";
                 i++;

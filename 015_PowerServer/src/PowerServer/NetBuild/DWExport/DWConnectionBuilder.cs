@@ -49,7 +49,7 @@ namespace PowerServer.NetBuild.DWExport
 
                     if (item.Connection != null)
                     {
-                        var isFolder = item.Type == ParseSourceType.PBLFolder;
+                        var isFolder = item.Type == ParseSourceType.PBLFolder || item.Type == ParseSourceType.PbworkspaceFile;
                         foreach (var connectModel in item.Connection)
                         {
                             var context = this.GetSchemaProvider(connectModel);

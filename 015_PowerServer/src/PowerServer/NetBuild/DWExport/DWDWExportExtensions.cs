@@ -128,6 +128,11 @@ namespace PowerServer.NetBuild.DWExport
                         // Folders always load from disk, even when a workspace is given.
                         pbObject = PbFolder.Load(item.SourcePath);
                     }
+                    else if (item.Type == ParseSourceType.PbworkspaceFile && pbWorkspace != null)
+                    {
+                        // The workspace (loaded from PbwPath) stands for all of its targets.
+                        parseList.AddRange(pbWorkspace.Targets);
+                    }
                     // Unresolved sources are dropped silently, not reported.
                     if (pbObject != null)
                     {

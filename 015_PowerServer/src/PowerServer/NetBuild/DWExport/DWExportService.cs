@@ -51,6 +51,8 @@ internal class DWExportService : IDWExportService
                     : ParseSourceType.PbworkspaceFile
             }
         };
+        // A workspace source is loaded as the export's workspace, with all of its targets.
+        parameter.PbwPath = parameter.ParseSources[0].Type == ParseSourceType.PbworkspaceFile ? options.SourcePath : null;
         return parameter;
     }
 

@@ -1,10 +1,6 @@
-using DallaVo.Data.Metadata;
-using DallaVo.Data.Parser;
 using Microsoft.Extensions.Logging;
 using PowerBuilder;
 using PowerBuilder.CodeAnalysis;
-using PowerS.Bridge.Extensions.PBTSystem;
-using PowerS.Bridge.Extensions.PBTSystem.Nonvisual;
 
 namespace PowerServer.NetBuild.DWExport;
 

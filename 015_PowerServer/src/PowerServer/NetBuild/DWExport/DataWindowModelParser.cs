@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using DallaVo.Data.Enums;
-using DallaVo.Utility;
 
 namespace PowerServer.NetBuild.DWExport
 {

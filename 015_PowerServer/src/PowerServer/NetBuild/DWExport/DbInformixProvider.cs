@@ -1,3 +1,4 @@
+using RalmeLia.Data.DB2;
 using RalmeLia.Data.Informix;
 
 namespace PowerServer.NetBuild.DWExport;

@@ -16,8 +16,6 @@ class DbProviderFactory
                 return new DbOdbcSAProvider(connectionString);
             case "OdbcASE":
                 return new DbOdbcAseProvider(connectionString);
-            case "Sqlite":
-                return new DbSqliteProvider(connectionString);
             case "PostgreSql":
                 return new DbPostgreSqlProvider(connectionString);
             case "Oracle":

@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using DallaVo;
-using DallaVo.Data.Enums;
-using DallaVo.Data.PowerBuilder;
-using DallaVo.Utility;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using static DallaVo.Utility.DataTypeUtils;
 
 namespace PowerServer.NetBuild.DWExport
 {

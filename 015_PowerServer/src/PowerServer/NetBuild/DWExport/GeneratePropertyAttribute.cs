@@ -217,7 +217,7 @@ class GeneratePropertyAttribute
     {
         // An updatable column left out of the where clause is marked only when the mode is not
         // key-only.
-        if (dwUpdateWhere != DwUpdateWhere.KeyOnly && dwColumn.Update
+        if (dwUpdateWhere != DwUpdateWhere.KeyColumns && dwColumn.Update
                                                    && !dwColumn.UpdateWhereClause)
         {
             var attribute = new DWT4Attribute

@@ -1,10 +1,7 @@
 using System;
 using System.IO.Compression;
-using DallaVo.Data.Metadata;
-using DallaVo.Data.Parser;
 using Microsoft.Extensions.Logging;
 using PowerBuilder;
-using SourceWriter.Commons;
 
 namespace PowerServer.NetBuild.DWExport;
 

@@ -54,7 +54,7 @@ namespace PowerServer.NetBuild.DWExport
                     if (i < pbSelect.PbSelect.Columns.Count)
                     {
                         var column = pbSelect.PbSelect.Columns[i];
-                        var hasComputeColumn = column.ClauseType == PbSelectClauseType.Expression;
+                        var hasComputeColumn = column.ClauseType == PbSelectClauseType.COMPUTE;
                         MappingColumnToDwColumn(dwColumn, column, hasComputeColumn);
                     }
                 }

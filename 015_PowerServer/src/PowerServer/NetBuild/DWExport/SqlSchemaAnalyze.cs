@@ -471,7 +471,7 @@ namespace PowerServer.NetBuild.DWExport
                 }
             }
 
-            IReadOnlyList<IReadOnlyList<DbColumnInfo>>? columns = await _dbProvider.DataContext.AdoDbSchemaProvider.GetFunctionColumnSchemaAsync(procedure, FunctionReturnType.OneRowOneColumn, parameters, cancellationToken);
+            IReadOnlyList<IReadOnlyList<DbColumnInfo>>? columns = await _dbProvider.DataContext.AdoDbSchemaProvider.GetFunctionColumnSchemaAsync(procedure, FunctionReturnType.Scalar, parameters, cancellationToken);
             if (columns != null)
             {
                 foreach (var resultDataSets in columns)
