@@ -90,6 +90,23 @@ public class DWExportTests
         Assert.Contains("public class D_dwexport_state", Model(dir, "D_dwexport_state"));
     }
 
+    [Fact]
+    public void With_a_cache_an_unchanged_DataWindow_is_exported_again_only_when_its_model_is_gone()
+    {
+        var dir = ServiceHost.CopySample();
+        var args = Export(dir, "PBLFOLDER", SourceFolder("codes"), "--CacheDirectory", Path.Combine(dir, "cache"));
+        var model = Path.Combine(dir, "AppModels", "app", "Models", "D_dwexport_state.cs");
+        Assert.Equal(0, ServiceHost.RunMain(args));
+
+        File.WriteAllText(model, "edited");
+        Assert.Equal(0, ServiceHost.RunMain(args));
+        Assert.Equal("edited", File.ReadAllText(model));
+
+        File.Delete(model);
+        Assert.Equal(0, ServiceHost.RunMain(args));
+        Assert.Contains("public class D_dwexport_state", Model(dir, "D_dwexport_state"));
+    }
+
     [Theory]
     [InlineData("missing workspace")]
     [InlineData("DataWindow with SQL, no connection")]
