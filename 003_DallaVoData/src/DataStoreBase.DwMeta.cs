@@ -36,7 +36,7 @@ namespace DallaVo.Data
                         if (column != null)
                         {
                             column.Update = true;
-                            if (dataStore.DwMeta.DataWindow.Table.UpdateWhere == DwUpdateWhere.UpdatableColumns)
+                            if (dataStore.DwMeta.DataWindow.Table.UpdateWhere == DwUpdateWhere.KeyAndUpdatableColumns)
                             {
                                 column.UpdateWhereClause = true;
                             }

@@ -10,7 +10,7 @@ namespace WebAPIAmt24.Models
     /// <summary>
     /// The DataWindow name must match the "d_ozpuffer" string that services pass to DataStore.
     /// </summary>
-    [DataWindow("d_ozpuffer", DwStyle.Tabular)]
+    [DataWindow("d_ozpuffer", DwStyle.Default)]
     [Table("ozpuffer")]
     [DwSelect(
         @"PBSELECT( VERSION(400) TABLE(NAME=""ozpuffer"" ) @(_COLUMNS_PLACEHOLDER_) )")]
@@ -27,7 +27,7 @@ namespace WebAPIAmt24.Models
         /// </summary>
         [Key]
         [Identity]
-        [PropertySave(SaveStrategy.NotUpdateable)]
+        [PropertySave(SaveStrategy.Ignore)]
         [DwColumn("ozpuffer", fieldName: "ozpID")]
         public System.Int32 Ozpid { get; set; }
         

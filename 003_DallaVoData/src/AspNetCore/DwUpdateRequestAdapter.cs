@@ -50,8 +50,8 @@ namespace DallaVo.Data.AspNetCore
             return value switch
             {
                 1 => DwUpdateWhere.KeyColumns,
-                2 => DwUpdateWhere.UpdatableColumns,
-                3 => DwUpdateWhere.ModifiedColumns,
+                2 => DwUpdateWhere.KeyAndUpdatableColumns,
+                3 => DwUpdateWhere.KeyAndModifiedColumns,
                 _ => DwUpdateWhere.KeyColumns,
             };
         }

@@ -19,6 +19,16 @@ namespace RalmeLia.Commons
         }
 
         /// <summary>
+        /// Whether type is, or implements, a form of the open generic interface, e.g.
+        /// IModelStore&lt;&gt; for ModelStore&lt;Order&gt; or for IModelStore&lt;Order&gt; itself.
+        /// </summary>
+        public static bool IsAssignableFromGenericInterface(Type genericInterface, Type type)
+        {
+            return type.GetInterfaces().Append(type)
+                .Any(m => m.IsGenericType && m.GetGenericTypeDefinition() == genericInterface);
+        }
+
+        /// <summary>
         /// Drops the leading punctuation of a parameter reference, e.g. ":name" gives "name".
         /// </summary>
         public static string TrimStartPunctuation(this string value)
