@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts PostgreSQL (127.0.0.1:5432) and MariaDB (127.0.0.1:3306) for the tests, each with its data
-# in /tmp, and the database "backend_test" with user "backend" / password "backend" on both.
+# in /tmp, and the database "backend_test" with user "backend" / password "backend" on both; then the
+# SQL Server stand-in of stubs/SqlServer (127.0.0.1:1433), which runs its statements on that PostgreSQL.
 # Safe to run again: a server that already answers is left as it is.
 set -euo pipefail
 PGDATA=/tmp/backend-pgdata
@@ -37,4 +38,13 @@ if ! mysqladmin --protocol=tcp -h 127.0.0.1 -P 3306 -ubackend -pbackend ping >/d
     CREATE USER IF NOT EXISTS 'backend'@'localhost' IDENTIFIED BY 'backend';
     GRANT ALL ON *.* TO 'backend'@'127.0.0.1' WITH GRANT OPTION;
     GRANT ALL ON *.* TO 'backend'@'localhost' WITH GRANT OPTION; FLUSH PRIVILEGES;"
+fi
+
+if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
+  # Built apart from the solution's output, so that a build of the solution leaves the running one alone.
+  dotnet build "$(dirname "$0")/../stubs/SqlServer" -o /tmp/backend-sqlserver -nologo -v q >/dev/null
+  (dotnet /tmp/backend-sqlserver/SqlServerStandIn.dll >/tmp/backend-sqlserver.log 2>&1 &)
+  for _ in $(seq 30); do
+    (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 1
+  done
 fi
