@@ -11,8 +11,6 @@ internal sealed class TdsReader(byte[] data)
 {
     public int Position;
 
-    public byte[] Data => data;
-
     public int Remaining => data.Length - Position;
 
     public byte Peek() => data[Position];

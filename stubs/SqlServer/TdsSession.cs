@@ -28,7 +28,7 @@ internal sealed class TdsSession(TcpClient client, string postgreSql, ushort pro
             _stream = client.GetStream();
             try
             {
-                while (Receive() is var (type, reset, body))
+                while (Receive() is (byte type, bool reset, byte[] body))
                 {
                     var response = new TdsWriter();
                     if (reset)
