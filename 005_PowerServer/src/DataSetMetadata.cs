@@ -8,8 +8,20 @@ internal sealed class DataSetMetadata : DynamicSqlResponse
     private IList<ColumnDescriptor> columns;
     private ColumnDescriptor keyColumn;
     private IList<ColumnDescriptor> updateColumns;
+    private string outputParameterJson = string.Empty;
 
     public DataSetMetadata()
     {
     }
+
+    public void SetResultSchemaJson(IList<ColumnDescriptor> schema) => columns = schema;
+
+    public IList<ColumnDescriptor> GetResultSchema() => columns;
+
+    /// <summary>
+    /// The parameters of a described procedure, as JSON.
+    /// </summary>
+    public void SetOutputParameterJson(string json) => outputParameterJson = json;
+
+    public string GetOutputParameterJson() => outputParameterJson;
 }

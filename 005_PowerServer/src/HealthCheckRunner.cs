@@ -30,14 +30,14 @@ internal sealed partial class HealthCheckRunner : HealthChecker
             // Only a healthy result goes on to check the stored source; any other successful
             // status is returned as is.
             if (outcome.Result().GetValue() == HealthStatus.Healthy)
-                return await _client.CheckSourceAsync(_settings.Source().Key(), cancellationToken);
+                return await _client.ValidateSystemIdentityServerAsync(_settings.Source().Key(), cancellationToken);
             return outcome.Result();
         }
 
         var check = await this.CheckWithFallbackAsync(HealthStatusReporter.TertiaryKeyName, HealthStatusReporter.QuaternaryKeyName, cancellationToken);
         // The fallback pair replaces the original result only when it succeeded with a non-healthy
         // status; otherwise the original failure is returned.
-        return !check.Succeeded() || check.GetValue() == HealthStatus.Healthy ? outcome.Result() : check;
+        return !check.IsSucceeded() || check.GetValue() == HealthStatus.Healthy ? outcome.Result() : check;
     }
 
     /// <summary>
@@ -46,9 +46,9 @@ internal sealed partial class HealthCheckRunner : HealthChecker
     /// </summary>
     private async Task<ValueHolder<HealthStatus>> CheckWithFallbackAsync(string primaryCheckName, string fallbackCheckName, CancellationToken cancellationToken)
     {
-        var check = await _client.CheckConnectionAsync(primaryCheckName, cancellationToken);
-        if (!check.Succeeded())
-            check = await _client.CheckConnectionAsync(fallbackCheckName, cancellationToken);
+        var check = await _client.GetLicenseServerStatusAsync(primaryCheckName);
+        if (!check.IsSucceeded())
+            check = await _client.GetLicenseServerStatusAsync(fallbackCheckName);
         return check;
     }
 
@@ -63,10 +63,24 @@ internal sealed partial class HealthCheckRunner : HealthChecker
             _result = result;
         }
 
-        public bool IsSuccess() => Result().Succeeded();
+        public bool IsSuccess() => Result().IsSucceeded();
 
         public string Name() => _name;
 
         public ValueHolder<T> Result() => _result;
+    }
+
+    /// <summary>
+    /// Checks the primary licence server, then the fallback when the primary fails, and names the
+    /// one that answered last.
+    /// </summary>
+    private CheckOutcome<HealthStatus> SelectCheck(string primaryCheckName, string fallbackCheckName, CancellationToken cancellationToken)
+    {
+        var result = _client.GetLicenseServerStatusAsync(primaryCheckName).GetAwaiter().GetResult();
+        if (result.IsSucceeded())
+        {
+            return new CheckOutcome<HealthStatus>(result, primaryCheckName);
+        }
+        return new CheckOutcome<HealthStatus>(_client.GetLicenseServerStatusAsync(fallbackCheckName).GetAwaiter().GetResult(), fallbackCheckName);
     }
 }

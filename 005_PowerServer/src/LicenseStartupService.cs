@@ -36,10 +36,10 @@ internal sealed partial class LicenseStartupService : IHostedService
         // Steps run in order and each runs only if the previous succeeded: health results, then
         // API key, then licence identification.
         var check = await _health.GetResultsAsync(cancellationToken);
-        if (check.Succeeded())
+        if (check.IsSucceeded())
         {
             check = await _identity.SetApiKeyAsync(cancellationToken);
-            if (check.Succeeded())
+            if (check.IsSucceeded())
             {
                 // An unrecognised licence type throws NotSupportedException instead of reaching
                 // the shutdown path below.
@@ -53,7 +53,7 @@ internal sealed partial class LicenseStartupService : IHostedService
                 };
 
                 check = identifier;
-                if (check.Succeeded())
+                if (check.IsSucceeded())
                 {
                     // On success the status set above is left unchanged here.
                     return;
@@ -82,4 +82,15 @@ internal sealed partial class LicenseStartupService : IHostedService
     {
         return Task.CompletedTask;
     }
+
+    /// <summary>
+    /// Each licence type is identified by reaching the licence server, which reports its health.
+    /// </summary>
+    private Task<SessionHolder> IdentifySubscriptionAsync(CancellationToken cancellationToken) => _diagnostics.ReportHealthAsync(cancellationToken);
+
+    private Task<SessionHolder> IdentifyPerpetualAsync(CancellationToken cancellationToken) => _diagnostics.ReportHealthAsync(cancellationToken);
+
+    private Task<SessionHolder> IdentifySiteAsync(CancellationToken cancellationToken) => _diagnostics.ReportHealthAsync(cancellationToken);
+
+    private Task<SessionHolder> IdentifyTrialAsync(CancellationToken cancellationToken) => _diagnostics.ReportHealthAsync(cancellationToken);
 }

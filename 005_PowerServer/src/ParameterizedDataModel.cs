@@ -17,7 +17,14 @@ internal sealed partial class ParameterizedDataModel : DynamicModelSetBase
         : base(models, index, dataFormat)
     {
         // The format handler is chosen once from the data format at construction.
-        _formatHandler = DataFormatHandlers.GetHandler(dataFormat);
+        _formatHandler = DataFormatHandlers.Get(dataFormat);
         _parameters = CreateParameters(parameters);
     }
+
+    /// <summary>
+    /// The output parameters the result set came with; none when it came with none.
+    /// </summary>
+    private static IReadOnlyList<ParamValue> CreateParameters(IEnumerable<ParamValue> parameters) => parameters?.ToList() ?? new List<ParamValue>();
+
+    public IReadOnlyList<ParamValue> GetParameters() => _parameters;
 }

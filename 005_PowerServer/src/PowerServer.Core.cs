@@ -55,8 +55,21 @@ internal sealed partial class ServiceHealthMonitor : IHealthMonitor
         {
             // Validation is cleared only after the report completes; if the report throws, the
             // clear is skipped.
-            await _connectivityClient.ReportStatusAsync(_connectionNotifier.GetBaseUrl(), cancellationToken);
+            await _connectivityClient.SendOnlineHeartbeatRequestAsync(cancellationToken);
             ((SessionTimeoutService)_connectionNotifier).ClearValidation();
+        }
+    }
+
+    public Task CheckAsync(CancellationToken cancellationToken) => _taskRunner.RunAsync();
+
+    /// <summary>
+    /// A change of the connection options sends a heartbeat at once.
+    /// </summary>
+    private void OptionsChanged(bool changed)
+    {
+        if (changed)
+        {
+            _ = _taskRunner.RunAsync();
         }
     }
 }

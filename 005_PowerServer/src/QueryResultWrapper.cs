@@ -7,6 +7,8 @@ using PowerServer.Core;
 /// </summary>
 internal sealed class QueryResultWrapper : BaseResult, IQueryResult
 {
+    protected override ResultEnvelope CreatePayload() => new QueryStatementPayload(this);
+
     private readonly int columnCount;
     private readonly string columnsData;
     private readonly int rowCount;
@@ -53,8 +55,8 @@ internal sealed class QueryResultWrapper : BaseResult, IQueryResult
 
         public QueryStatementPayload(QueryResultWrapper queryResult) : base(queryResult)
         {
-            this.sqlId = queryResult.esi();
-            this.secureSqlStatement = queryResult.esj();
+            this.sqlId = queryResult.GetSqlId();
+            this.secureSqlStatement = queryResult.GetSqlStatement();
             this.affectedRows = queryResult.Transaction.SQLNRows;
         }
 

@@ -50,6 +50,12 @@ internal abstract class ResultBase
 
 internal sealed class ExtendedResult : ResultBase
 {
+
+    private int affectedRows;
+
+    public void AffectRows(int rows) => affectedRows = rows;
+
+    public int AffectedRows => affectedRows;
 }
 
 /// <summary>
@@ -58,6 +64,8 @@ internal sealed class ExtendedResult : ResultBase
 /// </summary>
 internal sealed class TransactionResult2 : BaseResult, ITransactionResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new TransactionResultView(this);
+
     private readonly string transactionIdText = string.Empty;
     private readonly TransactionId transactionId;
     private readonly TransactionStatus transactionStatus;

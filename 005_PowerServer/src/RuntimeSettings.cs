@@ -20,4 +20,22 @@ internal sealed class RuntimeSettings
     /// </summary>
     public bool EnabledGracePeriodReminder { get; set; } = true;
     public int OfflineStartingGracePeriodDays { get; set; }
+
+    /// <summary>
+    /// The licence server the server last reached, and the environment it reports itself in.
+    /// </summary>
+    public string LicenseServerAddress { get; set; } = string.Empty;
+
+    public string Environment { get; set; } = string.Empty;
+
+    public string ServerAddress() => LicenseServerAddress;
+
+    public string InstanceEnvironment() => Environment;
+
+    public string IdentityServer { get; set; } = string.Empty;
+
+    /// <summary>
+    /// The identity server the licence server's tokens come from; its own address when it names none.
+    /// </summary>
+    public string IdentityServerAddress() => string.IsNullOrWhiteSpace(IdentityServer) ? LicenseServerAddress : IdentityServer;
 }

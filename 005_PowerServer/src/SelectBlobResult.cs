@@ -3,6 +3,8 @@ using PowerServer.Core;
 internal sealed class SelectBlobResult :
     BaseResult, ISelectBlobResult, IBaseResult
 {
+    protected override ResultEnvelope CreatePayload() => new SelectBlobResultSerializable(this);
+
     private readonly string charcodeType =
                            string.Empty;
 
@@ -95,7 +97,7 @@ internal sealed class SelectBlobResult :
         public SelectBlobResultSerializable(SelectBlobResult result) : base(result)
         {
             sqlid = result.GetSqlId();
-            sqllist = result.GetSqlList();
+            sqllist = result.GetSqlStatement();
             length = result.Length;
             charcode = result.ContentType;
         }

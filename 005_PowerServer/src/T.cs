@@ -36,7 +36,7 @@ internal sealed class LicenseChecker : IHealthMonitor
             return;
         }
 
-        ServiceInitializer result = await connectivityClient.ConnectAsync(cancellationToken);
+        ServiceInitializer result = await connectivityClient.GetLicenseInformationAsync(cancellationToken);
 
         if (result.IsSuccess())
         {
@@ -48,7 +48,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
             if (settings.GetLicense().IsUsable)
             {
-                SessionHolder session = await licenseInfoProvider.FetchAsync(cancellationToken);
+                SessionHolder session = await licenseInfoProvider.TryValidateLicenseAsync(cancellationToken);
 
                 if (session.IsSuccess())
                 {
@@ -66,9 +66,9 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                         notice = new LicenseNotice(RequestKind.LicenseRenewed);
 
-                        notice.Title(Messages.LicenseRenewedTitle());
+                        notice.SetTitle(Messages.LicenseRenewedTitle());
 
-                        notice.Message(Messages.LicenseRenewedMessage());
+                        notice.SetMessage(Messages.LicenseRenewedMessage());
 
                         string? expireDate = UnixTimeConverter.ToText(settings.GetLicense().ExpireDate, null);
 
@@ -85,9 +85,9 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                         notice = new LicenseNotice(RequestKind.LicenseUsable);
 
-                        notice.Title(Messages.LicenseUsableTitle());
+                        notice.SetTitle(Messages.LicenseUsableTitle());
 
-                        notice.Message(Messages.LicenseUsableMessage());
+                        notice.SetMessage(Messages.LicenseUsableMessage());
                     }
                     else if (settings.GetLicenseStatus() == LicenseStatus.Disabled)
                     {
@@ -95,9 +95,9 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                         notice = new LicenseNotice(RequestKind.LicenseEnabled);
 
-                        notice.Title(Messages.LicenseEnabledTitle());
+                        notice.SetTitle(Messages.LicenseEnabledTitle());
 
-                        notice.Message(Messages.LicenseEnabledMessage());
+                        notice.SetMessage(Messages.LicenseEnabledMessage());
                     }
                     else
                     {
@@ -120,11 +120,11 @@ internal sealed class LicenseChecker : IHealthMonitor
                     // whether it reports expiry or another failure.
                     if (notice.Kind() == RequestKind.LicenseExpired)
                     {
-                        notice.Message(Messages.LicenseExpiredMessage());
+                        notice.SetMessage(Messages.LicenseExpiredMessage());
                     }
                     else
                     {
-                        notice.Message(Messages.LicenseInvalidMessage());
+                        notice.SetMessage(Messages.LicenseInvalidMessage());
                     }
 
                     await apiClient.SendNoticeAsync(notice, cancellationToken, true);
@@ -138,9 +138,9 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                 LicenseNotice notice = new LicenseNotice(RequestKind.LicenseUnusable);
 
-                notice.Title(Messages.LicenseUnusableTitle());
+                notice.SetTitle(Messages.LicenseUnusableTitle());
 
-                notice.Message(Messages.LicenseUnusableMessage());
+                notice.SetMessage(Messages.LicenseUnusableMessage());
 
                 // Prefix() reads back the unusable message stored just above.
                 notice.Properties()[Messages.UnusableReasonKey()] = settings.Prefix();
@@ -162,9 +162,9 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                 LicenseNotice notice = new LicenseNotice(received.Kind());
 
-                notice.Title(Messages.LicenseDisabledTitle());
+                notice.SetTitle(Messages.LicenseDisabledTitle());
 
-                notice.Message(Messages.LicenseDisabledMessage());
+                notice.SetMessage(Messages.LicenseDisabledMessage());
 
                 // Properties from the received notice are copied onto the new notice, so its
                 // details reach the outgoing notice.
@@ -175,7 +175,7 @@ internal sealed class LicenseChecker : IHealthMonitor
 
                 settings.Set(LicenseStatus.Disabled);
 
-                settings.Prefix(notice.Message());
+                settings.Prefix(notice.GetText());
 
                 await apiClient.SendNoticeAsync(notice, cancellationToken, true);
             }

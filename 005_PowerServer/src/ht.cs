@@ -336,10 +336,34 @@ internal sealed class LicenseInfo2
             unusableMessage = value;
         }
     }
+
+    /// <summary>
+    /// The grace the licence server allows, sent with the licence's settings.
+    /// </summary>
+    public int SessionGracePercent { get; set; }
+
+    public int LicenseGracePeriodDay { get; set; }
+
+    public int ClientOfflineGracePeriodHour { get; set; }
+
+    /// <summary>
+    /// The licence's own text, sent back to the licence server where it asks for the licence.
+    /// </summary>
+    public string Attachment { get; set; } = string.Empty;
+
+    public string GetEdition() => CategoryName;
+
+    /// <summary>
+    /// The expiry date as yyyy-MM-dd, or empty when the licence has none.
+    /// </summary>
+    public string GetExpiration() => UnixTimeConverter.ToText(ExpireDate, "yyyy-MM-dd") ?? string.Empty;
 }
 
 internal sealed class MergeRequestResult : BaseResult, IMergeRequestResult
 {
+    // CreateResponse and GetLogInfo are overridden below, so no payload is ever built.
+    protected override ResultEnvelope CreatePayload() => null;
+
     private readonly IList<object> header;
 
     private readonly IReadOnlyList<MergeRequestResultEntity> responses;
@@ -361,7 +385,7 @@ internal sealed class MergeRequestResult : BaseResult, IMergeRequestResult
 
         // The first response whose session error code is not "0" sets the header's code and
         // message, so a later failure never overrides an earlier one.
-        var firstError = Responses.FirstOrDefault(x => x.Data.Session.ErrCode != "0");
+        var firstError = Responses.FirstOrDefault(x => x.Data.Session.ErrCode != 0);
 
         if (firstError != null)
         {
@@ -404,7 +428,7 @@ internal sealed class MergeRequestResult : BaseResult, IMergeRequestResult
         {
             // This is true when Responses is empty, and false as soon as any one session error
             // code is not "0".
-            return !Responses.Any(x => x.Data.Session.ErrCode != "0");
+            return !Responses.Any(x => x.Data.Session.ErrCode != 0);
         }
     }
 

@@ -37,17 +37,17 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
     /// <param name="input">The input.</param>
     /// <param name="cancellationToken">The cancellation token.</param>
     /// <returns>A <see cref="Task" /> representing the result of the asynchronous operation.</returns>
-    protected override async Task ixo(HandlerContext<SchemaRequest, ContextTextFields> input, CancellationToken cancellationToken)
+    protected override async Task ExecuteQueryInternal(HandlerContext<SchemaRequest, ContextTextFields> input, CancellationToken cancellationToken)
     {
-        var formatHandler = DataFormatHandlers.ema(input.GetTarget().gqi());
+        var formatHandler = DataFormatHandlers.Get(input.GetTarget().GetDataFormat());
         input.Result = new ContextTextFields
         {
             IsSuccess = true
         };
-        input.ExecuteNamedStatement(input.GetTarget().guk(), input.GetTarget().gul());
+        input.ExecuteNamedStatement(input.GetTarget().GetSql(), input.GetTarget().GetParameters());
         // This check runs after the statement has been executed, so a blank statement is rejected
         // only once that call has returned.
-        if (string.IsNullOrWhiteSpace(input.GetTarget().guk()))
+        if (string.IsNullOrWhiteSpace(input.GetTarget().GetSql()))
         {
             throw new ArgumentNullException(Messages.cam());
         }
@@ -57,7 +57,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         var columns = await ResolveColumnsAsync(input.GetDataContext(), input, cancellationToken);
         // Columns marked not-in-SQL are left out so computed columns add no table; Distinct keeps
         // each table once, compared with the default case-sensitive string comparison.
-        var tableNames = columns.Where(c => !c.IsNotInSql).Select(c => c.Table).Distinct().ToList();
+        var tableNames = columns.Where(c => !c.IsExpression).Select(c => c.Table).Distinct().ToList();
         var tableOwner = statementAnalyzer.GetDbOwner(input.GetDataContext());
         // A non-blank owner gets a trailing dot so it can be prefixed to table names; a blank
         // owner stays as it is.
@@ -70,28 +70,28 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         // resolves, otherwise on the request's own context.
         var dataContext = await ResolveDataContextAsync(input, cancellationToken);
         var tableModels = await BuildTableModelsAsync(dataContext, input, tableOwner, tableNames, columns, cancellationToken);
-        input.Result.bgl(formatHandler.__n02857a823eb4311f4b8bbc52(tableModels));
+        input.Result.bgl(formatHandler.Serialize(tableModels));
         var columnRows = await BuildColumnRowsAsync(dataContext, input, columns, tableNames, tableOwner, cancellationToken);
-        input.Result.bgk(formatHandler.__n02857a823eb4311f4b8bbc52(columnRows));
+        input.Result.bgk(formatHandler.Serialize(columnRows));
         // The catalog queries below are sent only when the request asks for them; any failure
         // yields an empty result and the matching field is left unset.
-        if (input.GetTarget().bti())
+        if (input.GetTarget().GetExtendedAttributes())
         {
             // The query has two placeholders but only the owner is bound.
             var keyColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( keycolumn ) from pbcatedt where pbt_owner = ? and pbt_tnam = ?",
                 new object[] { tableOwner }, cancellationToken);
             if (keyColumns.Count > 0)
             {
-                var keyColumnRows = fgy(keyColumns);
-                input.Result.bgm(formatHandler.__n02857a823eb4311f4b8bbc52(keyColumnRows));
+                var keyColumnRows = ToRows(keyColumns);
+                input.Result.bgm(formatHandler.Serialize(keyColumnRows));
             }
 
             var whereColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( updatewhereclause ) from pbcatedt where pbt_owner = ? and pbt_tnam = ? and updtime is null",
                 new object[] { tableOwner }, cancellationToken);
             if (whereColumns.Count > 0)
             {
-                var whereColumnRows = fgy(whereColumns);
-                input.Result.bgn(formatHandler.__n02857a823eb4311f4b8bbc52(whereColumnRows));
+                var whereColumnRows = ToRows(whereColumns);
+                input.Result.bgn(formatHandler.Serialize(whereColumnRows));
             }
 
             // The decode maps each target id to a column type code; the subquery yields 'T' when
@@ -100,8 +100,8 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             var catalogColumns = await SelectOrEmptyAsync(dataContext, catalogQuery, new object[] { tableOwner }, cancellationToken);
             if (catalogColumns.Count > 0)
             {
-                var catalogColumnRows = fgy(catalogColumns);
-                input.Result.bgo(formatHandler.__n02857a823eb4311f4b8bbc52(catalogColumnRows));
+                var catalogColumnRows = ToRows(catalogColumns);
+                input.Result.bgo(formatHandler.Serialize(catalogColumnRows));
             }
         }
 
@@ -113,7 +113,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
     /// column schema and edit settings read from the catalog.
     /// </summary>
     private async Task<IList<TableDefinition>> BuildTableModelsAsync(DataContext dataContext, HandlerContext<SchemaRequest, ContextTextFields> request,
-        string ownerName, IList<string> tableNames, IReadOnlyList<DbColumnInfo> columns, CancellationToken cancellationToken)
+        string ownerName, IList<string> tableNames, IReadOnlyList<RalmeLia.Data.DbColumnInfo> columns, CancellationToken cancellationToken)
     {
         var items = new List<TableDefinition>();
         foreach (var tableName in tableNames)
@@ -121,11 +121,11 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             // Expression columns report their column name, since they have no base column; the
             // others report the base column name.
             var primaryKeyNames = columns.Select(c =>
-                !c.IsNotInSql && c.IsPrimaryKey && string.Equals(c.Table, tableName, StringComparison.OrdinalIgnoreCase)
+                !c.IsExpression && c.IsPrimaryKey && string.Equals(c.Table, tableName, StringComparison.OrdinalIgnoreCase)
                     ? (!c.IsExpression ? c.BaseColumnName : c.ColumnName)
                     : null);
             var uniqueIndexNames = columns.Select(c =>
-                !c.IsNotInSql && c.IsUnique && string.Equals(c.Table, tableName, StringComparison.OrdinalIgnoreCase)
+                !c.IsExpression && c.IsUnique && string.Equals(c.Table, tableName, StringComparison.OrdinalIgnoreCase)
                     ? (!c.IsExpression ? c.BaseColumnName : c.ColumnName)
                     : null);
             var tableMetadataItem = new TableDefinition
@@ -146,7 +146,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
                     new object[] { ownerName, tableName.ToUpperInvariant() }, cancellationToken);
                 if (dynamicModels is { Count: > 0 })
                 {
-                    fgy(tableMetadataItem, dynamicModels);
+                    ApplyCatalogAttributes(tableMetadataItem, dynamicModels);
                 }
             }
             catch (Exception ex)
@@ -184,13 +184,13 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
     private async Task<DataContext> ResolveDataContextAsync(HandlerContext<SchemaRequest, ContextTextFields> request, CancellationToken cancellationToken)
     {
         var dataContext = request.GetDataContext();
-        if (request.GetTarget().gol != null)
+        if (request.GetTarget().TransactionId != null)
         {
-            var transactionContext = contextRegistry.gph(request.GetTarget().gol);
+            var transactionContext = contextRegistry.gph(request.GetTarget().TransactionId);
             if (transactionContext != null)
             {
                 var transactionDataContext =
-                    await dataContextFactory.__ne00d0cadd891c3fd5e958325(transactionContext.gsa(), cancellationToken);
+                    await dataContextFactory.CreateAsync(transactionContext.gsa(), cancellationToken);
                 if (transactionDataContext != null)
                 {
                     dataContext = transactionDataContext;
@@ -227,7 +227,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
     /// what the receiver reads.
     /// </summary>
     private async Task<IList<IList<object>>> BuildColumnRowsAsync(DataContext dataContext, HandlerContext<SchemaRequest, ContextTextFields> request,
-        IReadOnlyList<DbColumnInfo> columns, IList<string> columnNames, string ownerName, CancellationToken cancellationToken)
+        IReadOnlyList<RalmeLia.Data.DbColumnInfo> columns, IList<string> columnNames, string ownerName, CancellationToken cancellationToken)
     {
         var list = new List<IList<object>>();
         var columnTypeHandler = LegacyPlaceholder.bmd(dataContext);
@@ -267,7 +267,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             // 13 fields depending on that lookup.
             if (metaDatas is { Count: > 0 })
             {
-                var value = fgy(dbColumnInfo.ColumnName, metaDatas);
+                var value = IsCatalogKeyColumn(dbColumnInfo.ColumnName, metaDatas);
                 row.Add(value);
             }
 
@@ -277,20 +277,20 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         return list;
     }
 
-    private async Task<IReadOnlyList<DbColumnInfo>> ResolveColumnsAsync(DataContext dataContext, HandlerContext<SchemaRequest, ContextTextFields> request,
+    private async Task<IReadOnlyList<RalmeLia.Data.DbColumnInfo>> ResolveColumnsAsync(DataContext dataContext, HandlerContext<SchemaRequest, ContextTextFields> request,
         CancellationToken cancellationToken)
     {
-        var adoParameters = fgy(request);
-        IReadOnlyList<DbColumnInfo> list = null;
+        var adoParameters = CreateSchemaParameters(request);
+        IReadOnlyList<RalmeLia.Data.DbColumnInfo> list = null;
         try
         {
-            list = await dataContext.AdoDbSchemaProvider.GetDwSqlColumnSchemaAsync(request.GetTarget().guk(), adoParameters, cancellationToken);
+            list = await dataContext.AdoDbSchemaProvider.GetDwSqlColumnSchemaAsync(request.GetTarget().GetSql(), adoParameters, cancellationToken);
         }
         catch (Exception)
         {
             // Statements starting with this prefix rethrow the original error instead of trying
             // the procedure fallback.
-            if (request.GetTarget().guk().Trim()
+            if (request.GetTarget().GetSql().Trim()
                 .StartsWith(StringResolver.ffg(-1034321620), StringComparison.OrdinalIgnoreCase))
             {
                 throw;
@@ -298,7 +298,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
 
             // The statement is parsed as a procedure or function call; any other statement type
             // leaves the list null and an empty list is returned.
-            var procedureInfo = new PbProcedureAnalyzer().Analyse(dataContext, request.GetTarget().guk(), request.GetTarget().gul(), false);
+            var procedureInfo = new PbProcedureAnalyzer().Analyse(dataContext, request.GetTarget().GetSql(), request.GetTarget().GetParameters(), false);
             var procedureName = procedureInfo.Name;
             object[] parameters = procedureInfo.UsedParamValues.ToArray();
             var dataParameters = ParamValue.CreateProcedureParameters(procedureName, dataContext, parameters, false);
@@ -321,6 +321,6 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             }
         }
 
-        return list ?? new List<DbColumnInfo>();
+        return list ?? new List<RalmeLia.Data.DbColumnInfo>();
     }
 }
