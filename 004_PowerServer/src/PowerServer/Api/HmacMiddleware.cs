@@ -35,7 +35,7 @@ namespace PowerServer.Api
                 if (_hamcHanlder.CanHandle(path))
                 {
                     context.Request.EnableBuffering();
-                    var result = await _hamcHanlder.HandleAsync(context);
+                    var result = await _hamcHanlder.HandleAsync(context, context.RequestAborted);
                     context.Request.Body.Position = 0;
 
                     if (!result.IsSuccess)

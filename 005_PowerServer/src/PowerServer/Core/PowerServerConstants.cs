@@ -16,6 +16,15 @@ public class PowerServerConstants
 	public const string COMPATIBLEPROTOCOLVERSION = "2.0";
 
 	/// <summary>
+	/// The management API's sign-in route, "/Identity/Token"; the host answers it with Forbidden.
+	/// </summary>
+	public static class ManagementAPIController
+	{
+		public const string Identity = "Identity";
+		public const string Action = "Token";
+	}
+
+	/// <summary>
 	/// Tag strings double as display text, so editing one changes both the tag and its label.
 	/// </summary>
 	public class HealthCheckTags

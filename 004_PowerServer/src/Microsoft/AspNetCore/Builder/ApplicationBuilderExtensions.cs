@@ -82,7 +82,7 @@ namespace Microsoft.AspNetCore.Builder
         {
             app.UseWhen(context => (context.Request.Path.Value ?? "").Trim().Contains($"/{PowerServerConstants.ManagementAPIController.Identity}/{PowerServerConstants.ManagementAPIController.Action}", StringComparison.InvariantCultureIgnoreCase), c =>
             {
-                c.Use(async (context, func) =>
+                c.Use(async (HttpContext context, Func<Task> func) =>
                 {
                     context.Response.StatusCode = (int)HttpStatusCode.Forbidden;
                     await context.Response.WriteAsync(Lang.MANAGEMENTAPI_FORBIDDEN);

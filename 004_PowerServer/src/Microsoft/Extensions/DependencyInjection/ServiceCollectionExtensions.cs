@@ -27,6 +27,8 @@ namespace Microsoft.Extensions.DependencyInjection
         {
             // add DataProvider
             AddDataProvider(services);
+            // add the core's services and the hosted service that builds its container
+            services.AddPowerServerCore(configuration);
 
             return services;
         }
