@@ -12,9 +12,9 @@ internal sealed class DatabaseFactoryRegistry
     {
         // A null filter asks the registry for every DatabaseTypeAttribute-tagged provider.
         IEnumerable<RegistryItem<DatabaseTypeAttribute, DatabaseProvider>> items = registry.Select<DatabaseTypeAttribute, DatabaseProvider>(null);
-        // ToDictionary throws if two providers claim the same DatabaseType; each lookup creates a
-        // new provider instance.
-        factories = items.ToDictionary(item => item.Attribute.DatabaseType, item => (Func<DatabaseProvider>)(() => item.GetService()));
+        // Two providers claim SqlServer (the default value's and SqlServer's own); the first one
+        // registered is kept. Each lookup creates a new provider instance.
+        factories = items.GroupBy(item => item.Attribute.DatabaseType).ToDictionary(group => group.Key, group => (Func<DatabaseProvider>)(() => group.First().GetService()));
     }
 
     /// <summary>

@@ -6,6 +6,7 @@ internal sealed partial class DatabaseTransaction
 {
     private DateTime lastAccessTime = DateTime.UtcNow;
     private bool autoCommit;
+    private IAdoDbTransaction ownTransaction;
 
     public TransactionId GetTransactionId() => Id;
 
@@ -38,11 +39,11 @@ internal sealed partial class DatabaseTransaction
     public void UpdateLastAccess()
     {
         lastAccessTime = DateTime.UtcNow;
-        if (!autoCommit && !HasDbTransaction())
+        if (!autoCommit && store.CurrentTransaction == null)
         {
-            store.BeginTransaction();
+            ownTransaction = store.BeginTransaction();
         }
-        SetExclusiveActive(HasDbTransaction());
+        SetExclusiveActive(store.CurrentTransaction != null);
     }
 
     public bool IsAutoCommit() => autoCommit;
@@ -55,5 +56,10 @@ internal sealed partial class DatabaseTransaction
 
     private bool HasLongConnection() => hasLongConnection;
 
-    private bool HasDbTransaction() => store.CurrentConnection?.CurrentTransaction?.DbTransaction != null;
+    /// <summary>
+    /// A database transaction on the connection that this transaction did not begin: it is
+    /// committed or rolled back on the database object itself. Its own goes through the context,
+    /// which then lets it go, so the next request begins a new one.
+    /// </summary>
+    private bool HasDbTransaction() => store.CurrentTransaction?.DbTransaction != null && store.CurrentTransaction != ownTransaction;
 }

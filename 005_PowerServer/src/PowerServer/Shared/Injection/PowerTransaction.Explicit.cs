@@ -31,9 +31,9 @@ namespace PowerServer.Shared.Injection
         /// configuration cache for server and database.
         /// </summary>
         private async Task<ConnectionResolution> ResolveConnectionAsync(
-            string environment,
             string server,
             string database,
+            string environment,
             string connectionString,
             RequestConnectTransaction request,
             CancellationToken cancelToken

@@ -7,6 +7,8 @@ using PowerServer.Core;
 
 namespace PowerServer.Shared.Injection
 {
+    // The request handler and the transaction client take it from the container.
+    [PowerServer.Tools.Sdk.Injection]
     internal sealed partial class TransactionCoordinator
     {
         /// <summary>

@@ -1,0 +1,9 @@
+namespace PowerServer.Core.Tests;
+
+/// <summary>
+/// An application's embedded SQL, found by the request's model name and SQL id.
+/// </summary>
+public static class P005Statements
+{
+    public static readonly string InsertFish = "INSERT INTO p005_fish (name) VALUES (:name)";
+}

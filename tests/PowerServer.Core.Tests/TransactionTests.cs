@@ -1,0 +1,62 @@
+using Microsoft.Extensions.DependencyInjection;
+using PowerServer.Shared.Injection;
+using RalmeLia.Data.PostgreSql;
+using Xunit;
+
+namespace PowerServer.Core.Tests;
+
+/// <summary>
+/// Transactions a client opens on a configured connection, and the embedded SQL run in them
+/// (servers: tests/start-db.sh).
+/// </summary>
+public class TransactionTests
+{
+    private readonly TransactionCoordinator coordinator = CoreHost.Services.GetRequiredService<TransactionCoordinator>();
+
+    static TransactionTests()
+    {
+        var sql = new PostgreSqlDataContext(new PostgreSqlDataContextOptions(CoreHost.PgConnection)).SqlExecutor;
+        sql.Execute("drop table if exists p005_fish");
+        sql.Execute("create table p005_fish (id serial primary key, name varchar(40))");
+    }
+
+    private static long Count(string name)
+    {
+        var sql = new PostgreSqlDataContext(new PostgreSqlDataContextOptions(CoreHost.PgConnection)).SqlExecutor;
+        return sql.Scalar<long>("select count(*) from p005_fish where name = @p0", name);
+    }
+
+    private async Task<TransactionId> OpenAsync(string dbParm)
+    {
+        var result = await coordinator.CreateTransactionAsync("p005_session", CoreHost.Application, CoreHost.Transaction, CoreHost.CacheGroup, string.Empty,
+            new RequestConnectTransaction { DBParmString = dbParm }, CancellationToken.None);
+        Assert.True(result.IsSuccess, result.SqlErrText);
+        return result.TransactionId();
+    }
+
+    private Task<ResultBase> InsertAsync(TransactionId transactionId, string name)
+    {
+        var query = new TripleStringQuery(CoreHost.Application, "p005", nameof(P005Statements)) { TransactionId = transactionId };
+        query.SetSqlId(nameof(P005Statements.InsertFish));
+        query.SetParameters(new object[] { name });
+        return coordinator.ExecuteAsync(query, CancellationToken.None);
+    }
+
+    [Fact]
+    public async Task LongConnection_InsertIsKeptOnCommitAndUndoneOnRollback()
+    {
+        var transactionId = await OpenAsync("LongConnection=1");
+
+        var inserted = await InsertAsync(transactionId, "Hecht");
+        Assert.True(inserted.IsSuccess, inserted.SqlErrText);
+        Assert.Equal(1, ((RowCountState)inserted).GetRowCount());
+        var rolledBack = await coordinator.RollbackAsync("p005_session", transactionId, false, CancellationToken.None);
+        Assert.True(rolledBack.IsSuccess, rolledBack.SqlErrText);
+        Assert.Equal(0, Count("Hecht"));
+
+        await InsertAsync(transactionId, "Forelle");
+        var committed = await coordinator.CommitAsync("p005_session", transactionId, false, CancellationToken.None);
+        Assert.True(committed.IsSuccess, committed.SqlErrText);
+        Assert.Equal(1, Count("Forelle"));
+    }
+}
