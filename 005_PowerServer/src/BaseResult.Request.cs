@@ -1,14 +1,21 @@
 using System.Collections.Generic;
+using System.Reflection;
 using PowerServer.Core;
 
 internal abstract partial class BaseResult
 {
     /// <summary>
-    /// Keeps the SQL id, statement and model a request named, for the log and the payload.
+    /// Keeps the SQL id, statement and model a request named, for the log and the payload. The
+    /// request's own Content is read: the nearest class declaring one, since it hides its base's.
     /// </summary>
     private void SetRequestInfo(RequestMainDataBase reqData)
     {
-        if (reqData.GetType().GetProperty("Content")?.GetValue(reqData) is RequestSqlOperation operation)
+        var type = reqData.GetType();
+        while (type.GetProperty("Content", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) is null && type.BaseType is not null)
+        {
+            type = type.BaseType;
+        }
+        if (type.GetProperty("Content", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)?.GetValue(reqData) is RequestSqlOperation operation)
         {
             SqlId = operation.SqlId;
             SqlStatement = operation.DynamicSql;

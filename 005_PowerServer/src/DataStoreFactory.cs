@@ -1,5 +1,9 @@
 using DallaVo.Data;
 
+using Microsoft.Extensions.Options;
+
+using PowerServer.Core;
+
 using PowerServer.Shared;
 
 using RalmeLia.Data;
@@ -11,12 +15,30 @@ using RalmeLia.Data;
 [Injection(typeof(IDataStoreFactory))]
 internal sealed class DataStoreFactory : IDataStoreFactory
 {
+    private readonly Lazy<bool> modelsLoaded;
+
+    /// <summary>
+    /// The application's DataWindow models are loaded once, on first use, from the loaded
+    /// assemblies the server options name as model assemblies (all of them when none is named).
+    /// </summary>
+    public DataStoreFactory(IOptionsMonitor<ServerOptions> options)
+    {
+        modelsLoaded = new Lazy<bool>(() =>
+        {
+            var names = options.CurrentValue.AppModelsAssemblyNames ?? Array.Empty<string>();
+            DwModelManager.LoadDwModels(dataWindows => dataWindows.Assemblies = AppDomain.CurrentDomain.GetAssemblies()
+                .Where(assembly => names.Length == 0 || names.Contains(assembly.GetName().Name, StringComparer.OrdinalIgnoreCase)).ToList());
+            return true;
+        });
+    }
+
     /// <summary>
     /// Of the models loaded under the name, the one in the namespace is taken, else the first; an
     /// unknown name throws the model manager's not-found error.
     /// </summary>
     public IDataStoreBase Create(string namespaceName, string dataObject)
     {
+        _ = modelsLoaded.Value;
         if (DwModelManager.DataWindows.TryGetValue(dataObject, out var types) && types.Count > 0)
         {
             return new DataStore(types.FirstOrDefault(t => string.Equals(t.Namespace, namespaceName, StringComparison.OrdinalIgnoreCase)) ?? types[0]);

@@ -1,5 +1,5 @@
 /// <summary>
-/// TODO
+/// The server configuration a ServerConfigHolder carries; no member of it is read.
 /// </summary>
 internal class DatabaseSyntaxInfo
 {

@@ -1,5 +1,6 @@
 /// <summary>
-/// Holds no members.
+/// Static helpers: request argument values, and the DBParm of a connection made from a client's
+/// own settings.
 /// </summary>
 internal static class DelegateCache
 {

@@ -3,7 +3,7 @@ using RalmeLia.Data;
 using System.Collections.Generic;
 
 /// <summary>
-/// Per-query state with no members beyond its fields.
+/// Per-query state of a DataWindow retrieve: its data store, rows, data and columns.
 /// </summary>
 internal sealed class DynamicQueryState : ResultBase
 {

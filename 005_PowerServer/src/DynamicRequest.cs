@@ -1,5 +1,5 @@
 /// <summary>
-/// Concrete dynamic request with no members of its own.
+/// Concrete dynamic request; it names its base's model and SQL id for its handler.
 /// </summary>
 internal sealed class DynamicRequest : ParameterizedCommand2
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Concrete connected dynamic SQL request; it adds nothing to its base.
+/// Concrete connected dynamic SQL request; it names its base's values for its handler.
 /// </summary>
 internal sealed class DynamicSqlRequest : ConnectedRequestBase
 {

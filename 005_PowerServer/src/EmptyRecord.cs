@@ -1,5 +1,5 @@
 /// <summary>
-/// Has no members; used where a type is needed but no data is carried.
+/// Carries no data; its static helpers map SQL and .NET types for the handlers.
 /// </summary>
 internal sealed class EmptyRecord
 {

@@ -1,5 +1,6 @@
 /// <summary>
-/// TODO
+/// The statistics the server keeps, as the server service hands them on; StatisticsClientAdapter
+/// implements it.
 /// </summary>
 internal interface IPowerServerStatisticsClient
 {

@@ -1,5 +1,6 @@
 /// <summary>
-/// TODO
+/// The transactions the server holds, as the server service hands them on; PowerServerTransactionClient
+/// implements it.
 /// </summary>
 internal interface IPowerServerTransactionClient
 {

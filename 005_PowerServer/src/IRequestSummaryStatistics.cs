@@ -1,5 +1,5 @@
 /// <summary>
-/// TODO
+/// The running totals of the server's requests; RequestSummaryStatistics implements it.
 /// </summary>
 internal interface IRequestSummaryStatistics
 {

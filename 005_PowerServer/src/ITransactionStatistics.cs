@@ -1,5 +1,5 @@
 /// <summary>
-/// TODO
+/// The statistics of one transaction; TransactionStatistics implements it.
 /// </summary>
 internal interface ITransactionStatistics
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// TODO
+/// The running totals of the server's transactions; TransactionSummaryStatistics implements it.
 /// </summary>
 internal interface ITransactionSummaryStatistics
 {

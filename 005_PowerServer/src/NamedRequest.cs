@@ -1,5 +1,5 @@
 /// <summary>
-/// Named request that adds nothing to its base parameterized command.
+/// Named request that adds only its request kind to its base parameterized command.
 /// </summary>
 internal sealed class NamedRequest : ParameterizedCommand2
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// TODO
+/// The session a client context refers to; no member of it is read.
 /// </summary>
 internal class SessionInfo
 {

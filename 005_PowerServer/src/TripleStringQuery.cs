@@ -1,5 +1,5 @@
 /// <summary>
-/// Three-string query that adds nothing to its base.
+/// Three-string query; it names its base's model, SQL id and arguments for its handler.
 /// </summary>
 internal sealed class TripleStringQuery : ParameterizedCommand2
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Three-string command that adds nothing to its base.
+/// Three-string command; it names its base's model, SQL id and arguments for its handler.
 /// </summary>
 internal sealed class TripleStringRequest : ParameterizedCommand2
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Three-string statement that adds nothing to its base.
+/// Three-string statement; it names its base's model, SQL id and arguments for its handler.
 /// </summary>
 internal sealed class TripleStringStatement : ParameterizedCommand2
 {

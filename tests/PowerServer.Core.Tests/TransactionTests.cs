@@ -49,7 +49,9 @@ public class TransactionTests
 
         var inserted = await InsertAsync(transactionId, "Hecht");
         Assert.True(inserted.IsSuccess, inserted.SqlErrText);
-        Assert.Equal(1, ((RowCountState)inserted).GetRowCount());
+        // The reply the client reads: SQL code 0 and the affected row count.
+        var reply = new CommandResult(new RequestESqlInsert { AppName = CoreHost.Application }, inserted);
+        Assert.Equal((0, 1), (reply.Transaction.SQLCode, reply.Transaction.SQLNRows));
         var rolledBack = await coordinator.RollbackAsync("p005_session", transactionId, false, CancellationToken.None);
         Assert.True(rolledBack.IsSuccess, rolledBack.SqlErrText);
         Assert.Equal(0, Count("Hecht"));
@@ -58,5 +60,34 @@ public class TransactionTests
         var committed = await coordinator.CommitAsync("p005_session", transactionId, false, CancellationToken.None);
         Assert.True(committed.IsSuccess, committed.SqlErrText);
         Assert.Equal(1, Count("Forelle"));
+    }
+
+    [Fact]
+    public async Task ShortConnection_EachRequestCommitsOnItsOwn()
+    {
+        var transactionId = await OpenAsync(string.Empty);
+
+        var inserted = await InsertAsync(transactionId, "Hering");
+        Assert.True(inserted.IsSuccess, inserted.SqlErrText);
+        await coordinator.RollbackAsync("p005_session", transactionId, false, CancellationToken.None);
+
+        Assert.Equal(1, Count("Hering"));
+    }
+
+    [Fact]
+    public async Task Failures_ComeBackAsTheRequestsResult()
+    {
+        var unknown = await InsertAsync(TransactionId.CreateNext(), "Aal");
+        Assert.False(unknown.IsSuccess);
+        Assert.Equal(0, Count("Aal"));
+
+        var transactionId = await OpenAsync("LongConnection=1");
+        var query = new TripleStringQuery(CoreHost.Application, "p005", nameof(P005Statements)) { TransactionId = transactionId };
+        query.SetSqlId("NoSuchStatement");
+        var missing = await coordinator.ExecuteAsync(query, CancellationToken.None);
+        Assert.False(missing.IsSuccess);
+        var reply = new CommandResult(new RequestESqlInsert { AppName = CoreHost.Application }, missing);
+        Assert.Equal(-1, reply.Transaction.SQLCode);
+        Assert.Contains("NoSuchStatement", reply.Transaction.SQLErrText);
     }
 }
