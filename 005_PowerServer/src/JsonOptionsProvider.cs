@@ -13,5 +13,14 @@ internal sealed class JsonOptionsProvider : DataFormatHandler
 
     public override DataFormat Format => DataFormat.Json;
 
-    public override string Serialize(object value) => JsonSerializer.Serialize(value, value?.GetType() ?? typeof(object), options);
+    /// <summary>
+    /// Dynamic models go out as objects keyed by column name, as the data library writes them;
+    /// any other value as plain JSON.
+    /// </summary>
+    public override string Serialize(object value) => value switch
+    {
+        DynamicModel model => model.ToJsonString(),
+        IEnumerable<DynamicModel> models => models.ToJsonString(),
+        _ => JsonSerializer.Serialize(value, value?.GetType() ?? typeof(object), options),
+    };
 }

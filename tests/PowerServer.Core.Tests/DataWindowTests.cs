@@ -61,4 +61,29 @@ public class DataWindowTests
         Assert.DoesNotContain("Karpfen", result.Data);
         Assert.Contains("\"Name\":\"Name\"", result.Columns);
     }
+
+    [Fact]
+    public async Task Update_SavesTheRowsTheClientSent()
+    {
+        var opened = await coordinator.CreateTransactionAsync("p005_session", CoreHost.Application, CoreHost.Transaction, CoreHost.CacheGroup, string.Empty,
+            new RequestConnectTransaction(), CancellationToken.None);
+        var update = new WindowUpdateRequest(CoreHost.Application, "p005", "d_p005_pond") { TransactionId = opened.TransactionId() };
+        // One new row, in the model store layout a retrieve exports; its id stays out of the
+        // retrieve test's rows.
+        update.SetData(new RequestDataWindowUpdateData
+        {
+            PrimaryRows = """
+                {"identity":"6476d6ed-1e62-4441-a5bb-9a6ac62d0256","version":1,"platform":"C#","mapping-method":2,"modelstore":{"name":"d_p005_pond",
+                 "meta-columns":[{"name":"Id","index":0,"datatype":"System.Int32","nullable":0},{"name":"Name","index":1,"datatype":"System.String","nullable":0}],
+                 "rows":[{"row-status":3,"columns":{"Id":[0],"Name":["Barsch"]}}]}}
+                """,
+        });
+
+        var raw = await coordinator.ExecuteAsync(update, CancellationToken.None);
+
+        Assert.True(raw.IsSuccess, raw.FailedException?.ToString());
+        Assert.Equal(1, ((DataFormatResponse)raw).AffectedRowCount);
+        var sql = new PostgreSqlDataContext(new PostgreSqlDataContextOptions(CoreHost.PgConnection)).SqlExecutor;
+        Assert.Equal("Barsch", sql.Scalar<string>("select name from p005_pond where id = 0"));
+    }
 }

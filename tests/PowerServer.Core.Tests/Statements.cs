@@ -6,4 +6,6 @@ namespace PowerServer.Core.Tests;
 public static class P005Statements
 {
     public static readonly string InsertFish = "INSERT INTO p005_fish (name) VALUES (:name)";
+
+    public static readonly string SelectFish = "SELECT id, name FROM p005_fish WHERE name = :name";
 }

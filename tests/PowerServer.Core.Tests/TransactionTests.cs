@@ -90,4 +90,22 @@ public class TransactionTests
         Assert.Equal(-1, reply.Transaction.SQLCode);
         Assert.Contains("NoSuchStatement", reply.Transaction.SQLErrText);
     }
+
+    [Fact]
+    public async Task Select_RepliesWithTheRowsAndColumns()
+    {
+        var transactionId = await OpenAsync(string.Empty);
+        await InsertAsync(transactionId, "Zander");
+
+        var query = new DynamicRequest(CoreHost.Application, "p005", nameof(P005Statements)) { TransactionId = transactionId };
+        query.SetSqlId(nameof(P005Statements.SelectFish));
+        query.SetParameters(new object[] { "Zander" });
+        var selected = await coordinator.ExecuteAsync(query, CancellationToken.None);
+
+        Assert.True(selected.IsSuccess, selected.FailedException?.ToString());
+        var reply = new QueryResultWrapper(new RequestESqlSelect { AppName = CoreHost.Application }, selected);
+        Assert.True(reply.IsSuccess, reply.Transaction.SQLErrText);
+        Assert.Equal(1, reply.RowCount);
+        Assert.Contains("Zander", reply.ResponseData);
+    }
 }
