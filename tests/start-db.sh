@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts PostgreSQL (127.0.0.1:5432) and MariaDB (127.0.0.1:3306) for the tests, each with its data
 # in /tmp, and the database "backend_test" with user "backend" / password "backend" on both; then the
-# SQL Server stand-in of stubs/SqlServer (127.0.0.1:1433), which runs its statements on that PostgreSQL.
+# SQL Server stand-in of stubs/SqlServer (127.0.0.1:1433), which runs its statements on that PostgreSQL,
+# and the licence server's stand-in of stubs/LicenseServer (127.0.0.1:5098), which refuses every licence.
 # Safe to run again: a server that already answers is left as it is.
 set -euo pipefail
 PGDATA=/tmp/backend-pgdata
@@ -46,5 +47,13 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
   (dotnet /tmp/backend-sqlserver/SqlServerStandIn.dll >/tmp/backend-sqlserver.log 2>&1 &)
   for _ in $(seq 30); do
     (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 1
+  done
+fi
+
+if ! (exec 3<>/dev/tcp/127.0.0.1/5098) 2>/dev/null; then
+  dotnet build "$(dirname "$0")/../stubs/LicenseServer" -o /tmp/backend-licenseserver -nologo -v q >/dev/null
+  (cd /tmp/backend-licenseserver && dotnet LicenseServerStandIn.dll >/tmp/backend-licenseserver.log 2>&1 &)
+  for _ in $(seq 30); do
+    (exec 3<>/dev/tcp/127.0.0.1/5098) 2>/dev/null && break; sleep 1
   done
 fi

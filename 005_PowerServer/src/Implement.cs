@@ -147,7 +147,7 @@ internal sealed partial class SessionTimeoutService :
         RequestContext request, CancellationToken cancellationToken)
     {
         var options = await _client
-                .GetSessionOptionsAsync(request.GetSessionId(), cancellationToken);
+                .GetSessionOptionsAsync(request.GetAppName(), cancellationToken);
 
         // A timeout of zero or less disables idle expiry for this session.
         if (options.Timeout > 0)

@@ -7,10 +7,11 @@ internal sealed partial class LicenseServerClient
 {
     /// <summary>
     /// The address of a request to the licence server: the path under the server's base address.
+    /// A server address that is no absolute URL stays relative, under the HttpClient's base address.
     /// </summary>
     private static Uri GetServerRequestUrl(string serverAddress, string path)
     {
-        return new Uri(new Uri(serverAddress.TrimEnd('/') + "/"), path.TrimStart('/'));
+        return new Uri(serverAddress.TrimEnd('/') + "/" + path.TrimStart('/'), UriKind.RelativeOrAbsolute);
     }
 
     /// <summary>

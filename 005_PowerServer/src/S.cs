@@ -47,17 +47,9 @@ internal sealed partial class LicenseNotice
     /// </summary>
     private readonly Dictionary<string, string> properties = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
-    private string category = string.Empty;
-
     private string source = string.Empty;
 
     private string requestId = string.Empty;
-
-    private string commandText = string.Empty;
-
-    private string operationArguments = string.Empty;
-
-    private readonly Dictionary<string, string> operationHeaders = new Dictionary<string, string>();
 
     public LicenseNotice(RequestKind kind)
     {
@@ -108,8 +100,8 @@ internal sealed partial class LicenseNotice
 
     public string Category
     {
-        get => category;
-        set => category = value;
+        get => title;
+        set => title = value;
     }
 
     public string Source
@@ -140,17 +132,13 @@ internal sealed partial class LicenseNotice
     public Dictionary<string, string> PropertyItems => properties;
 
     /// <summary>
-    /// The request to the licence server that failed, when the notice reports one.
+    /// What a report of the notice lists: its title, its text and its details.
     /// </summary>
-    public string CommandText() => commandText;
+    public string CommandText() => message;
 
-    public void CommandText(string value) => commandText = value;
+    public string OperationArguments() => title;
 
-    public string OperationArguments() => operationArguments;
-
-    public void OperationArguments(string value) => operationArguments = value;
-
-    public Dictionary<string, string> OperationHeaders() => operationHeaders;
+    public Dictionary<string, string> OperationHeaders() => properties;
 
     public string Text() => message;
 

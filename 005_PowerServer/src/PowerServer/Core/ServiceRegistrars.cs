@@ -26,13 +26,19 @@ internal static class ModuleRegistrar
 }
 
 /// <summary>
-/// Feature services of the inner container: the HttpClient the licence server client takes.
+/// Feature services of the inner container: the HttpClient the licence server client takes. The
+/// licence server's addresses are relative to the base address that the setting
+/// PowerServer:LicenseServerAddress gives.
 /// </summary>
 internal static class FeatureRegistrar
 {
     public static void AddDataAccessSupport(IServiceCollection services)
     {
-        services.AddHttpClient();
+        services.AddHttpClient(string.Empty, (provider, client) =>
+        {
+            var address = provider.GetRequiredService<Microsoft.Extensions.Configuration.IConfiguration>()[$"{PowerServerOptions.Position}:LicenseServerAddress"];
+            if (!string.IsNullOrWhiteSpace(address)) client.BaseAddress = new System.Uri(address);
+        });
         services.AddTransient(sp => sp.GetRequiredService<System.Net.Http.IHttpClientFactory>().CreateClient());
     }
 }
