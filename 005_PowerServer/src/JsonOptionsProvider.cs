@@ -13,5 +13,13 @@ internal sealed class JsonOptionsProvider : DataFormatHandler
 
     public override DataFormat Format => DataFormat.Json;
 
-    public override string Serialize(object value) => JsonSerializer.Serialize(value, value?.GetType() ?? typeof(object), options);
+    /// <summary>
+    /// Models go out as RalmeLia.Data writes them, an object of values by property name each.
+    /// </summary>
+    public override string Serialize(object value) => value switch
+    {
+        IEnumerable<DynamicModel> models => models.ToJsonString(),
+        DynamicModel model => model.ToJsonString(),
+        _ => JsonSerializer.Serialize(value, value?.GetType() ?? typeof(object), options),
+    };
 }

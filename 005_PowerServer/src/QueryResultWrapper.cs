@@ -31,6 +31,8 @@ internal sealed class QueryResultWrapper : BaseResult, IQueryResult
                 this.columnsData = result.ColumnsData;
                 this.rowCount = result.SQLNRows;
                 this.responseData = result.SQLReturnData;
+                // The reply's content: the one result set, its columns and rows.
+                this.Content = new ContentResultHolder { ResultSets = new ContentResult { Columns = this.columnsData, Data = this.responseData } };
             }
             else
             {

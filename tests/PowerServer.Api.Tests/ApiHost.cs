@@ -49,6 +49,38 @@ public static class ApiHost
     }
 
     /// <summary>
+    /// A request's header: version, type, application, namespace, session, transaction id and name.
+    /// </summary>
+    public static object[] Header(string session, string transactionId = null, int type = 0)
+        => new object[] { Version, type, App, "srv", session, transactionId, "sqlca" };
+
+    public static async Task<string> CreateSessionAsync()
+    {
+        var created = await PostAsync("CreateSession", new
+        {
+            header = new object[] { Version, null, 31, App, "srv" },
+            content = new { applicationname = App, securestring = "srv-secret" },
+        });
+        return (string)created["data"]["sessionid"];
+    }
+
+    /// <summary>
+    /// A new session and a transaction of it on a connection of AppConfig ("PostgreSql" or "MariaDB"),
+    /// with the client's connection values (DBMS ... DBParm) in their positional form.
+    /// </summary>
+    public static async Task<(string Session, string Transaction)> ConnectAsync(string cacheName, string dbParm = "LongConnection=1")
+    {
+        var session = await CreateSessionAsync();
+        var connected = await PostAsync("ConnectAndCreateTransaction", new
+        {
+            header = Header(session, type: 7),
+            content = new { cachegroup = "Default", cachename = cacheName, transactionname = "sqlca", @params = JsonSerializer.Serialize(new object[] { cacheName, "", "", "", "", "", "", dbParm, false }) },
+        });
+        Assert.True((bool)connected["data"]["issuccess"], connected.ToJsonString());
+        return (session, (string)connected["data"]["transactionid"]);
+    }
+
+    /// <summary>
     /// Posts a request to an action of the server API and reads its JSON reply.
     /// </summary>
     public static async Task<JsonNode> PostAsync(string action, object body)

@@ -50,7 +50,7 @@ public class TransactionId : IEquatable<TransactionId>, IComparable<TransactionI
 
        // Split at the last delimiter; index > 0 requires a non-empty name before it, and the tail
        // must parse as a long.
-       if (index > 0 && long.TryParse(transactionId[(index + 1)..], out var value))
+       if (index > 0 && long.TryParse(transactionId[(index + Delimiter.Length)..], out var value))
        {
            // The name may itself contain the delimiter, because only the last one separates the
            // number.
