@@ -24,6 +24,8 @@ internal sealed class CursorResult : BaseResult, ICursorResult
             _responseData = source.GetFetchingContent();
             transactionInfo.SQLCode = source.GetSqlCode();
             transactionInfo.SQLNRows = _rowCount;
+            // The reply's content: the cursor's result set, its columns and rows.
+            Content = new ContentResultHolder { ResultSets = new ContentResult { Columns = _columnsData, Data = _responseData } };
         }
     }
 

@@ -30,7 +30,8 @@ internal static class MergeRequestSplitter
             entry.NamespaceName = data.NamespaceName;
             entry.Transaction = data.Transaction;
             // The content is read after the header, since reading it may decode it by the version.
-            var content = type.GetProperty("Content");
+            // The request's own Content, which hides the one of its base.
+            var content = type.GetProperty("Content", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly) ?? type.GetProperty("Content");
             if (content is not null && data.Content is not null)
             {
                 var text = data.Content is JsonElement element ? element.GetRawText() : JsonSerializer.Serialize(data.Content);

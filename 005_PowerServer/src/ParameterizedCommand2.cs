@@ -17,7 +17,7 @@ internal abstract class ParameterizedCommand2 : DynamicRequestBase
     /// <summary>
     /// The model name, the SQL id and the arguments; the subclasses read them under their own names.
     /// </summary>
-    protected string GetSqlId() => statement;
+    public string GetSqlId() => statement;
 
     public object[] GetArguments() => arguments;
 }

@@ -28,6 +28,8 @@ internal sealed class SelectBlobResult :
             ColumnsData = sqlStatementSelectBlob.GetColumnsData();
             BlobData    = sqlStatementSelectBlob.GetData();
             StringData  = sqlStatementSelectBlob.GetResult();
+            // The reply's content: the blob, binary as Base64 text.
+            Content     = StringData;
             transactionInfo.SQLNRows = RowCount;
             transactionInfo.SQLCode  =
                 RowCount > 0 ?
