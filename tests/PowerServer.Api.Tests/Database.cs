@@ -29,11 +29,20 @@ public static class Database
         }
     }
 
-    public static object Scalar(string cacheName, string sql)
+    /// <summary>
+    /// The values of a query's first column, joined by commas.
+    /// </summary>
+    public static string Column(string cacheName, string sql)
     {
         using var connection = Open(cacheName);
         using var command = connection.CreateCommand();
         command.CommandText = sql;
-        return command.ExecuteScalar();
+        using var reader = command.ExecuteReader();
+        var values = new List<string>();
+        while (reader.Read())
+        {
+            values.Add(Convert.ToString(reader.GetValue(0)));
+        }
+        return string.Join(",", values);
     }
 }
