@@ -11,7 +11,6 @@ public static class SrvFish
     public static readonly string Select = "SELECT id, name FROM srv_fish WHERE id >= :id ORDER BY id";
     public static readonly string SelectOne = "SELECT name FROM srv_fish WHERE id = :id";
     public static readonly string SelectBlob = "SELECT photo FROM srv_fish WHERE id = :id";
-    public static readonly string UpdateBlob = "UPDATE srv_fish SET photo = :photo WHERE id = :id";
     public static readonly string Cursor = "SELECT id, name FROM srv_fish WHERE id >= :id ORDER BY id";
     public static readonly string Rename = "srv_rename";
     public static readonly string List = "srv_list";
