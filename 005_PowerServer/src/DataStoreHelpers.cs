@@ -72,13 +72,14 @@ internal static class DataStoreHelpers
     }
 
     /// <summary>
-    /// Reads the rows of one buffer the client sent; none when it sent no text.
+    /// Reads the rows of one buffer the client sent, in the standard row form that keeps each row's
+    /// id and status (a row of the delete buffer is read as deleted); none when it sent no text.
     /// </summary>
     public static void Load(IDataStoreBase dataStore, object rows, DwBuffer buffer)
     {
         if (rows is string text && !string.IsNullOrWhiteSpace(text))
         {
-            dataStore.ImportJson(text, buffer);
+            new DwStandardRowImporter(dataStore).Import(text, buffer);
         }
     }
 

@@ -26,9 +26,15 @@ public class DataWindowTests
         var rows = retrieved["content"]["resultsets"][0]["data"]["modelstore"]["rows"].AsArray();
         Assert.Equal(new[] { "Schleie", "Hecht" }, rows.Select(row => (string)row["columns"]["Name"][0]));
 
-        var updated = await CallAsync("DataStoreUpdate", on, 3, new { dataobject = "d_srv_pond", data = new { primaryrows = "[{\"id\":4,\"name\":\"Zander\"}]" } });
+        var updated = await CallAsync("DataStoreUpdate", on, 3, new { dataobject = "d_srv_pond", data = new
+        {
+            // Rows in the standard row form: row id, status (3 new and modified) and each column as
+            // [original, state, current]; a row of the delete buffer is deleted.
+            primaryrows = "[[4,3,[[null,1,4],[null,1,\"Zander\"]]]]",
+            deleterows = "[[1,0,[[1,0,1],[\"Karpfen\",0,\"Karpfen\"]]]]",
+        } });
         Ok(updated);
-        Assert.Equal("Karpfen,Schleie,Hecht,Zander", Database.Column(Db, "select name from srv_pond order by id"));
+        Assert.Equal("Schleie,Hecht,Zander", Database.Column(Db, "select name from srv_pond order by id"));
     }
 
     [Fact]
