@@ -47,7 +47,7 @@ internal class DynamicSqlStatementResult : BaseResult, IDynamicSqlStatementResul
         public IList<IDescribeContentData> ResultSets { get; set; }
     }
 
-    private sealed class ContentResults : IContentResults
+    internal sealed class ContentResults : IContentResults
     {
         public IList<IContentResultSet> ResultSets { get; set; } = new List<IContentResultSet>();
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Serialization;
 
 using PowerServer.Core;
@@ -29,7 +30,7 @@ internal sealed class ProcedureResult : BaseResult, IRpcProcedureResultSet, IBas
         _resultSetData = String.Empty;
         _columnsData = String.Empty;
 
-        if (result is DynamicModelReader rpcResult)
+        if ((result is ChildItems items ? items.Results.FirstOrDefault() : result) is DynamicModelReader rpcResult)
         {
             // The RPC SQL code is applied first; a failed result then overrides it with -1.
             transactionInfo.SQLCode = rpcResult.RpcSqlCode;
@@ -47,6 +48,9 @@ internal sealed class ProcedureResult : BaseResult, IRpcProcedureResultSet, IBas
 
                 // Values are emptied only after they have been copied into this object.
                 rpcResult.EmptyValues();
+                // The reply's content, as JSON: the return value (a function's, which the database
+                // returns as its result, when the call has no return parameter) and the outputs.
+                Content = new MultiContentResult { ReturnValue = _returnValue is null ? _resultSetData : System.Text.Json.JsonSerializer.Serialize(_returnValue), OutputData = _outputData };
             }
             else
             {

@@ -27,13 +27,17 @@ internal sealed class StoredProcedureResult : BaseResult, IStoreProcedureResultS
             return;
         }
 
+        // The reply's content: each result set with its columns and rows.
+        var content = new DynamicSqlStatementResult.ContentResults();
         // SQLCode ends up as the last result's code, while SQLNRows adds up across all results;
         // for results of 2 and 3 rows, SQLNRows goes up by 5.
         foreach (DynamicModelReader mRes in MultiResults)
         {
             transactionInfo.SQLCode = ((ParameterizedCommand)mRes).SQLCode;
             transactionInfo.SQLNRows += ((ParameterizedCommand)mRes).SQLNRows;
+            content.ResultSets.Add(new ContentResult { Columns = mRes.ColumnsData, Data = mRes.DataSet });
         }
+        Content = content;
     }
 
     public object ReturnValue { get; }

@@ -56,8 +56,11 @@ public class EmbeddedSqlTests
         var on = await ConnectAsync(Db);
 
         Ok(await CallAsync("StoreProcedureWithParm", on, 17, Sql(nameof(SrvFish.Rename), Arg("n", 1, 1), Arg("nm", 2, "Schuppenkarpfen"))));
-        Assert.Equal(2, (int)Ok(await CallAsync("StoreProcedureReturnDataSet", on, 33, Sql(nameof(SrvFish.List), Arg("n", 1, 1))))["header"][7]);
-        Ok(await CallAsync("RpcFunction", on, 29, new { functionname = "srv_rename", parameters = new[] { Arg("n", 1, 2), Arg("nm", 2, "Flusshecht") } }));
+        var rpc = Ok(await CallAsync("RpcFunction", on, 29, new { functionname = "srv_rename", parameters = new[] { Arg("n", 1, 2), Arg("nm", 2, "Flusshecht") } }));
+        Assert.Equal("[[2]]", rpc["content"]["returnvalue"].ToJsonString());
+        var sets = Ok(await CallAsync("StoreProcedureReturnDataSet", on, 33, Sql(nameof(SrvFish.List), Arg("n", 1, 1))));
+        Assert.Equal(2, (int)sets["header"][7]);
+        Assert.Equal("[[1,\"Schuppenkarpfen\"],[2,\"Flusshecht\"]]", sets["content"]["resultsets"][0]["data"].ToJsonString());
 
         Assert.Equal("Schuppenkarpfen,Flusshecht", Database.Column(Db, "select name from srv_fish order by id"));
     }
