@@ -5,7 +5,7 @@ namespace PowerServer.Api.Tests;
 
 /// <summary>
 /// The application's DataWindow d_srv_pond on PostgreSQL: retrieved with its argument and updated;
-/// a merged request and a SQL preview run in the same transaction.
+/// a select's syntax described; a merged request and a SQL preview run in the same transaction.
 /// </summary>
 public class DataWindowTests
 {
@@ -35,6 +35,22 @@ public class DataWindowTests
         } });
         Ok(updated);
         Assert.Equal("Schleie,Hecht,Zander", Database.Column(Db, "select name from srv_pond order by id"));
+    }
+
+    /// <summary>
+    /// On MariaDB, whose owner is the connection's database (PostgreSQL's is asked with a query of
+    /// StringResolver texts): a select's tables with their keys and its columns with their types.
+    /// </summary>
+    [Fact]
+    public async Task SyntaxFromSql_DescribesTablesAndColumns()
+    {
+        Database.Execute("MariaDB", "drop table if exists srv_pond", "create table srv_pond (id int primary key, name varchar(40))");
+        var on = await ConnectAsync("MariaDB");
+
+        var syntax = Ok(await CallAsync("SyntaxFromSql", on, 4, new { sql = "SELECT id, name FROM srv_pond" }));
+        Assert.Contains("\"TableName\":\"srv_pond\",\"PrimaryKey\":[\"id\"]", (string)syntax["data"]["tableinfo"]);
+        Assert.StartsWith("[[\"srv_pond\",\"id\",\"INT\"", (string)syntax["data"]["columninfo"]);
+        Assert.Contains("[\"srv_pond\",\"name\",\"VARCHAR\",40", (string)syntax["data"]["columninfo"]);
     }
 
     [Fact]
