@@ -68,16 +68,9 @@ public class DataWindowTests
         var opened = await coordinator.CreateTransactionAsync("p005_session", CoreHost.Application, CoreHost.Transaction, CoreHost.CacheGroup, string.Empty,
             new RequestConnectTransaction(), CancellationToken.None);
         var update = new WindowUpdateRequest(CoreHost.Application, "p005", "d_p005_pond") { TransactionId = opened.TransactionId() };
-        // One new row, in the model store layout a retrieve exports; its id stays out of the
-        // retrieve test's rows.
-        update.SetData(new RequestDataWindowUpdateData
-        {
-            PrimaryRows = """
-                {"identity":"6476d6ed-1e62-4441-a5bb-9a6ac62d0256","version":1,"platform":"C#","mapping-method":2,"modelstore":{"name":"d_p005_pond",
-                 "meta-columns":[{"name":"Id","index":0,"datatype":"System.Int32","nullable":0},{"name":"Name","index":1,"datatype":"System.String","nullable":0}],
-                 "rows":[{"row-status":3,"columns":{"Id":[0],"Name":["Barsch"]}}]}}
-                """,
-        });
+        // One new row, in the standard row form (row id, status 3 new and modified, each column as
+        // [original, state, current]); its id stays out of the retrieve test's rows.
+        update.SetData(new RequestDataWindowUpdateData { PrimaryRows = """[[0,3,[[null,1,0],[null,1,"Barsch"]]]]""" });
 
         var raw = await coordinator.ExecuteAsync(update, CancellationToken.None);
 
