@@ -71,4 +71,12 @@ public class CommandLineTests
         Assert.Equal(-1, exitCode);
         Assert.StartsWith("E ", output);
     }
+
+    [Fact]
+    public void Compile_OfAFolderWithoutSolution_Fails()
+    {
+        var (exitCode, _) = Run("Compile", "--SolutionDirectory", Directory.CreateTempSubdirectory().FullName);
+
+        Assert.Equal(-1, exitCode);
+    }
 }
