@@ -73,6 +73,18 @@ public class CommandLineTests
     }
 
     [Fact]
+    public void GenerateSolution_ThenCompile_BuildsTheNewSolution()
+    {
+        var solutionDirectory = Path.Combine(Directory.CreateTempSubdirectory().FullName, "Demo");
+
+        var (exitCode, _) = Run("GenerateSolution", "Compile", "--SolutionDirectory", solutionDirectory, "--SolutionName", "Demo", "--", "-c", "Release");
+
+        Assert.Equal(0, exitCode);
+        Assert.True(File.Exists(Path.Combine(solutionDirectory, "Demo.sln")));
+        Assert.True(File.Exists(Path.Combine(solutionDirectory, "ServerAPIs", "bin", "Release", "net10.0", "AppModels.dll")));
+    }
+
+    [Fact]
     public void Compile_OfAFolderWithoutSolution_Fails()
     {
         var (exitCode, _) = Run("Compile", "--SolutionDirectory", Directory.CreateTempSubdirectory().FullName);
