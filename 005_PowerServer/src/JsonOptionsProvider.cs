@@ -14,13 +14,12 @@ internal sealed class JsonOptionsProvider : DataFormatHandler
     public override DataFormat Format => DataFormat.Json;
 
     /// <summary>
-    /// Dynamic models go out as objects keyed by column name, as the data library writes them;
-    /// any other value as plain JSON.
+    /// Models go out as RalmeLia.Data writes them, an object of values by property name each.
     /// </summary>
     public override string Serialize(object value) => value switch
     {
-        DynamicModel model => model.ToJsonString(),
         IEnumerable<DynamicModel> models => models.ToJsonString(),
+        DynamicModel model => model.ToJsonString(),
         _ => JsonSerializer.Serialize(value, value?.GetType() ?? typeof(object), options),
     };
 }
