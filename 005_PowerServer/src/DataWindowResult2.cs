@@ -39,6 +39,10 @@ internal sealed class DataWindowResult2 : BaseResult, IDataWindowUpdateResult, I
             {
                 m_ResultSet = executeResult.GetResultSetData();
                 m_DataFormat = executeResult.GetDataFormat();
+                // The reply's content: the buffers sent back and the child DataWindows' rows, with
+                // the UpdateEnd event's counts (inserted, updated, deleted); its rows: those touched.
+                Content = new ProcedureResponseBody { Resultsets = m_ResultSet, Event = { ["UpdateEnd"] = new[] { executeResult.GetRowsInserted(), executeResult.GetRowsUpdated(), executeResult.GetRowsDeleted() } } };
+                transactionInfo.SQLNRows = executeResult.AffectedRowCount;
             }
             _dwBuffer = executeResult.GetDwBuffer();
             _rowId = executeResult.GetRowId();

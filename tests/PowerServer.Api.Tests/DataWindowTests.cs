@@ -34,6 +34,11 @@ public class DataWindowTests
             deleterows = "[[1,0,[[1,0,1],[\"Karpfen\",0,\"Karpfen\"]]]]",
         } });
         Ok(updated);
+        // The reply tells what was written: the rows touched, the UpdateEnd event's counts
+        // (inserted, updated, deleted) and the buffers sent back.
+        Assert.Equal(2, (int)updated["header"][7]);
+        Assert.Equal("[1,0,1]", updated["content"]["event"]["UpdateEnd"].ToJsonString());
+        Assert.Single(updated["content"]["resultsets"].AsArray());
         Assert.Equal("Schleie,Hecht,Zander", Database.Column(Db, "select name from srv_pond order by id"));
     }
 
