@@ -18,7 +18,10 @@ internal sealed class DataPayloadRecord : SqlCommandBase
 
     public object GetData() => _data;
 
-    public string GetProcedureName() => GetDataObject();
+    /// <summary>
+    /// The row the client sent, which the reselect reads into its store.
+    /// </summary>
+    public string GetProcedureName() => _data?.ToString();
 
     /// <summary>
     /// A reselect sends back its one row.
