@@ -105,39 +105,9 @@ internal abstract class ConfigurationUpdaterBase
     /// {"ActiveEnvironment": "...", "Environments": {"name": {"Connections": [{"Type", "CacheName",
     /// "ConnectionString"}], "Transactions": [{"TransactionName", "CacheName"}]}}}.
     /// </summary>
-    protected static DBConfig ReadDBConfig(string dbConfig)
+    protected static DBConfigModel ReadDBConfig(string dbConfig)
     {
-        return JsonSerializer.Deserialize<DBConfig>(dbConfig, new JsonSerializerOptions { PropertyNameCaseInsensitive = true })
-               ?? new DBConfig();
-    }
-
-    protected class DBConfig
-    {
-        public string ActiveEnvironment { get; set; } = string.Empty;
-
-        public Dictionary<string, DBConfigEnvironment> Environments { get; set; } = new(StringComparer.OrdinalIgnoreCase);
-    }
-
-    protected class DBConfigEnvironment
-    {
-        public List<DBConfigConnection> Connections { get; set; } = new();
-
-        public List<DBConfigTransaction> Transactions { get; set; } = new();
-    }
-
-    protected class DBConfigConnection
-    {
-        public string Type { get; set; } = string.Empty;
-
-        public string CacheName { get; set; } = string.Empty;
-
-        public string ConnectionString { get; set; } = string.Empty;
-    }
-
-    protected class DBConfigTransaction
-    {
-        public string TransactionName { get; set; } = string.Empty;
-
-        public string CacheName { get; set; } = string.Empty;
+        return JsonSerializer.Deserialize<DBConfigModel>(dbConfig, new JsonSerializerOptions { PropertyNameCaseInsensitive = true })
+               ?? new DBConfigModel();
     }
 }

@@ -8,6 +8,8 @@ public class ConnectionModel
 {
     public string Type { get; set; } = string.Empty;
 
+    public string CacheName { get; set; } = string.Empty;
+
     public string ConnectionString { get; set; } = string.Empty;
 
     public bool DelimitIdentifier { get; set; }
