@@ -94,7 +94,7 @@ internal sealed class TdsWriter
     /// <summary>
     /// Sends the message as packets of type 4 (tabular result), the last one marked end of message.
     /// </summary>
-    public void Send(Stream stream, int packetSize, ushort processId, byte type = 4)
+    public void Send(Stream stream, int packetSize, ushort processId)
     {
         var data = _buffer.ToArray();
         int chunk = packetSize - 8, offset = 0;
@@ -103,7 +103,7 @@ internal sealed class TdsWriter
         {
             int length = Math.Min(chunk, data.Length - offset);
             bool last = offset + length == data.Length;
-            var header = new byte[] { type, (byte)(last ? 1 : 0), (byte)((length + 8) >> 8), (byte)(length + 8),
+            var header = new byte[] { 4, (byte)(last ? 1 : 0), (byte)((length + 8) >> 8), (byte)(length + 8),
                 (byte)(processId >> 8), (byte)processId, packetId++, 0 };
             stream.Write(header);
             stream.Write(data, offset, length);
