@@ -13,8 +13,6 @@ internal interface ConnectionNotifier
 
     bool TryGetRequest(string sessionId, out RequestContext request);
 
-    string GetBaseUrl();
-
     int GetSessionCount();
 
     int GetTotalSessionCount();

@@ -9,8 +9,6 @@ internal abstract class ConnectionRequest
 {
     public abstract string GetApplicationName();
 
-    public abstract string GetTransactionName();
-
     public abstract string GetCacheGroup();
 
     public abstract string GetCacheName();

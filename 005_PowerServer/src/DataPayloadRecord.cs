@@ -16,8 +16,6 @@ internal sealed class DataPayloadRecord : SqlCommandBase
 
     public void SetData(object data) => _data = data;
 
-    public object GetData() => _data;
-
     /// <summary>
     /// The row the client sent, which the reselect reads into its store.
     /// </summary>

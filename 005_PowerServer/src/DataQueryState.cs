@@ -32,8 +32,6 @@ internal sealed class DataQueryState : ResultBase
 
     public void SetDataStore(IDataStoreBase dataStore) => _dataStore = dataStore;
 
-    public IDataStoreBase GetDataStore() => _dataStore;
-
     public void SetSqlSelect(string sqlSelect) => _sqlSelect = sqlSelect;
 
     public string GetSqlSelect() => _sqlSelect;

@@ -16,12 +16,8 @@ internal sealed class DataSetMetadata : DynamicSqlResponse
 
     public void SetResultSchemaJson(IList<ColumnDescriptor> schema) => columns = schema;
 
-    public IList<ColumnDescriptor> GetResultSchema() => columns;
-
     /// <summary>
     /// The parameters of a described procedure, as JSON.
     /// </summary>
     public void SetOutputParameterJson(string json) => outputParameterJson = json;
-
-    public string GetOutputParameterJson() => outputParameterJson;
 }

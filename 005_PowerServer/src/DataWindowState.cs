@@ -22,6 +22,4 @@ internal sealed class DataWindowState
     /// The rows to set on a store before its update, one value for each column.
     /// </summary>
     public IList<object[]> GetRows() => rows;
-
-    public RequestDataWindowUpdateData GetUpdateData() => updateData;
 }

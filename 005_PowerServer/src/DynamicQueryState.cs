@@ -67,8 +67,6 @@ internal sealed class DynamicQueryState : ResultBase
 
     public string GetSchema() => _schema;
 
-    public void SetModels(IList<DynamicModel> models) => _models = models;
-
     public IList<DynamicModel> GetModels() => _models ?? new List<DynamicModel>();
 
     public void SetName(string name) => _name = name;

@@ -26,8 +26,6 @@ internal class DynamicSqlResponse : ResultBase
     /// </summary>
     public int GetDataFormat() => rowCount;
 
-    public DataFormat GetFormat() => dataFormat;
-
     public int GetResultCode() => sqlCode;
 
     public void SetResultCode(int code) => sqlCode = code;

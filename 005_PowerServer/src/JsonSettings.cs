@@ -16,6 +16,4 @@ internal sealed class JsonSettings
     /// The values a client sent as JSON, as plain values.
     /// </summary>
     public static IList<object>? ReverseCopy(IList<object>? values) => values?.Select(ArgumentArrayConverter.Normalize).ToList();
-
-    public static JsonSerializerOptions Options => options;
 }

@@ -131,12 +131,6 @@ internal sealed class Messages {
 
     internal static string DiscoveryOperation() => ResourceManager.GetString("DiscoveryOperation", resourceCulture);
 
-    internal static string DriversChecked => ResourceManager.GetString("DriversChecked", resourceCulture);
-
-    internal static string DriversInformation => ResourceManager.GetString("DriversInformation", resourceCulture);
-
-    internal static string DriversNames => ResourceManager.GetString("DriversNames", resourceCulture);
-
     internal static string DynamicConnectionSkipped() => ResourceManager.GetString("DynamicConnectionSkipped", resourceCulture);
 
     internal static string EmailAvailable => ResourceManager.GetString("EmailAvailable", resourceCulture);
@@ -210,8 +204,6 @@ internal sealed class Messages {
     internal static string HealthRecoveredMessage() => ResourceManager.GetString("HealthRecoveredMessage", resourceCulture);
 
     internal static string HealthRecoveredTitle() => ResourceManager.GetString("HealthRecoveredTitle", resourceCulture);
-
-    internal static string HealthyMessage() => ResourceManager.GetString("HealthyMessage", resourceCulture);
 
     internal static string HostLabel() => ResourceManager.GetString("HostLabel", resourceCulture);
 
@@ -308,8 +300,6 @@ internal sealed class Messages {
     internal static string MonitoringStarted() => ResourceManager.GetString("MonitoringStarted", resourceCulture);
 
     internal static string NoDataFound() => ResourceManager.GetString("NoDataFound", resourceCulture);
-
-    internal static string NoServiceName() => ResourceManager.GetString("NoServiceName", resourceCulture);
 
     internal static string ObviousError() => ResourceManager.GetString("ObviousError", resourceCulture);
 

@@ -25,6 +25,4 @@ internal sealed partial class ParameterizedDataModel : DynamicModelSetBase
     /// The output parameters the result set came with; none when it came with none.
     /// </summary>
     private static IReadOnlyList<ParamValue> CreateParameters(IEnumerable<ParamValue> parameters) => parameters?.ToList() ?? new List<ParamValue>();
-
-    public IReadOnlyList<ParamValue> GetParameters() => _parameters;
 }

@@ -10,15 +10,9 @@ internal partial struct ColumnType
     private void SetScale(int scale) => _scale = scale;
 
     public ColumnDataType GetDataType() => _dataType;
-
-    public int GetLength() => _length;
-
-    public int GetScale() => _scale;
 }
 
 internal sealed partial class SqlParameterSet
 {
     private void SetParameters(IReadOnlyList<IAdoDbParameter> parameters) => _parameters = parameters;
-
-    public IReadOnlyList<IAdoDbParameter> GetParameters() => _parameters;
 }

@@ -60,8 +60,6 @@ internal sealed partial class LicenseNotice
 
     public int GetCode() => (int)kind;
 
-    public string GetTitle() => title;
-
     public string Title
     {
         get => title;

@@ -28,8 +28,6 @@ internal sealed class SessionResult2 : ResultBase
 	/// </summary>
 	public string GetSessionId() => _reason;
 
-	public SessionState GetSessionState() => _sessionState;
-
 	public void SetLicenseType(string licenseType) => _licenseType = licenseType;
 
 	public string GetLicenseMode() => _licenseType;

@@ -10,13 +10,11 @@ using System.Threading.Tasks;
 internal sealed partial class SessionTimeoutService
 {
     private readonly List<Func<bool, Task>> _healthListeners = new List<Func<bool, Task>>();
-    private string _baseUrl = string.Empty;
 
     public ISession CreateSession(string appName, string serverAddress, string clientIPAddress, RandomNumberRequest randomNumber)
     {
         var session = new UserSession();
         _sessions.Add(new RequestContext(appName, string.Empty, string.Empty, session, randomNumber));
-        _baseUrl = serverAddress;
         return session;
     }
 
@@ -36,11 +34,6 @@ internal sealed partial class SessionTimeoutService
 
     public bool TryGetRequest(string sessionId, out RequestContext request) => _sessions.TryFind(sessionId, out request);
 
-    /// <summary>
-    /// The address the server was last reached at by a client.
-    /// </summary>
-    public string GetBaseUrl() => _baseUrl;
-
     public int GetSessionCount() => _sessions.FindSessionCollection().Count(request => request.GetISession().SessionState is SessionState.Created or SessionState.Actived);
 
     public int GetTotalSessionCount() => _sessions.FindSessionCollection().Count;
@@ -50,18 +43,6 @@ internal sealed partial class SessionTimeoutService
     public void OnChange(Action<bool> listener) => updateProccess += listener;
 
     public void HealthStatusChanged(Func<bool, Task> listener) => _healthListeners.Add(listener);
-
-    /// <summary>
-    /// Tells the monitors whether the last connection to the licence server failed.
-    /// </summary>
-    public async Task NotifyHealthStatusAsync(bool failed)
-    {
-        foreach (var listener in _healthListeners)
-        {
-            await listener(failed);
-        }
-        updateProccess?.Invoke(failed);
-    }
 
     public void ClearValidation() => status = 0;
 

@@ -33,6 +33,4 @@ internal sealed partial class SqlParameterTokenizer : SqlTokenizerBase
     }
 
     private void SetParameters(IReadOnlyList<IAdoDbParameter> value) => parameters = value;
-
-    public IReadOnlyList<IAdoDbParameter> GetParameters() => parameters;
 }

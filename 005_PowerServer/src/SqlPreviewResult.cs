@@ -30,8 +30,6 @@ internal sealed class SqlPreviewResult : BaseResult, ISqlPreviewResult
 
     public IList<int> Counts => _counts;
 
-    public IList<object> OutputValues => _outputValues;
-
     private sealed class SqlPreviewPayload : ResultEnvelope
     {
         public SqlPreviewPayload(SqlPreviewResult result) : base(result)

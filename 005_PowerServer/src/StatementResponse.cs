@@ -18,8 +18,6 @@ internal sealed class StatementResponse : ResultBase
         return dataSource;
     }
 
-    public IDynamicDataSource GetDataSource() => dataSource;
-
     public DataSourceReader GetResponseReader() => reader ??= new DataSourceReader(dataSource);
 
     public StatementResponse GetStatus() => this;

@@ -89,8 +89,6 @@ internal sealed partial class TransactionExecutor : IDisposable
         return this.ExecuteTransactionAsync(request, processor, token);
     }
 
-    public void UpdateLastAccess() => this.transaction.UpdateLastAccess();
-
     public DateTime GetLastAccessTime() => this.transaction.GetLastAccessTime();
 
     /// <summary>

@@ -80,6 +80,4 @@ internal sealed partial class TransactionOutcome : ResultBase
     public string Ojsyntax => _sqlSyntax;
 
     public int CaseConversion => _caseConversion;
-
-    public string Driver => _driver;
 }

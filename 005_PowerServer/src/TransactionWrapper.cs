@@ -27,8 +27,6 @@ internal sealed class TransactionWrapper : ConnectionRequest
 
     public override string GetApplicationName() => _applicationName;
 
-    public override string GetTransactionName() => _transactionName;
-
     public override string GetCacheGroup() => _cacheGroup;
 
     public override string GetCacheName() => _cacheName;
@@ -52,6 +50,4 @@ internal sealed class TransactionWrapper : ConnectionRequest
     /// Whether the application rolls a transaction back when one of its requests throws.
     /// </summary>
     public void bss(bool rollbackOnException) => _rollbackOnException = rollbackOnException;
-
-    public bool RollbackOnException() => _rollbackOnException;
 }

@@ -80,11 +80,7 @@ internal sealed class WindowUpdateRequest : SqlCommandBase
 
     public void SetReturnData(bool returnData) => _refreshFirstRow = returnData;
 
-    public bool GetReturnData() => _refreshFirstRow;
-
     public RequestDataWindowUpdateData UpdateData => _updateData ?? new RequestDataWindowUpdateData();
-
-    public RequestDataWindowUpdateProperties UpdateProperties => _updateProperties;
 
     /// <summary>
     /// The update path loads the rows the client sent; a script or an import is run only when the

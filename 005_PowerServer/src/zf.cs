@@ -30,12 +30,6 @@ internal sealed class SqlErrorResult : ResultBase
     {
     }
 
-    public void SetError(string sql, object[] arguments)
-    {
-        primaryDetail = sql;
-        ErrorArguments = arguments;
-    }
-
     public string GetErrorSql() => primaryDetail;
 
     public object[] GetErrorArguments() => ErrorArguments;
@@ -330,18 +324,11 @@ internal sealed class DataRequest : SqlCommandBase
 
     public void SetDwDataFormat(DwDataFormat format) => dataFormat = format;
 
-    public bool IsReport() => report;
-
     public void SetReport(bool isReport) => report = isReport;
 
     public string GetRetrieveId() => text;
 
     public void SetRetrieveId(string retrieveId) => text = retrieveId;
-
-    /// <summary>
-    /// Whether the retrieved rows are kept on the result as models besides the exported data.
-    /// </summary>
-    public bool KeepModels() => flag;
 }
 
 /// <summary>
