@@ -66,6 +66,6 @@ internal static class ProcedureExecuteResultExtensions
 {
     extension(ProcedureExecuteResult<IList<IList<DynamicModel>>> result)
     {
-        public IList<IReadOnlyList<IPropertyMeta>> Properties => result.Value.Select(rows => rows.FirstOrDefault()?.Properties ?? (IReadOnlyList<IPropertyMeta>)new List<IPropertyMeta>()).ToList();
+        public IList<IReadOnlyList<IPropertyMeta>> Properties => result.Value.Select(PropertyMetaCache.GetProperties).ToList();
     }
 }
