@@ -8,6 +8,8 @@ using PowerServer.Shared;
 
 using RalmeLia.Data;
 
+using System.Reflection;
+
 /// <summary>
 /// Builds the data stores the request handlers work on: a loaded DataWindow model by name, or a
 /// dynamic DataWindow from its syntax or its SQL.
@@ -18,18 +20,32 @@ internal sealed class DataStoreFactory : IDataStoreFactory
     private readonly Lazy<bool> modelsLoaded;
 
     /// <summary>
-    /// The application's DataWindow models are loaded once, on first use, from the loaded
-    /// assemblies the server options name as model assemblies (all of them when none is named).
+    /// The application's DataWindow models are loaded once, on first use, from its model assemblies.
     /// </summary>
     public DataStoreFactory(IOptionsMonitor<ServerOptions> options)
     {
         modelsLoaded = new Lazy<bool>(() =>
         {
-            var names = options.CurrentValue.AppModelsAssemblyNames ?? Array.Empty<string>();
-            DwModelManager.LoadDwModels(dataWindows => dataWindows.Assemblies = AppDomain.CurrentDomain.GetAssemblies()
-                .Where(assembly => names.Length == 0 || names.Contains(assembly.GetName().Name, StringComparer.OrdinalIgnoreCase)).ToList());
+            DwModelManager.LoadDwModels(dataWindows => dataWindows.Assemblies = ModelAssemblies(options.CurrentValue));
             return true;
         });
+    }
+
+    /// <summary>
+    /// The application's model assemblies, where its DataWindow models and embedded SQL are looked
+    /// up: each one the server options name, the loaded one or else the file of that name beside the
+    /// program (a name without one is skipped); all loaded assemblies when none is named.
+    /// </summary>
+    internal static IList<Assembly> ModelAssemblies(ServerOptions options)
+    {
+        var loaded = AppDomain.CurrentDomain.GetAssemblies();
+        var names = options.AppModelsAssemblyNames ?? Array.Empty<string>();
+        return names.Length == 0 ? loaded : names.Select(name =>
+        {
+            var path = Path.Combine(AppContext.BaseDirectory, name + ".dll");
+            return loaded.FirstOrDefault(assembly => string.Equals(assembly.GetName().Name, name, StringComparison.OrdinalIgnoreCase))
+                ?? (File.Exists(path) ? Assembly.LoadFrom(path) : null);
+        }).Where(assembly => assembly is not null).ToList();
     }
 
     /// <summary>

@@ -40,13 +40,8 @@ internal sealed class ServerTypeResolver : IRequestContext
 
     private Type FindType(string name)
     {
-        var assemblyNames = this.optionsMonitor.CurrentValue.AppModelsAssemblyNames ?? Array.Empty<string>();
-        foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+        foreach (var assembly in DataStoreFactory.ModelAssemblies(this.optionsMonitor.CurrentValue))
         {
-            if (assemblyNames.Length > 0 && !assemblyNames.Any(a => string.Equals(a, assembly.GetName().Name, StringComparison.OrdinalIgnoreCase)))
-            {
-                continue;
-            }
             var type = assembly.GetType(name, false, true) ?? assembly.GetTypes().FirstOrDefault(t => string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase));
             if (type is not null)
             {

@@ -17,9 +17,10 @@ namespace PowerServer.Api.Tests;
 /// <summary>
 /// The server as ServerAPIs' Program builds it (its settings files, ConfigurePowerServerHostDefaults
 /// and its pipeline) on a test server. The test's own calls: the data providers of ServerAPIs, which
-/// the program finds in the entry assembly (here the test runner); this assembly as the application's
-/// models; the core's hosted service, whose start runs the licence check, built but not started;
-/// and the licence state set as a licensed server's.
+/// the program finds in the entry assembly (here the test runner); the core's hosted service, whose
+/// start runs the licence check, built but not started; and the licence state set as a licensed
+/// server's. The application's models are the AppModels project's, which Server.json names and
+/// which no test code loads: the server loads them itself.
 /// </summary>
 public static class ApiHost
 {
@@ -30,7 +31,7 @@ public static class ApiHost
 
     private static async Task<HttpClient> StartAsync()
     {
-        var host = Program.CreateHostBuilder(new[] { $"--PowerServer:Server:AppModelsAssemblyNames:0={typeof(ApiHost).Assembly.GetName().Name}" })
+        var host = Program.CreateHostBuilder(Array.Empty<string>())
             .ConfigureWebHost(web => web.UseTestServer().ConfigureServices(services =>
             {
                 services.AddSingleton<DataProvider, PostgreSqlDataProvider>();
