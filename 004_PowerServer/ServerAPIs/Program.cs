@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using PowerServer.Core;
 
 namespace ServerAPIs;
 
@@ -35,12 +36,14 @@ public class Startup
 
     public void ConfigureServices(IServiceCollection services)
     {
-        // The applications and their connections, from the AppConfig folder.
+        // The applications and their connections, from AppConfig.json of the AppConfig folder, the
+        // file that UpdateProjectConfig writes.
         services.AddAppConfigFromFileSystem(options =>
         {
             options.AppConfigDirectory = "AppConfig";
             options.HostingEnvironment = Environment;
             options.Configuration = Configuration;
+            options.ProviderFactory = (path, arguments) => new FileSystemConfigurationProvider(Path.Combine(Path.GetDirectoryName(path), "AppConfig.json"), arguments);
         });
     }
 

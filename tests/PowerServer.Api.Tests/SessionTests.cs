@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using Xunit;
 using static PowerServer.Api.Tests.ApiHost;
 
@@ -19,6 +20,25 @@ public class SessionTests
         var refused = await CallAsync("TestConnection", (session, null), 7, ConnectContent("PostgreSql", ""));
         Assert.False((bool)refused["data"]["issuccess"]);
         Assert.NotEqual(0, (int)refused["header"][2]);
+    }
+
+    [Fact]
+    public async Task AnApplicationAddedToAppConfigJson_OpensASession()
+    {
+        // Application pond added to the server's AppConfig.json, the file UpdateProjectConfig writes.
+        var file = Path.Combine(AppContext.BaseDirectory, "AppConfig", "AppConfig.json");
+        var config = JsonNode.Parse(File.ReadAllText(file));
+        config["Applications"]["pond"] = JsonNode.Parse("""{"CloudTransactions": {"sqlca": {"CacheName": "PostgreSql"}}}""");
+        File.WriteAllText(file, config.ToJsonString());
+
+        // The server reads the file again a moment after it changes.
+        JsonNode created = null;
+        for (var i = 0; i < 50 && (bool?)created?["data"]?["issuccess"] != true; i++)
+        {
+            await Task.Delay(100);
+            created = await PostAsync("CreateSession", new { header = new object[] { Protocol, null, 31, "pond", "srv" }, content = new { applicationname = "pond", securestring = "srv-secret" } });
+        }
+        Assert.True((bool?)created["data"]?["issuccess"], created.ToJsonString());
     }
 
     [Fact]
