@@ -1,4 +1,7 @@
+using System.Reflection;
 using System.Text.Json.Nodes;
+using Microsoft.Extensions.DependencyInjection;
+using PowerServer.Tools.Sdk;
 using Xunit;
 using static PowerServer.Api.Tests.ApiHost;
 
@@ -23,22 +26,37 @@ public class SessionTests
     }
 
     [Fact]
-    public async Task AnApplicationAddedToAppConfigJson_OpensASession()
+    public async Task AnApplicationWrittenByUpdateProjectConfig_OpensASession()
     {
-        // Application pond added to the server's AppConfig.json, the file UpdateProjectConfig writes.
+        // UpdateProjectConfig's service writes application pond into the server's AppConfig.json, as
+        // into a generated solution's UserExtensions, whose build copies the file beside the server.
         var file = Path.Combine(AppContext.BaseDirectory, "AppConfig", "AppConfig.json");
-        var config = JsonNode.Parse(File.ReadAllText(file));
-        config["Applications"]["pond"] = JsonNode.Parse("""{"CloudTransactions": {"sqlca": {"CacheName": "PostgreSql"}}}""");
-        File.WriteAllText(file, config.ToJsonString());
-
-        // The server reads the file again a moment after it changes.
-        JsonNode created = null;
-        for (var i = 0; i < 50 && (bool?)created?["data"]?["issuccess"] != true; i++)
+        var original = File.ReadAllText(file);
+        var tools = new ServiceBuilder();
+        tools.Services.AddLogging();
+        tools.AddServices(Assembly.Load("PowerServer.NetBuild.UpdateConfiguration"));
+        try
         {
-            await Task.Delay(100);
-            created = await PostAsync("CreateSession", new { header = new object[] { Protocol, null, 31, "pond", "srv" }, content = new { applicationname = "pond", securestring = "srv-secret" } });
+            Assert.True(await tools.Build().GetRequiredService<IUpdateConfigurationService>().UpdateConfigAsync(new UpdateConfigurationOptions
+            {
+                SolutionDirectory = AppContext.BaseDirectory, UserExtensionsProjectDirectory = AppContext.BaseDirectory,
+                ApplicationName = "pond", IsUpdateDBConfig = true,
+                DBConfig = """{"ActiveEnvironment": "Pond", "Environments": {"Pond": {"Connections": [{"Type": "PostgreSql", "CacheName": "Pond", "ConnectionString": "Host=127.0.0.1;Port=5432;Database=backend_test;Username=backend;Password=backend"}], "Transactions": [{"TransactionName": "sqlca", "CacheName": "Pond"}]}}}""",
+            }, CancellationToken.None));
+
+            // The server reads the file again a moment after it changes.
+            JsonNode created = null;
+            for (var i = 0; i < 50 && (bool?)created?["data"]?["issuccess"] != true; i++)
+            {
+                await Task.Delay(100);
+                created = await PostAsync("CreateSession", new { header = new object[] { Protocol, null, 31, "pond", "srv" }, content = new { applicationname = "pond", securestring = "srv-secret" } });
+            }
+            Assert.True((bool?)created["data"]?["issuccess"], created.ToJsonString());
         }
-        Assert.True((bool?)created["data"]?["issuccess"], created.ToJsonString());
+        finally
+        {
+            File.WriteAllText(file, original);
+        }
     }
 
     [Fact]

@@ -5,6 +5,6 @@ namespace PowerServer.Core;
 /// </summary>
 public enum RunMode
 {
-    Production,
+    Normal,
     Test
 }
