@@ -778,10 +778,12 @@ internal class AdoDataSource<TModel> : DataSource<TModel>
     private void SaveRetrieveArgument(object?[] arguments)
     {
         // Stored arguments are updated only when the caller supplied at least as many values as
-        // the data store keeps. Cursor keys are skipped without advancing j, so the values map in
-        // order onto the non-cursor keys.
+        // the data store keeps non-cursor arguments. Cursor keys are skipped without advancing j,
+        // so the values map in order onto the non-cursor keys.
         if (DataStore as DataStoreBase is DataStoreBase dataStore &&
-            dataStore.RetrieveArguments.Count <= arguments.Length)
+            dataStore.RetrieveArguments.Keys.Count(k =>
+                dataStore.DwMeta!.DataWindow.Table.Arguments.TryGetValue(k, out Type? t) &&
+                t != typeof(ICursor)) <= arguments.Length)
         {
             var keys = dataStore.RetrieveArguments.Keys.ToList();
             for (int i = 0, j = 0; i < keys.Count; i++)
