@@ -55,26 +55,40 @@ namespace DallaVo.Data
 
             var selectList = sqlSelect.SelectClause.SelectList;
             // A count mismatch without a wildcard means positions cannot be paired, so no flags
-            // are applied. With a wildcard, pairing by position proceeds even though columns after
-            // the wildcard may be shifted.
+            // are applied. With a wildcard, items before the first wildcard pair from the start and
+            // items after the last wildcard pair from the end.
             if (selectList.Count != dbColumnInfos.Count && !selectList.Any(m => m.IsWildcard))
             {
                 return dbColumnInfos;
             }
 
-            for (int i = 0; i < dbColumnInfos.Count; i++)
+            int firstWildcard = -1, lastWildcard = -1;
+            for (int k = 0; k < selectList.Count; k++)
             {
-                // A wildcard can expand to more columns than the select list has items; columns
-                // beyond the list keep their provider flags.
-                if (i >= selectList.Count)
+                if (selectList[k].IsWildcard)
                 {
-                    break;
+                    if (firstWildcard < 0) firstWildcard = k;
+                    lastWildcard = k;
+                }
+            }
+
+            for (int j = 0; j < selectList.Count; j++)
+            {
+                // Columns produced by a wildcard, and items between wildcards, cannot be paired
+                // and keep their provider flags.
+                int i;
+                if (firstWildcard < 0 || j < firstWildcard) i = j;
+                else if (j > lastWildcard) i = dbColumnInfos.Count - (selectList.Count - j);
+                else continue;
+                if (i < 0 || i >= dbColumnInfos.Count || (firstWildcard >= 0 && j > lastWildcard && i < firstWildcard))
+                {
+                    continue;
                 }
                 // Wildcard items carry no alias or expression information of their own, so their
                 // columns are left as reported.
-                if (!selectList[i].IsWildcard)
+                if (!selectList[j].IsWildcard)
                 {
-                    if (!string.IsNullOrWhiteSpace(selectList[i].Alias))
+                    if (!string.IsNullOrWhiteSpace(selectList[j].Alias))
                     {
                         dbColumnInfos[i].IsAliased = true;
                     }
@@ -83,7 +97,7 @@ namespace DallaVo.Data
                     // already marks as an expression stays one.
                     if (!dbColumnInfos[i].IsExpression)
                     {
-                        dbColumnInfos[i].IsExpression = selectList[i].IsExpression;
+                        dbColumnInfos[i].IsExpression = selectList[j].IsExpression;
                     }
                 }
             }
