@@ -12,15 +12,17 @@ namespace DallaVo.Data
 
         /// <summary>
         /// Writes each child as raw data, with its outer brackets stripped; null values would throw
-        /// on Trim.
+        /// on StartsWith.
         /// </summary>
         public void WriteDwChilds(IDictionary<string, string> childs)
         {
             foreach (var item in childs)
             {
-                // Trim removes every leading and trailing bracket; for example "[[1,2]]" becomes
-                // "1,2".
-                var value = item.Value.Trim(new char[] { '[', ']' });
+                // Only the single outer bracket pair is removed; for example "[[1,2]]" becomes
+                // "[1,2]".
+                var value = item.Value.StartsWith("[", StringComparison.Ordinal) && item.Value.EndsWith("]", StringComparison.Ordinal)
+                    ? item.Value.Substring(1, item.Value.Length - 2)
+                    : item.Value;
 
                 // Children that are empty after trimming are left out of the output.
                 if (!string.IsNullOrWhiteSpace(value))
