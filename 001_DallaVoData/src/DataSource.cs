@@ -253,7 +253,10 @@ namespace DallaVo.Data
                 if (!string.IsNullOrWhiteSpace(_dwMeta.DataWindow.Table.Filter?.Expression))
                 {
                     CreateDwFilterFn();
-                    return Filter(_dwRowfilterFn);
+                    if (_dwRowfilterFn != null)
+                    {
+                        return Filter(_dwRowfilterFn);
+                    }
                 }
 
                 if (_factory.Filter.Count > 0)
