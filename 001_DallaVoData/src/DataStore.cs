@@ -1438,7 +1438,7 @@ public class DataStore : DataStoreBase, IDataStore
         }
 
         //if group define order , use group
-        if (gbSorts?.Count > 0 && dwSorts.Count > 0)
+        if (gbSorts?.Count > 0 && dwSorts?.Count > 0)
         {
             query = Sort(query, gbSorts);
         }
