@@ -454,19 +454,19 @@ namespace DallaVo.Data
             return rowsRetrieved;
         }
 
-        private Task<int> RetrieveNestedReportAsync(IDataSource source, int index, IReadOnlyList<string> nestedArguments, CancellationToken cancellationToken = default)
+        private async Task<int> RetrieveNestedReportAsync(IDataSource source, int index, IReadOnlyList<string> nestedArguments, CancellationToken cancellationToken = default)
         {
-            var rowsRetrieved = DataSource.RetrieveNestedAsync(useParameters =>
+            var rowsRetrieved = await DataSource.RetrieveNestedAsync(useParameters =>
             {
                 // Same argument selection as the synchronous report path.
                 IList<string> Arguments = nestedArguments.Any() ? nestedArguments.ToList() : useParameters.Keys.ToList();
                 return BuildParameter(source, Arguments, index);
             }, cancellationToken);
 
-            // The returned task is the retrieve itself. The drop-down and nested-report tasks
-            // started here are not part of it.
-            RetrieveDddwChildAsync(cancellationToken);
-            RetrieveReportChildAsync(cancellationToken);
+            // The drop-down and nested-report retrieves run after the rows are loaded and are
+            // part of the returned task.
+            await RetrieveDddwChildAsync(cancellationToken);
+            await RetrieveReportChildAsync(cancellationToken);
             return rowsRetrieved;
         }
 
@@ -1111,9 +1111,14 @@ namespace DallaVo.Data
             // The caller's context is used only for this save. The store's own context is put back
             // afterwards.
             DataSource.DataContext = dataContext;
-            var result = InternalUpdate(resetflag);
-            DataSource.DataContext = context;
-            return result;
+            try
+            {
+                return InternalUpdate(resetflag);
+            }
+            finally
+            {
+                DataSource.DataContext = context;
+            }
         }
 
         /// <summary>
@@ -1145,9 +1150,14 @@ namespace DallaVo.Data
             var context = DataSource.DataContext;
             // The context is swapped for the awaited save and put back when it completes.
             DataSource.DataContext = dataContext;
-            var result = await InternalUpdateAsync(resetflag, cancellationToken);
-            DataSource.DataContext = context;
-            return result;
+            try
+            {
+                return await InternalUpdateAsync(resetflag, cancellationToken);
+            }
+            finally
+            {
+                DataSource.DataContext = context;
+            }
         }
 
 
