@@ -47,7 +47,7 @@ namespace DallaVo.Data
             byte[] bytes = Convert.FromBase64String(base64String);
             int index = 0;
             bytes = GetBytes(bytes, ref index);
-            return Encoding.UTF8.GetString(bytes);
+            return bytes == null ? string.Empty : Encoding.UTF8.GetString(bytes);
         }
 
         private static void AddBytes(List<byte> list, byte[] data)
