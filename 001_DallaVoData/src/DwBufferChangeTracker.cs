@@ -537,7 +537,8 @@ namespace DallaVo.Data
                 }
 
                 // After NotTracked on an untracked row, statefulModel is still null here.
-                statefulModel.ModelState = modelState;
+                if (statefulModel != null)
+                      statefulModel.ModelState = modelState;
 
             }
 
