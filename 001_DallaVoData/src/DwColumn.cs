@@ -260,6 +260,12 @@ namespace DallaVo.Data
 				TableSchema = this.TableSchema,
 				TableName = this.TableName,
 				ColumnName = this.ColumnName,
+				TableAlias = this.TableAlias,
+				ClrType = this.ClrType,
+				Length = this.Length,
+				IsSqlCompute = this.IsSqlCompute,
+				SqlColumn = this.SqlColumn,
+				ColumnAlias = this.ColumnAlias,
 				Validation = DwClone.Clone(this.Validation, exprManager),
 				ValidationMsg = DwClone.Clone(this.ValidationMsg, exprManager)
 			};
