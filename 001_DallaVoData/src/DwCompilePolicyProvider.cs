@@ -135,7 +135,7 @@ namespace DallaVo.Data
                         left = DynamicCall.GetExpression("Substring", left, Expression.Constant(0), Expression.Constant(cstr.Length));
                         cexpr = Expression.Constant(cstr);
                     }
-                    var cpmValue = DynamicCall.GetExpression("Compare", factor, cexpr);
+                    var cpmValue = DynamicCall.GetExpression("Compare", left, cexpr);
                     return comparer(cpmValue, Expression.Constant(0));
                 }
                 // Non-string bounds are first brought to a common type with the factor.
