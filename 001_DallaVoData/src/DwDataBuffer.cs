@@ -171,7 +171,7 @@ namespace DallaVo.Data
         {
             // The search returns nothing when the list is empty or when both ends lie beyond it.
             // Otherwise an out-of-range end is pulled back into the list.
-            if ((start > _rows.Count && end > _rows.Count) || _rows.Count == 0) return false;
+            if ((start >= _rows.Count && end >= _rows.Count) || _rows.Count == 0) return false;
             start = CheckRow(start);
             end = CheckRow(end);
             return true;

@@ -141,6 +141,15 @@ public class DataStoreTests
     }
 
     [Fact]
+    public void FindIndex_FromPastTheLastRow_FindsNothing()
+    {
+        var dataStore = Retrieved();
+
+        Assert.Equal(3, dataStore.FindIndex("ozptext = 'Aal'", 0, dataStore.RowCount));
+        Assert.Equal(-1, dataStore.FindIndex("ozptext = 'Aal'", 4, dataStore.RowCount));
+    }
+
+    [Fact]
     public void Update_WritesChangedInsertedAndDeletedRows()
     {
         var dataStore = Retrieved();
