@@ -136,7 +136,7 @@ namespace DallaVo.Data
             string modelName = null)
         {
             IModelMeta modelMeta = modelFactory.GetAccessor().ModelMeta;
-            return GetWriteFormater<TModel>(modelMeta, textFormat, format, setting, typeof(TModel).Name);
+            return GetWriteFormater<TModel>(modelMeta, textFormat, format, setting, modelName ?? typeof(TModel).Name);
         }
 
         public static IDwDataWriteFormater<TModel> GetExportRowWriteFormater<TModel>(DataTextFormat textFormat,
@@ -215,9 +215,9 @@ namespace DallaVo.Data
                     ? writer.WriteAsArray(modelName)
                     : writer.WriteAsObject(STANDARDROOT);
             }
-            // Throws if modelMeta is null. Only POCO models drop properties marked to be ignored
+            // Skipped if modelMeta is null. Only POCO models drop properties marked to be ignored
             // for the chosen format.
-            if (typeof(PocoModelMeta).IsAssignableFrom(modelMeta.GetType()))
+            if (modelMeta != null && typeof(PocoModelMeta).IsAssignableFrom(modelMeta.GetType()))
             {
                 ignoreProps = modelMeta.Properties.Where(x =>
                 {
