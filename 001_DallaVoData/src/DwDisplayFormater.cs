@@ -21,7 +21,7 @@ internal static class DwDisplayFormater
         // Number formats have up to three sections (positive, negative, zero) and others have one;
         // one more section than that is the text for a null value.
         int targetLength;
-        if (format.StartsWith("0") || format.StartsWith("#"))
+        if (Regex.IsMatch(format, @"^(\[[^\]]*\]|[$(])*[0#]"))
         {
             targetLength = 3;
         }
@@ -110,7 +110,7 @@ internal static class DwDisplayFormater
         format = Regex.Replace(format, @"[aA]/[pP]", "t");
         // Once an AM/PM marker is present, hours are switched to the 12-hour h; otherwise to the
         // 24-hour H.
-        if (format.IndexOf('t') > -1)
+        if (Regex.Replace(format, "longdate|shortdate", "", RegexOptions.IgnoreCase).IndexOf('t') > -1)
         {
             format = format.Replace("HH", "hh"); //12시간 - 시간을 나타내는 'h'는 한 번에 두 개씩 사용. 'H' 두 개는 불가.
             var replacer = new Regex("H");
@@ -358,9 +358,6 @@ internal static class DwDisplayFormater
         var result = string.Empty;
         var str = arg.ToString();
         
-        //PowerBuilder에서 [General] Format은, 일반적인 출력을 하도록 하고, Net에서는 지원하지 않으므로 미리 바꿉니다.
-        format = Regex.Replace(format, @"((?<=[^\\])\[|^\[)GENERAL]", str, RegexOptions.IgnoreCase);
-        
         var indexOfChar = 0;
         var maxDataLength = str!.Length;
         for (var i = 0; i < format.Length; i++)
@@ -382,6 +379,9 @@ internal static class DwDisplayFormater
                 result += format[i];
             }
         }
+
+        //PowerBuilder에서 [General] Format은, 일반적인 출력을 하도록 하고, Net에서는 지원하지 않으므로 값으로 바꿉니다.
+        result = Regex.Replace(result, @"((?<=[^\\])\[|^\[)GENERAL]", _ => str!, RegexOptions.IgnoreCase);
 
         return result;
     }

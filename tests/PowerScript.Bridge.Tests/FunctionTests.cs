@@ -46,6 +46,13 @@ public class FunctionTests
         Assert.Null(PbGlobal.Date(null, 1, 1).RelativeDate(1));
     }
 
+    [Fact]
+    public void String_with_a_display_format_writes_the_value()
+    {
+        Assert.Equal("ann@example.com", PbGlobal.String("ann@example.com", "[General]"));
+        Assert.Equal("($5)", PbGlobal.String(-5m, "$#,##0;($#,##0)"));
+    }
+
     [Theory]
     [InlineData(31, "Precision out of range")]
     [InlineData(-1, "Precision out of range")]
