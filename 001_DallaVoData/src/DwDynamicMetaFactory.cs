@@ -69,7 +69,7 @@ namespace DallaVo.Data
             // meta keeps as its syntax.
             var sqlTokenizer = new PbSelectBuilderTokenizer(sqlText, context.AdoDbSqlProvider.SqlGenerationHelper, true);
 
-            return CreateDwMeta(sqlTokenizer.GetPbSqlString(), columnSchema, sqlBuilderParms, false);
+            return CreateDwMeta(sqlTokenizer.GetPbSqlString(), columnSchema, sqlBuilderParms ?? Array.Empty<ISqlParameter>(), false);
         }
 
         public static IDwMeta GetDwMeta(string sqlSyntax, DataContext context, params ISqlParameter[] parameters)
@@ -399,7 +399,7 @@ namespace DallaVo.Data
                 }
                 else
                 {
-                    if (paramIndex.TryGetValue(parm.Key - 1, out int pos))
+                    if (paramIndex.TryGetValue(parm.Key, out int pos))
                     {
                         tokens.Insert(pos + 1, parmOut + ",");
                         if (sqlParms.Count > parm.Key)
@@ -419,7 +419,7 @@ namespace DallaVo.Data
             var lastToken = tokens.LastOrDefault();
             if (",".Equals(lastToken, StringComparison.OrdinalIgnoreCase))
             {
-                tokens.Remove(lastToken);
+                tokens.RemoveAt(tokens.Count - 1);
             }
         }
     }
