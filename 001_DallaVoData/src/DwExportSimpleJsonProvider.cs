@@ -87,7 +87,11 @@ namespace DallaVo.Data
                 {
                     // The outer brackets are stripped so the rows and child rows merge into one
                     // flat array. Example: [{"a":1}] and child [{"b":2}] give [{"a":1},{"b":2}].
-                    var json = SerializeObject(models).TrimStart('[').TrimEnd(']');
+                    var json = SerializeObject(models);
+                    if (json.StartsWith("[", StringComparison.Ordinal) && json.EndsWith("]", StringComparison.Ordinal))
+                    {
+                        json = json.Substring(1, json.Length - 2);
+                    }
                     builder.Append(json);
                 }
                 foreach (var childStore in childStores)
