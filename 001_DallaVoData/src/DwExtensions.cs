@@ -491,7 +491,7 @@ internal static class DwExtensions
                 {
                     quoStack.Pop();
                 }
-                else
+                else if (quoStack.Count == 0 || preChar != '~')
                 {
                     quoStack.Push(c);
                 }
