@@ -140,8 +140,8 @@ namespace DallaVo.Data
         {
             // The manager is tied to this meta only when a model type exists.
             ExprManager = ModelType == null ? new DwExpressionManager(null) : new DwExpressionManager(this);
-            // Throws when ModelMeta was not set, e.g. for a dynamic model type.
-            ModelType = ModelMeta.ModelType;
+            // Keeps the given model type when ModelMeta was not set, e.g. for a dynamic model type.
+            ModelType = ModelMeta?.ModelType ?? ModelType;
             DataWindow = new WindowMeta(ExprManager, ModelMeta);
 
             Groups = new MetaList<IGroupMeta>(ExprManager);
