@@ -31,10 +31,10 @@ namespace DallaVo.Data
             var dwContext = _cache.GetOrSet(raw, () =>
             {
                 var stream = CharStreams.fromString(raw);
-                var lexer = new DataWindowLexer(stream, new StringWriter(), new StringWriter());
+                StringBuilder lexerErrors = new StringBuilder();
+                var lexer = new DataWindowLexer(stream, new StringWriter(), new StringWriter(lexerErrors));
                 var tokenStream = new CommonTokenStream(lexer);
 
-                StringBuilder lexerErrors = new StringBuilder();
                 StringBuilder parserErrors = new StringBuilder();
 
                 var dwTextWriter = new StringWriter(lexerErrors);
@@ -42,6 +42,9 @@ namespace DallaVo.Data
 
                 var parser = new DataWindowParser(tokenStream, dwTextWriter, winTextWriter);
                 var dwExpression = parser.dw_expression();
+
+                if (lexerErrors.Length > 0)
+                    throw new SyntaxErrorException(lexerErrors.ToString());
 
                 // A parse error is ignored when every token is one of two token types or EOF,
                 // treating input with no substantive tokens as valid.
