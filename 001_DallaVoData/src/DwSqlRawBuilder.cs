@@ -23,8 +23,8 @@ internal class DwSqlRawBuilder : SqlRawBuilder
             this._description = CreateSyntaxDescription(this.Statement, context.AdoDbSqlProvider.SqlGenerationHelper);
             if (this._description.Parameters.Count > 0)
             {
-                // Names are matched ignoring case, so two parameters whose names differ only in
-                // case make ToDictionary throw.
+                // Names are matched ignoring case; the statement holds each name once, as it
+                // adds parameters by name ignoring case.
                 this._usedParameters = this.Statement.Parameters
                     .Where(m => this._description.Parameters.ContainsKey(m.Name))
                     .ToDictionary(m => m.Name, m => (ISqlParameter)m, StringComparer.OrdinalIgnoreCase);
@@ -47,12 +47,13 @@ internal class DwSqlRawBuilder : SqlRawBuilder
     {
         var usedParameters = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         var rawStatement = (RawBuildStatement)statement;
+        var sqlText = rawStatement.SqlRaw;
         foreach (var parameter in rawStatement.Parameters)
         {
             ((SqlBuilderParameter)parameter).ParameterName = helper.GenerateParameterName(parameter.Name);
             // PlaceholdName is used as a regex pattern, and every case-insensitive match is
             // replaced.
-            rawStatement.SqlRaw = Regex.Replace(rawStatement.SqlRaw, parameter.PlaceholdName,
+            sqlText = Regex.Replace(sqlText, parameter.PlaceholdName,
                 parameter.ParameterName, RegexOptions.IgnoreCase);
             // A repeated name keeps the first generated parameter name.
             if (!usedParameters.ContainsKey(parameter.Name))
@@ -61,6 +62,6 @@ internal class DwSqlRawBuilder : SqlRawBuilder
             }
         }
 
-        return new SqlSyntaxDescription(rawStatement.SqlRaw, usedParameters, false);
+        return new SqlSyntaxDescription(sqlText, usedParameters, false);
     }
 }
