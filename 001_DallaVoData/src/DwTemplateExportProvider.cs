@@ -122,10 +122,8 @@ namespace DallaVo.Data
                         var node = XNodeReader.Parse(template.Content);
                         var nodeName = node.Name;
                         // The XML root element is removed so the nested output can sit inside the
-                        // parent. This assumes the root tag appears exactly as "<name>" with no
-                        // attributes.
-                        var contents = template.Content.Split(new string[] { $"<{nodeName}>", $"</{nodeName}>" }, StringSplitOptions.None);
-                        template.LoadContent(contents[1]);
+                        // parent. The root tag may carry attributes or be self-closing.
+                        template.LoadContent(GetRootContent(template.Content));
                     }
                     // In composite mode the nested datastore is exported as it stands, without the
                     // current row's child data.
@@ -157,6 +155,33 @@ namespace DallaVo.Data
         }
 
         #region Private Members
+        private static string GetRootContent(string content)
+        {
+            var start = content.IndexOf('<');
+            while (start >= 0 && start + 1 < content.Length && (content[start + 1] == '?' || content[start + 1] == '!'))
+            {
+                var endMark = string.CompareOrdinal(content, start, "<!--", 0, 4) == 0 ? "-->" : ">";
+                var end = content.IndexOf(endMark, start + 1, StringComparison.Ordinal);
+                start = content.IndexOf('<', end + endMark.Length);
+            }
+            var openEnd = start;
+            var quote = '\0';
+            for (; ; openEnd++)
+            {
+                var c = content[openEnd];
+                if (quote != '\0')
+                {
+                    if (c == quote) quote = '\0';
+                }
+                else if (c == '"' || c == '\'') quote = c;
+                else if (c == '>') break;
+            }
+            if (content[openEnd - 1] == '/')
+                return string.Empty;
+            var close = content.LastIndexOf("</", StringComparison.Ordinal);
+            return content.Substring(openEnd + 1, close - openEnd - 1);
+        }
+
         private LambdaDelegate GetGroupByDel(IEnumerable<string> selector)
         {
             var newStr = selector.GetNewStr();
