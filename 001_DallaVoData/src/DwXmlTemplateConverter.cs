@@ -18,6 +18,8 @@ internal class DwXmlTemplateConverter : IDwTemplateConverter
 
     private int _count;
 
+    private int _elementIndex;
+
     private XmlDocument? _doc;
 
     private XmlReader? _reader;
@@ -64,6 +66,7 @@ internal class DwXmlTemplateConverter : IDwTemplateConverter
             // Group numbering starts at 1 for every template; the first group reads from the
             // source, later ones from the previous group.
             _count = 1;
+            _elementIndex = 0;
             _loopEmnts = new List<string>();
             // The reader pass below looks up elements in _doc, so the DOM pass must run first and
             // _doc must hold the rewritten tree.
@@ -242,9 +245,9 @@ internal class DwXmlTemplateConverter : IDwTemplateConverter
 
     private void WriteElement()
     {
-        // Matches by tag name only, taking the first element with that name anywhere in the
-        // document, not the element being read.
-        var node = _doc.GetElementsByTagName(_reader.LocalName)[0];
+        // The reader visits elements in the same document order as _doc, so the n-th element read
+        // is the n-th element of the document.
+        var node = _doc.GetElementsByTagName("*")[_elementIndex++];
         if (node.Attributes.Count > 0)
         {
             var attribute = (XmlAttribute?)node.Attributes.GetNamedItem(ATTRIBUTE);

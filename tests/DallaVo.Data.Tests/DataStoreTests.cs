@@ -150,6 +150,17 @@ public class DataStoreTests
     }
 
     [Fact]
+    public void ConvertXmlTemplate_LoopOnALaterElementOfARepeatedName_LoopsThatElement()
+    {
+        var dwMeta = new DataStore("d_ozpuffer").DwMeta;
+        var template = "<?xml version=\"1.0\"?><fische><item>Fisch</item><item __pbband=\"detail\">ozptext</item></fische>";
+
+        var converted = new DwTemplateConverterFactory().Create(DataFormat.Xml).Convert(dwMeta, template);
+
+        Assert.Matches(@"@foreach\s*\{\s*<item>@\(ozptext\)</item>\s*\}", converted);
+    }
+
+    [Fact]
     public void Update_WritesChangedInsertedAndDeletedRows()
     {
         var dataStore = Retrieved();
