@@ -19,12 +19,12 @@ namespace DallaVo.Data
         }
 
         /// <summary>
-        /// The list must be an IList&lt;DynamicModel&gt;. Otherwise the cast yields null and null
+        /// The list must be an IEnumerable&lt;DynamicModel&gt;. Otherwise the cast yields null and null
         /// is passed to the constructor.
         /// </summary>
         public override IModelStore<TTargetModel> Create<TTargetModel>(IEnumerable<TTargetModel> modelList, IModelFactory<TTargetModel> factory, ChangeTrackingStrategy strategy)
         {
-            return _createFn(modelList as IList<DynamicModel>, factory as DynamicModelFactory, strategy) as IModelStore<TTargetModel>;
+            return _createFn(modelList as IEnumerable<DynamicModel>, factory as DynamicModelFactory, strategy) as IModelStore<TTargetModel>;
         }
 
         /// <summary>
