@@ -163,7 +163,7 @@ namespace DallaVo.Data
 		/// </summary>
 		internal override IExpressionable<TValue> Clone(IDwExpressionManager exprManager)
 		{
-			return new Expressionable<TValue>(this.Value, this.Expression, exprManager)
+			return new Expressionable<TValue>(this._value, this.Expression, exprManager)
 			{
 				Delegate = this.Delegate
 			};
