@@ -25,37 +25,37 @@ namespace DallaVo.Data
         public static object First(IDataStoreBase dataStore, IDwRow row, [NotBeNull] ForQuery forQuery)
         {
             var options = ForQueryOptions.Create(dataStore, row, forQuery);
-            return options.Source.Select(options.Selector).FirstOrDefault();
+            return options.Source.Where(options.Predicate).Select(options.Selector).FirstOrDefault();
         }
 
         public static object Last(IDataStoreBase dataStore, IDwRow row, [NotBeNull] ForQuery forQuery)
         {
             var options = ForQueryOptions.Create(dataStore, row, forQuery);
-            return options.Source.Select(options.Selector).LastOrDefault();
+            return options.Source.Where(options.Predicate).Select(options.Selector).LastOrDefault();
         }
 
         public static object Max(IDataStoreBase dataStore, IDwRow row, [NotBeNull] ForQuery forQuery)
         {
             var options = ForQueryOptions.Create(dataStore, row, forQuery);
-            return options.Source.Max(options.Selector);
+            return options.Source.Where(options.Predicate).Max(options.Selector);
         }
 
         public static object Min(IDataStoreBase dataStore, IDwRow row, [NotBeNull] ForQuery forQuery)
         {
             var options = ForQueryOptions.Create(dataStore, row, forQuery);
-            return options.Source.Min(options.Selector);
+            return options.Source.Where(options.Predicate).Min(options.Selector);
         }
 
         public static object Sum(IDataStoreBase dataStore, IDwRow row, [NotBeNull] ForQuery forQuery)
         {
             var options = ForQueryOptions.Create(dataStore, row, forQuery);
-            return options.Source.Sum(options.Selector, forQuery.SelectorReturnType);
+            return options.Source.Where(options.Predicate).AsQueryable().Sum(options.Selector, forQuery.SelectorReturnType);
         }
 
         public static object Avg(IDataStoreBase dataStore, IDwRow row, [NotBeNull] ForQuery forQuery)
         {
             var options = ForQueryOptions.Create(dataStore, row, forQuery);
-            return options.Source.Average(options.Selector, forQuery.SelectorReturnType);
+            return options.Source.Where(options.Predicate).AsQueryable().Average(options.Selector, forQuery.SelectorReturnType);
         }
 
         public static double CumulativeSum(IDataStoreBase dataStore, IDwRow row, [NotBeNull] ForQuery forQuery)
@@ -119,9 +119,9 @@ namespace DallaVo.Data
         {
             var options = ForQueryOptions.Create(dataStore, row, forQuery);
 
-            // Duplicates are removed before the middle is picked, so 1, 2, 2, 9 counts as three
-            // values and gives 2. The list is not sorted here, so the middle is by source order.
-            var items = options.Source.Where(options.Predicate).Select(options.Selector).Distinct().ToList();
+            // Duplicates are kept and the values are sorted before the middle is picked, so
+            // 1, 2, 2, 9 counts as four values and gives 2.
+            var items = options.Source.Where(options.Predicate).Select(options.Selector).OrderBy(x => x).ToList();
 
             var count = items.Count;
             if (count <= 0)
@@ -155,9 +155,9 @@ namespace DallaVo.Data
         {
             var options = ForQueryOptions.Create(dataStore, row, forQuery);
 
-            // The deviations use distinct values while the average from Avg uses every row, so
-            // repeated values change the mean but are counted once in the sum.
-            var items = options.Source.Where(options.Predicate).Select(options.Selector).Distinct().ToList();
+            // The deviations use every row, like the average from Avg, so repeated values count
+            // in both the mean and the sum.
+            var items = options.Source.Where(options.Predicate).Select(options.Selector).ToList();
             var avg = Avg(dataStore, row, forQuery);
 
             if (avg.IsDecimal(out decimal _avg))
@@ -211,6 +211,11 @@ namespace DallaVo.Data
             var value = row.GetValue(args);
             var values = dataStore.DwMeta.DataWindow.Table.FindColumn(args).Values;
             var columnMeta = dataStore.DwMeta.Columns[args];
+            if (value == null)
+            {
+                return "";
+            }
+
             if (columnMeta.Edit.Style == DwEditStyle.Dddw)
             {
                 var childDataStore = (DataStoreBase)dataStore.GetChild(args);

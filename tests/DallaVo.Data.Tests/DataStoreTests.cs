@@ -161,6 +161,15 @@ public class DataStoreTests
     }
 
     [Fact]
+    public void Evaluate_MedianOfUnsortedValues_TakesTheMiddleOfTheSortedValues()
+    {
+        var dataStore = Retrieved();
+
+        // Lengths 5, 7, 6, 3 in row order.
+        Assert.Equal(5, dataStore.Evaluate<int>("median(len(ozptext) for all)", 0));
+    }
+
+    [Fact]
     public void Update_WritesChangedInsertedAndDeletedRows()
     {
         var dataStore = Retrieved();
