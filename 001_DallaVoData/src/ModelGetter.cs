@@ -32,7 +32,7 @@ internal class ModelGetter : IModelGetter
     {
         // isOriginalValue is not used; the current row value is always read and converted through
         // Utils.ChangeType.
-        return (TValue)Utils.ChangeType(Row.GetValue(column), typeof(TValue));
+        return (TValue)Utils.ChangeType(Row.GetValue(CheckColumnIndex(column)), typeof(TValue));
     }
 
     public TValue GetItem<TValue>(string column, bool isOriginalValue = false)
@@ -45,7 +45,7 @@ internal class ModelGetter : IModelGetter
 
     public object GetItem(short column, bool isOriginalValue = false)
     {
-        return Row.GetValue(column);
+        return Row.GetValue(CheckColumnIndex(column));
     }
 
     public object GetItem(string column, bool isOriginalValue = false)
@@ -148,7 +148,7 @@ internal class ModelGetter : IModelGetter
 
     private short CheckColumnIndex(short index)
     {
-        // Subtracts Offset from the index, for example index 5 with offset 2 gives 2.
+        // Subtracts Offset from the index, for example index 5 with offset 2 gives 3.
         return (short)(index - Offset);
     }
 }

@@ -170,6 +170,16 @@ public class DataStoreTests
     }
 
     [Fact]
+    public void GroupBy_GetItemByColumnNumber_ReadsThatColumn()
+    {
+        var dataStore = Retrieved();
+
+        var getter = dataStore.GroupBy("ozpid").First().First();
+
+        Assert.Equal("Hecht", getter.GetItemString((short)1));
+    }
+
+    [Fact]
     public void Update_WritesChangedInsertedAndDeletedRows()
     {
         var dataStore = Retrieved();
