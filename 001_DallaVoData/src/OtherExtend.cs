@@ -7,9 +7,9 @@ internal class OtherExtend
 {
     public static int? Rand(int? n)
     {
-        // Random.Next excludes its upper bound, so the result lies in 1..n-1; n = 1 gives 1, and n
-        // below 1 makes Next throw.
-        return n == null ? null : new Random().Next(1, (int)n);
+        // Random.Next excludes its upper bound, so n + 1 is passed and the result lies in 1..n; n = 1
+        // gives 1, and n below 0 makes Next throw.
+        return n == null ? null : new Random().Next(1, (int)n + 1);
     }
 
     public static decimal? Rand(decimal? n)
@@ -20,7 +20,7 @@ internal class OtherExtend
 
     public static double? Rand(double? n)
     {
-        // The cast truncates toward zero, so 5.9 becomes 5 and the result lies in 1..4.
+        // The cast truncates toward zero, so 5.9 becomes 5 and the result lies in 1..5.
         var i = Rand(n == null ? null : (int?)n);
         return i == null ? null : i;
     }
