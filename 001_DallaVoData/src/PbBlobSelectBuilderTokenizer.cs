@@ -72,9 +72,9 @@ internal class PbBlobSelectBuilderTokenizer : SqlTokenizer
                 }
                 else if (token is SqlIdentifierToken)
                 {
-                    // Identifier parts are buffered until a comma or the end of input; only the
-                    // last part is kept, prefixed with the alias, e.g. "t.col" becomes
-                    // "P_H_TABLE_BLOB_ALIAS_P_H.col".
+                    // Identifier parts are buffered until a token that is neither a name nor a
+                    // period; only the last part is kept, prefixed with the alias, e.g. "t.col"
+                    // becomes "P_H_TABLE_BLOB_ALIAS_P_H.col".
                     dotTokens.Add(_tokens[i]);
                 }
                 else if (token.IsCharacter(SqlCharacters.Comma))
@@ -108,6 +108,12 @@ internal class PbBlobSelectBuilderTokenizer : SqlTokenizer
                 }
                 else
                 {
+                    if (dotTokens.Count > 0)
+                    {
+                        tokens.Add($"{TABLE_ALIAS}.{dotTokens.LastOrDefault()}");
+                        dotTokens.Clear();
+                    }
+
                     tokens.Add(_tokens[i]);
                 }
             }
