@@ -43,9 +43,9 @@ namespace DallaVo.Data {
 		public ISqlParameter[] GetUsedParameter(ISqlParameter[] sqlParameters) {
 			var usedParameters = new List<ISqlParameter>();
 			foreach(var parameter in Parameters) {
-				// Names are compared here with the default, case-sensitive string match, unlike
+				// Names are compared here ignoring case, like
 				// the dictionary keys.
-				var sqlParameter = sqlParameters?.FirstOrDefault(m => m.Name.Equals(parameter.Key));
+				var sqlParameter = sqlParameters?.FirstOrDefault(m => m.Name.Equals(parameter.Key, StringComparison.OrdinalIgnoreCase));
 				// Every parameter found in the SQL must be supplied, or the whole call fails;
 				// supplied values that the SQL never uses are left out.
 				if(sqlParameter == null || !(parameter.Value is AdoDbParameter)) {
