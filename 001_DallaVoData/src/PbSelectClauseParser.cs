@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using RalmeLia.Data;
 
 namespace DallaVo.Data {
@@ -150,9 +151,9 @@ namespace DallaVo.Data {
 
 				var checkNumeric = tokenizer.Current as SqlNumericToken;
 				if(checkNumeric != null) {
-					// int.Parse throws on text with a decimal point, so a value such as 5.00 fails
-					// here unless the tokenizer yields it in another form.
-					clause.Version = int.Parse(checkNumeric.Text);
+					// Text with a decimal point, such as 5.00, is read as a decimal and its whole
+					// part kept.
+					clause.Version = (int)decimal.Parse(checkNumeric.Text, CultureInfo.InvariantCulture);
 				}
 			}
 
