@@ -102,6 +102,7 @@ internal class PbSelectTokenizer : ISqlTokenizer
                 case '(':
                 case ')':
                 case '.':
+                case ',':
                 case '=':
                     // These characters always form a token of their own, even when several follow
                     // each other.
