@@ -43,7 +43,7 @@ namespace DallaVo.Data
 		{
 			// The as casts give null when TTargetModel is not TModel or the factory is not a
 			// PocoModelFactory<TModel>; the result is then null as well.
-			return _createFn(modelList as IList<TModel>, factory as PocoModelFactory<TModel>, strategy) as IModelStore<TTargetModel>;
+			return _createFn(modelList as IList<TModel> ?? (modelList as IEnumerable<TModel>)?.ToList(), factory as PocoModelFactory<TModel>, strategy) as IModelStore<TTargetModel>;
 		}
 
 		private Func<IEnumerable<TModel>, PocoModelFactory<TModel>, ChangeTrackingStrategy, IModelStore<TModel>> CreateConstructor()
