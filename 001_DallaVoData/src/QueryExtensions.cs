@@ -15,15 +15,15 @@ public static class QueryExtensions
         var type = isNullable ? selectorReturnType.GetGenericArguments()[0] : selectorReturnType;
         switch (Type.GetTypeCode(type))
         {
-            // SByte, Byte and Int16 share the int overload because the cast unboxes to int.
+            // SByte, Byte and Int16 share the int overload because the values are converted to int.
             case TypeCode.SByte:
             case TypeCode.Byte:
             case TypeCode.Int16:
             case TypeCode.Int32:
                 if (isNullable)
-                    return query.Sum(x => (int?)selector(x));
+                    return query.Sum(x => selector(x) == null ? (int?)null : Convert.ToInt32(selector(x)));
                 else
-                    return query.Sum(x => (int)selector(x));
+                    return query.Sum(x => Convert.ToInt32(selector(x)));
             case TypeCode.Int64:
                 if (isNullable)
                     return query.Sum(x => (long?)selector(x));
@@ -67,9 +67,9 @@ public static class QueryExtensions
             case TypeCode.Int16:
             case TypeCode.Int32:
                 if (isNullable)
-                    return query.Average(x => (int?)selector(x));
+                    return query.Average(x => selector(x) == null ? (int?)null : Convert.ToInt32(selector(x)));
                 else
-                    return query.Average(x => (int)selector(x));
+                    return query.Average(x => Convert.ToInt32(selector(x)));
             case TypeCode.Int64:
                 if (isNullable)
                     return query.Average(x => (long?)selector(x));

@@ -51,6 +51,19 @@ public class D_OzpufferFrom
 }
 
 /// <summary>
+/// The same table with its key read as a short, as a smallint column is.
+/// </summary>
+[DataWindow("d_ozpuffer_short", DwStyle.Default)]
+[Table("ozpuffer")]
+[DwSelect(@"PBSELECT( VERSION(400) TABLE(NAME=""ozpuffer"" ) @(_COLUMNS_PLACEHOLDER_) )")]
+public class D_OzpufferShort
+{
+    [Key]
+    [DwColumn("ozpuffer", fieldName: "ozpid")]
+    public short Ozpid { get; set; }
+}
+
+/// <summary>
 /// A DataStore over a PostgreSQL table the test fills (servers: tests/start-db.sh).
 /// </summary>
 public class DataStoreTests
@@ -167,6 +180,15 @@ public class DataStoreTests
 
         // Lengths 5, 7, 6, 3 in row order.
         Assert.Equal(5, dataStore.Evaluate<int>("median(len(ozptext) for all)", 0));
+    }
+
+    [Fact]
+    public void Evaluate_SumOfAShortColumn_AddsTheValues()
+    {
+        var dataStore = new DataStore("d_ozpuffer_short", Retrieved().DataContext);
+        dataStore.Retrieve();
+
+        Assert.Equal(10, dataStore.Evaluate<int>("sum(ozpid for all)", 0));
     }
 
     [Fact]
