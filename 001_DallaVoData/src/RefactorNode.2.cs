@@ -16,10 +16,10 @@ internal abstract class RefactorNode
     private static readonly IReadOnlyDictionary<string, ISet<string>> Coexists = new Dictionary<string, ISet<string>>(StringComparer.OrdinalIgnoreCase)
     {
         ["+"] = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "+", "-" },
-        ["-"] = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "+", "-" },
+        ["-"] = new HashSet<string>(StringComparer.OrdinalIgnoreCase),
         ["*"] = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "*", "%", "/" },
         ["%"] = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "*", "%", "/" },
-        ["/"] = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "*", "%", "/" },
+        ["/"] = new HashSet<string>(StringComparer.OrdinalIgnoreCase),
         ["OR"] = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "OR" },
         ["AND"] = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "AND" }
     };
@@ -42,7 +42,7 @@ internal abstract class RefactorNode
     protected RefactorNode MayParenthesize(RefactorNode node, string opt)
     {
         // A binary child is wrapped in brackets unless its operator shares a precedence group with
-        // opt. For example, "a+b" under "-" stays bare, but under "*" it becomes bracketed.
+        // opt. For example, "a+b" under "+" stays bare, but under "-" or "*" it becomes bracketed.
         if (node is RefactorBinaryNode refactorBinaryNode && (string.IsNullOrWhiteSpace(opt) || !Coexists.TryGetValue(opt, out var value) || !value.Contains(refactorBinaryNode.Operator)))
         {
             return new RefactorBracketNode(node);
