@@ -515,9 +515,9 @@ namespace DallaVo.Data
 			if (isLeftUnaided && expression.StartsWith("exists", StringComparison.OrdinalIgnoreCase))
 				isLeftUnaided = false;
 
-			// For "not exists", only a lowercase "exists" after "not" counts as unaided.
-			if (isLeftUnaided && expression.StartsWith("not", StringComparison.OrdinalIgnoreCase) && expression.Length > 3)
-				isLeftUnaided = expression.Substring(3).Trim().StartsWith("exists");
+			// For "not exists", the left side is not unaided.
+			if (isLeftUnaided && expression.StartsWith("not", StringComparison.OrdinalIgnoreCase) && expression.Length > 3 && char.IsWhiteSpace(expression[3]))
+				isLeftUnaided = !expression.Substring(3).Trim().StartsWith("exists", StringComparison.OrdinalIgnoreCase);
 
 			return isLeftUnaided;
 		}
