@@ -606,14 +606,15 @@ namespace DallaVo.Data
                 return string.Empty;
             }
 
+            if (start < 0)
+            {
+                start = 0;
+            }
+
             // The length is clipped to what remains, e.g. "abcde", start 3, length 9 gives "de".
             if (start + length > source.Length)
             {
                 length = source.Length - start;
-            }
-            else if (start < 0)
-            {
-                start = 0;
             }
 
             return source.Substring((int)start, (int)length);
@@ -956,9 +957,13 @@ namespace DallaVo.Data
 
             // index is a UTF-8 byte offset counted from start.
             int index = ArrayKmpSearch(sourceBytes, findBytes, (int)start);
-            // The char position of the first match, from 0, sets how many multi-byte chars lie
+            if (index < 0)
+            {
+                return -1;
+            }
+            // The char position of the match found, from 0, sets how many multi-byte chars lie
             // before the match.
-            int bIndex = source.IndexOf(findstring);
+            int bIndex = GetANSIEncoding().GetCharCount(sourceBytes, 0, index);
             int dirIndex = 0;
             if (bIndex > 0)
             {
@@ -1181,8 +1186,8 @@ namespace DallaVo.Data
             }
 
             byte[] vBytesByANSI = GetANSIBytes(v);
-            // Too large a byte count is clamped to the char count, not the byte count.
-            if (n > vBytesByANSI.Length)
+            // A count above the char count is clamped to the char count, not the byte count.
+            if (n > v.Length)
             {
                 n = v.Length;
             }
