@@ -51,7 +51,7 @@ namespace DallaVo.Data
                     }
                     base.Procedure = value;
                     this.SetQueryBuilder(null);
-                    this.SelectAttribute = null;
+                    base.SelectAttribute = null;
                 }
 
             }
