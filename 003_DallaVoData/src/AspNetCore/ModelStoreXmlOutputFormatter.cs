@@ -36,9 +36,11 @@ namespace DallaVo.Data.AspNetCore
             // by reflection.
             if (Utils.IsAssignableFromGenericInterface(typeof(IModelStore<>), context.Object.GetType()))
             {
-                // Takes the first generic argument of the concrete type; a store type whose model
-                // is not its first argument would be bound to the wrong type.
-                var tModel = context.Object.GetType().GenericTypeArguments.FirstOrDefault();
+                // Takes the model type from the IModelStore<> interface that the concrete type implements.
+                var tModel = context.Object.GetType().GetInterfaces()
+                    .Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IModelStore<>))
+                    .Select(i => i.GenericTypeArguments[0])
+                    .FirstOrDefault();
                 var methodInfo = this.GetType().GetMethod("GetXml", BindingFlags.Instance | BindingFlags.NonPublic);
                 xml = (string)methodInfo.MakeGenericMethod(tModel).Invoke(this, new object[] { context.Object });
             }
