@@ -50,6 +50,11 @@ public static class ApiHost
     }
 
     /// <summary>
+    /// The test server's client, for a request of the test's own making.
+    /// </summary>
+    public static Task<HttpClient> ClientAsync() => client.Value;
+
+    /// <summary>
     /// A request's header: version, type, application, namespace, session, transaction id and name.
     /// </summary>
     public static object[] Header(string session, string transactionId, int type)

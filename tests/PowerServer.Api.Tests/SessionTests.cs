@@ -1,3 +1,5 @@
+using System.IO.Compression;
+using System.Net.Http.Json;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using Microsoft.Extensions.DependencyInjection;
@@ -57,6 +59,23 @@ public class SessionTests
         {
             File.WriteAllText(file, original);
         }
+    }
+
+    [Fact]
+    public async Task CreateSession_ForAClientAcceptingBrotli_IsAnsweredCompressed()
+    {
+        // A client that accepts Brotli, as browsers do.
+        var request = new HttpRequestMessage(HttpMethod.Post, "/api/ServerApi/CreateSession")
+        {
+            Content = JsonContent.Create(new { header = new object[] { Protocol, null, 31, App, "srv" }, content = new { applicationname = App, securestring = "srv-secret" } }),
+            Headers = { AcceptEncoding = { new("br") } },
+        };
+
+        var response = await (await ClientAsync()).SendAsync(request);
+
+        Assert.Equal("br", Assert.Single(response.Content.Headers.ContentEncoding));
+        using var reader = new StreamReader(new BrotliStream(await response.Content.ReadAsStreamAsync(), CompressionMode.Decompress));
+        Assert.True((bool)JsonNode.Parse(await reader.ReadToEndAsync())["data"]["issuccess"]);
     }
 
     [Fact]

@@ -117,7 +117,7 @@ namespace Microsoft.Extensions.Hosting
                            m.EnableForHttps = true;
                            m.Providers.Add(new BrotliCompressionProvider(new BrotliCompressionProviderOptions()
                            {
-                               Level = (CompressionLevel)6
+                               Level = CompressionLevel.Fastest
                            }));
                            m.Providers.Add(new GzipCompressionProvider(new GzipCompressionProviderOptions()
                            {
