@@ -6,6 +6,7 @@ using System.Text.Json;
 using System.Threading.Tasks;
 
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Features;
 using Microsoft.AspNetCore.Mvc.Formatters;
 
 namespace PowerServer.Api
@@ -30,7 +31,17 @@ namespace PowerServer.Api
                 using var outStream = new MemoryStream();
                 using var requestContent = formFile.OpenReadStream();
                 using var brStream = new BrotliStream(requestContent, CompressionMode.Decompress, true);
-                await brStream.CopyToAsync(outStream);
+                var maxSize = context.HttpContext.Features.Get<IHttpMaxRequestBodySizeFeature>()?.MaxRequestBodySize;
+                var buffer = new byte[81920];
+                int read;
+                while ((read = await brStream.ReadAsync(buffer, 0, buffer.Length)) > 0)
+                {
+                    if (maxSize.HasValue && outStream.Length + read > maxSize.Value)
+                    {
+                        return InputFormatterResult.Failure();
+                    }
+                    outStream.Write(buffer, 0, read);
+                }
                 outStream.Position = 0;
                 return await InputFormatterResult.SuccessAsync(await JsonSerializer.DeserializeAsync(outStream, context.ModelType, _jsonOptions));
             }
