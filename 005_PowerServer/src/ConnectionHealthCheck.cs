@@ -94,8 +94,10 @@ internal sealed partial class ConnectionHealthCheck : IHealthCheck
                         await datacontext.CurrentConnection.CloseAsync();
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    dbConnectionCollector.Add(ex.Message);
+                    healthCheckResult = false;
                 }
             }
         }
