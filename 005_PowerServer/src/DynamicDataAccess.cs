@@ -207,11 +207,13 @@ internal sealed partial class DynamicDataAccess : ProcedureHandler<SqlPreviewCom
             var sql = new StringBuilder();
             sql.Append($"{SqlKeywords.SELECT}{StringResolver.Resolve(-1034296915)}");
 
+            var separator = string.Empty;
             foreach (var param in paramVariables)
             {
                 if (param is not null)
                 {
-                    sql.Append(this.CombinationHead(param.ParameterName, dataSession.ContextOptions)).Append(' ');
+                    sql.Append(separator).Append(this.CombinationHead(param.ParameterName, dataSession.ContextOptions)).Append(' ');
+                    separator = ",";
                 }
             }
 
