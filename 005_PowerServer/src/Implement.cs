@@ -55,9 +55,9 @@ internal sealed partial class SessionTimeoutService :
             // timeout. With a last visit at 10:00 and a timeout of 600, the cutoff is 11:10.
             var sessiontimeout =
                 session.GetISession().LastVisitTime.AddSeconds(3600d);
-            // Sessions whose cutoff has already passed are skipped here; removal happens only
-            // while the cutoff is still ahead of the current time.
-            if (sessiontimeout.AddSeconds(waitmillseconds) <= sessionnow)
+            // Sessions whose cutoff is still ahead of the current time are skipped here; removal
+            // happens only once the cutoff has passed.
+            if (sessiontimeout.AddSeconds(waitmillseconds) > sessionnow)
             {
                 continue;
             }
