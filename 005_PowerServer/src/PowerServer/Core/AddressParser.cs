@@ -91,10 +91,10 @@ namespace PowerServer.Core
 
         private static string GetUnixPipes(string host)
         {
-            // On Windows one character fewer is removed, so the leading '/' stays off and a drive
-            // path such as "C:/x.sock" is left. On other platforms the path keeps its leading '/'.
+            // On Windows the leading '/' is removed, so a drive path such as "C:/x.sock" is left.
+            // On other platforms one character fewer is removed, so the path keeps its leading '/'.
             int prefix = 6;
-            if (Environment.OSVersion.Platform <= PlatformID.WinCE)
+            if (Environment.OSVersion.Platform > PlatformID.WinCE)
             {
                 prefix--;
             }
