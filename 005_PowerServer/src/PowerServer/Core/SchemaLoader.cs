@@ -244,8 +244,8 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             }
 
             var (typeName, size, scale) = columnTypeHandler.__n3121114d079384f6d0ff6d5f(dbColumnInfo);
-            var hasPlainType = !dbColumnInfo.TypeName.StartsWith(StringResolver.ffg(-1034319196)) &&
-                               !dbColumnInfo.TypeName.StartsWith(StringResolver.ffg(-1034319186));
+            var hasPlainType = !(dbColumnInfo.TypeName?.StartsWith(StringResolver.ffg(-1034319196)) ?? false) &&
+                               !(dbColumnInfo.TypeName?.StartsWith(StringResolver.ffg(-1034319186)) ?? false);
             // Only byte-array columns are flagged as binary; a null DataType counts as not binary.
             var isBinary = dbColumnInfo.DataType != null && dbColumnInfo.DataType == typeof(byte[]);
             var row = new List<object>
