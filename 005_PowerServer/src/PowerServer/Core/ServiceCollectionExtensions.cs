@@ -135,8 +135,7 @@ public static class ServiceCollectionExtensions
    private sealed class RegistryHostedService : IHostedService
    {
        /// <summary>
-       /// Materialized once with ToArray, so start and stop see the same fixed set in the same
-       /// order.
+       /// Materialized once with ToArray, so start and stop see the same fixed set.
        /// </summary>
        private readonly IEnumerable<IHostedService> hostedServices;
        public RegistryHostedService(IServiceProvider serviceProvider)
@@ -171,10 +170,23 @@ public static class ServiceCollectionExtensions
        /// <returns></returns>
        public async Task StopAsync(CancellationToken cancellationToken)
        {
-           foreach (var hostedService in hostedServices)
+           List<Exception> exceptions = null;
+           foreach (var hostedService in hostedServices.Reverse())
            {
-               // Stopped in the same ascending Index order as they were started, not in reverse.
-               await hostedService.StopAsync(cancellationToken);
+               // Stopped in reverse Index order, so dependents stop before the services they use.
+               try
+               {
+                   await hostedService.StopAsync(cancellationToken);
+               }
+               catch (Exception ex)
+               {
+                   (exceptions ??= new List<Exception>()).Add(ex);
+               }
+           }
+
+           if (exceptions != null)
+           {
+               throw new AggregateException(exceptions);
            }
        }
    }
