@@ -615,7 +615,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 
 			entityResults.Add(new MergeRequestResultEntity(entity.Type, res));
 
-			if (request.ContinueOnError == 1 && !res.IsSuccess)
+			if (request.ContinueOnError != 1 && !res.IsSuccess)
 			{
 				break;
 			}
@@ -777,6 +777,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 		string schema = string.Empty;
 		bool exported = false;
 		int retrieveCount = 1;
+		int rowCount = 0;
 		bool hasParent = false;
 		DynamicQueryState lAssessmentResult = new DynamicQueryState
 		{
@@ -888,6 +889,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 					if (result.IsSuccess)
 					{
 						exports.Add(result.GetData());
+						rowCount += result.GetDataStore()?.RowCount ?? result.GetModels()?.Count ?? 0;
 						if (string.IsNullOrEmpty(schema))
 						{
 							schema = result.GetSchema();
@@ -906,7 +908,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 					lAssessmentResult.SetData(MergeData(exports));
 					lAssessmentResult.SetSchema(schema);
 					lAssessmentResult.SetDataFormat(dataFormat);
-					lAssessmentResult.SetRowCount(dataStore.RowCount);
+					lAssessmentResult.SetRowCount(rowCount);
 					cachedResults.Add(retrieve.RetrieveId, lAssessmentResult);
 				}
 			}

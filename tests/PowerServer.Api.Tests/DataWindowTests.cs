@@ -42,6 +42,17 @@ public class DataWindowTests
         Assert.Equal("Schleie,Hecht,Zander", Database.Column(Db, "select name from srv_pond order by id"));
     }
 
+    [Fact]
+    public async Task ReportRetrieve_CountsItsRows()
+    {
+        var on = await ConnectAsync(Db);
+
+        // A report's retrieve; its properties: retrieve id, row count, ...
+        var retrieved = Ok(await CallAsync("RetrieveWithParm", on, 1, new { retrieves = new[] { new { retrieveid = "pond", dataobject = "d_srv_pond", isreport = true, arguments = new[] { new object[] { 0, "minid", 1, 1 } } } } }));
+
+        Assert.Equal(2, (int)retrieved["content"]["resultsets"][0]["properties"][1]);
+    }
+
     /// <summary>
     /// On MariaDB, whose owner is the connection's database (PostgreSQL's is asked with a query of
     /// StringResolver texts): a select's tables with their keys and its columns with their types.
@@ -80,5 +91,26 @@ public class DataWindowTests
 
         Ok(await CallAsync("SqlPreview", on, 40, new { tablename = "srv_fish", isprocedure = false, action = 4, sqlstatements = new[] { new object[] { "UPDATE srv_fish SET name = 'Flussbarsch' WHERE id = 5" } } }));
         Assert.Equal("Flussbarsch", Database.Column(Db, "select name from srv_fish"));
+    }
+
+    [Fact]
+    public async Task MergedRequest_ContinuingOnError_RunsThePartsAfterAFailure()
+    {
+        var on = await ConnectAsync(Db);
+        Database.Execute(Db, "drop table if exists srv_fish", "create table srv_fish (id int primary key, name varchar(40), photo bytea)",
+            "insert into srv_fish (id, name) values (5, 'Barsch')");
+
+        // Continue-on-error 1: the part after the one that fails still runs.
+        var merged = await PostAsync("MergeRequest", new
+        {
+            header = new object[] { Protocol, 99, 1, App, "srv", on.Session },
+            requests = new object[]
+            {
+                new { header = new object[] { 34, on.Transaction, "sqlca" }, content = Sql(nameof(SrvFish.Bad)) },
+                new { header = new object[] { 34, on.Transaction, "sqlca" }, content = Sql(nameof(SrvFish.SelectOne), new object[] { "id", 1, 5 }) },
+            },
+        });
+
+        Assert.Equal("[[\"Barsch\"]]", merged["responses"][1]["content"]["resultsets"]["data"].ToJsonString());
     }
 }
