@@ -69,10 +69,10 @@ internal sealed partial class SessionService
             context.ErrorCode = ParseSession(appName, clientIPAddress, out RequestContext2 requestContext);
             context.Context = requestContext;
             // A parsed session whose recorded request API differs from the caller's fails here,
-            // before any refresh, keeping the ParseSession error code (Success) with state None.
+            // before any refresh, reporting InvalidSession with state None.
             if (context.ErrorCode == SessionErrorCode.Success && !IsRequestApiMatched(context.Context.RequestApi, requestApi))
             {
-                return CreateFailedResult(context.Context.SessionId, context.ErrorCode, SessionState.None, string.Empty);
+                return CreateFailedResult(context.Context.SessionId, SessionErrorCode.InvalidSession, SessionState.None, string.Empty);
             }
         }
 
