@@ -44,7 +44,7 @@ internal sealed partial class SqlStatementAnalyzer : ISqlStatementAnalyzer
         }
         // Order matters: the first matching prefix wins, so a longer keyword that shares a prefix
         // with a shorter one must be tested before it.
-        if (sqlAnalysis.StartsWith(StringResolver.Resolve(-1034321620)) || sql.StartsWith(StringResolver.Resolve(-1034321638)) || sql.StartsWith(StringResolver.Resolve(-1034321659)) || sql.StartsWith(StringResolver.Resolve(-1034321652)) || sqlAnalysis.StartsWith(StringResolver.Resolve(-1034321545)))
+        if (sqlAnalysis.StartsWith(StringResolver.Resolve(-1034321620)) || sqlAnalysis.StartsWith(StringResolver.Resolve(-1034321638)) || sqlAnalysis.StartsWith(StringResolver.Resolve(-1034321659)) || sqlAnalysis.StartsWith(StringResolver.Resolve(-1034321652)) || sqlAnalysis.StartsWith(StringResolver.Resolve(-1034321545)))
         {
             return SqlType.Select;
         }
@@ -102,7 +102,7 @@ internal sealed partial class SqlStatementAnalyzer : ISqlStatementAnalyzer
                 continue;
             }
 
-            if (headCounter == 1 && str.Equals(StringResolver.Resolve(-1034321271)))
+            if (headCounter == 1 && str.Equals(StringResolver.Resolve(-1034321271), StringComparison.OrdinalIgnoreCase))
             {
                 token = StringResolver.Resolve(-1034321167);
                 return false;

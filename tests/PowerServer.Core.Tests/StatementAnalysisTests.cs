@@ -22,4 +22,12 @@ public class StatementAnalysisTests
         Assert.Equal(SqlType.StoredProcedure, analyzer.GetSqlStatementType("p005_refill 3"));
         Assert.Equal(SqlType.Unknown, analyzer.GetSqlStatementType("  "));
     }
+
+    [Fact]
+    public void GetSqlStatementType_ReadsASelectPastAComment()
+    {
+        var select = StringResolver.Resolve(-1034321638);
+
+        Assert.Equal(SqlType.Select, analyzer.GetSqlStatementType($"/* all rows */ {select} p005_fish"));
+    }
 }
