@@ -41,14 +41,14 @@ internal sealed partial class TransactionExecutor
 
     public async Task CommitAsync( CancellationToken token )
     {
+        this.logger.Log( $"Transaction: Request Id={this.transaction.GetTransactionId()}, Status={this.transaction.GetStatus()}, ConnectionState={this.transaction.GetDataContext().CurrentTransaction?.DbTransaction?.Connection?.State}" );
+
+        // The Gate is taken only after the log line, so the logged status may change before
+        // the commit runs.
+        await this.transaction.Gate.WaitAsync( token );
+
         try
         {
-            this.logger.Log( $"Transaction: Request Id={this.transaction.GetTransactionId()}, Status={this.transaction.GetStatus()}, ConnectionState={this.transaction.GetDataContext().CurrentTransaction?.DbTransaction?.Connection?.State}" );
-
-            // The Gate is taken only after the log line, so the logged status may change before
-            // the commit runs.
-            await this.transaction.Gate.WaitAsync( token );
-
             await this.transaction.CommitAsync( token );
         }
         finally
@@ -62,8 +62,8 @@ internal sealed partial class TransactionExecutor
     }
 
     /// <summary>
-    /// The status moves to Running while the Gate is held, and the finally block always returns it
-    /// to Active. This applies whether the request ended in success, rollback or an exception.
+    /// The status moves to Running while the Gate is held, and once the Gate was taken the finally
+    /// block returns it to Active. This applies whether the request ended in success, rollback or an exception.
     /// </summary>
     public async Task ExecuteTransactionAsync( DynamicRequestHandler request, IRequestProcessor processor, CancellationToken token )
     {
@@ -81,11 +81,14 @@ internal sealed partial class TransactionExecutor
             request.Result = new SqlErrorResult( $"Transaction Status can't be '{this.transaction.GetStatus()}'" );
         }
 
+        var gateTaken = false;
+
         try
         {
             try
             {
                 await this.transaction.Gate.WaitAsync( token );
+                gateTaken = true;
 
                 this.transaction.SetStatus( TransactionStatus.Running );
                 this.transaction.UpdateLastAccess();
@@ -128,8 +131,11 @@ internal sealed partial class TransactionExecutor
         }
         finally
         {
-            this.transaction.SetStatus( TransactionStatus.Active );
-            this.transaction.Gate.Release();
+            if ( gateTaken )
+            {
+                this.transaction.SetStatus( TransactionStatus.Active );
+                this.transaction.Gate.Release();
+            }
         }
 
         // Statistics are recorded after the Gate is released, including for failed requests.
@@ -138,12 +144,12 @@ internal sealed partial class TransactionExecutor
 
     public async Task RollbackAsync( CancellationToken token )
     {
+        this.logger.Log( $"Transaction: Request Id={this.transaction.GetTransactionId()}, Status={this.transaction.GetStatus()}, ConnectionState={this.transaction.GetDataContext().CurrentTransaction?.DbTransaction?.Connection?.State}" );
+
+        await this.transaction.Gate.WaitAsync( token );
+
         try
         {
-            this.logger.Log( $"Transaction: Request Id={this.transaction.GetTransactionId()}, Status={this.transaction.GetStatus()}, ConnectionState={this.transaction.GetDataContext().CurrentTransaction?.DbTransaction?.Connection?.State}" );
-
-            await this.transaction.Gate.WaitAsync( token );
-
             await this.transaction.RollbackAsync( token );
         }
         finally
