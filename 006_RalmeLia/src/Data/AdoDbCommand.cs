@@ -294,6 +294,7 @@ internal class AdoDbCommand : IAdoDbCommand
         IDataContextOptions contextOptions,
         ISqlGenerationHelper helper)
     {
+        if (adoparameters == null) return;
         foreach (var p in adoparameters.Where(m => m.Direction != ParameterDirection.Input).ToList())
         {
             var outputPValueObject = dbParameters[p.ParameterName];
