@@ -24,15 +24,6 @@ public abstract class AdoDbDataVisitor : IAdoDbDataVisitor, IDisposable
     
     protected IDataContextOptions ContextOptions { get; }
 
-    /// <summary>
-    /// The finalizer calls the full Dispose, so the reader and command are closed even if the
-    /// caller forgets.
-    /// </summary>
-    ~AdoDbDataVisitor()
-    {
-        Dispose();
-    }
-
     protected AdoDbDataVisitor(
         IDbCommand command,
         IDataReader reader,
@@ -105,12 +96,12 @@ public abstract class AdoDbDataVisitor : IAdoDbDataVisitor, IDisposable
     }
     
     /// <summary>
-    /// Reads values only while the reader is open; once closed, the values set during disposal are
+    /// Reads values until the visitor is disposed; after that, the values set during disposal are
     /// returned.
     /// </summary>
     public virtual IReadOnlyList<IAdoDbParameter> GetOutputParameters()
     {
-        if (!_reader.IsClosed)
+        if (!_isDisposed)
         {
              SetValueForOutputParameters();
         }
@@ -133,8 +124,9 @@ public abstract class AdoDbDataVisitor : IAdoDbDataVisitor, IDisposable
                 // The reader is closed before output parameters are read, because providers set
                 // them only after the reader closes.
                 _reader.Close();
-                SetValueForOutputParameters();
             }
+
+            SetValueForOutputParameters();
 
             _reader.Dispose();
         }
@@ -162,8 +154,9 @@ public abstract class AdoDbDataVisitor : IAdoDbDataVisitor, IDisposable
             if (!_reader.IsClosed)
             {
                 await _reader.CloseAsync();
-                SetValueForOutputParameters();
             }
+
+            SetValueForOutputParameters();
 
             await _reader.DisposeAsync();
         }
