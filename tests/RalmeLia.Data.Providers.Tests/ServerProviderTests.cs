@@ -163,6 +163,20 @@ public class ServerProviderTests
         Assert.Equal(42, Convert.ToInt32(output.Value));
     }
 
+    [Fact]
+    public void MySqlProcedure_ReturnsItsDecimalInOutParameter()
+    {
+        using var context = Open("mysql");
+        var sql = context.SqlExecutor;
+        sql.Execute("drop procedure if exists prov_double");
+        sql.Execute("create procedure prov_double(inout x decimal(10,2)) set x = x * 2");
+        var inOut = new ParamValue("x", 21, typeof(decimal), System.Data.ParameterDirection.InputOutput, 0, 10, 2, "");
+
+        sql.ExecuteProcedure("prov_double", inOut);
+
+        Assert.Equal(42m, Convert.ToDecimal(inOut.Value));
+    }
+
     [Theory]
     [InlineData("pg")]
     [InlineData("mysql")]

@@ -69,10 +69,10 @@ public class AdoDbParameter : IAdoDbParameter
         {
             // When a converter is present, output parameters convert from the database value to
             // the property value, and every other direction converts the other way. The result is
-            // stored back into _value, so each read converts the value again.
+            // not stored back into _value, so each read converts the stored value.
             if (ValueConverter != null)
             {
-                _value = Direction == ParameterDirection.Output
+                return Direction == ParameterDirection.Output
                     ? ValueConverter.ConvertToProperty(_value)
                     : ValueConverter.ConvertFromProperty(_value);
             }
@@ -80,7 +80,7 @@ public class AdoDbParameter : IAdoDbParameter
             {
                 if (ClrType == typeof(decimal) || ClrType == typeof(decimal?))
                 {
-                    _value = Math.Round((decimal)_value, Scale, MidpointRounding.AwayFromZero);
+                    _value = Math.Round(Convert.ToDecimal(_value), Scale, MidpointRounding.AwayFromZero);
                 }
             }
             return _value;
