@@ -34,4 +34,12 @@ public class TemplateTests
 
         Assert.Equal("<total>0</total>", text);
     }
+
+    [Fact]
+    public void NullValueFallsBackToDefault()
+    {
+        var text = Export("<name>@(Name ?? none)</name>", new List<Item> { new Item { Qty = 1 } });
+
+        Assert.Equal("<name>none</name>", text);
+    }
 }

@@ -88,6 +88,8 @@ namespace RalmeLia.Data
             try
             {
                 var value = _dataProvider.Evaluate(expr, _context.Model);
+                if (value == null && hasDefaultValue)
+                    return _builder.Append(defaultValue);
                 return _builder.Append(value);
             }
             catch (SyntaxErrorException) when (hasDefaultValue)
