@@ -13,6 +13,6 @@ namespace RalmeLia.Data
         public string Name { get; set; }
         public int Order { get; set; }
         public string TypeName { get; set; }
-        public bool NameDefined => string.IsNullOrWhiteSpace(Name);
+        public bool NameDefined => !string.IsNullOrWhiteSpace(Name);
     }
 }
