@@ -85,7 +85,9 @@ internal abstract class FunctionSyntaxParser : RoutineSyntaxParser
             }
             else
             {
-                procedureInfo = this.GetMatchProcedureInfo(schemas, parsedParameters, tokenizer.RawParameters, tokenizer.StatementType, helper, parameters);
+                procedureInfo = parameters is null
+                    ? this.GetMatchProcedureInfo(schemas, parsedParameters, tokenizer.RawParameters, tokenizer.StatementType, helper)
+                    : this.GetMatchProcedureInfo(schemas, parsedParameters, tokenizer.RawParameters, tokenizer.StatementType, helper, parameters);
             }
         }
 
