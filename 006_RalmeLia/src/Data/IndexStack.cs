@@ -58,7 +58,7 @@ namespace RalmeLia.Data
         {
             // When the index is at the last slot the list is extended. Otherwise the stale slot
             // left by an earlier Pop is reused.
-            if (this._currIndex < 0 || this._currIndex == this._items.Count - 1)
+            if (this._currIndex == this._items.Count - 1)
             {
                 this._items.Add(item);
                 this._currIndex = this._items.Count - 1;
