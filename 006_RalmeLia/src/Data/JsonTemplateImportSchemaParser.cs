@@ -14,10 +14,9 @@ namespace RalmeLia.Data
         /// </summary>
         ITemplateImportProvider _provider;
         /// <summary>
-        /// Created once per instance and never cleared, so a second Parse call adds to and returns
-        /// the same schema object.
+        /// Replaced on each call to Parse, so every call builds and returns its own schema object.
         /// </summary>
-        readonly TemplateImportSchema _schema;
+        TemplateImportSchema _schema;
 
         /// <summary>
         /// 생성자
@@ -35,6 +34,7 @@ namespace RalmeLia.Data
         public TemplateImportSchema Parse(string template, ITemplateImportProvider provider)
         {
             _provider = provider;
+            _schema = new TemplateImportSchema();
 
             var reader = JNodeReader.Parse(template);
 
