@@ -136,7 +136,7 @@ internal abstract class ModelChangeTracker<TModel> : IModelChangeTracker<TModel>
     }
 
     // Tracking is cleared only after a successful run; an exception leaves every model tracked.
-    if (resetState)
+    if (resetState && !result.Cancelled)
       this.ResetState(StateTrackable.AllTracked);
 
     return result;
@@ -184,7 +184,7 @@ internal abstract class ModelChangeTracker<TModel> : IModelChangeTracker<TModel>
       }
     }
 
-    if (resetState)
+    if (resetState && !result.Cancelled)
       this.ResetState(StateTrackable.AllTracked);
 
     return result;
