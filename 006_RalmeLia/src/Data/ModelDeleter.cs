@@ -45,16 +45,10 @@ internal class ModelDeleter<TModel>
 			var modelEmbedded = property.ModelEmbedded;
 			var targetModelMeta = ModelMetaManager.GetModelMeta(modelEmbedded.ModelType);
 			var loader = new EmbeddedLoader(_context, new ModelSelectBuilder(_context));
-			// Recurse only when the target model has its own cascade properties; otherwise the
-			// single delete below covers it.
-			if (targetModelMeta.HasCascadeDeleteProperties)
+			// Recurse only when the target model has its own cascade properties and the embedded
+			// result is a model; otherwise the single delete below covers it.
+			if (targetModelMeta.HasCascadeDeleteProperties && property.EmbeddedType.IsModel())
 			{
-				// Scalar embedded results have no children to walk, and this skips their delete
-				// too.
-				if (!property.EmbeddedType.IsModel())
-				{
-					continue;
-				}
 				var embeddedModel = loader.LoadEmbedded(model, property.Name, parentParameters);
 				if (embeddedModel is null)
 				{
