@@ -39,8 +39,8 @@ internal class ModelQueryBuilder : ISqlExpressionContext
     }
 
     /// <summary>
-    /// On first use the embedded builder's parameters are merged into this query; later calls
-    /// rebuild it with the new selectName but add no parameters.
+    /// On first use the embedded builder is created; every call rebuilds it with the selectName
+    /// and merges its parameters into this query.
     /// </summary>
     public string BuildEmbeddedModel(Type modelType, string selectName)
     {
@@ -55,6 +55,7 @@ internal class ModelQueryBuilder : ISqlExpressionContext
         else
         {
             builder.BuildModelSelect(selectName);
+            SqlQueryBuilder.AddParameters(((SqlBuilderBase)builder.SqlQueryBuilder).BuilderParameters);
         }
 
         return builder.SqlQueryBuilder.ToSqlString(_dataContext);
