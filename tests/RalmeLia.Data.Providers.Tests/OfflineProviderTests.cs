@@ -83,6 +83,16 @@ public class OfflineProviderTests
         Assert.Equal(expected, ModelSql(context, new ProvItem { Id = 4, Name = "four", Price = 4.25m }, ModelState.Modified));
     }
 
+    [Fact]
+    public void UnboundUnicodePlaceholdersTakeTheirOwnValues()
+    {
+        using var context = Open("sqlserver");
+
+        var info = context.PbCrudSqlSyntaxParser.Parse("update prov_item set name = N? where name = N?", new object[] { "new", "old" }, true);
+
+        Assert.Equal("update prov_item set name = N'new' where name = N'old'", info.SqlStatement);
+    }
+
     [Theory]
     [InlineData("sqlserver", "nvarchar(20)", typeof(string), "N'a''b'")]
     [InlineData("sqlserver", "datetime2", typeof(DateTime), "'2024-01-31 13:05:00.0000000'")]

@@ -219,7 +219,7 @@ internal abstract class PbCrudSqlSyntaxParser : IPbCrudSqlSyntaxParser
 
                 // An unnamed placeholder is named from the current parameter count, so the third
                 // new "?" gets "P2".
-                parameterName = token.Length > 1 ? token[1..] : $"P{parameters.Count}";
+                parameterName = token.Length > 1 && !IsUnicodeParameter(token) ? token[1..] : $"P{parameters.Count}";
             }
 
             // Tracks the innermost enclosing function call by counting parentheses. The call is
