@@ -99,7 +99,7 @@ namespace RalmeLia.Data
             UpdateWhereStrategy = _attribute?.UpdateWhereStrategy == null ? UpdateWhereStrategy.KeyColumns : _attribute.UpdateWhereStrategy.UpdateWhereStrategy;
 
             // Same entries exposed through the IPropertyMeta view for the IModelMeta interface.
-            _propertyMetaMap = PropertyMap.ToDictionary(m => m.Key, m => m.Value as IPropertyMeta);
+            _propertyMetaMap = PropertyMap.ToDictionary(m => m.Key, m => m.Value as IPropertyMeta, StringComparer.OrdinalIgnoreCase);
         }
 
         /// <summary>
