@@ -48,8 +48,8 @@ namespace RalmeLia.Data
             {
                 // For a container the first generic argument is used, for an array the element
                 // type, otherwise the type itself.
-                return IsContainerType ? DataType.GenericTypeArguments[0]
-                    : DataType.IsArray ? DataType.GetElementType() : DataType;
+                return DataType.IsArray ? DataType.GetElementType()
+                    : IsContainerType ? DataType.GenericTypeArguments[0] : DataType;
             }
         }
 
