@@ -229,8 +229,7 @@ namespace RalmeLia.Data
         /// </summary>
         private static bool TryGetKey(DataContext context, string sqlStatement, bool isRpc, object[] parameters, out string key)
         {
-            // With an empty connection string the key stays empty, and the method still returns
-            // true.
+            // With an empty connection string the key stays empty, and the method returns false.
             key = string.Empty;
             if (!string.IsNullOrWhiteSpace(context.ContextOptions.ConnectionString))
             {
@@ -251,7 +250,7 @@ namespace RalmeLia.Data
                     }
                 }
             }
-            return true;
+            return key.Length > 0;
         }
 
         private static void RemoveExceedProcedureInfos()
