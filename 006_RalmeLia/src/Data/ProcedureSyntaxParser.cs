@@ -98,9 +98,10 @@ internal abstract class ProcedureSyntaxParser : RoutineSyntaxParser
 
             // Trailing schema parameters that are not inputs, such as outputs, are appended so
             // their values come back. Unsupplied inputs are left out.
-            if (dbParameters.Count > procedureParameters.Count)
+            var argumentCount = procedureParameters.Count(p => p.Direction != ParameterDirection.ReturnValue);
+            if (dbParameters.Count > argumentCount)
             {
-                MergeNotMatchParamter(procedureParameters.Count, dbParameters, usedDbParam, mergedParameters);
+                MergeNotMatchParamter(argumentCount, dbParameters, usedDbParam, mergedParameters);
             }
         }
         else
