@@ -43,11 +43,11 @@ namespace RalmeLia.Data
                         var constrArg = propertyInfo.GetCustomAttributesData()
                             .FirstOrDefault(m => m.AttributeType == typeof(DefaultValueAttribute))
                             .ConstructorArguments
-                            .FirstOrDefault(m => m.Value.GetType() == typeof(string));
+                            .FirstOrDefault(m => m.Value is string);
 
                         // If the text does not parse as a Guid, DefaultValue keeps the value the
                         // attribute stored.
-                        if (Guid.TryParse(constrArg.Value.ToString(), out var guid))
+                        if (Guid.TryParse(constrArg.Value?.ToString(), out var guid))
                             DefaultValue = guid;
                     }
                 }
