@@ -37,6 +37,21 @@ public class SqlBuilderTests
     }
 
     [Fact]
+    public void RemovedNamedConditionLeavesTheBuiltQuery()
+    {
+        var builder = SqlBuilder.Select("t.a");
+        builder.From("t").Where("t.a", "t.b");
+        builder.AsWhere().AndWhere(SqlBuilder.WhereRaw("t.c = 1", "c"));
+        builder.ToSqlString(new TestDataContext());
+
+        builder.RemoveWhere("c");
+        var sql = builder.ToSqlString(new TestDataContext());
+
+        Assert.Equal("SELECT \"t\".\"a\" FROM \"t\" WHERE (\"t\".\"a\" = \"t\".\"b\")",
+            string.Join(" ", sql.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)));
+    }
+
+    [Fact]
     public void StatementValuesBindByNameWhenNamedElseByPosition()
     {
         var parser = new SqlSyntaxParser(new TestHelper(), null);

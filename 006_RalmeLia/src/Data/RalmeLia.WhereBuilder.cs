@@ -336,7 +336,9 @@ namespace RalmeLia.Data
                     return _clause.Remove(where);
                 }
 
+                _clause.Remove(where);
                 where.Condition = nCondition;
+                _clause.Add(where);
                 // The trimmed copy replaces the old tree; parameters are left as they are.
                 return true;
             }
