@@ -26,10 +26,8 @@ namespace RalmeLia.Data
             // are gone and parsing again finds nothing to replace.
             foreach (var parameter in rawStatement.Parameters) {
                 ((SqlBuilderParameter)parameter).ParameterName = _helper.GenerateParameterName(parameter.Name);
-                // PlaceholdName is read as a regular expression and matched case-insensitively, so
-                // regex metacharacters in it change what matches, and a placeholder that is a
-                // prefix of another also hits inside the longer one.
-                rawStatement.SqlRaw = Regex.Replace(rawStatement.SqlRaw, parameter.PlaceholdName, parameter.ParameterName, RegexOptions.IgnoreCase);
+                // PlaceholdName is matched literally and case-insensitively.
+                rawStatement.SqlRaw = Regex.Replace(rawStatement.SqlRaw, Regex.Escape(parameter.PlaceholdName), parameter.ParameterName, RegexOptions.IgnoreCase);
             }
             return parser.Parse(rawStatement.SqlRaw);
         }
