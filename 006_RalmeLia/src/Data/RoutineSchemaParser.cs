@@ -136,7 +136,7 @@ namespace RalmeLia.Data
             {
                 string strValue = ValueConvert.Convert<string>(value);
 
-                if (strValue.StartsWith("N"))
+                if (strValue.StartsWith("N'") && strValue.EndsWith("'"))
                 {
                     strValue = strValue.Substring(1);
 
