@@ -86,6 +86,7 @@ namespace RalmeLia.Data
             this.Having.Clear();
             this.OrderBy.Clear();
             this.Unions.Clear();
+            _isDistinct = false;
             // The version is reset before Take and Skip are restored, and those setters bump it
             // again. After Clear the version is therefore 2, not 0.
             _version = 0;
