@@ -462,9 +462,9 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOnValue(string left, SqlBinaryOperator sqlOperator, object value)
     {
-        // Unlike the embedded Where and Having helpers, the embedded join helpers pass false, the
-        // same as the plain On helpers.
-        var condition = new SqlJoinCondition(false);
+        // Like the embedded Where and Having helpers, the embedded join helpers pass true, unlike
+        // the plain On helpers.
+        var condition = new SqlJoinCondition(true);
 
         return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), value, SqlRightType.Value);
     }
@@ -476,7 +476,7 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOn(string left, SqlBinaryOperator sqlOperator, string right)
     {
-        var condition = new SqlJoinCondition(false);
+        var condition = new SqlJoinCondition(true);
 
         return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), right, SqlRightType.Clause);
     }
@@ -488,7 +488,7 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOn(string left, SqlBinaryOperator sqlOperator, ISqlParameter parameter)
     {
-        var condition = new SqlJoinCondition(false);
+        var condition = new SqlJoinCondition(true);
 
         return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), parameter, SqlRightType.Parameter);
     }
@@ -500,11 +500,11 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOn(string left, SqlBinaryOperator sqlOperator, ISqlBuilder sqlBuilder)
     {
-        var condition = new SqlJoinCondition(false);
+        var condition = new SqlJoinCondition(true);
+        var builder = (SqlBuilderBase)sqlBuilder;
 
-        // This one passes the builder itself as the right side instead of its Statement, unlike
-        // the plain On overload.
-        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), sqlBuilder, SqlRightType.Statement);
+        // This one passes the builder's Statement as the right side, like the plain On overload.
+        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement);
     }
 
     public static ISqlJoinCondition EmbeddedOnRaw(string clause, params ISqlParameter[] parameters)
@@ -514,7 +514,7 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOnRaw(string clause, string conditionName, params ISqlParameter[] parameters)
     {
-        var condition = new SqlJoinCondition(false);
+        var condition = new SqlJoinCondition(true);
 
         return condition.Create(clause, parameters, conditionName);
     }
