@@ -489,8 +489,8 @@ namespace RalmeLia.Data
         }
 
         /// <summary>
-        /// For Parameter and Value, the operator string is used as a format template. Note that the
-        /// enumerable is passed as a single format argument.
+        /// For Parameter and Value, the operator string is used as a format template. Each item of
+        /// the sequence is passed as a separate format argument.
         /// </summary>
         protected IEnumerable<SqlToken> ParseBetweenOperator(SqlBuildStatement statement, ConditionElement condition)
         {
@@ -516,7 +516,7 @@ namespace RalmeLia.Data
                     {
                         rawString += string.Format(
                             opString,
-                            parameters.Select(m => m.ParameterName));
+                            parameters.Select(m => (object)m.ParameterName).ToArray());
                     }
                     else
                     {
@@ -537,7 +537,7 @@ namespace RalmeLia.Data
                                 // on it.
                                 var map = _mapper.FindMapping(t);
                                 return map.GenerateSqlLiteral(m);
-                            }));
+                            }).Cast<object>().ToArray());
                     }
                     else
                     {
@@ -564,9 +564,12 @@ namespace RalmeLia.Data
             {
                 case SqlRightType.Clause:
                     var rightValue = (string)condition.Right;
+                    // A right side with spaces, such as sub-query text, is wrapped in parentheses,
+                    // except after IS and IS NOT and for the outer-join forms "* b" and "b (+)".
                     if (rightValue.Trim().IndexOf(' ') > 0 
-                        && string.Equals(SqlOperator.Is.ToSqlString(), opString, StringComparison.OrdinalIgnoreCase)
-                        && string.Equals(SqlOperator.IsNot.ToSqlString(), opString, StringComparison.OrdinalIgnoreCase))
+                        && !rightValue.StartsWith("* ") && !rightValue.EndsWith("(+)")
+                        && !string.Equals(SqlOperator.Is.ToSqlString(), opString, StringComparison.OrdinalIgnoreCase)
+                        && !string.Equals(SqlOperator.IsNot.ToSqlString(), opString, StringComparison.OrdinalIgnoreCase))
                     {
                         rawString += $" {opString} ({rightValue})";
                     }
