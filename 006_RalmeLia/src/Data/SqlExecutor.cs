@@ -224,20 +224,32 @@ namespace RalmeLia.Data
         private async IAsyncEnumerable<TModel> SelectLazyAsync<TModel>(string sqlText, IEnumerable<IAdoDbParameter> parameters, [EnumeratorCancellation] CancellationToken cancellationToken)
         {
             // The open connection has to outlive this method's first await because rows are pulled
-            // only as the caller enumerates. Nothing in this iterator closes it.
+            // only as the caller enumerates. It is closed when the enumeration ends or is disposed.
             await this.DataContext.CurrentConnection.OpenAsync(cancellationToken);
-          
-            var cursor = await _provider.ExecuteSqlQueryAsync<TModel>(sqlText, parameters,
-                CommandBehavior.SequentialAccess, cancellationToken);
-            // The token reaches both the command and the enumerator, so cancelling stops the query
-            // and also stops the row loop between rows.
-            var enumerator = cursor.GetAsyncEnumerator(cancellationToken);
-           
-            // Each row is yielded as soon as it is read, so a caller that stops early never reads
-            // the remaining rows.
-            while (await enumerator.MoveNextAsync())
+            try
             {
-                yield return enumerator.Current;
+                var cursor = await _provider.ExecuteSqlQueryAsync<TModel>(sqlText, parameters,
+                    CommandBehavior.SequentialAccess, cancellationToken);
+                // The token reaches both the command and the enumerator, so cancelling stops the query
+                // and also stops the row loop between rows.
+                var enumerator = cursor.GetAsyncEnumerator(cancellationToken);
+                try
+                {
+                    // Each row is yielded as soon as it is read, so a caller that stops early never reads
+                    // the remaining rows.
+                    while (await enumerator.MoveNextAsync())
+                    {
+                        yield return enumerator.Current;
+                    }
+                }
+                finally
+                {
+                    await enumerator.DisposeAsync();
+                }
+            }
+            finally
+            {
+                await this.DataContext.CurrentConnection.CloseAsync(CancellationToken.None);
             }
         }
         /// <summary>
