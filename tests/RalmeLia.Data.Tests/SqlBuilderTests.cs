@@ -52,6 +52,20 @@ public class SqlBuilderTests
     }
 
     [Fact]
+    public void HavingOverASubqueryTakesItsParameter()
+    {
+        var subquery = SqlBuilder.Select("max(u.n)");
+        subquery.From("u").Where("u.k", SqlBuilder.Parameter<int>("k"));
+        var builder = SqlBuilder.Select("t.a");
+        builder.From("t").GroupBy("t.a");
+        builder.Having("count(*)", SqlBinaryOperator.GreaterThan, subquery);
+
+        builder.ToSqlString(new TestDataContext());
+
+        Assert.Equal(new[] { "k" }, builder.UsedParameters.Keys);
+    }
+
+    [Fact]
     public void StatementValuesBindByNameWhenNamedElseByPosition()
     {
         var parser = new SqlSyntaxParser(new TestHelper(), null);

@@ -63,15 +63,17 @@ namespace RalmeLia.Data
 
         public ISqlHavingAndOr Having(string left, ISqlBuilder sqlBuilder)
         {
-            // Unlike SqlFromBuilder.From with a subquery, the subquery's parameters are not copied
+            // Like SqlFromBuilder.From with a subquery, the subquery's parameters are copied
             // into this clause here.
             SqlBuilderBase builder = (SqlBuilderBase)sqlBuilder;
+            _clause.AddParameters(builder.BuilderParameters);
             return AddHaving(new HavingElement(left, SqlOperator.Equals, builder.Statement, SqlRightType.Statement, ""));
         }
 
         public ISqlHavingAndOr Having(string left, SqlBinaryOperator sqlOperator, ISqlBuilder sqlBuilder)
         {
             SqlBuilderBase builder = (SqlBuilderBase)sqlBuilder;
+            _clause.AddParameters(builder.BuilderParameters);
             return AddHaving(new HavingElement(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement, ""));
         }
 
