@@ -143,7 +143,8 @@ public abstract class SqlTokenizerBase : IDisposable
             {
                 // The trailing newline becomes part of the comment token.
                 this.ReadUntil('\n');
-                this.ReadCurrent();
+                if (!this.IsEnd())
+                    this.ReadCurrent();
             }
         }
         else if (this.CurrentCharacter == '-')
@@ -152,7 +153,8 @@ public abstract class SqlTokenizerBase : IDisposable
             if (this.CurrentCharacter == '-')
             {
                 this.ReadUntil('\n');
-                this.ReadCurrent();
+                if (!this.IsEnd())
+                    this.ReadCurrent();
             }
             else
             {
