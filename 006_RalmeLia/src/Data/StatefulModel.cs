@@ -168,9 +168,9 @@ internal abstract class StatefulModel<TModel> : IStatefulModel
                 return ModelState;
             }
 
-            // Any other strategy never reports Modified on its own; only NewModified is kept.
-            return ModelState == ModelState.NewModified
-                ? ModelState.NewModified
+            // Any other strategy never reports Modified on its own; New and NewModified are kept.
+            return (ModelState == ModelState.New || ModelState == ModelState.NewModified)
+                ? ModelState
                 : ModelState.NotModified;
         }
     }
