@@ -5,8 +5,8 @@ using System.IO;
 namespace RalmeLia.Data
 {
     /// <summary>
-    /// A linked segment backed by a rented pooled array. Memory spans the whole rented array, which
-    /// can be longer than size and longer than the bytes actually loaded.
+    /// A linked segment backed by a rented pooled array. After a load, Memory spans only the bytes
+    /// actually loaded, although the rented array can be longer than size.
     /// </summary>
     internal sealed class SysJsonSequenceSegment : ReadOnlySequenceSegment<byte>
     {
@@ -28,10 +28,10 @@ namespace RalmeLia.Data
             set
             {
                 this._pre = value;
-                // RunningIndex follows on from the previous segment's end. Memory's length is the
-                // rented array's length, not BufferCount. With no previous segment the current
+                // RunningIndex follows on from the previous segment's end, measured by the
+                // previous segment's BufferCount. With no previous segment the current
                 // RunningIndex is kept.
-                RunningIndex = (value?.RunningIndex + value?.Memory.Length) ?? RunningIndex;
+                RunningIndex = (value?.RunningIndex + value?.BufferCount) ?? RunningIndex;
             }
         }
 
@@ -100,6 +100,7 @@ namespace RalmeLia.Data
             // You must reset the read position before each read
             // 每次读取之前必须重置读取位置
             BufferCount = stream.Read(Buffer, 0, BufferSize);
+            Memory = new ReadOnlyMemory<byte>(Buffer, 0, BufferCount);
             StartIndex = 0;
             return BufferCount;
         }
