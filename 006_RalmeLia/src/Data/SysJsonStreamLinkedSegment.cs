@@ -9,7 +9,7 @@ namespace RalmeLia.Data
     internal class SysJsonStreamLinkedSegment
     {
         /// <summary>
-        /// The pool is static and unsynchronised, so it is shared by every reader in the process.
+        /// The pool is static and synchronised, so it is shared by every reader in the process.
         /// </summary>
         private static class SegmentPool
         {
@@ -19,9 +19,13 @@ namespace RalmeLia.Data
             public static SysJsonSequenceSegment? Get()
             {
                 SysJsonSequenceSegment? segment = null;
-                if (_segments.Count > 0)
+                lock (_segments)
                 {
-                    segment = _segments.Pop();
+                    if (_segments.Count > 0)
+                        segment = _segments.Pop();
+                }
+                if (segment != null)
+                {
                     // A segment taken from the pool is reset, so it carries no links or positions
                     // from its previous use.
                     segment.Reset();
@@ -33,7 +37,8 @@ namespace RalmeLia.Data
             {
                 if (segment == null)
                     throw new ArgumentNullException(nameof(segment));
-                _segments.Push(segment);
+                lock (_segments)
+                    _segments.Push(segment);
             }
         }
 
