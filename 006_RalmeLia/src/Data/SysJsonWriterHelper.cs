@@ -124,7 +124,7 @@ namespace RalmeLia.Data
                 return;
             }
 
-            if (jsonProperty.TryGetSingle(out float outSingle))
+            if (jsonProperty.TryGetSingle(out float outSingle) && jsonProperty.TryGetDouble(out double outSingleCheck) && (double)outSingle == outSingleCheck)
             {
                 writer.WriteValue(outSingle);
                 return;
