@@ -222,6 +222,18 @@ public class DataStoreTests
     }
 
     [Fact]
+    public void ExportStringThenImportString_GivesTheRowsBack()
+    {
+        var dataStore = Retrieved();
+        dataStore.SetItem(0, "ozptext", "Hecht\tgross");
+        var copy = new DataStore("d_ozpuffer", dataStore.DataContext);
+
+        Assert.Equal(4, copy.ImportString(dataStore.ExportString(false)));
+
+        Assert.Equal(new[] { "Hecht\tgross", "Forelle", "Hering", "Aal" }, copy.GetItems<string>("ozptext"));
+    }
+
+    [Fact]
     public void Filter_WithBadText_FailsAndKeepsTheRows()
     {
         var dataStore = Retrieved();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using RalmeLia.Data.Properties;
@@ -127,6 +128,7 @@ internal class TNodeReader : INodeReader
     private string[] ReadRow()
     {
         var builder = new StringBuilder(512);
+        var fields = new List<string>();
         bool delimiter = false;
         int position = 0;
 
@@ -149,21 +151,40 @@ internal class TNodeReader : INodeReader
 
                 builder.Append(ch);
             }
+            else if (ch == '\n')
+            {
+                // A bare LF also ends the row outside a quoted field.
+                if (!delimiter)
+                {
+                    break;
+                }
+
+                builder.Append(ch);
+            }
             else if (ch == '\t')
             {
+                // A tab inside a quoted field is kept; otherwise it ends the field.
+                if (delimiter)
+                {
+                    builder.Append(ch);
+                }
+                else
+                {
+                    fields.Add(builder.ToString());
+                    builder.Clear();
+                }
+
                 // A tab followed by a quote opens a quoted field.
                 if (next == '"')
                 {
                     delimiter = true;
                 }
-
-                builder.Append(ch);
             }
             else if (ch == '"')
             {
                 // A quote followed by a tab or CR closes the field; a quote at the start of the
                 // line opens the first field.
-                if (next == '\t' || next == '\r')
+                if (next == '\t' || next == '\r' || next == '\n')
                 {
                     delimiter = false;
                 }
@@ -182,8 +203,9 @@ internal class TNodeReader : INodeReader
             position++;
         }
 
-        // Tabs inside quotes still split the field, because the split ignores quoting.
-        return builder.ToString().Split('\t');
+        // Tabs inside quotes stay within their field.
+        fields.Add(builder.ToString());
+        return fields.ToArray();
     }
 
     public IValueReader ReadAsRaw()
