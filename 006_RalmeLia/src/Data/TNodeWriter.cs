@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 
 namespace RalmeLia.Data;
@@ -66,7 +67,8 @@ internal class TNodeWriter : INodeWriter
 
     public void WriteValue(object value)
     {
-        _ = _builder.Append(AddQuotation(value) ?? "null");
+        var quoted = AddQuotation(value);
+        _ = _builder.Append(quoted == null ? "null" : Convert.ToString(quoted, CultureInfo.InvariantCulture));
     }
 
     public override string ToString()
