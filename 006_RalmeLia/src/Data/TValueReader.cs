@@ -24,30 +24,35 @@ internal class TValueReader : IValueReader
     }
 
     /// <summary>
-    /// Convert.ToInt32 returns 0 for a null Value, so a null field reads as 0 and not as null.
+    /// Convert.ToInt32 returns 0 for a null Value, so a null field is read as null before converting.
     /// </summary>
     public int? ToInt32()
     {
+        if (Value == null) return null;
         return Convert.ToInt32(Value, CultureInfo.InvariantCulture);
     }
 
     public bool? ToBoolean()
     {
+        if (Value == null) return null;
         return Convert.ToBoolean(Value, CultureInfo.InvariantCulture);
     }
 
     public double? ToDouble()
     {
+        if (Value == null) return null;
         return Convert.ToDouble(Value, CultureInfo.InvariantCulture);
     }
 
     public decimal? ToDecimal()
     {
+        if (Value == null) return null;
         return Convert.ToDecimal(Value, CultureInfo.InvariantCulture);
     }
 
     public DateTime? ToDateTime()
     {
+        if (Value == null) return null;
         return Convert.ToDateTime(Value, CultureInfo.InvariantCulture);
     }
 }
