@@ -28,6 +28,16 @@ public class TemplateTests
     }
 
     [Fact]
+    public void ExportsProjectedRows()
+    {
+        var items = new List<int> { 1, 3 }.Select(q => new Item { Name = "n", Qty = q });
+
+        var text = Export("<items>@foreach(orderby(\"Qty desc\")){<item>@(Qty * 2)</item>}</items>", items);
+
+        Assert.Equal("<items><item>6</item><item>2</item></items>", text);
+    }
+
+    [Fact]
     public void BadExpressionFallsBackToDefault()
     {
         var text = Export("<total>@(Qty * ?? 0)</total>", new List<Item> { new Item { Qty = 1 } });

@@ -20,14 +20,16 @@ namespace RalmeLia.Data
         {
 
 
-            // The model type is the first generic argument or the array element type; for any
-            // other collection the collection type itself is used.
+            // The model type is the element type of a generic collection or the array element type;
+            // for any other collection the collection type itself is used.
             Type modelType = models?.GetType();
             if (modelType != null)
             {
                 if (modelType.IsGenericType)
                 {
-                    modelType = modelType.GetGenericArguments()[0];
+                    modelType = modelType.GetInterfaces()
+                        .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))
+                        ?.GetGenericArguments()[0] ?? modelType.GetGenericArguments()[0];
                 }
                 else if (modelType.IsArray)
                 {
