@@ -138,7 +138,10 @@ namespace RalmeLia.Data
                     break;
 
                 case Enum enumValue:
-                    _writer.WriteUInt64(Convert.ToUInt64(enumValue));
+                    if (Enum.GetUnderlyingType(enumValue.GetType()) == typeof(ulong))
+                        _writer.WriteUInt64(Convert.ToUInt64(enumValue));
+                    else
+                        _writer.WriteInt64(Convert.ToInt64(enumValue));
                     break;
 
                 case DateTime dateValue:
