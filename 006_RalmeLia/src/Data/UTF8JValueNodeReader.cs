@@ -32,33 +32,33 @@ namespace RalmeLia.Data
         }
 
         /// <summary>
-        /// A JSON null yields null without being consumed, so the reader stays on the null token.
+        /// A JSON null yields null and is consumed, so the reader moves past the null token.
         /// </summary>
         public string ReadAsString()
         {
             string value = null;
-            if (Reader.GetCurrentJsonToken() != JsonToken.Null) value = Reader.ReadString();
+            if (!Reader.ReadIsNull()) value = Reader.ReadString();
             return value;
         }
 
         public int? ReadAsInt32()
         {
             int? value = null;
-            if (Reader.GetCurrentJsonToken() != JsonToken.Null) value = Reader.ReadInt32();
+            if (!Reader.ReadIsNull()) value = Reader.ReadInt32();
             return value;
         }
 
         public bool? ReadAsBoolean()
         {
             bool? value = null;
-            if (Reader.GetCurrentJsonToken() != JsonToken.Null) value = Reader.ReadBoolean();
+            if (!Reader.ReadIsNull()) value = Reader.ReadBoolean();
             return value;
         }
 
         public double? ReadAsDouble()
         {
             double? value = null;
-            if (Reader.GetCurrentJsonToken() != JsonToken.Null) value = Reader.ReadDouble();
+            if (!Reader.ReadIsNull()) value = Reader.ReadDouble();
             return value;
         }
 
@@ -67,7 +67,7 @@ namespace RalmeLia.Data
             decimal? value = null;
             // The number is read as a double first, so decimals beyond double precision lose
             // digits before the conversion.
-            if (Reader.GetCurrentJsonToken() != JsonToken.Null) value = Convert.ToDecimal(Reader.ReadDouble());
+            if (!Reader.ReadIsNull()) value = Convert.ToDecimal(Reader.ReadDouble());
             return value;
         }
 
@@ -76,7 +76,7 @@ namespace RalmeLia.Data
             DateTime? value = null;
             // The string is parsed by Convert.ToDateTime with the current culture, and a string it
             // cannot parse throws.
-            if (Reader.GetCurrentJsonToken() != JsonToken.Null) value = Convert.ToDateTime(Reader.ReadString());
+            if (!Reader.ReadIsNull()) value = Convert.ToDateTime(Reader.ReadString());
             return value;
         }
 
@@ -100,8 +100,7 @@ namespace RalmeLia.Data
                     value = Reader.ReadBoolean();
                     break;
                 case JsonToken.Null:
-                    // The null is consumed here, unlike in the typed reads, which leave it in
-                    // place.
+                    // The null is consumed here, as in the typed reads.
                     Reader.ReadIsNull();
                     break;
             }
