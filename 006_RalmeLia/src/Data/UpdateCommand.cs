@@ -152,8 +152,8 @@ internal abstract class UpdateCommand
                     modelUpdateInfo.OutputParameters.Where(m => m.Value != true).FirstOrDefault();
                 if (validationParameter.Key != null)
                 {
-                    selectRow = (int)GetoutputParameterValue(dataVisitor.GetOutputParameters(),
-                        validationParameter.Key.ParameterName);
+                    selectRow = Convert.ToInt32(GetoutputParameterValue(dataVisitor.GetOutputParameters(),
+                        validationParameter.Key.ParameterName));
                 }
                 else
                 {
