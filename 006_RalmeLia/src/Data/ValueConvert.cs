@@ -40,7 +40,8 @@ internal static class ValueConvert
             result = value;
             success = true;
         }
-        else if (typeCode > TypeCode.Char && valueTypeCode < typeCode)
+        else if (typeCode > TypeCode.Char && typeCode != TypeCode.DateTime && valueTypeCode < typeCode &&
+                 (valueTypeCode != TypeCode.DBNull || typeCode == TypeCode.String))
         {
             if (typeCode == TypeCode.Decimal)
             {
