@@ -16,6 +16,7 @@ internal class XNodeReader : INodeReader
     private readonly int _depth;
     private readonly bool _isEmpty;
     private readonly XmlReader _reader;
+    private bool _positioned;
 
     public static INodeReader Parse(string raw)
     {
@@ -124,6 +125,7 @@ internal class XNodeReader : INodeReader
     /// </summary>
     public IValueReader ReadAsRaw()
     {
+        _positioned = false;
         var reader = new XValueReader(_reader.Name, _reader.ReadInnerXml());
         if (_depth == _reader.Depth)
         {
@@ -143,8 +145,9 @@ internal class XNodeReader : INodeReader
             return false;
         }
 
-        while (_reader.Read())
+        while (_positioned || _reader.Read())
         {
+            _positioned = false;
             // This reader's own end tag is at its start depth; nested end tags are deeper and are
             // skipped.
             if (_reader.NodeType == XmlNodeType.EndElement && _depth == _reader.Depth)
@@ -176,6 +179,7 @@ internal class XNodeReader : INodeReader
     public void SkipCurrentNode()
     {
         _reader.Skip();
+        _positioned = true;
         if (_reader.NodeType == XmlNodeType.EndElement && _depth == _reader.Depth)
         {
             IsEnd = true;
