@@ -84,7 +84,7 @@ internal class XNodeWriter : INodeWriter
     public void WriteRawValue(string raw)
     {
         var regex = new Regex("<\\?xml.*\\?>", RegexOptions.Compiled);
-        raw = regex.Replace(raw, "");
+        raw = raw == null ? null : regex.Replace(raw, "");
         if (raw != null)
         {
             _writer.WriteRaw(raw);
@@ -103,9 +103,8 @@ internal class XNodeWriter : INodeWriter
             }
             else if (value.GetType().IsEnum)
             {
-                // Enums are written as int; an enum backed by another integer type throws on this
-                // unbox.
-                value = (int)value;
+                // Enums are written as their underlying integer value.
+                value = Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType()));
             }
             else if (value is DateTime)
             {
