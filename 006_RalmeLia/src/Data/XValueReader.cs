@@ -26,7 +26,7 @@ internal class XValueReader : IValueReader
 
     public int? ToInt32()
     {
-        return Convert.ToInt32(Value, CultureInfo.InvariantCulture);
+        return Value == null ? (int?)null : Convert.ToInt32(Value, CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -48,16 +48,16 @@ internal class XValueReader : IValueReader
 
     public double? ToDouble()
     {
-        return Convert.ToDouble(Value, CultureInfo.InvariantCulture);
+        return Value == null ? (double?)null : Convert.ToDouble(Value, CultureInfo.InvariantCulture);
     }
 
     public decimal? ToDecimal()
     {
-        return Convert.ToDecimal(Value, CultureInfo.InvariantCulture);
+        return Value == null ? (decimal?)null : Convert.ToDecimal(Value, CultureInfo.InvariantCulture);
     }
 
     public DateTime? ToDateTime()
     {
-        return Convert.ToDateTime(Value, CultureInfo.InvariantCulture);
+        return Value == null ? (DateTime?)null : Convert.ToDateTime(Value, CultureInfo.InvariantCulture);
     }
 }
