@@ -50,7 +50,11 @@ namespace RalmeLia.Expressions
         {
             // Case-insensitive, so "amount" and "Amount" resolve to the same property. If two
             // public properties differ only by case, ToDictionary throws on the duplicate key.
-            return type.GetProperties().ToDictionary(x => x.Name, x => x, StringComparer.OrdinalIgnoreCase);
+            return type.GetProperties()
+                .Where(x => x.GetIndexParameters().Length == 0)
+                .GroupBy(x => x.Name, StringComparer.Ordinal)
+                .Select(g => g.First(p => g.All(o => o.DeclaringType == p.DeclaringType || p.DeclaringType.IsSubclassOf(o.DeclaringType))))
+                .ToDictionary(x => x.Name, x => x, StringComparer.OrdinalIgnoreCase);
         }
     }
 }
