@@ -120,6 +120,7 @@ namespace RalmeLia.Expressions
                                 var interfaceType = parameters[i].Type.GetInterface(delegParameters[i].ParameterType.Name, true);
                                 if (null != interfaceType)
                                 {
+                                    method = method ?? delegMethod;
                                     continue;
                                 }
                                 isMatched = false;
@@ -210,9 +211,8 @@ namespace RalmeLia.Expressions
 
             if (expression.NodeType == ExpressionType.Constant)
             {
-                // For constant input, the constant holds the NewExpression node itself, not a
-                // nullable value.
-                return Expression.Constant(exprValue);
+                // For constant input, the constant holds the value typed as the nullable type.
+                return Expression.Constant(((ConstantExpression)expression).Value, ctype);
             }
 
             return exprValue;
