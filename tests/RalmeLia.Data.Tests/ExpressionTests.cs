@@ -35,6 +35,23 @@ public class ExpressionTests
         Assert.Equal(expected, Convert.ToDecimal(Evaluate(expression, line)));
     }
 
+    [Theory]
+    [InlineData("qty * 0.5")]
+    [InlineData("qty * 0.5f")]
+    public void ParsesDecimalPointLiteralsInAnyCulture(string expression)
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(2, Convert.ToDecimal(Evaluate(expression, new OrderLine { Qty = 4 })));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
     [Fact]
     public void RejectsBadSyntax()
     {

@@ -1,5 +1,6 @@
 using Antlr4.Runtime;
 using System;
+using System.Globalization;
 using System.Linq.Expressions;
 
 namespace RalmeLia.Expressions
@@ -32,22 +33,22 @@ namespace RalmeLia.Expressions
             else if (type == TypeFloat)
             {
                 // The suffix letter is trimmed before parsing, so 1.5f parses as "1.5". Parsing
-                // uses the current culture.
-                if (float.TryParse(node.TrimEnd('f'), out float result))
+                // uses the invariant culture.
+                if (float.TryParse(node.TrimEnd('f'), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float result))
                 {
                     return this._provider.Constant(result, typeof(float));
                 }
             }
             else if (type == TypeDouble)
             {
-                if (double.TryParse(node.TrimEnd('d'), out double result))
+                if (double.TryParse(node.TrimEnd('d'), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double result))
                 {
                     return this._provider.Constant(result, typeof(double));
                 }
             }
             else if (type == TypeDecimal)
             {
-                if (decimal.TryParse(node.TrimEnd('m'), out decimal result))
+                if (decimal.TryParse(node.TrimEnd('m'), NumberStyles.Number, CultureInfo.InvariantCulture, out decimal result))
                 {
                     return this._provider.Constant(result, typeof(decimal));
                 }
