@@ -1,6 +1,7 @@
 using RalmeLia.Data;
 using RalmeLia.Commons;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Extensions.Logging;
@@ -18,7 +19,7 @@ internal abstract class MetadataManager<T> : IMetadataManager<T>
     /// <summary>
     /// Static, so every manager of the same T shares the registries; kind lookups ignore case.
     /// </summary>
-    protected static readonly IDictionary<string, MetadataCollection<T>> _metadatas = new Dictionary<string, MetadataCollection<T>>(StringComparer.OrdinalIgnoreCase);
+    protected static readonly IDictionary<string, MetadataCollection<T>> _metadatas = new ConcurrentDictionary<string, MetadataCollection<T>>(StringComparer.OrdinalIgnoreCase);
     protected readonly ILogger _logger;
     protected readonly IServiceProvider _services;
     protected readonly IDictionary<string, List<IMetadataProvider<T>>> _providers;
