@@ -13,6 +13,8 @@ public class ExpressionTests
         public string Name { get; set; }
 
         public static decimal Round2(decimal value, int digits) => Math.Round(value, digits);
+
+        public static int Total(params int[] values) => values.Sum();
     }
 
     private static object Evaluate(string expression, object model)
@@ -28,6 +30,7 @@ public class ExpressionTests
     [InlineData("qty > 3 && name == 'nut' ? 1 : 0", 1)]
     [InlineData("qty % 3 - -2", 3)]
     [InlineData("Round2(price / 3, 2) * 100", 83)]
+    [InlineData("Total(qty, 1, 2)", 7)]
     public void EvaluatesExpressionOnModel(string expression, int expected)
     {
         var line = new OrderLine { Price = 2.5m, Qty = 4, Name = "nut" };

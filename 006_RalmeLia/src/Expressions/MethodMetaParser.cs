@@ -52,9 +52,9 @@ public abstract class MethodMetaParser<TData, TParam>
                     paramInfos.Add(paramInfo);
                 }
 
-                // The optional index is passed in the variableParamIndex slot and the params index
-                // in the optionalParamIndex slot.
-                return GenerateMethod(target, paramInfos, optionalParamIndex, paramArrIndex);
+                // The params index, or the optional index when there is none, is passed in the
+                // variableParamIndex slot, and the optional index in the optionalParamIndex slot.
+                return GenerateMethod(target, paramInfos, paramArrIndex > -1 ? paramArrIndex : optionalParamIndex, optionalParamIndex);
             };
 
             MethodDataInfo<TData, TParam> executor = null;
