@@ -43,7 +43,7 @@ internal class ObjectOperator
     {
         // The operands bind dynamically to Math.Pow(double, double), so the result is a double
         // even when both inputs are integers.
-        return Worker(left, leftType, right, rightType, (dynamic x, dynamic y) => Math.Pow(x, y));
+        return new TypeValuePair(Worker(left, leftType, right, rightType, (dynamic x, dynamic y) => Math.Pow(x, y)).Value, typeof(double));
     }
 
     public static TypeValuePair OrElse(object left, Type leftType, object right, Type rightType)
