@@ -643,7 +643,7 @@ namespace RalmeLia.Data.PostgreSql
         },
         {
           typeof(short[]),
-          _oidVector
+          _int2Vector
         },
         {
           typeof(TimeSpan),
