@@ -25,7 +25,7 @@ public abstract class PostgreSqlTypeMapping : TypeMapping
   /// <param name="clrType">The corresponding C# type.</param>
   /// <param name="npgsqlDbType">The NpgsqlDbType for this mapping.</param>
   public PostgreSqlTypeMapping(string storeType, Type clrType, NpgsqlDbType npgsqlDbType)
-      : base(storeType, clrType, size: 30)
+      : base(storeType, clrType)
   {
     NpgsqlDbType = npgsqlDbType;
   }
