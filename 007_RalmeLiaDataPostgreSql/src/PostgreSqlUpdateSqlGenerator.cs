@@ -53,10 +53,13 @@ namespace RalmeLia.Data.PostgreSql
                 // Each piece between semicolons becomes its own "WITH rows AS(... RETURNING 1)
                 // SELECT count" statement, so every piece yields one affected-row count.
                 string[] subParts = rawUpdateSql.Split(';');
-                // A trailing semicolon leaves an empty last piece, and that piece is still wrapped
-                // around empty text.
+                // A trailing semicolon leaves an empty last piece, and that piece is skipped.
                 for (int i = 0; i < subParts.Length; i++)
                 {
+                    if (string.IsNullOrWhiteSpace(subParts[i]))
+                    {
+                        continue;
+                    }
                     // The header, the statement and the tail must stay in this order; the tail
                     // closes the parenthesis opened by the header.
                     AppendSqlHeader(sqlStringBuilder);
@@ -135,9 +138,7 @@ namespace RalmeLia.Data.PostgreSql
 
         public override void AppendBatchHeader(StringBuilder sqlStringBuilder)
         {
-            sqlStringBuilder.Append("SET NOCOUNT ON")
-                            .Append(SqlGenerationHelper.StatementTerminator)
-                            .AppendLine();
+            // PostgreSQL needs no batch header.
         }
 
         protected override void AppendIdentityWhereCondition(StringBuilder sqlStringBuilder, ColumnModification columnModification)
@@ -188,6 +189,8 @@ namespace RalmeLia.Data.PostgreSql
                     readOperations, conditionOperations, sqlPosition);
             }
 
+            sqlStringBuilder.Append(SqlGenerationHelper.StatementTerminator)
+                            .AppendLine();
             return ResultSetMapping.NoResults;
         }
 

@@ -150,6 +150,19 @@ public class ServerProviderTests
     }
 
     [Fact]
+    public void PostgreSqlModel_SavesTwoInsertsInOneBatch()
+    {
+        OpenWithTable("pg").Dispose();
+        using var context = new PostgreSqlDataContext(new PostgreSqlDataContextOptions(PgConnection) { BatchExecuting = true });
+
+        var saved = context.SqlModelMapper.TrackCreate(new ProvItem { Id = 4, Name = "four", Price = 4.25m })
+            .TrackCreate(new ProvItem { Id = 5, Name = "five", Price = 5.25m }).SaveChanges();
+
+        Assert.Equal(2, saved.InsertedCount);
+        Assert.Equal("five", context.SqlExecutor.SelectOne<ProvItem>("select id, name, price from prov_item where id = @id", 5).Name);
+    }
+
+    [Fact]
     public void MySqlProcedure_ReturnsItsOutputParameter()
     {
         using var context = Open("mysql");
