@@ -165,14 +165,14 @@ namespace PowerScript.Bridge
             //set the loop increment even thought the Start boundary is 0
             int sourceLoopIncrement = source.InternalPbArray.IsZeroBased ? 0 : 1;
 
-            // For a 1-based source the loop runs from 1 through Length, and each i is also used as
-            // the target slot.
+            // For a 1-based source the loop runs from 1 through Length, and each i is shifted down
+            // by one to give the target slot.
             for (int i = sourceLoopIncrement; i < sourceStartBoundary; i++)
             {
-                if (i >= target.Length)
+                if (i - sourceLoopIncrement >= target.Length)
                     break;
 
-                target[i] = source.InternalPbArray.Get(i);
+                target[i - sourceLoopIncrement] = source.InternalPbArray.Get(i);
             }
 
             //invokes DefaultValue to the remaining items
@@ -212,11 +212,11 @@ namespace PowerScript.Bridge
 
             for (int i = sourceLoopIncrement; i < sourceStartBoundary; i++)
             {
-                if (i >= target.Length)
+                if (i - sourceLoopIncrement >= target.Length)
                     break;
 
                 //gets the corresponding 2 dimensional indexes
-                var indexes = GetPbIndexs(target, i);
+                var indexes = GetPbIndexs(target, i - sourceLoopIncrement);
                 target[indexes[0], indexes[1]] = source.InternalPbArray.Get(i);
             }
 

@@ -1,0 +1,19 @@
+using PowerScript.Bridge;
+using Xunit;
+
+namespace PowerScript.Bridge.Tests;
+
+/// <summary>
+/// Script arrays (PbArray, indexed from 1) assigned from and to plain C# arrays, as scripts copy
+/// them (ArrayEx.Assign).
+/// </summary>
+public class ArrayTests
+{
+    [Fact]
+    public void A_script_array_copies_to_a_plain_array_in_place()
+    {
+        var source = new PbArray<int>(3).Assign(new[] { 4, 5, 6 });
+
+        Assert.Equal(new[] { 4, 5, 6 }, new int[3].Assign(source));
+    }
+}
