@@ -12,6 +12,7 @@ namespace PowerScript.Bridge
     internal class CursorResultSet : DbResultSet
     {
         private int _currentRow = -1;
+        private bool _pastEnd;
         private readonly IEnumerator<DynamicModel> _query;
         private readonly IList<DynamicModel> _models;
 
@@ -42,9 +43,14 @@ namespace PowerScript.Bridge
         public override void Next()
         {
             // Moves within the cached rows before fetching a new one from the query.
+            if (_pastEnd)
+                return;
             _currentRow++;
             if (_currentRow >= 0 && _currentRow < _models.Count)
+            {
+                _sqlCode = 0;
                 return;
+            }
 
             if (_query.MoveNext())
             {
@@ -57,6 +63,7 @@ namespace PowerScript.Bridge
             // the default.
             _currentRow = -1;
             _sqlCode = 100;
+            _pastEnd = true;
         }
 
         public override void Prior()
@@ -79,7 +86,11 @@ namespace PowerScript.Bridge
             while (_sqlCode == 0)
                 Next();
             if (_models.Count > 0)
+            {
                 _currentRow = _models.Count - 1;
+                _sqlCode = 0;
+                _pastEnd = false;
+            }
         }
 
         public override void First()
@@ -88,7 +99,11 @@ namespace PowerScript.Bridge
                 return;
 
             if (_models.Count > 0)
+            {
                 _currentRow = 0;
+                _sqlCode = 0;
+                _pastEnd = false;
+            }
         }
 
         public override object GetValue(int columnIndex)
