@@ -418,11 +418,12 @@ namespace PowerScript.Bridge
 
         public static void SetRowsData(this IDataStoreBase dataStore, object value, DwBuffer bufferType = DwBuffer.Primary)
         {
-            // Enumerable input first discards every Primary row, so the items are written from row
-            // 0 of an emptied list.
+            // Enumerable input first discards every row of the target buffer, so the items are
+            // written from row 0 of an emptied list.
             if (value is IEnumerable)
             {
-                dataStore.RowsDiscard(0, dataStore.RowCount, DwBuffer.Primary);
+                var buffer = ((DataStoreBase)dataStore).DataSource.Buffer.GetDataBuffer(bufferType);
+                dataStore.RowsDiscard(0, ((ICollection)buffer).Count, bufferType);
             }
 
             // With all bounds at -1, rows start at 0 and columns cover the whole table. addAll
@@ -439,7 +440,7 @@ namespace PowerScript.Bridge
         }
         private static bool TryGetEnumerator(object value, out IEnumerator enumerator)
         {
-            enumerator = (value as IEnumerable)?.GetEnumerator();
+            enumerator = value is string ? null : (value as IEnumerable)?.GetEnumerator();
             return enumerator != null;
         }
         private static void CheckRowIndex(ref int start, ref int end, int count)
@@ -501,10 +502,10 @@ namespace PowerScript.Bridge
                     isPrimitive = true;
             }
 
-            // The buffer is padded so that rows through endRow exist before writing. After this,
-            // the AddEmpty below is reached only in addAll mode, once items run past the padded
-            // rows.
-            for (int row = count; row <= endRow; row++)
+            // Outside addAll mode, the buffer is padded so that rows through endRow exist before
+            // writing. The AddEmpty below is reached only in addAll mode, once items run past the
+            // existing rows.
+            for (int row = count; !addAll && row <= endRow; row++)
             {
                 buffer.AddEmpty();
             }

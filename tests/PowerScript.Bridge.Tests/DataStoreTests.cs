@@ -68,4 +68,21 @@ public class DataStoreTests
         Assert.Equal(-1, dataStore.Update(true, PbResultStyle.AffectedRows));
         Assert.Equal("apple,pear", Sql("SELECT string_agg(name, ',' ORDER BY id) FROM bridge_fruit"));
     }
+
+    [Fact]
+    public void Rows_set_into_the_filter_buffer_leave_the_primary_rows()
+    {
+        var dataStore = RetrieveFruits();
+
+        DataStoreExtensions.SetRowsData(dataStore, new[] { new Fruit { Id = 3, Name = "kiwi" } }, DwBuffer.Filter);
+
+        Assert.Equal(2, dataStore.RowCount);
+        Assert.Equal(1, dataStore.FilteredCount);
+    }
+
+    public class Fruit
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
 }
