@@ -49,7 +49,8 @@ namespace PowerScript.Bridge
         #endregion
 
         /// <summary>
-        /// UseTemplate must be set before cloning, as it is dereferenced unconditionally.
+        /// UseTemplate may be null before cloning; the Clone extension copies a missing expression
+        /// as null.
         /// </summary>
         internal override IDwImportXml Clone(IDwExpressionManager exprManager)
         {
