@@ -19,6 +19,7 @@ namespace PowerScript.Bridge
         internal DwTable(string syntax)
             : base(new DwExpressionManager(null))
         {
+            Init();
             // With no parser assigned, Modify returns false, so this constructor leaves the syntax
             // unapplied.
             Modify(syntax);
