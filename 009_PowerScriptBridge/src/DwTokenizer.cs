@@ -166,10 +166,10 @@ internal class DwTokenizer : IDwTokenizer, IEnumerator<DwToken>, IEnumerable<DwT
     private DwToken DetermineTokenType(string? tokenValue, int beginPosition, int endPosition)
     {
         var token = default(DwToken);
-        // Trimming removes the whitespace delimiter that ended the token. This also means a
-        // whitespace-only token would fail at index 0 below.
-        tokenValue = tokenValue?.Trim();
-        if (tokenValue == null)
+        // Trimming removes the whitespace delimiter that ended the token. A whitespace-only token
+        // is kept as it is and becomes an unknown token.
+        tokenValue = string.IsNullOrWhiteSpace(tokenValue) ? tokenValue : tokenValue.Trim();
+        if (string.IsNullOrWhiteSpace(tokenValue))
         {
             token = new DwUnknow(tokenValue, beginPosition);
         }
