@@ -43,13 +43,12 @@ namespace PowerScript.Bridge
 
         /// <summary>
         /// Builds a deep copy bound to the given expression manager, so the copy's expressions
-        /// resolve against that manager and not this one's. Backcolor is cast to the concrete
-        /// Expressionable type and null-forgiven before cloning, while the other members go through
+        /// resolve against that manager and not this one's. All members go through
         /// the Clone extension.
         /// </summary>
         internal override IDwTooltip Clone(IDwExpressionManager exprManager) => new DwTooltip(exprManager)
         {
-            Backcolor = ((Expressionable<int>)Backcolor!).Clone(exprManager),
+            Backcolor = Backcolor.Clone(exprManager),
             Delay = Delay.Clone(exprManager),
             Enabled = Enabled.Clone(exprManager),
             HasCloseButton = HasCloseButton.Clone(exprManager),
