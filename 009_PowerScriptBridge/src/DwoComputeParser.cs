@@ -37,7 +37,7 @@ namespace PowerScript.Bridge
             compute.Expression = this.ParseExprNode<object>(syntaxTree.GetValue("Expression"), compute.ExprManager, true);
             compute.FocusRectangle = syntaxTree.GetValue<bool>("FocusRectangle");
             compute.Format = this.ParseExprNode<string>(syntaxTree.GetValue("Format"), compute.ExprManager);
-            var flag = syntaxTree.GetValue<bool>("Height", "AutoSize");
+            compute.HeightAutoSize = syntaxTree.GetValue<bool>("Height", "AutoSize");
             compute.Height = this.ParseExprNode<int>(syntaxTree.GetValue("Height"), compute.ExprManager);
             compute.Mutiline = this.ParseExprNode<bool>(syntaxTree.GetValue("Mutiline"), compute.ExprManager);
             this.ParseHtml(syntaxTree, (DwHtml)compute.Html);
