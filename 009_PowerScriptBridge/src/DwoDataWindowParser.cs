@@ -185,7 +185,7 @@ namespace PowerScript.Bridge
         {
             // Every rich-text key is read under the "richText" prefix as a plain value.
             richText.BackColor = syntaxTree.GetValue<int>("richText", "BackColor");
-            richText.ControlCharsVisible = syntaxTree.GetValue<bool>("richText", "ReturnsVisible");
+            richText.ControlCharsVisible = syntaxTree.GetValue<bool>("richText", "ControlCharsVisible");
             richText.DisplayOnly = syntaxTree.GetValue<bool>("richText", "DisplayOnly");
             richText.HeaderFooter = syntaxTree.GetValue<bool>("richText", "HeaderFooter");
             richText.InputFieldBackColor = syntaxTree.GetValue<int>("richText", "InputFieldBackColor");
