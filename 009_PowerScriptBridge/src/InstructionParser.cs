@@ -390,10 +390,10 @@ namespace PowerScript.Bridge
     #endregion PRIVATE
 
     /// <summary>
-    /// The line number is one digit only. Because (.+) is greedy, any spaces before the comma stay
+    /// The line number is one or more digits. Because (.+) is greedy, any spaces before the comma stay
     /// in the expression.
     /// </summary>
-    private const string PATTERN_EVALUATE = @"^Evaluate\((.+)\s*,\s*([0-9])\)$";
+    private const string PATTERN_EVALUATE = @"^Evaluate\((.+)\s*,\s*([0-9]+)\)$";
     private static readonly Regex _evaluateRegex = new Regex(PATTERN_EVALUATE, RegexOptions.IgnoreCase | RegexOptions.Compiled);
     private const string EVALUATE = "evaluate";
     /// <summary>
