@@ -80,8 +80,23 @@ public class DataStoreTests
         Assert.Equal(1, dataStore.FilteredCount);
     }
 
+    [Fact]
+    public void A_row_reads_into_a_model_with_a_computed_property()
+    {
+        var fruit = DataStoreExtensions.GetRowData<LabelledFruit>(RetrieveFruits(), 0);
+
+        Assert.Equal("1 apple", fruit.Label);
+    }
+
     public class Fruit
     {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class LabelledFruit
+    {
+        public string Label => $"{Id} {Name}";
         public int Id { get; set; }
         public string Name { get; set; }
     }
