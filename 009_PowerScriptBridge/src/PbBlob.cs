@@ -186,7 +186,7 @@ public class PbBlob
         else if (type == typeof(byte) || type == typeof(sbyte))
         {
             bts = new byte[1];
-            bts[0] = (byte)value;
+            bts[0] = type == typeof(sbyte) ? unchecked((byte)(sbyte)value) : (byte)value;
         }
         else if (type == typeof(short))
         {
