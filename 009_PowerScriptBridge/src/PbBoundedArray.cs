@@ -198,12 +198,12 @@ namespace PowerScript.Bridge
 
             for (int i = source_zeroBased; i < source_upperBound; i++)
             {
-                if (i >= target_upperBound)
+                if (_currentIndex >= target_upperBound)
                     break;
                 Add(source.Get(i));
             }
 
-            if (source_upperBound < target_upperBound)
+            if (source.Length < Length)
             {
                 while (_currentIndex < target_upperBound)
                     Add(PbDefault.DefaultValue<T>());
@@ -212,15 +212,15 @@ namespace PowerScript.Bridge
 
         public override void AssignFrom(T[] source)
         {
-            // External exclusive upper bound. Because the loop starts at 0, a 1-based target can
-            // accept one element beyond its Length; that Add then overruns the storage.
+            // External exclusive upper bound. The loop starts at 0, so it stops after Length
+            // elements.
             var target_upperBound = IsZeroBased ? Length : Length + 1;
 
             _currentIndex = IsZeroBased ? 0 : 1;
 
             for (int i = 0; i < source.Length; i++)
             {
-                if (i >= target_upperBound)
+                if (i >= Length)
                     break;
                 Add(source[i]);
             }
@@ -244,7 +244,7 @@ namespace PowerScript.Bridge
             {
                 for (int i = 0; i < source.GetLength(0); i++)
                 {
-                    if (count >= target_upperBound)
+                    if (count >= Length)
                         break;
 
                     Add(source[i, j]);

@@ -16,4 +16,10 @@ public class ArrayTests
 
         Assert.Equal(new[] { 4, 5, 6 }, new int[3].Assign(source));
     }
+
+    [Fact]
+    public void A_longer_array_is_cut_to_a_bounded_array_length()
+    {
+        Assert.Equal(new[] { 1, 2, 3 }, new PbArray<int>(3).Assign(new[] { 1, 2, 3, 4 }));
+    }
 }
