@@ -77,9 +77,8 @@ public static class PbGlobal
             return null;
 
         byte[] bb = new byte[] { (byte)v!.Value };
-        // ASCII decoding turns any byte above 127 into a replacement character, not the matching
-        // Latin-1 one.
-        return Encoding.ASCII.GetString(bb)[0];
+        // Latin-1 decoding maps each byte from 0 to 255 to the matching character.
+        return Encoding.Latin1.GetString(bb)[0];
     }
 
     public static char? CharA(decimal? v)
@@ -127,9 +126,9 @@ public static class PbGlobal
         if (microsecond is < 0 or > 32767)
             throw new ArgumentException(Properties.Resource.MICROSECOND_RANGE);
 
-        // The last TimeSpan argument is milliseconds, so "microsecond" is applied as milliseconds;
+        // "microsecond" is applied as ticks of 100 nanoseconds, ten per microsecond;
         // Duration makes the result non-negative.
-        return new TimeSpan(0, hour!.Value, minute!.Value, second!.Value, microsecond!.Value).Duration();
+        return new TimeSpan(0, hour!.Value, minute!.Value, second!.Value).Add(TimeSpan.FromTicks(microsecond!.Value * 10L)).Duration();
     }
 
     public static DateTime? Date(int? year, int? month, int? day)
