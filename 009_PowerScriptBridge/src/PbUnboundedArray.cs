@@ -97,9 +97,9 @@ namespace PowerScript.Bridge
 
             for (int i = source_zeroBased; i < source_upperBound; i++)
             {
-                // Writes with the source's own index. A 1-based source into a zero-based target
-                // shifts every element up one slot and leaves slot 0 as a default.
-                SetValue(source.Get(i), i);
+                // Writes by zero-based position into the pre-sized list, whatever either array's
+                // base.
+                _internalArray[i - source_zeroBased] = source.Get(i);
             }
         }
 
@@ -110,9 +110,9 @@ namespace PowerScript.Bridge
 
             for (int i = 0; i < source.Length; i++)
             {
-                // Writes by zero-based position, which lands one slot higher when this array is
-                // 1-based.
-                SetValue(source[i], i);
+                // Writes by zero-based position into the pre-sized list, whatever this array's
+                // base.
+                _internalArray[i] = source[i];
             }
         }
 
@@ -126,7 +126,7 @@ namespace PowerScript.Bridge
             {
                 for (int i = 0; i < source.GetLength(0); i++)
                 {
-                    SetValue(source[i, j], count);
+                    _internalArray[count] = source[i, j];
                     count++;
                 }
             }

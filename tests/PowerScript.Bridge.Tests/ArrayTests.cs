@@ -22,4 +22,13 @@ public class ArrayTests
     {
         Assert.Equal(new[] { 1, 2, 3 }, new PbArray<int>(3).Assign(new[] { 1, 2, 3, 4 }));
     }
+
+    [Fact]
+    public void A_plain_array_fills_an_unbounded_array_from_index_1()
+    {
+        var array = new PbArray<int>().Assign(new[] { 4, 5, 6 });
+
+        Assert.Equal(new[] { 4, 5, 6 }, array);
+        Assert.Equal(4, array[1]);
+    }
 }
