@@ -45,7 +45,7 @@ internal class ProcedureResultSet : DbResultSet
 
     /// <summary>
     /// With N rows, Next() steps through rows 0..N-1 with code 0; the return/output row, if any, is
-    /// reached only after stepping past N, otherwise code 100 ends the fetch.
+    /// reached by the step after row N-1, otherwise code 100 ends the fetch.
     /// </summary>
     public override void Next()
     {
@@ -72,7 +72,13 @@ internal class ProcedureResultSet : DbResultSet
         }
         else if (_currentRow > RowCount)
         {
-            if (_currentRow == RowCount + 1 && _returnAndOutput.HasReturnOrOutput)
+            _sqlCode = 100;
+        }
+        else if (_currentRow == RowCount)
+        {
+            // Stepping onto index N fetches the return/output row if any; otherwise 100 stops
+            // later Next() calls through the early return above.
+            if (_returnAndOutput.HasReturnOrOutput)
             {
                 _returnAndOutput.Next();
                 _fetchReturnAndOutput = true;
@@ -81,12 +87,6 @@ internal class ProcedureResultSet : DbResultSet
             {
                 _sqlCode = 100;
             }
-        }
-        else if (_currentRow == RowCount)
-        {
-            // Stepping onto index N only sets 100, which stops later Next() calls through the
-            // early return above.
-            _sqlCode = 100;
         }
         else
         {
@@ -182,15 +182,18 @@ internal class ProcedureResultSet : DbResultSet
     }
 
     /// <summary>
-    /// Type lookups always read the current data row, even while the return/output row is current.
+    /// Type lookups read the return/output row while it is current, otherwise the current data
+    /// row.
     /// </summary>
     public override Type GetDataType(int columnIndex)
     {
-        return _models[_currentRow].Properties[columnIndex].DataType;
+        return _fetchReturnAndOutput ? _returnAndOutput.GetDataType(columnIndex) : _models[_currentRow].Properties[columnIndex].DataType;
     }
 
     public override Type GetDataType(string columnName)
     {
+        if (_fetchReturnAndOutput)
+            return _returnAndOutput.GetDataType(columnName);
         var propertyInfo = _models[_currentRow].Properties.Where((o) => o.Name.Equals(columnName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
         if (propertyInfo is null)
         {
