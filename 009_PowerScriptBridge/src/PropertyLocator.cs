@@ -135,6 +135,13 @@ namespace PowerScript.Bridge
     /// </summary>
     private (bool, Point) LocateWorker(AccessKey accessKey, object source, IDwExpressionManager exprManager, out IPropertyAccessor accessor)
     {
+      // A key that names only a dwo, with no property after it, locates nothing.
+      if (accessKey == null)
+      {
+        accessor = null;
+        return (false, default);
+      }
+
       // If input object is DataStore, get mapping DwMeta instead.
       if (source is DataStoreBase store)
         source = store.DwMeta;
@@ -167,7 +174,6 @@ namespace PowerScript.Bridge
 
       // Thirdly, check whether source has specified property
       var sourceType = source.GetType();
-      // This reads accessKey, which is null when the walk runs past the last key on a dwo match.
       var propertyInfo = sourceType.GetProperties().FirstOrDefault(x => x.Name.Equals(accessKey.Value, StringComparison.OrdinalIgnoreCase));
       if (propertyInfo != null)
       {
@@ -195,6 +201,11 @@ namespace PowerScript.Bridge
             accessor = new ValueAccessor(source, propertyInfo);
           }
           return (true, default);
+        }
+        if (runtimeValue == null)
+        {
+          accessor = null;
+          return (false, accessKey.Child.Location);
         }
         return LocateWorker(accessKey.Child, runtimeValue, exprManager, out accessor);
       }
@@ -291,11 +302,13 @@ namespace PowerScript.Bridge
 
 
         var propertyInfo = obj.GetType().GetProperties().FirstOrDefault(x => x.Name.Equals(property, StringComparison.OrdinalIgnoreCase));
-        // A name not found on the table column is retried on the Meta column. A key with three
-        // levels first goes down through the middle property.
+        // A name not found on the table column is retried on the Meta column of the same name,
+        // whether the key names the column or numbers it. A key with three levels first goes down
+        // through the middle property.
         if (propertyInfo == null && isDataObject)
         {
-          obj = dwMeta.Columns.FirstOrDefault(m => m.Name.Equals(accessKey.Value, StringComparison.OrdinalIgnoreCase));
+          var name = ((IDwColumn)obj).Name;
+          obj = dwMeta.Columns.FirstOrDefault(m => m.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
           if(accessKey.Child.Child != null)
           {
             propertyInfo = obj.GetType().GetProperties().FirstOrDefault(x => x.Name.Equals(accessKey.Child.Value, StringComparison.OrdinalIgnoreCase));
