@@ -28,9 +28,8 @@ internal class DB2SchemaProvider(IDbConnection connection) : DbSchemaProvider(co
             }
             if (_connection is DB2Connection conn)
             {
-                // Columns are filtered by table name only, so same-named tables in other schemas
-                // are included, while primary keys are filtered by database and schema too.
-                var columnsTable = conn.GetSchema("Columns", [null, null, table]);
+                // Columns and primary keys are both filtered by database, schema and table name.
+                var columnsTable = conn.GetSchema("Columns", [database, schema, table]);
                 var primaryKeyTable = conn.GetSchema("PrimaryKeys", [database, schema, table]);
                 foreach (DataRow row in columnsTable.Rows)
                 {
@@ -105,7 +104,7 @@ internal class DB2SchemaProvider(IDbConnection connection) : DbSchemaProvider(co
             }
             if (_connection is DB2Connection conn)
             {
-                var columnsTable = conn.GetSchema("Columns", [null, null, table]);
+                var columnsTable = conn.GetSchema("Columns", [database, schema, table]);
                 var primaryKeyTable = conn.GetSchema("PrimaryKeys", [database, schema, table]);
                 foreach (DataRow row in columnsTable.Rows)
                 {
