@@ -159,9 +159,9 @@ namespace PowerServer.DBConfiguration.MySql
                 MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder(connectionString);
                 foreach (var item in builder.Keys.OfType<string>())
                 {
-                    // The indexer throws KeyNotFoundException for any builder key missing from the
-                    // default table, so every key the builder can report must be listed there.
-                    if (connectionProperties[item] != builder[item]?.ToString())
+                    // A builder key missing from the default table is added with the value the
+                    // builder reports for it.
+                    if (!connectionProperties.TryGetValue(item, out var current) || current != builder[item]?.ToString())
                     {
                         connectionProperties[item] = builder[item]?.ToString();
                     }
