@@ -154,7 +154,7 @@ namespace PowerServer.DBConfiguration.PostgreSql
                 {
                     // Builder values become text through their own ToString, so a number or flag
                     // comes back in the builder's formatting rather than as originally typed.
-                    properties[property.Key] = builder[property.Key].ToString();
+                    properties[property.Key] = builder[property.Key]?.ToString() ?? defaultProperties[property.Key];
                 }
                 else
                 {
