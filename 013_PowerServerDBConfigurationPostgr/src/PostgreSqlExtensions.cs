@@ -44,8 +44,10 @@ internal static class PostgreSqlExtensions
     private static readonly Dictionary<string, Type> PostgreSqlType = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
     {
         {"bool", typeof(System.Boolean)},
+        {"boolean", typeof(System.Boolean)},
         {"smallint", typeof(System.Int16)},
         {"int", typeof(System.Int32)},
+        {"integer", typeof(System.Int32)},
         {"bigint", typeof(System.Int64)},
         {"real", typeof(System.Single)},
         {"double precision", typeof(System.Double)},
