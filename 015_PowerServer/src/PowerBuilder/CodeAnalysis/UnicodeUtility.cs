@@ -17,22 +17,20 @@ namespace PowerBuilder.CodeAnalysis
                     if(char.IsDigit(ch))
                     {
                         var ch3 = new char[] { ch, (char)0, (char)0 };
-                        // This always moves on one character, even when the octal run stops after
-                        // one digit, so the character after the escape is skipped without being
-                        // added.
-                        ch = chars[++i];
-                        if(char.IsDigit(ch))
+                        // Moves on only while the next character is a digit, so the character
+                        // after the escape is left for the loop to add.
+                        if(i + 1 < chars.Length && char.IsDigit(chars[i + 1]))
                         {
-                            ch3[1] = ch;
                             ch = chars[++i];
-                            if(char.IsDigit(ch))
+                            ch3[1] = ch;
+                            if(i + 1 < chars.Length && char.IsDigit(chars[i + 1]))
                             {
+                                ch = chars[++i];
                                 ch3[2] = ch;
                             }
                         }
-                        // Unused slots hold NUL, and Convert.ToInt32 throws FormatException when
-                        // it meets one.
-                        int iDigit = Convert.ToInt32(new string(ch3), 8);
+                        // Unused slots hold NUL and are trimmed before the conversion.
+                        int iDigit = Convert.ToInt32(new string(ch3).TrimEnd((char)0), 8);
                         result.Add((char)iDigit);
                     }
                     else if(ch == 'x')
@@ -42,17 +40,15 @@ namespace PowerBuilder.CodeAnalysis
                         if(IsHex(ch))
                         {
                             ch3[0] = ch;
-                            ch = chars[++i];
-                            if(IsHex(ch))
+                            // Moves on only when the next character is a hex digit.
+                            if(i + 1 < chars.Length && IsHex(chars[i + 1]))
                             {
-                                ch3[1] = ch;
-                                // Moves past the second digit, the same way the other branches
-                                // move past their escapes.
                                 ch = chars[++i];
+                                ch3[1] = ch;
                             }
                         }
 
-                        int iDigit = Convert.ToInt32(new string(ch3), 16);
+                        int iDigit = Convert.ToInt32(new string(ch3).TrimEnd((char)0), 16);
                         result.Add((char)iDigit);
                     }
                     else if(ch == 'u')
