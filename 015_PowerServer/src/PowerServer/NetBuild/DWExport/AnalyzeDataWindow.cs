@@ -239,7 +239,7 @@ namespace PowerServer.NetBuild.DWExport
                     if (_options.ExpressionAnalysis)
                     {
                         // 处理表达式解析
-                        _expressionParser.ParseAsync(dWMetadata, DwMeta, cancellationToken);
+                        await _expressionParser.ParseAsync(dWMetadata, DwMeta, cancellationToken);
                     }
 
                     // 处理Schema数据库字段解析
