@@ -108,14 +108,18 @@ namespace PowerServer.NetBuild.DWExport
                         }
                         else
                         {
-                            // Each pass overwrites pbObject, so only the last iteration's result
-                            // is added. Both lookups match against item.SourcePath rather than the
-                            // pbl.
+                            // With a workspace, each listed pbl found in the target is added.
+                            // Without one, the whole target is loaded from item.SourcePath.
                             foreach (var pbl in item.Pbls)
                             {
                                 pbObject = pbWorkspace != null
-                                    ? pbWorkspace.Targets.FirstOrDefault(x => x.FilePath.Equals(item.SourcePath, StringComparison.OrdinalIgnoreCase))?.Libraries.FirstOrDefault(x => x.FilePath.Equals(item.SourcePath, StringComparison.OrdinalIgnoreCase))
+                                    ? pbWorkspace.Targets.FirstOrDefault(x => x.FilePath.Equals(item.SourcePath, StringComparison.OrdinalIgnoreCase))?.Libraries.FirstOrDefault(x => x.FilePath.Equals(pbl.PblPath, StringComparison.OrdinalIgnoreCase))
                                     : PbTarget.Load(item.SourcePath);
+                                if (pbWorkspace != null && pbObject != null)
+                                {
+                                    parseList.Add(pbObject);
+                                    pbObject = null;
+                                }
                             }
                         }
                     }
