@@ -75,7 +75,7 @@ public class DataItem
             else if (useType == typeof(decimal) || useType == typeof(decimal?))
                 str.Append($"{Value}m");
             else if (useType == typeof(Guid) || useType == typeof(Guid?))
-                str.Append($"new Guid({Value})");
+                str.Append($"new Guid(\"{Value}\")");
             else if (useType == typeof(TimeSpan) || useType == typeof(TimeSpan?))
                 str.Append("TimeSpan.Parse(\"" + Value.ToString().Replace(":000000", "") + "\")");
             else if (useType == typeof(bool) || useType == typeof(bool?))
