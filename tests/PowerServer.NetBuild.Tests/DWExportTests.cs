@@ -107,6 +107,27 @@ public class DWExportTests
         Assert.Contains("public class D_dwexport_state", Model(dir, "D_dwexport_state"));
     }
 
+    [Fact]
+    public void With_a_cache_a_DataWindow_that_failed_is_exported_once_its_source_is_complete_and_again_when_it_changes()
+    {
+        var dir = ServiceHost.CopySample();
+        var sources = SourceFolder("codes");
+        var srd = Path.Combine(sources, "codes", "d_dwexport_state.srd");
+        var source = File.ReadAllText(srd);
+        var args = Export(dir, "PBLFOLDER", sources, "--CacheDirectory", Path.Combine(dir, "cache"));
+        // Only the export header: the DataWindow is read but fails, and no model is written.
+        File.WriteAllText(srd, source[..source.IndexOf('\n')], Encoding.UTF8);
+        Assert.Equal(0, ServiceHost.RunMain(args));
+
+        File.WriteAllText(srd, source, Encoding.UTF8);
+        Assert.Equal(0, ServiceHost.RunMain(args));
+        Assert.Contains("public int? Sort_order { get; set; }", Model(dir, "D_dwexport_state"));
+
+        File.WriteAllText(srd, source.Replace("sort_order", "sort_rank"), Encoding.UTF8);
+        Assert.Equal(0, ServiceHost.RunMain(args));
+        Assert.Contains("public int? Sort_rank { get; set; }", Model(dir, "D_dwexport_state"));
+    }
+
     [Theory]
     [InlineData("missing workspace")]
     [InlineData("DataWindow with SQL, no connection")]

@@ -84,28 +84,16 @@ internal class DWParserCacheManager : IDWParserCacheManager
                 // 导出DW不存在于导出成功的文件中
                 if (!_completeDWDic.ContainsKey(metadata.ToString()))
                 {
-                    return true;
+                    return false;
                 }
 
                 // Content is unchanged and was exported before, so it is skipped only while its
                 // model file is still on disk.
                 return ModelFileExists(metadata);
             }
-            else
-            {
-                if (!_config.Republish)
-                {
-                    // 文件发生变化且不是重复生成
-                    if (!_completeDWDic.ContainsKey(metadata.ToString()))
-                    {
-                        // Content changed but the definition was already exported and this is not
-                        // a republish, so it is skipped.
-                        return true;
-                    }
-                }
-            }
         }
 
+        // A new or changed definition is always exported.
         return false;
     }
 
