@@ -109,17 +109,17 @@ namespace PowerServer.NetBuild.DWExport
                         resultValue = "Guid.Parse(\"" + value + "\")";
                         break;
                     case "bitarray":
-                        // Each digit character becomes one int and other characters are skipped,
-                        // for example "1a01" gives new BitArray(new int[] { 1, 0, 1}).
+                        // Each digit character becomes one bool and other characters are skipped,
+                        // for example "1a01" gives new BitArray(new bool[] { true, false, true}).
                         char[] arr = value.ToArray();
                         string str = "";
                         for (int i = 0; i < arr.Length; i++)
                         {
                             int iVal = 0;
-                            if (int.TryParse(arr[i].ToString(), out iVal)) str += $" {iVal},";
+                            if (int.TryParse(arr[i].ToString(), out iVal)) str += iVal != 0 ? " true," : " false,";
                         }
                         if (str.Length > 0) str = str.Remove(str.Length - 1);
-                        resultValue = "new BitArray(new int[] {" + str + "})";
+                        resultValue = "new BitArray(new bool[] {" + str + "})";
                         break;
                     default:
                         break;
