@@ -17,6 +17,7 @@ internal class DataWindowExpressionParser : IDataWindowExpressionParser
 {
     private readonly ILogger _logger;
     private ConcurrentQueue<QueueItem> _queue;
+    private readonly SemaphoreSlim _gate = new SemaphoreSlim(1, 1);
 
     public DataWindowExpressionParser(ILogger logger)
     {
@@ -26,12 +27,21 @@ internal class DataWindowExpressionParser : IDataWindowExpressionParser
 
     public async Task ParseAsync(IDWMetadata dataWindow, IDwMeta dwMeta, CancellationToken cancellationToken)
     {
-        // Each call enqueues one item and runs one dequeue, so one call normally handles the item
-        // it just added.
-        _queue.Enqueue(new QueueItem(dataWindow, dwMeta));
-        if (_queue.Count > 0)
+        // Calls run one at a time, and each enqueues one item and runs one dequeue, so each call
+        // handles the item it just added.
+        await _gate.WaitAsync(cancellationToken);
+        try
         {
-            await ExpressionAnalyzingAsync(cancellationToken);
+            _queue.Enqueue(new QueueItem(dataWindow, dwMeta));
+            if (_queue.Count > 0)
+            {
+                await ExpressionAnalyzingAsync(cancellationToken);
+            }
+        }
+        finally
+        {
+            _queue.Clear();
+            _gate.Release();
         }
     }
 
@@ -43,8 +53,7 @@ internal class DataWindowExpressionParser : IDataWindowExpressionParser
             {
                 StringBuilder sb = new StringBuilder();
                 cancellationToken.ThrowIfCancellationRequested();
-                // Another concurrent call may already have taken an item, so the dequeue can fail
-                // and this run does nothing.
+                // If the dequeue fails, this run does nothing.
                 if (_queue.TryDequeue(out var item))
                 {
                     foreach (var c in item.DataWindow.ComputeColumns.ToList())
