@@ -170,8 +170,8 @@ namespace PowerServer.NetBuild.DWExport
                             {
                                 // The suffix makes the emitted literal a float in C#. For example,
                                 // 1.5 becomes "1.5f". A null value on a nullable float column
-                                // becomes "f", not null.
-                                val = val?.ToString() + "f";
+                                // stays null.
+                                val = val == null || val.ToString().Equals("null", StringComparison.OrdinalIgnoreCase) ? null : val.ToString() + "f";
                             }
                             item.Items.Add(new DataItem(metadatas[columnIdx].Name, metadatas[columnIdx].Type, val));
                         }
