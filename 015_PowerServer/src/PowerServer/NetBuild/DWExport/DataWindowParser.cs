@@ -67,8 +67,13 @@ public class DataWindowParser : IDataWindowParser
             library = PbLibrary.Load(pblPath);
         }
 
+        if (library == null)
+        {
+            throw new ArgumentException(Lang.DATAWINDOW_PARSER_PBL_ERROR);
+        }
+
         _analyzeDataWindow.CurrentLibrary = library;
-        // Dereferences library without a null check, so an unresolved library throws here.
+        // An unresolved library is rejected above with a clear error before it is used here.
         var pblDataWindows = library.GetDataWindows();
 
         foreach (var pblDataWindowObject in pblDataWindows)
