@@ -103,7 +103,7 @@ public class TxDirectory : IEnlistmentNotification
         {
             sourcePath = _newPath;
         }
-        else
+        else if (Directory.Exists(_path))
         {
             _item = new TxItem(_path);
         }
@@ -220,7 +220,8 @@ public class TxFile : IEnlistmentNotification
                     File.Delete(_newPath);
                 break;
             case TxFileOperate.Delete:
-                File.WriteAllBytes(_path, _content);
+                if (_content != null)
+                    File.WriteAllBytes(_path, _content);
                 break;
             case TxFileOperate.Move:
                 File.WriteAllBytes(_path, _content);
@@ -234,11 +235,15 @@ public class TxFile : IEnlistmentNotification
     public void WriteAllText(string content)
     {
         File.WriteAllText(_path, content);
-        // Writes to an existing file do not change the recorded operation.
+        // Writes to an existing file are recorded as an update unless the file was moved.
         if (_content == null)
         {
             _operate = TxFileOperate.Add;
 
+        }
+        else if (_operate != TxFileOperate.Move)
+        {
+            _operate = TxFileOperate.Update;
         }
     }
 
@@ -251,6 +256,10 @@ public class TxFile : IEnlistmentNotification
             _operate = TxFileOperate.Add;
 
         }
+        else if (_operate != TxFileOperate.Move)
+        {
+            _operate = TxFileOperate.Update;
+        }
     }
 
     public void WriteAllBytes(byte[] bytes)
@@ -261,6 +270,10 @@ public class TxFile : IEnlistmentNotification
         {
             _operate = TxFileOperate.Add;
 
+        }
+        else if (_operate != TxFileOperate.Move)
+        {
+            _operate = TxFileOperate.Update;
         }
     }
 
