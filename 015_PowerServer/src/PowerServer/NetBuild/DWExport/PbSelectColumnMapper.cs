@@ -36,7 +36,7 @@ namespace PowerServer.NetBuild.DWExport
 
             // Only joins with a positive OuterId count; any such join marks the table HasJoin, and
             // mapping still continues.
-            var joinCount = pbSelect.PbSelect.Joins.Where(m => m.OuterId > 0).Count();
+            var joinCount = pbSelect.PbSelect == null ? 0 : pbSelect.PbSelect.Joins.Where(m => m.OuterId > 0).Count();
             if(joinCount > 0)
             {
                 ((PowerScript.Bridge.DwTable)dwMeta.DataWindow.Table).HasJoin = true;
