@@ -1,4 +1,5 @@
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
 using PowerServer.NetBuild.Tools;
 
@@ -160,9 +161,8 @@ public class ESqlExporter : IESqlExporter
 
         foreach (var field in fieldList)
         {
-            // This is a substring match on the whole file. A field whose name appears anywhere,
-            // even inside a longer name, is treated as already present.
-            if (!dataList.Any(m => m.Contains(field.Name)))
+            // A field is present when a line of the file declares it: its type, its name and "=".
+            if (!dataList.Any(m => Regex.IsMatch(m, $@"\b{Regex.Escape(field.TypeName)}\s+{Regex.Escape(field.Name)}\s*=")))
             {
                 sw.WriteLine($"{spaceStr}{field}");
             }

@@ -30,4 +30,21 @@ public class ESqlExportTests
         Assert.Contains("public static string UpdateOrder = \"UPDATE orders SET name = :name\";", code);
         Assert.EndsWith("    }\n}\n", code.ReplaceLineEndings("\n"));
     }
+
+    [Fact]
+    public void Fast_export_appends_a_statement_whose_name_is_in_the_file_but_not_declared()
+    {
+        var dir = ServiceHost.CopySample();
+        string[] args = ["ESqlExport", "--SolutionDirectory", dir, "--ApplicationName", "app", "--Namespace", "Demo",
+            "--ESqlFolder", dir];
+        Assert.Equal(0, ServiceHost.RunMain(args));
+
+        // "Order" is part of DeleteOrder; "orders" is the table of the statements.
+        File.AppendAllText(Path.Combine(dir, "orders.est"), "Order\t01\tSELECT id FROM orders\norders\t01\tSELECT name FROM orders\n");
+        Assert.Equal(0, ServiceHost.RunMain(args));
+        var code = File.ReadAllText(Path.Combine(dir, "AppModels", "app", "ESql", "Demo_orders.cs"));
+        Assert.Single(Regex.Matches(code, "string DeleteOrder"));
+        Assert.Contains("public static string Order = \"SELECT id FROM orders\";", code);
+        Assert.Contains("public static string orders = \"SELECT name FROM orders\";", code);
+    }
 }
