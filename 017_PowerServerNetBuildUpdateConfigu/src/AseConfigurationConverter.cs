@@ -50,7 +50,7 @@ internal class AseConfigurationConverter : ConfigurationConverterBase
 
         if (key.Equals("DataSource", StringComparison.OrdinalIgnoreCase))
         {
-            _connectionCache.Host = value;
+            ParseDataSource(value);
             return;
         }
 
