@@ -75,6 +75,13 @@ internal class SqlServerConfigurationConverter : ConfigurationConverterBase
             // These flags are recorded only when they are true. A false value is dropped, since it
             // is the default behaviour.
             case "integrated security":
+                if ("true".Equals(value, StringComparison.OrdinalIgnoreCase)
+                    || "sspi".Equals(value, StringComparison.OrdinalIgnoreCase)
+                    || "yes".Equals(value, StringComparison.OrdinalIgnoreCase))
+                {
+                    ConvertOtherOptions(key, value);
+                }
+                break;
             case "multiple active result sets":
             case "multipleactiveresultsets":
                 if ("true".Equals(value, StringComparison.OrdinalIgnoreCase))
