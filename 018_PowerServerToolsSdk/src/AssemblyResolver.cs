@@ -40,7 +40,7 @@ public abstract class AssemblyResolver : IAssemblyResolver
 
                 // Only one AssemblyResolverAttribute per attribute type is kept across all scanned
                 // assemblies. Later duplicates are ignored.
-                var resolverAttribute = assembly.GetCustomAttribute<AssemblyResolverAttribute>();
+                foreach (var resolverAttribute in assembly.GetCustomAttributes<AssemblyResolverAttribute>())
                 if (resolverAttribute != null && !_resolvers.ContainsKey(resolverAttribute.GetType()))
                 {
                     _resolvers.Add(resolverAttribute.GetType(), resolverAttribute);
