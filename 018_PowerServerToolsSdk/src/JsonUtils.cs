@@ -69,9 +69,9 @@ public class JsonUtils
                                 sb.Append("null");
                                 break;
                             case string stringValue:
-                                // String values are wrapped in quotes without escaping; null is
+                                // String values are written as quoted, escaped JSON strings; null is
                                 // written as the bare literal null.
-                                sb.Append("\"" + value + "\"");
+                                sb.Append(JsonConvert.ToString(stringValue));
                                 break;
                             default:
                                 sb.Append(value);
