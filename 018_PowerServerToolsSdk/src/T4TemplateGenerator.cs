@@ -37,7 +37,13 @@ public class T4TemplateGenerator : TemplateGenerator, IT4TemplateGenerator
     public Task<string> CompileAsync(string template, IDictionary<string, object> metadata,
         CancellationToken cancellationToken)
     {
-        return Task.Run(() => CompileCore(template, metadata), cancellationToken);
+        return Task.Run(() =>
+        {
+            lock (_compilers)
+            {
+                return CompileCore(template, metadata);
+            }
+        }, cancellationToken);
     }
 
     private string CompileCore(string content, IDictionary<string, object> parameters)
