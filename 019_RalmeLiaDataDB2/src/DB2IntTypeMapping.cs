@@ -18,11 +18,11 @@ namespace RalmeLia.Data.DB2
         }
 
         /// <summary>
-        /// Cloning yields a long mapping, not an int one, keeping the DB2 type and the given size.
+        /// Cloning yields an int mapping, keeping the DB2 type.
         /// </summary>
         public override TypeMapping Clone(string dbTypeName, int? size)
         {
-            return new DB2LongTypeMapping(dbTypeName, _db2Type, IsUnicode, size);
+            return new DB2IntTypeMapping(dbTypeName, _db2Type);
         }
     }
 }
