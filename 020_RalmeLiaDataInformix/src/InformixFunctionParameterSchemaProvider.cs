@@ -127,7 +127,7 @@ namespace RalmeLia.Data.Informix
             }
             else
             {
-                // Without an explicit owner, one owner is picked from the catalog by exact
+                // Without an explicit owner, one owner is picked from the catalog by case-insensitive
                 // procedure name, with 'informix' as fallback when none is found.
                 string checkQuery = GetCheckProcedureQuerySql(schemaName);
                 string procedureOwner = _dataContext.SqlExecutor.Scalar<string>(checkQuery);
@@ -241,9 +241,9 @@ select p.procid as object_uniqueidentifier,
 
         private string GetCheckProcedureQuerySql(string procedureName)
         {
-            // Exact, case-sensitive name match, unlike the lower() comparison in the main query;
+            // Case-insensitive name match, like the lower() comparison in the main query;
             // several rows are possible, and Scalar takes the first.
-            return $" select owner from sysprocedures where procname='{EscapeLiteral(procedureName)}'";
+            return $" select owner from sysprocedures where lower(procname)=lower('{EscapeLiteral(procedureName)}')";
         }
 
         private static string EscapeLiteral(string value)
