@@ -63,9 +63,8 @@ internal class DataFormaterFactory
         IEnumerable<string> ignoredProperties = new List<string>();
         INodeWriter arrayWriter = nodeWriter.WriteAsArray(modelName);
 
-        // Dereferences model meta, so a writer for an empty property map throws here; empty tables
-        // avoid it by returning "[]" early.
-        if (typeof(PocoModelMeta).IsAssignableFrom(modelMeta!.GetType()))
+        // Skipped if model meta is null, as for an empty property map.
+        if (modelMeta != null && typeof(PocoModelMeta).IsAssignableFrom(modelMeta.GetType()))
         {
             ignoredProperties = modelMeta.Properties.Where(x =>
             {
