@@ -26,11 +26,11 @@ internal abstract class ParserBase
     {
         return _cache.GetOrSet(raw, () =>
         {
-            // Lexer output goes to throwaway writers; only parser errors are checked.
-            var stream = new CommonTokenStream(new CommonLexer(CharStreams.fromString(raw), new StringWriter(), new StringWriter()));
             var parserOut = new StringWriter();
             var parserMsg = new StringBuilder();
             var parserError = new StringWriter(parserMsg);
+            // Lexer errors go to the parser's error writer, so they are checked with its errors.
+            var stream = new CommonTokenStream(new CommonLexer(CharStreams.fromString(raw), new StringWriter(), parserError));
             var parser = new CommonParser(stream, parserOut, parserError);
             var context = parser.expression();
             // Any text written to the error writer rejects the input, and failed parses are not
