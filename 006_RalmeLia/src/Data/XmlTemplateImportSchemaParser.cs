@@ -14,9 +14,9 @@ namespace RalmeLia.Data
         /// </summary>
         ITemplateImportProvider _provider;
         /// <summary>
-        /// Never cleared, so calling Parse twice on one instance merges both templates.
+        /// Replaced on each call to Parse, so every call builds and returns its own schema object.
         /// </summary>
-        readonly TemplateImportSchema _schema;
+        TemplateImportSchema _schema;
 
         /// <summary>
         /// 생성자
@@ -35,6 +35,7 @@ namespace RalmeLia.Data
         public TemplateImportSchema Parse(string template, ITemplateImportProvider provider)
         {
             _provider = provider;
+            _schema = new TemplateImportSchema();
 
             var doc = XDocument.Parse(template);
             Parse(doc.Root);
