@@ -29,7 +29,7 @@ namespace RalmeLia.Data
 
             // Every property is treated as updatable.
             this.UpdatableProperties = this.PropertyMap.Values.ToList<IUpdatableProperty>();
-            _properyMetaMap = this.PropertyMap.ToDictionary(m => m.Key, y => (IPropertyMeta)y.Value);
+            _properyMetaMap = this.PropertyMap.ToDictionary(m => m.Key, y => (IPropertyMeta)y.Value, StringComparer.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace RalmeLia.Data
             this.PropertyMap = propertyMap;
 
             this.UpdatableProperties = this.PropertyMap.Values.ToList<IUpdatableProperty>();
-            _properyMetaMap = this.PropertyMap.ToDictionary(m => m.Key, y => (IPropertyMeta)y.Value);
+            _properyMetaMap = this.PropertyMap.ToDictionary(m => m.Key, y => (IPropertyMeta)y.Value, StringComparer.OrdinalIgnoreCase);
         }
 
         public int PropertyCount => Properties.Count;
