@@ -92,9 +92,10 @@ namespace RalmeLia.Data
                     mergedParameters.Add(mergedParameter);
                 }
 
-                if (dbParameters.Count > procedureParameters.Count)
+                var argumentCount = procedureParameters.Count(p => p.Direction != ParameterDirection.ReturnValue);
+                if (dbParameters.Count > argumentCount)
                 {
-                    MergeNotMatchParamter(procedureParameters.Count, dbParameters, usedParameter, mergedParameters);
+                    MergeNotMatchParamter(argumentCount, dbParameters, usedParameter, mergedParameters);
                 }
             }
             else
