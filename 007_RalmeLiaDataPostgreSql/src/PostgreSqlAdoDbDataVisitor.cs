@@ -29,10 +29,9 @@ public class PostgreSqlAdoDbDataVisitor(NpgsqlCommand npgsqlCommand, NpgsqlDataR
       if (!_reader.IsClosed)
       {
         _reader.Close();
-        // Output parameters are set only when this call closed the reader itself. A reader that
-        // was already closed skips this step.
-        SetValueForOutputParameters();
       }
+
+      SetValueForOutputParameters();
 
       _reader.Dispose();
     }
@@ -60,8 +59,9 @@ public class PostgreSqlAdoDbDataVisitor(NpgsqlCommand npgsqlCommand, NpgsqlDataR
       if (!_reader.IsClosed)
       {
         await _reader.CloseAsync();
-        SetValueForOutputParameters();
       }
+
+      SetValueForOutputParameters();
 
       await _reader.DisposeAsync();
     }
