@@ -33,13 +33,13 @@ public class OracleAdoDbDataVisitor : AdoDbDataVisitor
             if (!_reader.IsClosed)
             {
                 // Output parameter values are only available after the reader is closed, so they
-                // are copied after Close and only if the reader was still open.
+                // are copied after Close.
                 _reader.Close();
-                // We need to set value for output parameter
-                // in order to get propest value for output
-                // parameter such as Out CLR boolean type.
-                SetValueForOutputParameters();
             }
+            // We need to set value for output parameter
+            // in order to get propest value for output
+            // parameter such as Out CLR boolean type.
+            SetValueForOutputParameters();
             _reader.Dispose();
         }
         if (_command != null && _command.Connection!.State != ConnectionState.Closed)
@@ -69,11 +69,11 @@ public class OracleAdoDbDataVisitor : AdoDbDataVisitor
             if (!_reader.IsClosed)
             {
                 await _reader.CloseAsync();
-                // We need to set value for output parameter
-                // in order to get propest value for output
-                // parameter such as Out CLR boolean type.
-                SetValueForOutputParameters();
             }
+            // We need to set value for output parameter
+            // in order to get propest value for output
+            // parameter such as Out CLR boolean type.
+            SetValueForOutputParameters();
             await _reader.DisposeAsync();
         }
         if (_command != null && _command.Connection!.State != ConnectionState.Closed)
