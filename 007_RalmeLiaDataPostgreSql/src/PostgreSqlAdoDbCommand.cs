@@ -86,7 +86,7 @@ internal class PostgreSqlAdoDbCommand : AdoDbCommand
   /// </summary>
   public override async Task<int> ExecuteNonQueryAsync(DataContext dataContext, CancellationToken cancellationToken = default(CancellationToken))
   {
-    IAdoDbParameter returnParamter = (from m in (IEnumerable<IAdoDbParameter>)Parameters
+    IAdoDbParameter returnParamter = (from m in Parameters ?? Enumerable.Empty<IAdoDbParameter>()
                                       where m.Direction == ParameterDirection.ReturnValue
                                       select m).FirstOrDefault();
     if (returnParamter != null)
@@ -109,7 +109,7 @@ internal class PostgreSqlAdoDbCommand : AdoDbCommand
     {
       return base.Execute(dataContext, executeMethod, commandBehavior);
     }
-    IAdoDbParameter returnParamter = (from m in (IEnumerable<IAdoDbParameter>)Parameters
+    IAdoDbParameter returnParamter = (from m in Parameters ?? Enumerable.Empty<IAdoDbParameter>()
                                       where m.Direction == ParameterDirection.ReturnValue
                                       select m).FirstOrDefault();
     if (returnParamter != null)
