@@ -35,7 +35,7 @@ internal class OracleAdoDbCommand : AdoDbCommand
     protected override void PreCreateCommand(DataContext dataContext)
     {
         //NOTE: This is implemented to filter out when provided Parameter collection has more than SQL
-        if (Parameters.Count() > 1)
+        if (Parameters?.Count() > 1)
         {
             var tokenizer = new SqlSyntaxTokenizer(SqlText);
             string paramIdentifier = dataContext.AdoDbSqlProvider.SqlGenerationHelper.ParameterIdentifier.ToString();
