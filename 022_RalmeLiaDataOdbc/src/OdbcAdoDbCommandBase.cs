@@ -37,7 +37,7 @@ namespace RalmeLia.Data.Odbc
 		protected override void PreCreateCommand(DataContext dataContext)
 		{
 			// Don't do anything if there are no parameters.
-			if (Parameters.Count() == 0) return;
+			if (Parameters == null || Parameters.Count() == 0) return;
 			// Replace any array parameters first
 			ReplaceArrayParameters(dataContext);
 			// Tokenizing is what lets only whole tokens matching a parameter name be replaced, so
