@@ -16,11 +16,11 @@ namespace RalmeLia.Data
             RawBuildStatement sqlRaw = (RawBuildStatement)statement;
             ISqlStatementParser jsonParser = this._factory.GetSqlParser(sqlRaw.SyntaxType);
             // Each placeholder in the raw text is replaced by its generated name before parsing.
-            // The placeholder is used as a regular expression pattern, and matching ignores case.
+            // The placeholder is matched literally, and matching ignores case.
             foreach (ISqlBuilderParameter buildParameter in sqlRaw.Parameters)
             {
                 ((SqlBuilderParameter)buildParameter).ParameterName = _helper.GenerateParameterName(buildParameter.Name);
-                sqlRaw.SqlRaw = Regex.Replace(sqlRaw.SqlRaw, buildParameter.PlaceholdName, buildParameter.ParameterName, RegexOptions.IgnoreCase);
+                sqlRaw.SqlRaw = Regex.Replace(sqlRaw.SqlRaw, Regex.Escape(buildParameter.PlaceholdName), buildParameter.ParameterName, RegexOptions.IgnoreCase);
             }
             return jsonParser.Parse(sqlRaw.SqlRaw);
         }
