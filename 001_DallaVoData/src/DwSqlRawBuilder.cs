@@ -51,9 +51,9 @@ internal class DwSqlRawBuilder : SqlRawBuilder
         foreach (var parameter in rawStatement.Parameters)
         {
             ((SqlBuilderParameter)parameter).ParameterName = helper.GenerateParameterName(parameter.Name);
-            // PlaceholdName is used as a regex pattern, and every case-insensitive match is
+            // PlaceholdName is matched literally, and every case-insensitive match is
             // replaced.
-            sqlText = Regex.Replace(sqlText, parameter.PlaceholdName,
+            sqlText = Regex.Replace(sqlText, Regex.Escape(parameter.PlaceholdName),
                 parameter.ParameterName, RegexOptions.IgnoreCase);
             // A repeated name keeps the first generated parameter name.
             if (!usedParameters.ContainsKey(parameter.Name))
