@@ -183,7 +183,7 @@ public class SqlBuilder
 
         // The condition holds the sub-builder's Statement object, not a rendered string, so later
         // changes to that builder are seen when the outer statement is rendered.
-        return condition.Create(left, sqlOperator, builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, sqlOperator, builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlWhereCondition EmbeddedWhereRaw(string clause, params ISqlParameter[] parameters)
@@ -285,7 +285,7 @@ public class SqlBuilder
         var condition = new SqlWhereCondition(false);
         var builder = (SqlBuilderBase)sqlBuilder;
 
-        return condition.Create(left, sqlOperator, builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, sqlOperator, builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
 
     }
 
@@ -372,7 +372,7 @@ public class SqlBuilder
         var condition = new SqlHavingCondition(true);
         var builder = (SqlBuilderBase)sqlBuilder;
 
-        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlHavingCondition EmbeddedHavingRaw(string clause, params ISqlParameter[] parameters)
@@ -436,7 +436,7 @@ public class SqlBuilder
         var condition = new SqlHavingCondition(false);
         var builder = (SqlBuilderBase)sqlBuilder;
 
-        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlHavingCondition HavingRaw(string clause, params ISqlParameter[] parameters)
@@ -504,7 +504,7 @@ public class SqlBuilder
         var builder = (SqlBuilderBase)sqlBuilder;
 
         // This one passes the builder's Statement as the right side, like the plain On overload.
-        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlJoinCondition EmbeddedOnRaw(string clause, params ISqlParameter[] parameters)
@@ -570,7 +570,7 @@ public class SqlBuilder
         // here.
         var builder = (SqlBuilderBase)sqlBuilder;
 
-        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlJoinCondition OnRaw(string clause, params ISqlParameter[] parameters)
