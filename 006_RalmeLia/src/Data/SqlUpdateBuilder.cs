@@ -116,7 +116,8 @@ public class SqlUpdateBuilder : SqlBuilderBase, ISqlUpdateBuilder
     {
         var builder = (SqlBuilderBase)queryBuilder;
         // The inner builder's statement is stored by reference, so changes made to that builder
-        // later still show up in this update.
+        // later still show up in this update. Its parameters are copied into this statement.
+        _statement.AddParameters(builder.Statement.Parameters);
         _statement.Columns.Add(new SetColumnElement(columnName, builder.Statement, SqlRightType.Statement));
         return this;
     }
