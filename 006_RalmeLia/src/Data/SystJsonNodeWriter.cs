@@ -248,10 +248,12 @@ namespace RalmeLia.Data
                     WriteUlong(ulongValue);
                     break;
 
-                // Enums are written by their numeric value, never by their name. Convert.ToUInt64
-                // throws for negative members.
+                // Enums are written by their numeric value, never by their name.
                 case Enum enumValue:
-                    WriteUlong(Convert.ToUInt64(enumValue));
+                    if (Enum.GetUnderlyingType(enumValue.GetType()) == typeof(ulong))
+                        WriteUlong(Convert.ToUInt64(enumValue));
+                    else
+                        WriteLong(Convert.ToInt64(enumValue));
                     break;
 
                 case DateTime dateTimeValue:
