@@ -137,7 +137,7 @@ public class PbArray<T> : IEnumerable<T>
         PbArray<T> result = new();
         for (int i = 0; i < data.Length; i++)
         {
-            result[i] = data[i];
+            result[i + 1] = data[i];
         }
 
         return result;
@@ -151,7 +151,7 @@ public class PbArray<T> : IEnumerable<T>
         {
             for (int j = 0; j < data.GetLength(1); j++)
             {
-                result[i, j] = data[i, j];
+                result[i + 1, j + 1] = data[i, j];
             }
         }
 
