@@ -112,7 +112,7 @@ namespace DallaVo.Data
                 return null;
             }
             byte[] bytes = { (byte)v };
-            return Encoding.ASCII.GetString(bytes)[0].ToString();
+            return Encoding.Latin1.GetString(bytes)[0].ToString();
         }
 
         public static string CharA(int? v)
