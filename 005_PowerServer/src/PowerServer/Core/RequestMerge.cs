@@ -87,10 +87,13 @@ namespace PowerServer.Core {
             SetType(1);
             var CONTINUEONERROR_INDEX = 2;
             if (Header.Count > CONTINUEONERROR_INDEX) {
-                // Only a long is accepted here. Any other value leaves ContinueOnError unchanged.
+                // Only a long or a JSON number is accepted here. Any other value leaves
+                // ContinueOnError unchanged.
                 if (Header[CONTINUEONERROR_INDEX] is long) {
                     var n = ((long)Header[CONTINUEONERROR_INDEX]);
                     ContinueOnError = (int)n;
+                } else if (Header[CONTINUEONERROR_INDEX] is JsonElement { ValueKind: JsonValueKind.Number } e) {
+                    ContinueOnError = e.GetInt32();
                 }
             }
             SetAppName(3);
