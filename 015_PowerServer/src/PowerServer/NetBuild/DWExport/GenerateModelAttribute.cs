@@ -357,7 +357,7 @@ namespace PowerServer.NetBuild.DWExport
             {
                 Name = "DwFilter",
             };
-            filter = filter.TrimEscapeCharacter();
+            filter = filter.TrimEscapeCharacter().FormatExpression();
             attribute.Parameters.Add(new DWT4Parameter(filter));
             t4Metadata.Attributes.Add(attribute);
         }
