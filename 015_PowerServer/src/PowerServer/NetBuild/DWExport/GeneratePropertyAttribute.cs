@@ -445,13 +445,13 @@ class GeneratePropertyAttribute
 
             if (_options.ExportDwColumnValidationParameter && dbColumn.Validation != null)
             {
-                var validationParameter = new DWT4Parameter("Validation", dbColumn.Validation.TrimEscapeCharacter());
+                var validationParameter = new DWT4Parameter("Validation", dbColumn.Validation.TrimEscapeCharacter().FormatExpression());
                 dbColumnAttribute.Parameters.Add(validationParameter);
             }
 
             if (_options.ExportDwColumnValidationParameter && dbColumn.ValidationMsg != null)
             {
-                var validationMsgParameter = new DWT4Parameter("ValidationMsg", dbColumn.ValidationMsg.TrimEscapeCharacter());
+                var validationMsgParameter = new DWT4Parameter("ValidationMsg", dbColumn.ValidationMsg.TrimEscapeCharacter().FormatExpression());
                 dbColumnAttribute.Parameters.Add(validationMsgParameter);
             }
 
