@@ -43,10 +43,7 @@ namespace RalmeLia.Data.MySql
         /// <inheritdoc />
         public override void AppendBatchHeader(StringBuilder sqlStringBuilder)
         {
-            sqlStringBuilder
-                .Append("SET NOCOUNT ON")
-                .Append(SqlGenerationHelper.StatementTerminator)
-                .AppendLine();
+            // MySQL needs no batch header.
         }
 
         /// <inheritdoc />
