@@ -61,10 +61,7 @@ namespace RalmeLia.Data.Informix
 
         public override void AppendBatchHeader(StringBuilder sqlStringBuilder)
         {
-            sqlStringBuilder
-            .Append("SET NOCOUNT ON")
-            .Append(SqlGenerationHelper.StatementTerminator)
-            .AppendLine();
+            // Informix needs no batch header.
         }
 
         protected override void AppendIdentityWhereCondition(StringBuilder sqlStringBuilder, ColumnModification columnModification)
