@@ -22,14 +22,15 @@ namespace RalmeLia.Data
             var rawStatement = (RawBuildStatement)statement;
 
             var parser = _factory.GetSqlParser(rawStatement.SyntaxType);
-            // This rewrites SqlRaw on the statement itself, so after one parse the placeholders
-            // are gone and parsing again finds nothing to replace.
+            // The placeholders are replaced in a copy of the text, so the statement keeps them
+            // for the next parse.
+            var sqlRaw = rawStatement.SqlRaw;
             foreach (var parameter in rawStatement.Parameters) {
                 ((SqlBuilderParameter)parameter).ParameterName = _helper.GenerateParameterName(parameter.Name);
                 // PlaceholdName is matched literally and case-insensitively.
-                rawStatement.SqlRaw = Regex.Replace(rawStatement.SqlRaw, Regex.Escape(parameter.PlaceholdName), parameter.ParameterName, RegexOptions.IgnoreCase);
+                sqlRaw = Regex.Replace(sqlRaw, Regex.Escape(parameter.PlaceholdName), parameter.ParameterName, RegexOptions.IgnoreCase);
             }
-            return parser.Parse(rawStatement.SqlRaw);
+            return parser.Parse(sqlRaw);
         }
     }
 }
