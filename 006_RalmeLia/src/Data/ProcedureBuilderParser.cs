@@ -16,13 +16,15 @@ namespace RalmeLia.Data
             RawBuildStatement sqlRaw = (RawBuildStatement)statement;
             ISqlStatementParser jsonParser = this._factory.GetSqlParser(sqlRaw.SyntaxType);
             // Each placeholder in the raw text is replaced by its generated name before parsing.
-            // The placeholder is matched literally, and matching ignores case.
+            // The placeholder is matched literally, and matching ignores case. The statement's
+            // own text keeps its placeholders for the next parse.
+            var sqlText = sqlRaw.SqlRaw;
             foreach (ISqlBuilderParameter buildParameter in sqlRaw.Parameters)
             {
                 ((SqlBuilderParameter)buildParameter).ParameterName = _helper.GenerateParameterName(buildParameter.Name);
-                sqlRaw.SqlRaw = Regex.Replace(sqlRaw.SqlRaw, Regex.Escape(buildParameter.PlaceholdName), buildParameter.ParameterName, RegexOptions.IgnoreCase);
+                sqlText = Regex.Replace(sqlText, Regex.Escape(buildParameter.PlaceholdName), buildParameter.ParameterName, RegexOptions.IgnoreCase);
             }
-            return jsonParser.Parse(sqlRaw.SqlRaw);
+            return jsonParser.Parse(sqlText);
         }
     }
 }
