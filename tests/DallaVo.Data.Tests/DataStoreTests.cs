@@ -51,6 +51,19 @@ public class D_OzpufferFrom
 }
 
 /// <summary>
+/// The same table with its key read as a short, as a smallint column is.
+/// </summary>
+[DataWindow("d_ozpuffer_short", DwStyle.Default)]
+[Table("ozpuffer")]
+[DwSelect(@"PBSELECT( VERSION(400) TABLE(NAME=""ozpuffer"" ) @(_COLUMNS_PLACEHOLDER_) )")]
+public class D_OzpufferShort
+{
+    [Key]
+    [DwColumn("ozpuffer", fieldName: "ozpid")]
+    public short Ozpid { get; set; }
+}
+
+/// <summary>
 /// A DataStore over a PostgreSQL table the test fills (servers: tests/start-db.sh).
 /// </summary>
 public class DataStoreTests
@@ -141,6 +154,54 @@ public class DataStoreTests
     }
 
     [Fact]
+    public void FindIndex_FromPastTheLastRow_FindsNothing()
+    {
+        var dataStore = Retrieved();
+
+        Assert.Equal(3, dataStore.FindIndex("ozptext = 'Aal'", 0, dataStore.RowCount));
+        Assert.Equal(-1, dataStore.FindIndex("ozptext = 'Aal'", 4, dataStore.RowCount));
+    }
+
+    [Fact]
+    public void ConvertXmlTemplate_LoopOnALaterElementOfARepeatedName_LoopsThatElement()
+    {
+        var dwMeta = new DataStore("d_ozpuffer").DwMeta;
+        var template = "<?xml version=\"1.0\"?><fische><item>Fisch</item><item __pbband=\"detail\">ozptext</item></fische>";
+
+        var converted = new DwTemplateConverterFactory().Create(DataFormat.Xml).Convert(dwMeta, template);
+
+        Assert.Matches(@"@foreach\s*\{\s*<item>@\(ozptext\)</item>\s*\}", converted);
+    }
+
+    [Fact]
+    public void Evaluate_MedianOfUnsortedValues_TakesTheMiddleOfTheSortedValues()
+    {
+        var dataStore = Retrieved();
+
+        // Lengths 5, 7, 6, 3 in row order.
+        Assert.Equal(5, dataStore.Evaluate<int>("median(len(ozptext) for all)", 0));
+    }
+
+    [Fact]
+    public void Evaluate_SumOfAShortColumn_AddsTheValues()
+    {
+        var dataStore = new DataStore("d_ozpuffer_short", Retrieved().DataContext);
+        dataStore.Retrieve();
+
+        Assert.Equal(10, dataStore.Evaluate<int>("sum(ozpid for all)", 0));
+    }
+
+    [Fact]
+    public void GroupBy_GetItemByColumnNumber_ReadsThatColumn()
+    {
+        var dataStore = Retrieved();
+
+        var getter = dataStore.GroupBy("ozpid").First().First();
+
+        Assert.Equal("Hecht", getter.GetItemString((short)1));
+    }
+
+    [Fact]
     public void Update_WritesChangedInsertedAndDeletedRows()
     {
         var dataStore = Retrieved();
@@ -158,6 +219,18 @@ public class DataStoreTests
         Assert.Equal(new[] { "Hecht", "Zander", "Hering", "Wels" }, reread.GetItems<string>("ozptext"));
         Assert.Equal(1, reread.RetrieveByKey(2));
         Assert.Equal("Zander", reread.GetItemString(0, "ozptext"));
+    }
+
+    [Fact]
+    public void ExportStringThenImportString_GivesTheRowsBack()
+    {
+        var dataStore = Retrieved();
+        dataStore.SetItem(0, "ozptext", "Hecht\tgross");
+        var copy = new DataStore("d_ozpuffer", dataStore.DataContext);
+
+        Assert.Equal(4, copy.ImportString(dataStore.ExportString(false)));
+
+        Assert.Equal(new[] { "Hecht\tgross", "Forelle", "Hering", "Aal" }, copy.GetItems<string>("ozptext"));
     }
 
     [Fact]

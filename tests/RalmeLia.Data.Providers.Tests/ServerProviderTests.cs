@@ -150,6 +150,19 @@ public class ServerProviderTests
     }
 
     [Fact]
+    public void PostgreSqlModel_SavesTwoInsertsInOneBatch()
+    {
+        OpenWithTable("pg").Dispose();
+        using var context = new PostgreSqlDataContext(new PostgreSqlDataContextOptions(PgConnection) { BatchExecuting = true });
+
+        var saved = context.SqlModelMapper.TrackCreate(new ProvItem { Id = 4, Name = "four", Price = 4.25m })
+            .TrackCreate(new ProvItem { Id = 5, Name = "five", Price = 5.25m }).SaveChanges();
+
+        Assert.Equal(2, saved.InsertedCount);
+        Assert.Equal("five", context.SqlExecutor.SelectOne<ProvItem>("select id, name, price from prov_item where id = @id", 5).Name);
+    }
+
+    [Fact]
     public void MySqlProcedure_ReturnsItsOutputParameter()
     {
         using var context = Open("mysql");
@@ -161,6 +174,20 @@ public class ServerProviderTests
         sql.ExecuteProcedure("prov_bump", ParamValue.New("a", 41), output);
 
         Assert.Equal(42, Convert.ToInt32(output.Value));
+    }
+
+    [Fact]
+    public void MySqlProcedure_ReturnsItsDecimalInOutParameter()
+    {
+        using var context = Open("mysql");
+        var sql = context.SqlExecutor;
+        sql.Execute("drop procedure if exists prov_double");
+        sql.Execute("create procedure prov_double(inout x decimal(10,2)) set x = x * 2");
+        var inOut = new ParamValue("x", 21, typeof(decimal), System.Data.ParameterDirection.InputOutput, 0, 10, 2, "");
+
+        sql.ExecuteProcedure("prov_double", inOut);
+
+        Assert.Equal(42m, Convert.ToDecimal(inOut.Value));
     }
 
     [Theory]

@@ -183,7 +183,7 @@ public class SqlBuilder
 
         // The condition holds the sub-builder's Statement object, not a rendered string, so later
         // changes to that builder are seen when the outer statement is rendered.
-        return condition.Create(left, sqlOperator, builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, sqlOperator, builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlWhereCondition EmbeddedWhereRaw(string clause, params ISqlParameter[] parameters)
@@ -285,7 +285,7 @@ public class SqlBuilder
         var condition = new SqlWhereCondition(false);
         var builder = (SqlBuilderBase)sqlBuilder;
 
-        return condition.Create(left, sqlOperator, builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, sqlOperator, builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
 
     }
 
@@ -372,7 +372,7 @@ public class SqlBuilder
         var condition = new SqlHavingCondition(true);
         var builder = (SqlBuilderBase)sqlBuilder;
 
-        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlHavingCondition EmbeddedHavingRaw(string clause, params ISqlParameter[] parameters)
@@ -436,7 +436,7 @@ public class SqlBuilder
         var condition = new SqlHavingCondition(false);
         var builder = (SqlBuilderBase)sqlBuilder;
 
-        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlHavingCondition HavingRaw(string clause, params ISqlParameter[] parameters)
@@ -462,9 +462,9 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOnValue(string left, SqlBinaryOperator sqlOperator, object value)
     {
-        // Unlike the embedded Where and Having helpers, the embedded join helpers pass false, the
-        // same as the plain On helpers.
-        var condition = new SqlJoinCondition(false);
+        // Like the embedded Where and Having helpers, the embedded join helpers pass true, unlike
+        // the plain On helpers.
+        var condition = new SqlJoinCondition(true);
 
         return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), value, SqlRightType.Value);
     }
@@ -476,7 +476,7 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOn(string left, SqlBinaryOperator sqlOperator, string right)
     {
-        var condition = new SqlJoinCondition(false);
+        var condition = new SqlJoinCondition(true);
 
         return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), right, SqlRightType.Clause);
     }
@@ -488,7 +488,7 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOn(string left, SqlBinaryOperator sqlOperator, ISqlParameter parameter)
     {
-        var condition = new SqlJoinCondition(false);
+        var condition = new SqlJoinCondition(true);
 
         return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), parameter, SqlRightType.Parameter);
     }
@@ -500,11 +500,11 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOn(string left, SqlBinaryOperator sqlOperator, ISqlBuilder sqlBuilder)
     {
-        var condition = new SqlJoinCondition(false);
+        var condition = new SqlJoinCondition(true);
+        var builder = (SqlBuilderBase)sqlBuilder;
 
-        // This one passes the builder itself as the right side instead of its Statement, unlike
-        // the plain On overload.
-        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), sqlBuilder, SqlRightType.Statement);
+        // This one passes the builder's Statement as the right side, like the plain On overload.
+        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlJoinCondition EmbeddedOnRaw(string clause, params ISqlParameter[] parameters)
@@ -514,7 +514,7 @@ public class SqlBuilder
 
     public static ISqlJoinCondition EmbeddedOnRaw(string clause, string conditionName, params ISqlParameter[] parameters)
     {
-        var condition = new SqlJoinCondition(false);
+        var condition = new SqlJoinCondition(true);
 
         return condition.Create(clause, parameters, conditionName);
     }
@@ -570,7 +570,7 @@ public class SqlBuilder
         // here.
         var builder = (SqlBuilderBase)sqlBuilder;
 
-        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement);
+        return condition.Create(left, SqlOperatorConverter.ToSqlOperator(sqlOperator), builder.Statement, SqlRightType.Statement, builder.BuilderParameters);
     }
 
     public static ISqlJoinCondition OnRaw(string clause, params ISqlParameter[] parameters)
