@@ -538,7 +538,7 @@ namespace DallaVo.Data
 
                 // After NotTracked on an untracked row, statefulModel is still null here.
                 if (statefulModel != null)
-                      statefulModel.ModelState = modelState;
+                    statefulModel.ModelState = modelState;
 
             }
 

@@ -77,17 +77,6 @@ internal class PbBlobSelectBuilderTokenizer : SqlTokenizer
                     // becomes "P_H_TABLE_BLOB_ALIAS_P_H.col".
                     dotTokens.Add(_tokens[i]);
                 }
-                else if (token.IsCharacter(SqlCharacters.Comma))
-                {
-                    if (dotTokens.Count > 0)
-                    {
-                        var s = $"{TABLE_ALIAS}.{dotTokens.LastOrDefault()}";
-                        tokens.Add(s);
-                        dotTokens.Clear();
-                    }
-
-                    tokens.Add(_tokens[i]);
-                }
                 else if (token.IsCharacter(SqlCharacters.Period))
                 {
                     if (dotTokens.Count > 0)

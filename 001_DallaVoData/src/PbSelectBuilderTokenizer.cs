@@ -43,8 +43,7 @@ namespace DallaVo.Data {
 		public ISqlParameter[] GetUsedParameter(ISqlParameter[] sqlParameters) {
 			var usedParameters = new List<ISqlParameter>();
 			foreach(var parameter in Parameters) {
-				// Names are compared here ignoring case, like
-				// the dictionary keys.
+				// Names are compared here ignoring case, like the dictionary keys.
 				var sqlParameter = sqlParameters?.FirstOrDefault(m => m.Name.Equals(parameter.Key, StringComparison.OrdinalIgnoreCase));
 				// Every parameter found in the SQL must be supplied, or the whole call fails;
 				// supplied values that the SQL never uses are left out.

@@ -41,9 +41,11 @@ public abstract class AssemblyResolver : IAssemblyResolver
                 // Only one AssemblyResolverAttribute per attribute type is kept across all scanned
                 // assemblies. Later duplicates are ignored.
                 foreach (var resolverAttribute in assembly.GetCustomAttributes<AssemblyResolverAttribute>())
-                if (resolverAttribute != null && !_resolvers.ContainsKey(resolverAttribute.GetType()))
                 {
-                    _resolvers.Add(resolverAttribute.GetType(), resolverAttribute);
+                    if (!_resolvers.ContainsKey(resolverAttribute.GetType()))
+                    {
+                        _resolvers.Add(resolverAttribute.GetType(), resolverAttribute);
+                    }
                 }
 
                 // Any file that fails to load or inspect is silently skipped. The result may
