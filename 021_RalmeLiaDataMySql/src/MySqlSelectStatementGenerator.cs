@@ -77,19 +77,19 @@ namespace RalmeLia.Data.MySql
         }
 
         /// <summary>
-        /// A value of -1 or less means unset, and each part is written on its own. Example: Take 10
-        /// and Skip 20 give "LIMIT 10 OFFSET 20"; Take -1 and Skip 20 give only "OFFSET 20".
+        /// A value of -1 or less means unset; OFFSET always comes with a LIMIT. Example: Take 10
+        /// and Skip 20 give "LIMIT 10 OFFSET 20"; Take -1 and Skip 20 give the largest LIMIT and "OFFSET 20".
         /// </summary>
         protected void GreateTakeAndSkip(List<SqlToken> tokens, SqlSelectStatement select)
         {
-            if (select.Take > -1)
+            if (select.Take > -1 || select.Skip > -1)
             {
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 // LIMIT and OFFSET are MySQL keywords. They are cast to SqlKeywords so they fit
                 // SqlKeywordToken.
                 tokens.Add(new SqlKeywordToken((SqlKeywords)MySqlKeywords.LIMIT));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
-                tokens.Add(new SqlNumericToken(select.Take.ToString()));
+                tokens.Add(new SqlNumericToken(select.Take > -1 ? select.Take.ToString() : "18446744073709551615"));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
             }
 

@@ -96,6 +96,19 @@ public class ServerProviderTests
     }
 
     [Theory]
+    [InlineData("mysql")]
+    public void Select_SkipsRowsWithoutATake(string provider)
+    {
+        using var context = OpenWithTable(provider);
+        var query = SqlBuilder.Select(new[] { "id", "name", "price" });
+        query.From("prov_item").OrderByAscending("id");
+        query.Page(2, 1);
+        query.Top(-1);
+
+        Assert.Equal(new[] { 2, 3 }, context.SqlExecutor.Select<ProvItem>(query).Select(i => i.Id));
+    }
+
+    [Theory]
     [InlineData("pg")]
     [InlineData("mysql")]
     [InlineData("odbc-pg")]
