@@ -89,7 +89,7 @@ namespace RalmeLia.Data.Odbc
 		protected override int GetSqlDbCode(Exception innerException)
 		{
 			// Only ODBC failures carry a database code; any other exception reports -1.
-			if (innerException is OdbcException exception) return exception.ErrorCode;
+			if (innerException is OdbcException exception) return exception.Errors.Count > 0 ? exception.Errors[0].NativeError : exception.ErrorCode;
 			return -1;
 		}
 

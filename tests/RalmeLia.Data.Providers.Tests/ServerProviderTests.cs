@@ -233,4 +233,16 @@ public class ServerProviderTests
 
         Assert.Contains(expected, error.Message);
     }
+
+    [Theory]
+    [InlineData("mysql")]
+    [InlineData("odbc-mariadb")]
+    public void SqlError_CarriesTheDatabaseErrorNumber(string provider)
+    {
+        using var context = Open(provider);
+
+        var error = Assert.ThrowsAny<DbExecuteException>(() => context.SqlExecutor.Select<ProvItem>("select id from no_such_table"));
+
+        Assert.Equal(1146, error.SqlDbCode);
+    }
 }
