@@ -38,19 +38,19 @@ namespace RalmeLia.Data.Odbc
             }
         }
 
-        public override Task ExecuteParseOnlyAsync(DataContext dataContext, CancellationToken cancellationToken = default(CancellationToken))
+        public override async Task ExecuteParseOnlyAsync(DataContext dataContext, CancellationToken cancellationToken = default(CancellationToken))
         {
             try
             {
-                // Only exceptions thrown while the task is being created reach this catch; a task
-                // that fails later does not run the reset.
-                return base.ExecuteParseOnlyAsync(dataContext);
+                // The task is awaited, so a statement that fails while it runs also reaches this
+                // catch and runs the reset.
+                await base.ExecuteParseOnlyAsync(dataContext, cancellationToken);
             }
             catch (Exception exception)
             {
                 DbCommand? command = this.CreateCommand(dataContext);
                 command.CommandText = "set showplan off \n set noexec off";
-                command.ExecuteNonQueryAsync(cancellationToken);
+                await command.ExecuteNonQueryAsync(cancellationToken);
                 throw;
             }
         }
