@@ -5,7 +5,7 @@ namespace RalmeLia.Data.Odbc;
 
 /// <summary>
 /// Builds paged SELECTs with TOP and ROW_NUMBER(). When Skip &gt; -1 the statement takes the form
-/// SELECT TOP n cols FROM (SELECT cols, ROW_NUMBER() OVER (...) AS rowname ... WHERE rowname &gt;
+/// SELECT [TOP n] cols FROM (SELECT cols, ROW_NUMBER() OVER (...) AS rowname ... WHERE rowname &gt;
 /// skip) AS __TABLE_NAME__.
 /// </summary>
 internal class OdbcAseSqlSelectStatementGenerator : SqlSelectStatementGenerator
@@ -43,22 +43,23 @@ internal class OdbcAseSqlSelectStatementGenerator : SqlSelectStatementGenerator
             tokens.Add(new SqlKeywordToken(OdbcAseSqlKeywords.TOP));
             tokens.Add(SqlWhitespaceToken.Whitespace);
             tokens.Add(new SqlNumericToken(select.Take.ToString()));
-            // For paging, the outer column list is written here and then FROM ( opens the inner
-            // query. CreateTerminator later closes it, so both must test the same Skip condition.
-            if (select.Skip > -1 && base.CreateSelectColumns(tokens, select))
-            {
-                tokens.Add(SqlWhitespaceToken.Whitespace);
-                tokens.Add(new SqlKeywordToken(SqlKeywords.FROM));
-                tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
-                // Starts the inner SELECT (with DISTINCT when set); its column list comes from the
-                // overridden CreateSelectColumns, which appends the row number.
-                base.CreateSelectKeyword(tokens, select);
-            }
         }
         else
         {
             // With no TOP, this keeps a space between SELECT or DISTINCT and the first column.
             tokens.Add(SqlWhitespaceToken.Whitespace);
+        }
+        // For paging, with or without TOP, the outer column list is written here and then FROM (
+        // opens the inner query. CreateTerminator later closes it, so both must test the same
+        // Skip condition.
+        if (select.Skip > -1 && base.CreateSelectColumns(tokens, select))
+        {
+            tokens.Add(SqlWhitespaceToken.Whitespace);
+            tokens.Add(new SqlKeywordToken(SqlKeywords.FROM));
+            tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
+            // Starts the inner SELECT (with DISTINCT when set); its column list comes from the
+            // overridden CreateSelectColumns, which appends the row number.
+            base.CreateSelectKeyword(tokens, select);
         }
     }
 

@@ -1,6 +1,7 @@
 using RalmeLia.Data;
 using RalmeLia.Data.DB2;
 using RalmeLia.Data.Informix;
+using RalmeLia.Data.Odbc;
 using RalmeLia.Data.Oracle;
 using RalmeLia.Data.SqlServer;
 using Xunit;
@@ -18,6 +19,7 @@ public class OfflineProviderTests
         "sqlserver" => new SqlServerDataContext(new SqlServerDataContextOptions("Server=none")),
         "oracle" => new OracleDataContext(new OracleDataContextOptions("Data Source=none")),
         "db2" => new DB2DataContext(new DB2DataContextOptions("Server=none")),
+        "odbc-ase" => new OdbcAseDataContext(new OdbcAseDataContextOptions("Driver=none")),
         _ => new InformixDataContext(new InformixDataContextOptions("Server=none")),
     };
 
@@ -55,6 +57,22 @@ public class OfflineProviderTests
         var query = SqlBuilder.Select("id");
         query.From("prov_item").Where("id", SqlBuilder.Parameter<int>("id")).OrderByAscending("id");
         query.Page(3, 10);
+
+        Assert.Equal(expected, OneLine(query.ToSqlString(context)));
+    }
+
+    /// <summary>
+    /// A Top(-1) after Page keeps the offset without a limit.
+    /// </summary>
+    [Theory]
+    [InlineData("odbc-ase", "SELECT id FROM(SELECT id, ROW_NUMBER() OVER( ORDER BY id ASC) AS __P_P_H_S__ROW_NUMBER__P_P_H_E__ FROM prov_item) AS __TABLE_NAME__ WHERE __P_P_H_S__ROW_NUMBER__P_P_H_E__ > 20")]
+    public void SelectWithSkipOnly(string provider, string expected)
+    {
+        using var context = Open(provider);
+        var query = SqlBuilder.Select("id");
+        query.From("prov_item").OrderByAscending("id");
+        query.Page(3, 10);
+        query.Top(-1);
 
         Assert.Equal(expected, OneLine(query.ToSqlString(context)));
     }
