@@ -61,7 +61,7 @@ namespace RalmeLia.Data.Odbc
         private readonly OdbcDoubleTypeMapping _double
             = new OdbcDoubleTypeMapping(@"double precision", DbType.Double);
         private readonly DecimalTypeMapping _decimal
-            = new DecimalTypeMapping(@"decimal", DbType.Double);
+            = new DecimalTypeMapping(@"decimal", DbType.Decimal);
         private readonly UIntTypeMapping _uint
             = new UIntTypeMapping(@"uint", DbType.Int64);
         private readonly ULongTypeMapping _ulong
