@@ -26,7 +26,7 @@ public class OdbcHanaArrayTypeMapping : ByteArrayTypeMapping, IOdbcHanaTypeMappi
 
     public override TypeMapping Clone(string dbTypeName, int? size)
     {
-        return new OdbcByteArrayTypeMapping(dbTypeName, DbType, size);
+        return new OdbcHanaArrayTypeMapping(dbTypeName, DbType, size);
     }
 
     protected override void ConfigureParameter(DbParameter parameter, IAdoDbParameter adoDbParameter)
