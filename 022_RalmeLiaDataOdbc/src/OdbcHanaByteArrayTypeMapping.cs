@@ -23,7 +23,7 @@ public class OdbcHanaByteArrayTypeMapping : ByteArrayTypeMapping, IOdbcHanaTypeM
 
     public override TypeMapping Clone(string dbTypeName, int? size)
     {
-        return new OdbcByteArrayTypeMapping(dbTypeName, DbType, size);
+        return new OdbcHanaByteArrayTypeMapping(dbTypeName, DbType, size);
     }
 
     protected override void ConfigureParameter(DbParameter parameter, IAdoDbParameter adoDbParameter)
@@ -52,10 +52,15 @@ public class OdbcHanaByteArrayTypeMapping : ByteArrayTypeMapping, IOdbcHanaTypeM
     /// <summary>
     /// Builds a sized type name. A byte[] value's length takes precedence over parameter.Size; for
     /// example, 16 bytes give "varbinary(16)". A size of zero or less gives "(1)", because a zero
-    /// length is not written.
+    /// length is not written. A name that already has a size, as a clone for "varbinary(16)" has,
+    /// is kept as it is.
     /// </summary>
     public string ReBuildDbTypeName(DbParameter parameter)
     {
+        if (DbTypeName.Contains('('))
+        {
+            return DbTypeName;
+        }
         var size = parameter.Size;
         if (parameter.Value != null)
         {

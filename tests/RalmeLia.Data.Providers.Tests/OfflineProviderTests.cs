@@ -1,3 +1,4 @@
+using System.Data.Odbc;
 using RalmeLia.Data;
 using RalmeLia.Data.DB2;
 using RalmeLia.Data.Informix;
@@ -20,6 +21,7 @@ public class OfflineProviderTests
         "oracle" => new OracleDataContext(new OracleDataContextOptions("Data Source=none")),
         "db2" => new DB2DataContext(new DB2DataContextOptions("Server=none")),
         "odbc-ase" => new OdbcAseDataContext(new OdbcAseDataContextOptions("Driver=none")),
+        "odbc-hana" => new OdbcHanaDataContext(new OdbcHanaDataContextOptions("Driver=none")),
         _ => new InformixDataContext(new InformixDataContextOptions("Server=none")),
     };
 
@@ -129,5 +131,18 @@ public class OfflineProviderTests
         object value = clrType == typeof(string) ? "a'b" : clrType == typeof(DateTime) ? new DateTime(2024, 1, 31, 13, 5, 0) :
             clrType == typeof(bool) ? true : Convert.ChangeType(12, clrType);
         Assert.Equal(literal, mapping.GenerateSqlLiteral(value));
+    }
+
+    /// <summary>
+    /// The type name a HANA statement header writes for a parameter typed with a sized name.
+    /// </summary>
+    [Theory]
+    [InlineData("varbinary(16)")]
+    public void HanaHeaderTypeNameOfASizedName(string dbTypeName)
+    {
+        using var context = Open("odbc-hana");
+        var mapping = (IOdbcHanaTypeMapping)context.AdoDbSqlProvider.TypeMapper.FindMapping(dbTypeName);
+
+        Assert.Equal(dbTypeName, mapping.ReBuildDbTypeName(new OdbcParameter { Size = 3 }));
     }
 }
