@@ -18,7 +18,7 @@ public class OdbcHanaStringTypeMapping : OdbcStringTypeMapping, IOdbcHanaTypeMap
     }
 
     public override TypeMapping Clone(string dbTypeName, int? size)
-        => new OdbcAseStringTypeMapping(dbTypeName, DbType, IsUnicode, size);
+        => new OdbcHanaStringTypeMapping(dbTypeName, DbType, IsUnicode, size);
 
     protected override void ConfigureParameter(DbParameter parameter, IAdoDbParameter adoDbParameter)
     {
@@ -45,7 +45,9 @@ public class OdbcHanaStringTypeMapping : OdbcStringTypeMapping, IOdbcHanaTypeMap
       => unicode ? size is null or >= 4000 ? 4000 : size.Value : size is null or >= 8000 ? 8000 : size.Value;
 
     /// <summary>
-    /// Uses parameter.Size as it is when called; -1 or 0 gives "(1)".
+    /// Uses parameter.Size as it is when called; -1 or 0 gives "(1)". A name that already has a
+    /// size, as a clone for "nvarchar(20)" has, is kept as it is.
     /// </summary>
-    public string ReBuildDbTypeName(DbParameter parameter) => parameter.Size > 0 ? DbTypeName + "(" + parameter.Size + ")" : DbTypeName + "(1)";
+    public string ReBuildDbTypeName(DbParameter parameter) => DbTypeName.Contains('(') ? DbTypeName
+        : parameter.Size > 0 ? DbTypeName + "(" + parameter.Size + ")" : DbTypeName + "(1)";
 }

@@ -138,6 +138,7 @@ public class OfflineProviderTests
     /// </summary>
     [Theory]
     [InlineData("varbinary(16)")]
+    [InlineData("nvarchar(20)")]
     public void HanaHeaderTypeNameOfASizedName(string dbTypeName)
     {
         using var context = Open("odbc-hana");
