@@ -37,7 +37,7 @@ public class OdbcHanaTypeMapper : TypeMapper
             {"smallint", _short },
             {"int", _int },
             {"integer", _int },
-            {"bigint", _decimal },
+            {"bigint", _long },
             //浮点数
             {"smalldecimal", _decimal },
             {"decimal", _decimal },

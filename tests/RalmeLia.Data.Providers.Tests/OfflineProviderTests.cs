@@ -122,6 +122,7 @@ public class OfflineProviderTests
     [InlineData("db2", "varchar(20)", typeof(string), "'a''b'")]
     [InlineData("informix", "datetime year to fraction", typeof(DateTime), "DATETIME(2024-01-31 13:05:00.00000) YEAR TO FRACTION(5)")]
     [InlineData("informix", "boolean", typeof(bool), "'t'")]
+    [InlineData("odbc-hana", "bigint", typeof(long), "12")]
     public void TypeMappingOfAColumnType(string provider, string dbTypeName, Type clrType, string literal)
     {
         using var context = Open(provider);
