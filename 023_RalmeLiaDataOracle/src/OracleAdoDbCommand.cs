@@ -42,17 +42,18 @@ internal class OracleAdoDbCommand : AdoDbCommand
             List<IAdoDbParameter> newParams = new();
 
             // Parameters are collected in the order their names appear as SQL tokens, so a name
-            // used twice is added twice to match positional binding.
+            // used twice is added twice to match positional binding. Names match in any case, and
+            // a name right before ":=" (e.g. ":p2:=sql%rowcount") is one token with a trailing colon.
             for (var i = 0; i < tokenizer.Tokens.Count; ++i)
             {
-                var p = Parameters.FirstOrDefault(p => p.ParameterName == tokenizer.Tokens[i]);
+                var p = Parameters.FirstOrDefault(p => string.Equals(p.ParameterName, tokenizer.Tokens[i].TrimEnd(':'), StringComparison.OrdinalIgnoreCase));
                 if (p != null)
                     newParams.Add(p);
             }
 
-            // The list is replaced only when the SQL uses names more often than the collection
-            // holds; otherwise the original collection and order stand.
-            if (newParams.Count > 0 && newParams.Count > Parameters.Count())
+            // The list is replaced only when the SQL uses names a different number of times than
+            // the collection holds; otherwise the original collection and order stand.
+            if (newParams.Count > 0 && newParams.Count != Parameters.Count())
                 this.Parameters = newParams;
         }
     }
@@ -154,14 +155,14 @@ internal class OracleAdoDbCommand : AdoDbCommand
         var property = reader.GetType().GetProperty("SuppressGetDecimalInvalidCastException");
         if (property != null)
         {
-            if (reader is OracleDataReader orclReader)
+            if (reader is OracleDataReader orclReader && options is OracleDataContextOptions opt)
             {
                 ParameterExpression t = Expression.Parameter(typeof(OracleDataReader));
                 ParameterExpression p = Expression.Parameter(typeof(bool));
 
                 // t.SuppressGetDecimalInvalidCastException = p
                 Expression.Lambda<Action<OracleDataReader, bool>>(
-                    Expression.Assign(Expression.MakeMemberAccess(t, property), p), t, p).Compile()((OracleDataReader)orclReader, ((OracleDataContextOptions)options).SuppressGetDecimalInvalidCastException);
+                    Expression.Assign(Expression.MakeMemberAccess(t, property), p), t, p).Compile()((OracleDataReader)orclReader, opt.SuppressGetDecimalInvalidCastException);
             }
         }
     }

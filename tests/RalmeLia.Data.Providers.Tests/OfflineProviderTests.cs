@@ -113,6 +113,19 @@ public class OfflineProviderTests
         Assert.Equal("update prov_item set name = N'new' where name = N'old'", info.SqlStatement);
     }
 
+    [Fact]
+    public void OracleCommandBindsTheParametersItsSqlNames()
+    {
+        using var context = Open("oracle");
+        var command = new OracleAdoDbCommand("UPDATE prov_item SET Name = :p0 WHERE Id = :po1; :p2:=sql%rowcount;", new[] {
+            new AdoDbParameter(":p0", "x", typeof(string)), new AdoDbParameter(":po1", 4, typeof(int)),
+            new AdoDbParameter(":p2", null, typeof(int), System.Data.ParameterDirection.Output), new AdoDbParameter(":unused", 1, typeof(int)) }, false);
+
+        // No connection is open, so the run fails once the command's parameters are chosen.
+        Assert.ThrowsAny<Exception>(() => command.ExecuteParseOnly(context));
+        Assert.Equal(new[] { ":p0", ":po1", ":p2" }, command.Parameters.Select(p => p.ParameterName));
+    }
+
     [Theory]
     [InlineData("sqlserver", "nvarchar(20)", typeof(string), "N'a''b'")]
     [InlineData("sqlserver", "datetime2", typeof(DateTime), "'2024-01-31 13:05:00.0000000'")]
