@@ -269,11 +269,14 @@ and upper(procs.procedure_name) = upper('{2}')";
             }
             var procedureName = EscapeLiteral(helper.RemoveDelimitIdentifier(routineName));
             var packageNameText = EscapeLiteral(helper.RemoveDelimitIdentifier(packageName));
-            // No owner filter is added here, so with ALL_ views every schema's package of that
-            // name matches.
+            // An owner filter is added only when the package row names an owner; without one,
+            // every schema's package of that name matches in the ALL_ views.
             var parameter = $" procs.object_type = 'PACKAGE' " +
                             $"and upper(procs.object_name) = upper('{packageNameText}') " +
                             $"and upper(procs.procedure_name) = upper('{procedureName}')";
+            var ownerText = package is null ? null : EscapeLiteral(package.GetValue<string>(0));
+            if (!string.IsNullOrWhiteSpace(ownerText))
+                parameter += $" and upper(procs.owner) = upper('{ownerText}')";
             // The view name fills {0} and the filter fills {1}.
             return (string.Format(SQL_PROCEDURE, procedureTable, parameter), argumentTable);
         }
