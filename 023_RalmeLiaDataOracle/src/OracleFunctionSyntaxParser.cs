@@ -79,9 +79,10 @@ namespace RalmeLia.Data.Oracle
 
                 // Declared output parameters past the supplied arguments are still added so their
                 // values can be read back; extra input-only ones are dropped.
-                if (apiParameters.Count > procedureParameters.Count)
+                var argumentCount = procedureParameters.Count(p => p.Direction != ParameterDirection.ReturnValue);
+                if (apiParameters.Count > argumentCount)
                 {
-                    for (var i = procedureParameters.Count; i < apiParameters.Count; i++)
+                    for (var i = argumentCount; i < apiParameters.Count; i++)
                     {
                         if (!usedParameter.Contains(apiParameters[i]) && apiParameters[i].Direction != ParameterDirection.Input)
                         {
