@@ -241,9 +241,12 @@ and upper(procs.object_name) = upper('{1}') ";
             }
             var procedureName = EscapeLiteral(helper.RemoveDelimitIdentifier(routineName));
             var packageNameText = EscapeLiteral(helper.RemoveDelimitIdentifier(packageName));
-            // No owner filter is added, so with ALL_ views every schema's package of that name
-            // matches.
+            // With ALL_ views an owner filter limits matches to the package's own schema.
+            var ownerFilter = procedureTable == ALL_PROCEDURES_TABLE
+                ? $"and upper(procs.owner) = upper('{EscapeLiteral(package.GetValue<string>(0))}') "
+                : string.Empty;
             var parameter = $" procs.object_type = 'PACKAGE' " +
+                            ownerFilter +
                             $"and upper(procs.object_name) = upper('{packageNameText}') " +
                             $"and upper(procs.procedure_name) = upper('{procedureName}') ";
             return (string.Format(SQL_PROCEDURE, procedureTable, parameter), argumentTable);
