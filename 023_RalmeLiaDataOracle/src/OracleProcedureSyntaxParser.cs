@@ -65,7 +65,7 @@ namespace RalmeLia.Data.Oracle
                     {
                         if (((AdoDbParameter)dbParameters[i]).Position < mergedParameters.Count)
                         {
-                            mergedParameters.Insert(i >= 0 ? i : 0, dbParameters[i]);
+                            mergedParameters.Insert(((AdoDbParameter)dbParameters[i]).Position >= 0 ? ((AdoDbParameter)dbParameters[i]).Position : 0, dbParameters[i]);
                         }
                         else
                         {
