@@ -28,8 +28,9 @@ public class OracleSqlGenerationHelper : SqlGenerationHelper, ISqlGenerationHelp
 		{
 			if (!string.IsNullOrWhiteSpace(parameters))
 			{
-				procedure += $"({parameters});";
+				procedure += $"({parameters})";
 			}
+			procedure += ";";
 			return SqlBegin + procedure + SqlEnd;
 		}
 		return procedure;

@@ -114,6 +114,14 @@ public class OfflineProviderTests
     }
 
     [Fact]
+    public void OracleProcedureCallWithoutArguments()
+    {
+        using var context = Open("oracle");
+
+        Assert.Equal("begin \nproc; end;", context.AdoDbSqlProvider.SqlGenerationHelper.GenerateProcedureQuery("proc", ""));
+    }
+
+    [Fact]
     public void OracleCommandBindsTheParametersItsSqlNames()
     {
         using var context = Open("oracle");
