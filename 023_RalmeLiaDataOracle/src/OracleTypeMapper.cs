@@ -325,7 +325,7 @@ public class OracleTypeMapper : TypeMapper
                     // With a positive scale, number(7,2) becomes single and number(12,3) becomes
                     // double; precision above 15 stays decimal.
                     if (precission <= 7)
-                        typeMappingName = "single";
+                        return _single;
                     else if (precission <= 15)
                         typeMappingName = "double";
                 }

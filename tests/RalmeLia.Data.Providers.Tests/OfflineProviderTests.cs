@@ -138,6 +138,7 @@ public class OfflineProviderTests
     [InlineData("sqlserver", "nvarchar(20)", typeof(string), "N'a''b'")]
     [InlineData("sqlserver", "datetime2", typeof(DateTime), "'2024-01-31 13:05:00.0000000'")]
     [InlineData("oracle", "number(9,0)", typeof(int), "12")]
+    [InlineData("oracle", "number(5,2)", typeof(float), "12")]
     [InlineData("oracle", "nvarchar2(20)", typeof(string), "N'a''b'")]
     [InlineData("db2", "decimal(10,2)", typeof(decimal), "12")]
     [InlineData("db2", "varchar(20)", typeof(string), "'a''b'")]
