@@ -54,8 +54,8 @@ public abstract class OracleTypeMapping : TypeMapping
     {
         base.ConfigureParameter(parameter, adoDbParameter);
 
-        // Any array CLR type, including byte[], is sent as a PL/SQL associative array.
-        if (adoDbParameter.ClrType != null && adoDbParameter.ClrType.IsArray)
+        // Any array CLR type other than byte[] is sent as a PL/SQL associative array.
+        if (adoDbParameter.ClrType != null && adoDbParameter.ClrType.IsArray && adoDbParameter.ClrType != typeof(byte[]))
         {
             ((OracleParameter)parameter).CollectionType = OracleCollectionType.PLSQLAssociativeArray;
             // Output arrays need Size set to the element count the caller allows back; input

@@ -1,4 +1,5 @@
 using System.Data.Odbc;
+using Oracle.ManagedDataAccess.Client;
 using RalmeLia.Data;
 using RalmeLia.Data.DB2;
 using RalmeLia.Data.Informix;
@@ -132,6 +133,18 @@ public class OfflineProviderTests
         // No connection is open, so the run fails once the command's parameters are chosen.
         Assert.ThrowsAny<Exception>(() => command.ExecuteParseOnly(context));
         Assert.Equal(new[] { ":p0", ":po1", ":p2" }, command.Parameters.Select(p => p.ParameterName));
+    }
+
+    [Fact]
+    public void OracleByteArrayParameterIsBoundAsAScalar()
+    {
+        using var context = Open("oracle");
+        using var command = new OracleCommand();
+        var mapping = context.AdoDbSqlProvider.TypeMapper.FindMapping(typeof(byte[]));
+
+        var parameter = (OracleParameter)mapping.CreateParameter(command, new AdoDbParameter("p0", new byte[] { 1, 2 }, typeof(byte[])));
+
+        Assert.Equal(OracleCollectionType.None, parameter.CollectionType);
     }
 
     [Theory]
