@@ -170,8 +170,8 @@ namespace RalmeLia.Data.Oracle
         }
 
         /// <summary>
-        /// Builds a clause such as " returning ID,CREATED into :p0,:p1;" for two read columns, with
-        /// the parameter identifier placed before each name.
+        /// Builds a clause listing the delimited read columns after " returning " and their output
+        /// parameters after " into ", with the parameter identifier placed before each name.
         /// </summary>
         protected override ResultSetMapping AppendSelectAffectedSql(StringBuilder sqlStringBuilder, string name, string schema, IReadOnlyList<ColumnModification> readOperations, IReadOnlyList<ColumnModification> conditionOperations, int sqlPosition)
         {
@@ -190,8 +190,8 @@ namespace RalmeLia.Data.Oracle
                     sqlIntoStringBuilder.Append(",");
                 }
 
-                // Column names here are not delimited, unlike in the SET and INSERT column lists.
-                sqlReturningStringBuilder.Append(o.MappedColumn);
+                // Column names here are delimited, as in the SET and INSERT column lists.
+                SqlGenerationHelper.DelimitIdentifier(sqlReturningStringBuilder, o.MappedColumn);
                 sqlIntoStringBuilder
                     .Append(SqlGenerationHelper.ParameterIdentifier)
                     .Append(o.ParameterName);
