@@ -51,24 +51,24 @@ internal class SqlServerSqlSelectStatementGenerator : SqlSelectStatementGenerato
             tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
             tokens.Add(new SqlNumericToken(select.Take.ToString()));
             tokens.Add(new SqlCharacterToken(SqlCharacters.CloseParentheses));
-
-            // With Skip as well, the query is wrapped. For example, Take 10 and Skip 20 yields
-            // SELECT TOP(10) cols FROM (SELECT cols, ROW_NUMBER() ... AS alias ... WHERE ...) AS
-            // __TABLE_NAME__ WHERE alias > 20 ORDER BY alias. The base column list is written for
-            // the outer level, and the inner level gets the numbered column.
-            if (select.Skip > -1 && base.CreateSelectColumns(tokens, select))
-            {
-                tokens.Add(SqlWhitespaceToken.Whitespace);
-                tokens.Add(new SqlKeywordToken(SqlKeywords.FROM));
-                tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
-                // Calls the base method so the inner SELECT has no TOP and does not nest again.
-                base.CreateSelectKeyword(tokens, select);
-            }
         }
         else
         {
             // Without TOP, the only thing separating SELECT from the column list is this space.
             tokens.Add(SqlWhitespaceToken.Whitespace);
+        }
+
+        // With Skip, the query is wrapped, with or without TOP. For example, Take 10 and Skip 20
+        // yields SELECT TOP(10) cols FROM (SELECT cols, ROW_NUMBER() ... AS alias ... WHERE ...) AS
+        // __TABLE_NAME__ WHERE alias > 20 ORDER BY alias. The base column list is written for
+        // the outer level, and the inner level gets the numbered column.
+        if (select.Skip > -1 && base.CreateSelectColumns(tokens, select))
+        {
+            tokens.Add(SqlWhitespaceToken.Whitespace);
+            tokens.Add(new SqlKeywordToken(SqlKeywords.FROM));
+            tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
+            // Calls the base method so the inner SELECT has no TOP and does not nest again.
+            base.CreateSelectKeyword(tokens, select);
         }
     }
 

@@ -97,6 +97,7 @@ public class ServerProviderTests
 
     [Theory]
     [InlineData("mysql")]
+    [InlineData("sqlserver")]
     public void Select_SkipsRowsWithoutATake(string provider)
     {
         using var context = OpenWithTable(provider);
