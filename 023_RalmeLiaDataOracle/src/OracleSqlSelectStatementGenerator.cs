@@ -52,9 +52,9 @@ namespace RalmeLia.Data.Oracle
                 tokens.Add(SqlWhitespaceToken.Whitespace);
             }
 
-            // With Take set, an extra outer SELECT lists only the column names, which leaves the
+            // When paging, an extra outer SELECT lists only the column names, which leaves the
             // row-number column out of the result.
-            if (select.Take > -1)
+            if (select.Skip > -1 || select.Take > -1)
             {
                 if (InternalCreateSelectColumns(tokens, select))
                 {
@@ -147,18 +147,22 @@ namespace RalmeLia.Data.Oracle
                 tokens.Add(new SqlKeywordToken(SqlKeywords.WHERE));
                 tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
 
-                if (select.Skip > 0)
+                // Without Take, only the lower bound is written.
+                if (select.Skip > 0 || select.Take < 0)
                 {
                     tokens.Add(SqlWhitespaceToken.Whitespace);
                     tokens.Add(new SqlOtherToken(ROWNUMBERALIAS));
                     tokens.Add(new SqlOperatorToken(SqlOperator.GreaterThanOrEquals));
                     tokens.Add(new SqlNumericToken((select.Skip + 1).ToString()));
-                    tokens.Add(SqlWhitespaceToken.Whitespace);
-                    tokens.Add(new SqlKeywordToken(SqlKeywords.AND));
-                    tokens.Add(SqlWhitespaceToken.Whitespace);
-                    tokens.Add(new SqlOtherToken(ROWNUMBERALIAS));
-                    tokens.Add(new SqlOperatorToken(SqlOperator.LessThanOrEquals));
-                    tokens.Add(new SqlNumericToken((select.Skip + select.Take).ToString()));
+                    if (select.Take > -1)
+                    {
+                        tokens.Add(SqlWhitespaceToken.Whitespace);
+                        tokens.Add(new SqlKeywordToken(SqlKeywords.AND));
+                        tokens.Add(SqlWhitespaceToken.Whitespace);
+                        tokens.Add(new SqlOtherToken(ROWNUMBERALIAS));
+                        tokens.Add(new SqlOperatorToken(SqlOperator.LessThanOrEquals));
+                        tokens.Add(new SqlNumericToken((select.Skip + select.Take).ToString()));
+                    }
                 }
                 else if (select.Take > 0)
                 {
