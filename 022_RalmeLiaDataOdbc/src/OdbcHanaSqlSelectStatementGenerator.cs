@@ -19,7 +19,7 @@ namespace RalmeLia.Data.Odbc
         }
 
         /// <summary>
-        /// With both Take and Skip set, this emits the outer "SELECT TOP n cols FROM (" and then
+        /// With Skip set, this emits the outer "SELECT [TOP n] cols FROM (" and then
         /// the inner SELECT keyword, so the base column pass that follows fills the inner list.
         /// </summary>
         protected override void CreateSelectKeyword(List<SqlToken> tokens, SqlSelectStatement select)
@@ -37,23 +37,23 @@ namespace RalmeLia.Data.Odbc
                 tokens.Add(new SqlKeywordToken((SqlKeywords)OdbcAseSqlKeywords.TOP)); 
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 tokens.Add(new SqlNumericToken(select.Take.ToString()));
-                if (select.Skip > -1)
-                {
-                    // Calls the base list directly so the outer columns get no row-number column,
-                    // which exists only inside the subquery.
-                    if (base.CreateSelectColumns(tokens, select))
-                    {
-                        tokens.Add(SqlWhitespaceToken.Whitespace);
-                        tokens.Add(new SqlKeywordToken(SqlKeywords.FROM));
-                        tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
-                        base.CreateSelectKeyword(tokens, select);
-                    }
-                }
             }
             else
             {
                
                 tokens.Add(SqlWhitespaceToken.Whitespace);
+            }
+            if (select.Skip > -1)
+            {
+                // Calls the base list directly so the outer columns get no row-number column,
+                // which exists only inside the subquery.
+                if (base.CreateSelectColumns(tokens, select))
+                {
+                    tokens.Add(SqlWhitespaceToken.Whitespace);
+                    tokens.Add(new SqlKeywordToken(SqlKeywords.FROM));
+                    tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
+                    base.CreateSelectKeyword(tokens, select);
+                }
             }
 
 

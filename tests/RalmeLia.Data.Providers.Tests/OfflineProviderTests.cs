@@ -69,6 +69,7 @@ public class OfflineProviderTests
     /// </summary>
     [Theory]
     [InlineData("odbc-ase", "SELECT id FROM(SELECT id, ROW_NUMBER() OVER( ORDER BY id ASC) AS __P_P_H_S__ROW_NUMBER__P_P_H_E__ FROM prov_item) AS __TABLE_NAME__ WHERE __P_P_H_S__ROW_NUMBER__P_P_H_E__ > 20")]
+    [InlineData("odbc-hana", "SELECT \"id\" FROM(SELECT \"id\", ROW_NUMBER() OVER( ORDER BY \"id\" ASC) AS __P_P_H_S__ROW_NUMBER__P_P_H_E__ FROM \"prov_item\") AS __TABLE_NAME__ WHERE __P_P_H_S__ROW_NUMBER__P_P_H_E__ > 20")]
     [InlineData("oracle", "SELECT id FROM(SELECT id, ROW_NUMBER() OVER( ORDER BY 1) AS P_P_H_S_ROW_NUMBER_P_P_H_E FROM(SELECT id FROM prov_item ORDER BY id ASC) ) P_P_H_S_TABLE_ALIAS_P_P_H_E WHERE( P_P_H_S_ROW_NUMBER_P_P_H_E >= 21)")]
     public void SelectWithSkipOnly(string provider, string expected)
     {
