@@ -28,7 +28,7 @@ namespace RalmeLia.Data.Odbc
 
         public override TypeMapping Clone(string dbTypeName, int? size)
         {
-            return new OdbcDateTimeTypeMapping(dbTypeName, DbType);
+            return new OdbcAseDateTimeTypeMapping(dbTypeName, DbType);
         }
     }
 }
