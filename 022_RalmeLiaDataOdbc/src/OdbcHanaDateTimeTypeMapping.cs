@@ -32,5 +32,5 @@ internal class OdbcHanaDateTimeTypeMapping : DateTimeTypeMapping
     protected override string SqlLiteralFormatString => "'" + DateTimeFormatConst + "'";
 
     public override TypeMapping Clone(string dbTypeName, int? size)
-        => new OdbcDateTimeTypeMapping(dbTypeName, DbType);
+        => new OdbcHanaDateTimeTypeMapping(dbTypeName, DbType);
 }
