@@ -23,7 +23,7 @@ public class OdbcHanaBlobTypeMapping : ByteArrayTypeMapping
 
     public override TypeMapping Clone(string dbTypeName, int? size)
     {
-        return new OdbcByteArrayTypeMapping(dbTypeName, DbType, size);
+        return new OdbcHanaBlobTypeMapping(dbTypeName, DbType, size);
     }
 
     protected override void ConfigureParameter(DbParameter parameter, IAdoDbParameter adoDbParameter)
