@@ -25,7 +25,7 @@ namespace RalmeLia.Data.Odbc
         public override TypeMapping Clone(string dbTypeName, int? size)
 
         {
-            return new OdbcByteArrayTypeMapping(dbTypeName, this.DbType , size);
+            return new OdbcAseByteArrayTypeMapping(dbTypeName, this.DbType , size);
         }
 
         protected override void ConfigureParameter(DbParameter parameter, IAdoDbParameter adoDbParameter)
