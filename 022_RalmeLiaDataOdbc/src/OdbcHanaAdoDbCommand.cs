@@ -39,7 +39,7 @@ namespace RalmeLia.Data.Odbc
         {
             try
             {
-                return base.ExecuteParseOnlyAsync(dataContext);
+                return base.ExecuteParseOnlyAsync(dataContext, cancellationToken);
             }
             catch
             {
