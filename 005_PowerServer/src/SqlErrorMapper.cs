@@ -11,6 +11,10 @@ internal static class SqlErrorMapper
     {
         for (var current = exception; current is not null; current = current.InnerException)
         {
+            if (current is DbExecuteException executeException)
+            {
+                return executeException.SqlDbCode;
+            }
             if (current is DbException dbException)
             {
                 return dbException.ErrorCode;
