@@ -1,6 +1,9 @@
+using System.Data.Odbc;
+using Oracle.ManagedDataAccess.Client;
 using RalmeLia.Data;
 using RalmeLia.Data.DB2;
 using RalmeLia.Data.Informix;
+using RalmeLia.Data.Odbc;
 using RalmeLia.Data.Oracle;
 using RalmeLia.Data.SqlServer;
 using Xunit;
@@ -18,6 +21,8 @@ public class OfflineProviderTests
         "sqlserver" => new SqlServerDataContext(new SqlServerDataContextOptions("Server=none")),
         "oracle" => new OracleDataContext(new OracleDataContextOptions("Data Source=none")),
         "db2" => new DB2DataContext(new DB2DataContextOptions("Server=none")),
+        "odbc-ase" => new OdbcAseDataContext(new OdbcAseDataContextOptions("Driver=none")),
+        "odbc-hana" => new OdbcHanaDataContext(new OdbcHanaDataContextOptions("Driver=none")),
         _ => new InformixDataContext(new InformixDataContextOptions("Server=none")),
     };
 
@@ -59,6 +64,24 @@ public class OfflineProviderTests
         Assert.Equal(expected, OneLine(query.ToSqlString(context)));
     }
 
+    /// <summary>
+    /// A Top(-1) after Page keeps the offset without a limit.
+    /// </summary>
+    [Theory]
+    [InlineData("odbc-ase", "SELECT id FROM(SELECT id, ROW_NUMBER() OVER( ORDER BY id ASC) AS __P_P_H_S__ROW_NUMBER__P_P_H_E__ FROM prov_item) AS __TABLE_NAME__ WHERE __P_P_H_S__ROW_NUMBER__P_P_H_E__ > 20")]
+    [InlineData("odbc-hana", "SELECT \"id\" FROM(SELECT \"id\", ROW_NUMBER() OVER( ORDER BY \"id\" ASC) AS __P_P_H_S__ROW_NUMBER__P_P_H_E__ FROM \"prov_item\") AS __TABLE_NAME__ WHERE __P_P_H_S__ROW_NUMBER__P_P_H_E__ > 20")]
+    [InlineData("oracle", "SELECT id FROM(SELECT id, ROW_NUMBER() OVER( ORDER BY 1) AS P_P_H_S_ROW_NUMBER_P_P_H_E FROM(SELECT id FROM prov_item ORDER BY id ASC) ) P_P_H_S_TABLE_ALIAS_P_P_H_E WHERE( P_P_H_S_ROW_NUMBER_P_P_H_E >= 21)")]
+    public void SelectWithSkipOnly(string provider, string expected)
+    {
+        using var context = Open(provider);
+        var query = SqlBuilder.Select("id");
+        query.From("prov_item").OrderByAscending("id");
+        query.Page(3, 10);
+        query.Top(-1);
+
+        Assert.Equal(expected, OneLine(query.ToSqlString(context)));
+    }
+
     [Theory]
     [InlineData("sqlserver", "INSERT INTO [prov_item] ([Id], [Name], [Price]) VALUES (@p0, @p1, @p2);")]
     [InlineData("oracle", "INSERT INTO prov_item (Id, Name, Price) VALUES (:p0, :p1, :p2) ;")]
@@ -93,15 +116,50 @@ public class OfflineProviderTests
         Assert.Equal("update prov_item set name = N'new' where name = N'old'", info.SqlStatement);
     }
 
+    [Fact]
+    public void OracleProcedureCallWithoutArguments()
+    {
+        using var context = Open("oracle");
+
+        Assert.Equal("begin \nproc; end;", context.AdoDbSqlProvider.SqlGenerationHelper.GenerateProcedureQuery("proc", ""));
+    }
+
+    [Fact]
+    public void OracleCommandBindsTheParametersItsSqlNames()
+    {
+        using var context = Open("oracle");
+        var command = new OracleAdoDbCommand("UPDATE prov_item SET Name = :p0 WHERE Id = :po1; :p2:=sql%rowcount;", new[] {
+            new AdoDbParameter(":p0", "x", typeof(string)), new AdoDbParameter(":po1", 4, typeof(int)),
+            new AdoDbParameter(":p2", null, typeof(int), System.Data.ParameterDirection.Output), new AdoDbParameter(":unused", 1, typeof(int)) }, false);
+
+        // No connection is open, so the run fails once the command's parameters are chosen.
+        Assert.ThrowsAny<Exception>(() => command.ExecuteParseOnly(context));
+        Assert.Equal(new[] { ":p0", ":po1", ":p2" }, command.Parameters.Select(p => p.ParameterName));
+    }
+
+    [Fact]
+    public void OracleByteArrayParameterIsBoundAsAScalar()
+    {
+        using var context = Open("oracle");
+        using var command = new OracleCommand();
+        var mapping = context.AdoDbSqlProvider.TypeMapper.FindMapping(typeof(byte[]));
+
+        var parameter = (OracleParameter)mapping.CreateParameter(command, new AdoDbParameter("p0", new byte[] { 1, 2 }, typeof(byte[])));
+
+        Assert.Equal(OracleCollectionType.None, parameter.CollectionType);
+    }
+
     [Theory]
     [InlineData("sqlserver", "nvarchar(20)", typeof(string), "N'a''b'")]
     [InlineData("sqlserver", "datetime2", typeof(DateTime), "'2024-01-31 13:05:00.0000000'")]
     [InlineData("oracle", "number(9,0)", typeof(int), "12")]
+    [InlineData("oracle", "number(5,2)", typeof(float), "12")]
     [InlineData("oracle", "nvarchar2(20)", typeof(string), "N'a''b'")]
     [InlineData("db2", "decimal(10,2)", typeof(decimal), "12")]
     [InlineData("db2", "varchar(20)", typeof(string), "'a''b'")]
     [InlineData("informix", "datetime year to fraction", typeof(DateTime), "DATETIME(2024-01-31 13:05:00.00000) YEAR TO FRACTION(5)")]
     [InlineData("informix", "boolean", typeof(bool), "'t'")]
+    [InlineData("odbc-hana", "bigint", typeof(long), "12")]
     public void TypeMappingOfAColumnType(string provider, string dbTypeName, Type clrType, string literal)
     {
         using var context = Open(provider);
@@ -111,5 +169,19 @@ public class OfflineProviderTests
         object value = clrType == typeof(string) ? "a'b" : clrType == typeof(DateTime) ? new DateTime(2024, 1, 31, 13, 5, 0) :
             clrType == typeof(bool) ? true : Convert.ChangeType(12, clrType);
         Assert.Equal(literal, mapping.GenerateSqlLiteral(value));
+    }
+
+    /// <summary>
+    /// The type name a HANA statement header writes for a parameter typed with a sized name.
+    /// </summary>
+    [Theory]
+    [InlineData("varbinary(16)")]
+    [InlineData("nvarchar(20)")]
+    public void HanaHeaderTypeNameOfASizedName(string dbTypeName)
+    {
+        using var context = Open("odbc-hana");
+        var mapping = (IOdbcHanaTypeMapping)context.AdoDbSqlProvider.TypeMapper.FindMapping(dbTypeName);
+
+        Assert.Equal(dbTypeName, mapping.ReBuildDbTypeName(new OdbcParameter { Size = 3 }));
     }
 }

@@ -96,6 +96,20 @@ public class ServerProviderTests
     }
 
     [Theory]
+    [InlineData("mysql")]
+    [InlineData("sqlserver")]
+    public void Select_SkipsRowsWithoutATake(string provider)
+    {
+        using var context = OpenWithTable(provider);
+        var query = SqlBuilder.Select(new[] { "id", "name", "price" });
+        query.From("prov_item").OrderByAscending("id");
+        query.Page(2, 1);
+        query.Top(-1);
+
+        Assert.Equal(new[] { 2, 3 }, context.SqlExecutor.Select<ProvItem>(query).Select(i => i.Id));
+    }
+
+    [Theory]
     [InlineData("pg")]
     [InlineData("mysql")]
     [InlineData("odbc-pg")]
@@ -219,5 +233,17 @@ public class ServerProviderTests
         var error = Assert.ThrowsAny<Exception>(() => context.SqlExecutor.Select<ProvItem>("select id from no_such_table"));
 
         Assert.Contains(expected, error.Message);
+    }
+
+    [Theory]
+    [InlineData("mysql")]
+    [InlineData("odbc-mariadb")]
+    public void SqlError_CarriesTheDatabaseErrorNumber(string provider)
+    {
+        using var context = Open(provider);
+
+        var error = Assert.ThrowsAny<DbExecuteException>(() => context.SqlExecutor.Select<ProvItem>("select id from no_such_table"));
+
+        Assert.Equal(1146, error.SqlDbCode);
     }
 }
