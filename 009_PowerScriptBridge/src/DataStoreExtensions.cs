@@ -88,7 +88,7 @@ namespace PowerScript.Bridge
                 case DataFormat.Xml:
                     // When the XML export names a template, the template importer is used, and the
                     // column bounds are not applied.
-                    if (!string.IsNullOrWhiteSpace(((IExportItemMeta<IExportXmlMeta>)dataStore.DwMeta.DataWindow.Export.Xml).UseTemplate))
+                    if (!string.IsNullOrWhiteSpace(dataStore.DwMeta.DataWindow.Export.Xml.UseTemplate))
                     {
                         var template = dataStore.GetTemplate();
                         return DwTemplateImporter.Import(dataStore, template, text, startRow, endRow);
@@ -128,7 +128,7 @@ namespace PowerScript.Bridge
             // The search begins after row, so passing -1 starts at the first row. -1 is returned
             // when no row follows.
             var start = row + 1;
-            var end = ((ICollection)buffer).Count - 1;
+            var end = buffer.Count - 1;
             if (start > end)
             {
                 return -1;
@@ -192,13 +192,13 @@ namespace PowerScript.Bridge
             var buffer = ((DataStoreBase)dataStore).DataSource.Buffer.GetDataBuffer(bufferType);
             // endRow is passed as count, one past the last row. The length clamp and the bounds
             // break keep this to every row.
-            return GetValues<TValue>(dataStore, column, 0, ((ICollection)buffer).Count, bufferType, isOriginalValue);
+            return GetValues<TValue>(dataStore, column, 0, buffer.Count, bufferType, isOriginalValue);
         }
 
         public static TValue[] GetValues<TValue>(this IDataStoreBase dataStore, string column, int startRow, int endRow, DwBuffer bufferType = DwBuffer.Primary, bool isOriginalValue = false)
         {
             var buffer = ((DataStoreBase)dataStore).DataSource.Buffer.GetDataBuffer(bufferType);
-            int count = ((ICollection)buffer).Count;
+            int count = buffer.Count;
             if (startRow < 0) startRow = 0;
             if (endRow < 0) endRow = count > 0 ? count - 1 : 0;
             if (startRow > endRow) Swap(ref startRow, ref endRow);
@@ -214,7 +214,7 @@ namespace PowerScript.Bridge
                 {
                     break;
                 }
-                value[p0] = (TValue)(object)buffer.GetValue(row, column, isOriginalValue);
+                value[p0] = (TValue)buffer.GetValue(row, column, isOriginalValue);
                 p0++;
             }
             return value;
@@ -227,7 +227,7 @@ namespace PowerScript.Bridge
         public static TModel[] GetBlock<TModel>(this IDataStoreBase dataStore, int startRow, short startColumn, int endRow, short endColumn, DwBuffer bufferType = DwBuffer.Primary, bool isOriginalValue = false)
         {
             var buffer = ((DataStoreBase)dataStore).DataSource.Buffer.GetDataBuffer(bufferType);
-            var count = ((ICollection)buffer).Count;
+            var count = buffer.Count;
 
             if (startRow < 0) startRow = 0;
             if (endRow < 0) endRow = count > 0 ? count - 1 : 0;
@@ -261,7 +261,7 @@ namespace PowerScript.Bridge
                     {
                         break;
                     }
-                    model[p0] = (TModel)(object)buffer.GetValue(row, (int)startColumn, isOriginalValue);
+                    model[p0] = (TModel)buffer.GetValue(row, startColumn, isOriginalValue);
                     p0++;
                 }
             }
@@ -304,7 +304,7 @@ namespace PowerScript.Bridge
         {
             var buffer = ((DataStoreBase)dataStore).DataSource.Buffer.GetDataBuffer(bufferType);
             // endRow equals count here. GetBlock clamps it, so all rows are returned.
-            return GetRowsData<TModel>(dataStore, 0, ((ICollection)buffer).Count, bufferType, isOriginalValue);
+            return GetRowsData<TModel>(dataStore, 0, buffer.Count, bufferType, isOriginalValue);
         }
 
         #endregion
@@ -315,7 +315,7 @@ namespace PowerScript.Bridge
             var dwMeta = GetDwMeta(dataStore);
             // The column number is resolved to a name through ModelMeta. A DwMeta of another type
             // throws NotImplementedException.
-            var name = dwMeta.ModelMeta.NameOf((int)column);
+            var name = dwMeta.ModelMeta.NameOf(column);
             SetItem(dataStore, row, name, value, bufferType);
         }
 
@@ -331,7 +331,7 @@ namespace PowerScript.Bridge
         {
             var buffer = ((DataStoreBase)dataStore).DataSource.Buffer.GetDataBuffer(bufferType);
             // One empty row is added so row 0 exists for a scalar value.
-            if (((ICollection)buffer).Count < 1)
+            if (buffer.Count < 1)
             {
                 buffer.AddEmpty();
             }
@@ -343,7 +343,7 @@ namespace PowerScript.Bridge
             {
                 foreach (var item in enumerable)
                 {
-                    if (index >= ((ICollection)buffer).Count)
+                    if (index >= buffer.Count)
                     {
                         buffer.AddEmpty();
                     }
@@ -359,12 +359,12 @@ namespace PowerScript.Bridge
         public static void SetValues(this IDataStoreBase dataStore, string column, int startRow, int endRow, object value, DwBuffer bufferType = DwBuffer.Primary)
         {
             var buffer = ((DataStoreBase)dataStore).DataSource.Buffer.GetDataBuffer(bufferType);
-            CheckRowIndex(ref startRow, ref endRow, ((ICollection)buffer).Count);
+            CheckRowIndex(ref startRow, ref endRow, buffer.Count);
 
             if (!(value is string) && (value is IEnumerable enumerable))
             {
                 // Rows are added so that endRow exists before any item is written.
-                for (int index = ((ICollection)buffer).Count; index <= endRow; index++)
+                for (int index = buffer.Count; index <= endRow; index++)
                 {
                     buffer.AddEmpty();
                 }
@@ -423,7 +423,7 @@ namespace PowerScript.Bridge
             if (value is IEnumerable)
             {
                 var buffer = ((DataStoreBase)dataStore).DataSource.Buffer.GetDataBuffer(bufferType);
-                dataStore.RowsDiscard(0, ((ICollection)buffer).Count, bufferType);
+                dataStore.RowsDiscard(0, buffer.Count, bufferType);
             }
 
             // With all bounds at -1, rows start at 0 and columns cover the whole table. addAll
@@ -475,7 +475,7 @@ namespace PowerScript.Bridge
             ModelGetter modelGetter = null;
 
             var buffer = ((DataStoreBase)dataStore).DataSource.Buffer.GetDataBuffer(bufferType);
-            var count = ((ICollection)buffer).Count;
+            var count = buffer.Count;
             CheckRowIndex(ref startRow, ref endRow, count);
             CheckColumnIndex(ref startColumn, ref endColumn, dataStore.DwMeta.DataWindow.Table.Columns.Count);
 
@@ -510,7 +510,7 @@ namespace PowerScript.Bridge
                 buffer.AddEmpty();
             }
             var rowIndex = startRow;
-            count = ((ICollection)buffer).Count;
+            count = buffer.Count;
             // Only items that are not null consume a row, because rowIndex advances only inside
             // the null check. With addAll the endRow limit is ignored, and every remaining item is
             // written.

@@ -27,7 +27,7 @@ public static class DateTimeExtensions
 
     public static int? DaysAfter(this DateTime? date1, DateTime? date2) => DateTimeExtend.DaysAfter(date1, date2);
 
-    public static DateTime? RelativeDate(this DateTime date, int? n) => DateTimeExtend.RelativeDate(date, (long?)n);
+    public static DateTime? RelativeDate(this DateTime date, int? n) => DateTimeExtend.RelativeDate(date, n);
 
     public static DateTime? RelativeDate(this DateTime? date, int? n) => DateTimeExtend.RelativeDate(date, n);
 }

@@ -9,7 +9,7 @@ namespace PowerScript.Bridge
             var dwo = ((DwoColumn)column);
             // Resolves to null when the column has no expression manager; otherwise the table
             // column is looked up by this column's numeric ID.
-            return ((DwExpressionManager?)dwo.ExprManager)?.DwMeta.DataWindow.Table.FindColumnById((int)column.ID);
+            return ((DwExpressionManager?)dwo.ExprManager)?.DwMeta.DataWindow.Table.FindColumnById(column.ID);
         }
 
         public static IDwReadOnlyColumn? GetTableColumn(this IDwoReadOnlyColumn column)

@@ -122,7 +122,7 @@ namespace PowerScript.Bridge
 			IDwModelPropertyBuilder result = _builder.Property(column.Name);
 
 			if (result == null)
-				result = _builder.Property((int)column.ID);
+				result = _builder.Property(column.ID);
 
 			return result;
 		}

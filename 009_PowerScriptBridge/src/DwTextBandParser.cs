@@ -28,7 +28,7 @@ namespace PowerScript.Bridge
         public bool TryParse(DwSyntaxTree syntaxTree, IDwTextBand node)
         {
             DwBand band = (DwBand)node;
-            bool result = base.TryParse(syntaxTree, (IDwBand)band);
+            bool result = base.TryParse(syntaxTree, band);
             if (result)
             {
                 // Text is read only when the base band parsed successfully.

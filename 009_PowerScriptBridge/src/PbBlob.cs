@@ -89,7 +89,7 @@ public class PbBlob
         {
             byte[] temp = new byte[1];
             temp[0] = byteData;
-            if (((ulong)position + (ulong)temp.Length) <= Length)
+            if ((position + (ulong)temp.Length) <= Length)
             {
                 Array.Copy(sourceArray: temp, sourceIndex: 0, destinationArray: Value, position, length: 1);
                 retVal = 1;
@@ -325,7 +325,7 @@ public class PbBlob
     public static PbBlob operator +(PbBlob v1, PbBlob v2)
     {
         // Concatenating with null gives null.
-        if ((v1 == (PbBlob)null) || (v2 == (PbBlob)null))
+        if ((v1 == null) || (v2 == null))
         {
             return null;
         }

@@ -359,7 +359,7 @@ public static class PbGlobal
 
     public static string? Space(int? count)
     {
-        return StringExtend.Space((long?)count);
+        return StringExtend.Space(count);
     }
 
     public static int? RGB(int? red, int? green, int? blue)
