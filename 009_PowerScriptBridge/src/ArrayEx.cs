@@ -160,14 +160,14 @@ namespace PowerScript.Bridge
             if (target == null)
                 target = new T[source.Length];
 
-            //set the start boundary of the source
-            int sourceStartBoundary = source.InternalPbArray.IsZeroBased ? source.Length : source.Length + 1;
+            //set the end boundary of the source
+            int sourceEndBoundary = source.InternalPbArray.IsZeroBased ? source.Length : source.Length + 1;
             //set the loop increment even thought the Start boundary is 0
             int sourceLoopIncrement = source.InternalPbArray.IsZeroBased ? 0 : 1;
 
             // For a 1-based source the loop runs from 1 through Length, and each i is shifted down
             // by one to give the target slot.
-            for (int i = sourceLoopIncrement; i < sourceStartBoundary; i++)
+            for (int i = sourceLoopIncrement; i < sourceEndBoundary; i++)
             {
                 if (i - sourceLoopIncrement >= target.Length)
                     break;
@@ -205,12 +205,12 @@ namespace PowerScript.Bridge
                     target = new T[source.GetUpperBound(0), source.GetUpperBound(1)];
             }
 
-            //set the start boundary of the source
-            int sourceStartBoundary = source.InternalPbArray.IsZeroBased ? source.Length : source.Length + 1;
+            //set the end boundary of the source
+            int sourceEndBoundary = source.InternalPbArray.IsZeroBased ? source.Length : source.Length + 1;
             //set the loop increment even thought the Start boundary is 0
             int sourceLoopIncrement = source.InternalPbArray.IsZeroBased ? 0 : 1;
 
-            for (int i = sourceLoopIncrement; i < sourceStartBoundary; i++)
+            for (int i = sourceLoopIncrement; i < sourceEndBoundary; i++)
             {
                 if (i - sourceLoopIncrement >= target.Length)
                     break;

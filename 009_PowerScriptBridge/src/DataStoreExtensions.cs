@@ -207,15 +207,15 @@ namespace PowerScript.Bridge
             // With count 10, startRow 8 and endRow 20, this allocates 2 slots. The loop stops at
             // the last existing row.
             var value = new TValue[(endRow - startRow + 1 > count - startRow) ? count - startRow : endRow - startRow + 1];
-            var p0 = 0;
+            var position = 0;
             for (int row = startRow; row <= endRow; row++)
             {
                 if (row < 0 || row >= count)
                 {
                     break;
                 }
-                value[p0] = (TValue)buffer.GetValue(row, column, isOriginalValue);
-                p0++;
+                value[position] = (TValue)buffer.GetValue(row, column, isOriginalValue);
+                position++;
             }
             return value;
         }
@@ -248,7 +248,7 @@ namespace PowerScript.Bridge
             // Columns map to model positions starting at 0. With startColumn 2 and endColumn 4,
             // length is 3, and column 2 fills position 0.
             var length = (endColumn - startColumn) + 1;
-            var p0 = 0;
+            var position = 0;
 
             var type = typeof(TModel);
             // A primitive, string or decimal TModel reads only startColumn from each row. The
@@ -261,8 +261,8 @@ namespace PowerScript.Bridge
                     {
                         break;
                     }
-                    model[p0] = (TModel)buffer.GetValue(row, startColumn, isOriginalValue);
-                    p0++;
+                    model[position] = (TModel)buffer.GetValue(row, startColumn, isOriginalValue);
+                    position++;
                 }
             }
             else
@@ -282,8 +282,8 @@ namespace PowerScript.Bridge
                         var value = buffer.GetValue(row, column, isOriginalValue);
                         accessor.SetValue(column - startColumn, value);
                     }
-                    model[p0] = (TModel)accessor.Instance;
-                    p0++;
+                    model[position] = (TModel)accessor.Instance;
+                    position++;
                 }
             }
             return model;
@@ -537,8 +537,8 @@ namespace PowerScript.Bridge
                         var accessor = modelGetter.GenerateGetter(enumerator.Current);
                         for (int column = startColumn; column <= endColumn; column++)
                         {
-                            var value1 = accessor.GetValue(column - startColumn);
-                            buffer.SetValue(rowIndex, column, value1);
+                            var columnValue = accessor.GetValue(column - startColumn);
+                            buffer.SetValue(rowIndex, column, columnValue);
                         }
                     }
                     rowIndex++;

@@ -11,7 +11,7 @@ namespace PowerScript.Bridge
 		/// </summary>
 		private readonly string _prefix = "";
 
-		public DwBandParser(string fix = "") => _prefix = fix; 
+		public DwBandParser(string prefix = "") => _prefix = prefix; 
 
 		public override IDwBand Parse(string syntax)
 		{

@@ -41,8 +41,8 @@ namespace PowerScript.Bridge
         /// <returns>True, if the table was succesfully parsed; otherwise, false.</returns>
         public override bool TryParse(DwSyntaxTree table, IDwTable node)
         {
-            List<IDwColumn> computes = new List<IDwColumn>();
-            DwTable table2 = (DwTable)node;
+            List<IDwColumn> columns = new List<IDwColumn>();
+            DwTable dwTable = (DwTable)node;
 
             // Parse columns
             short index = 0;
@@ -52,47 +52,47 @@ namespace PowerScript.Bridge
             foreach (DwSyntaxTree tree in columnSyntaxes)
             {
                 // The index is a short, so it wraps past 32767 columns.
-                DwColumn column = ParseDwColumn(index, tree, table2.ExprManager);
-                computes.Add(column);
+                DwColumn column = ParseDwColumn(index, tree, dwTable.ExprManager);
+                columns.Add(column);
 
                 index++;
             }
 
-            table2.Columns = computes;
+            dwTable.Columns = columns;
 
             // Matched case-insensitively; when absent, PbArguments is left as the table set it.
             var argumentsSyntax = table.Items.FirstOrDefault(m => m.Name.Equals("Arguments", StringComparison.OrdinalIgnoreCase));
             if (argumentsSyntax != null)
             {
-                table2.PbArguments = ParseArguments(argumentsSyntax);
+                dwTable.PbArguments = ParseArguments(argumentsSyntax);
             }
 
-            table2.Delete = ParseUpdateMethod("Delete", table, table2.ExprManager);
-            table2.Insert = ParseUpdateMethod("Insert", table, table2.ExprManager);
-            table2.Procedure = table.GetValue("Procedure");
+            dwTable.Delete = ParseUpdateMethod("Delete", table, dwTable.ExprManager);
+            dwTable.Insert = ParseUpdateMethod("Insert", table, dwTable.ExprManager);
+            dwTable.Procedure = table.GetValue("Procedure");
             // Kept so later changes to Procedure can still be compared with the value read from
             // the syntax.
-            table2.OriginalProcedure = table2.Procedure;
-            table2.SelectAttribute = table.GetValue("Retrieve");
+            dwTable.OriginalProcedure = dwTable.Procedure;
+            dwTable.SelectAttribute = table.GetValue("Retrieve");
             // Trimmed only when non-blank, so an empty or whitespace Retrieve value is stored
             // unchanged.
-            if (!string.IsNullOrWhiteSpace(table2.SelectAttribute))
+            if (!string.IsNullOrWhiteSpace(dwTable.SelectAttribute))
             {
-                table2.SelectAttribute = table2.SelectAttribute.Trim();
+                dwTable.SelectAttribute = dwTable.SelectAttribute.Trim();
             }
 
-            table2.Filter = ParseExprNode<string>(table.GetValue("Filter"), table2.ExprManager, true);
-            table2.Retrieve.AsNeeded = table.GetValue<bool>("Retrieve", "AsNeeded");
+            dwTable.Filter = ParseExprNode<string>(table.GetValue("Filter"), dwTable.ExprManager, true);
+            dwTable.Retrieve.AsNeeded = table.GetValue<bool>("Retrieve", "AsNeeded");
 
             // Sort Expression
-            table2.Sort = new DwSortExpression(table.GetValue("Sort"), table2.ExprManager);
+            dwTable.Sort = new DwSortExpression(table.GetValue("Sort"), dwTable.ExprManager);
 
-            table2.Update = ParseUpdateMethod("Update", table, table2.ExprManager);
-            table2.UpdateKeyInPlace = table.GetValue<bool>("UpdateKeyInPlace");
+            dwTable.Update = ParseUpdateMethod("Update", table, dwTable.ExprManager);
+            dwTable.UpdateKeyInPlace = table.GetValue<bool>("UpdateKeyInPlace");
             // Must run after Insert, Delete and Update are parsed, because an empty Update value
             // falls back on their IsProcedure flags.
-            table2.UpdateTable = ParseUpdateTable(table, table2.Insert, table2.Delete, table2.Update);
-            table2.UpdateWhere = table.GetValue<DwUpdateWhere>("UpdateWhere");
+            dwTable.UpdateTable = ParseUpdateTable(table, dwTable.Insert, dwTable.Delete, dwTable.Update);
+            dwTable.UpdateWhere = table.GetValue<DwUpdateWhere>("UpdateWhere");
 
             return true;
         }

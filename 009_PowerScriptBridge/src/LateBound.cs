@@ -78,10 +78,10 @@ namespace PowerScript.Bridge
         {
             // Creation needs options. The value type is the first generic argument of the
             // property's type.
-            var procType = _options.PropertyInfo.PropertyType.GetGenericArguments()[0];
+            var valueType = _options.PropertyInfo.PropertyType.GetGenericArguments()[0];
             GetType()
                 .GetMethod("GenerateWorker", BindingFlags.Instance | BindingFlags.NonPublic)
-                .MakeGenericMethod(procType)
+                .MakeGenericMethod(valueType)
                 .Invoke(this, new object[] { expression });
         }
 

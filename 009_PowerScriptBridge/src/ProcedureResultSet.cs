@@ -236,15 +236,15 @@ internal class ProcedureReturnAndOutput : DbResultSet
         List<ParamValue> parseParamValues = new();
         foreach (object paramValue in paramValues)
         {
-            if (paramValue is ParamValue paramValue2)
+            if (paramValue is ParamValue param)
             {
-                if (paramValue2.Direction is ParameterDirection.ReturnValue)
+                if (param.Direction is ParameterDirection.ReturnValue)
                 {
-                    parseParamValues.Insert(0, paramValue2);
+                    parseParamValues.Insert(0, param);
                 }
-                else if (paramValue2.Direction is ParameterDirection.Output || paramValue2.Direction is ParameterDirection.InputOutput)
+                else if (param.Direction is ParameterDirection.Output || param.Direction is ParameterDirection.InputOutput)
                 {
-                    parseParamValues.Add(paramValue2);
+                    parseParamValues.Add(param);
                 }
             }
         }

@@ -229,7 +229,7 @@ namespace PowerScript.Bridge
       {
         IReadOnlyDwoElement element = null;
         if (typeof(TIndex) == typeof(int))
-          element = (IReadOnlyDwoElement)ChausiableGet(registry, index);
+          element = (IReadOnlyDwoElement)GetAtPosition(registry, index);
         else if (typeof(TIndex) == typeof(string))
           element = (IReadOnlyDwoElement)registry.Find(index.ToString());
 
@@ -253,7 +253,7 @@ namespace PowerScript.Bridge
     /// Gets the element at a 1-based position like #2; a position outside the list gives null
     /// instead of throwing.
     /// </summary>
-    private static TElementMeta ChausiableGet<TElementMeta, TIndex>(IMetaList<TElementMeta> registry, TIndex index)
+    private static TElementMeta GetAtPosition<TElementMeta, TIndex>(IMetaList<TElementMeta> registry, TIndex index)
     {
       var position = (int)(object)index;
       if (position < 1 || position > registry.Count)
@@ -390,24 +390,24 @@ namespace PowerScript.Bridge
     {
       if (source is DataStoreBase store)
       {
-        var getNestedDsMethod = store.GetType().GetMethods()
+        var methodInfo = store.GetType().GetMethods()
                                             .Where(m => m.Name.Equals(method, StringComparison.OrdinalIgnoreCase))
                                             .FirstOrDefault();
 
-        object nestedDsTable = null;
+        object value = null;
 
         // A store without a DataContext takes its select from metadata. The reflected method is
         // used only when that select is null.
         if (DWSELECT.Equals(accessKey.RawString, StringComparison.OrdinalIgnoreCase) && store.DataContext == null)
         {
           // If this datastore comes from CREATE, the SQLSelect from meta.
-          nestedDsTable = store.DwMeta.DataWindow.Table.SelectAttribute;
+          value = store.DwMeta.DataWindow.Table.SelectAttribute;
         }
 
-        if (nestedDsTable == null)
-          nestedDsTable = getNestedDsMethod.Invoke(store, null);
+        if (value == null)
+          value = methodInfo.Invoke(store, null);
 
-        return new ValueAccessor(nestedDsTable);
+        return new ValueAccessor(value);
       }
       return null;
     }
