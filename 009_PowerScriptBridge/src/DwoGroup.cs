@@ -119,16 +119,15 @@ namespace PowerScript.Bridge
             var item = new DwoGroup(exprManager) { 
                 Level = this.Level 
             };
-            DwoGroup bys = item;
-            List<IExpressionable<object>> bys1 = this.By;
+            List<IExpressionable<object>> bys = this.By;
             List<IExpressionable<object>> list = null;
-            if (bys1 != null)
+            if (bys != null)
             {
                 // Each grouping expression is cloned one by one, so the new list shares no
                 // expression objects with the source list.
-                list = bys1.Select<IExpressionable<object>, IExpressionable<object>>((IExpressionable<object> m) => DwClone.Clone<IExpressionable<object>>(m, exprManager)).ToList<IExpressionable<object>>();
+                list = bys.Select<IExpressionable<object>, IExpressionable<object>>((IExpressionable<object> m) => DwClone.Clone<IExpressionable<object>>(m, exprManager)).ToList<IExpressionable<object>>();
             }
-            bys.By = list;
+            item.By = list;
             item.NewPage = this.NewPage;
             item.ResetPageCount = this.ResetPageCount;
             item.Sort = DwClone.Clone<IExpressionable<string>>(this.Sort, exprManager);
