@@ -310,10 +310,10 @@ internal class DwSyntaxTreeParser : IDwSyntaxTreeParser
                     {
                         if (tokenizer.Current.Type == DwTokenType.StringLiteral)
                         {
-                            var sl = (DwStringLiteral)(tokenizer.Current);
+                            var literal = (DwStringLiteral)(tokenizer.Current);
                             // Relies on an identifier having already created property; "=" before
                             // any name would throw.
-                            property!.Value = sl.ToString();
+                            property!.Value = literal.ToString();
                         }
                         else
                         {

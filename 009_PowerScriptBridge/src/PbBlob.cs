@@ -154,11 +154,11 @@ public class PbBlob
         if (value is null)
             return null;
 
-        byte[] bts = null;
+        byte[] bytes = null;
         Type type = value.GetType();
         if (type == typeof(bool))
         {
-            bts = BitConverter.GetBytes((bool)value ? 1 : 0);
+            bytes = BitConverter.GetBytes((bool)value ? 1 : 0);
         }
         else if (type == typeof(string))
         {
@@ -167,58 +167,58 @@ public class PbBlob
             // Reserves room for a zero terminator after the text: 1 byte for single-byte
             // encodings, 2 otherwise. "ab" in UTF-16 takes 4 + 2 = 6 bytes.
             var lenByte = (encoding ?? Encoding.Unicode).IsSingleByte ? 1 : 2;
-            bts = new byte[buffer.Length + lenByte];
-            Array.Copy(buffer, bts, buffer.Length);
+            bytes = new byte[buffer.Length + lenByte];
+            Array.Copy(buffer, bytes, buffer.Length);
         }
         else if (type == typeof(PbBlob))
         {
-            bts = (value as PbBlob).Value;
+            bytes = (value as PbBlob).Value;
         }
         else if (type == typeof(char))
         {
             // A char is written as a 4-byte int, not as 2 bytes.
-            bts = BitConverter.GetBytes((int)(char)value);
+            bytes = BitConverter.GetBytes((int)(char)value);
         }
         else if (type == typeof(DateTime))
         {
-            bts = BitConverter.GetBytes((value as DateTime? ?? DateTime.MinValue).Ticks);
+            bytes = BitConverter.GetBytes((value as DateTime? ?? DateTime.MinValue).Ticks);
         }
         else if (type == typeof(byte) || type == typeof(sbyte))
         {
-            bts = new byte[1];
-            bts[0] = type == typeof(sbyte) ? unchecked((byte)(sbyte)value) : (byte)value;
+            bytes = new byte[1];
+            bytes[0] = type == typeof(sbyte) ? unchecked((byte)(sbyte)value) : (byte)value;
         }
         else if (type == typeof(short))
         {
-            bts = BitConverter.GetBytes((short)value);
+            bytes = BitConverter.GetBytes((short)value);
         }
         else if (type == typeof(int))
         {
-            bts = BitConverter.GetBytes((int)value);
+            bytes = BitConverter.GetBytes((int)value);
         }
         else if (type == typeof(long))
         {
-            bts = BitConverter.GetBytes((long)value);
+            bytes = BitConverter.GetBytes((long)value);
         }
         else if (type == typeof(ushort))
         {
-            bts = BitConverter.GetBytes((ushort)value);
+            bytes = BitConverter.GetBytes((ushort)value);
         }
         else if (type == typeof(uint))
         {
-            bts = BitConverter.GetBytes((uint)value);
+            bytes = BitConverter.GetBytes((uint)value);
         }
         else if (type == typeof(ulong))
         {
-            bts = BitConverter.GetBytes((ulong)value);
+            bytes = BitConverter.GetBytes((ulong)value);
         }
         else if (type == typeof(float))
         {
-            bts = BitConverter.GetBytes((float)value);
+            bytes = BitConverter.GetBytes((float)value);
         }
         else if (type == typeof(double))
         {
-            bts = BitConverter.GetBytes((double)value);
+            bytes = BitConverter.GetBytes((double)value);
         }
         else if (type == typeof(decimal))
         {
@@ -226,19 +226,19 @@ public class PbBlob
             using BinaryWriter writer = new(stream);
             // Decimal is written in BinaryWriter's 16-byte layout.
             writer.Write((decimal)value);
-            bts = stream.ToArray();
+            bytes = stream.ToArray();
         }
         else if (type == typeof(byte[]))
         {
-            bts = (byte[])value;
+            bytes = (byte[])value;
         }
 
         // Writes only when the whole value fits; an unsupported type or overflow returns null and
         // leaves the blob unchanged. Otherwise returns the position after the last byte written.
-        if (bts is not null && (position + (ulong)bts.Length) <= Length)
+        if (bytes is not null && (position + (ulong)bytes.Length) <= Length)
         {
-            Array.Copy(bts, 0, Value, position, bts.Length);
-            return (uint)(position + bts.Length);
+            Array.Copy(bytes, 0, Value, position, bytes.Length);
+            return (uint)(position + bytes.Length);
         }
         else
         {

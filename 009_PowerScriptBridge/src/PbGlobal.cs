@@ -76,9 +76,9 @@ public static class PbGlobal
         if (v is < 0.0 or > 255.0)
             return null;
 
-        byte[] bb = new byte[] { (byte)v!.Value };
+        byte[] bytes = new byte[] { (byte)v!.Value };
         // Latin-1 decoding maps each byte from 0 to 255 to the matching character.
-        return Encoding.Latin1.GetString(bb)[0];
+        return Encoding.Latin1.GetString(bytes)[0];
     }
 
     public static char? CharA(decimal? v)

@@ -65,8 +65,8 @@ public static class StringExtensions
 
         // ASCII encoding replaces each non-ASCII character with '?', so the first character is
         // either ASCII or '?'. Empty input throws.
-        var ss = Encoding.ASCII.GetBytes(str);
-        return Encoding.ASCII.GetString(ss)[0];
+        var bytes = Encoding.ASCII.GetBytes(str);
+        return Encoding.ASCII.GetString(bytes)[0];
     }
 
     public static DateTime? Date(this string str) => DateTimeExtend.Date(str);
@@ -83,9 +83,9 @@ public static class StringExtensions
         // Loose parse for text that long.TryParse rejects: commas are dropped, an optional sign
         // kept, and leading digits read up to the first non-digit, e.g. "1,234abc" gives 1234 and
         // "-12.7" gives -12.
-        if (long.TryParse(str, out var ll))
+        if (long.TryParse(str, out var number))
         {
-            return ll;
+            return number;
         }
 
         var val = str.Replace(",", "");
