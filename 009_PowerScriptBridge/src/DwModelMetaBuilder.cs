@@ -79,10 +79,10 @@ namespace PowerScript.Bridge
 				// A column gets a property builder even when it has no mapping settings, so the
 				// builder is stored on the column before the null check.
 				var modelPropertyBuilder = GetPropertyBuilder(column);
-				var value = column as DwColumn;
-				if (value != null && value.PropertyBuilder == null)
+				var dwColumn = column as DwColumn;
+				if (dwColumn != null && dwColumn.PropertyBuilder == null)
 				{
-					value.SetPropertyBuilder(modelPropertyBuilder);
+					dwColumn.SetPropertyBuilder(modelPropertyBuilder);
 				}
 
 				// Columns that the model builder cannot resolve by name or by ID get no key,
