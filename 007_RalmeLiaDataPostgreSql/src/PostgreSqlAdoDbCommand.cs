@@ -49,11 +49,11 @@ internal class PostgreSqlAdoDbCommand : AdoDbCommand
       TypeMapping typeMapping = (string.IsNullOrWhiteSpace(parameter.TypeName) ? typeMapper.FindMapping(parameter.ClrType) : typeMapper.FindMapping(parameter.TypeName));
       if (typeMapping != null)
       {
-        AdoDbParameterBuilder.AddDbParameter((DbCommand)(object)command, typeMapping, parameter);
+        AdoDbParameterBuilder.AddDbParameter((DbCommand)command, typeMapping, parameter);
       }
       else
       {
-        AdoDbParameterBuilder.AddDbParameter((DbCommand)(object)command, parameter);
+        AdoDbParameterBuilder.AddDbParameter((DbCommand)command, parameter);
       }
     }
   }
@@ -91,7 +91,7 @@ internal class PostgreSqlAdoDbCommand : AdoDbCommand
                                       select m).FirstOrDefault();
     if (returnParamter != null)
     {
-      object obj = await (Task<object>)base.ExecuteScalarAsync(dataContext, cancellationToken);
+      object obj = await base.ExecuteScalarAsync(dataContext, cancellationToken);
       ((AdoDbParameter)returnParamter).Value = obj;
       return 0;
     }

@@ -86,7 +86,7 @@ internal class PostgreSqlSqlSelectStatementGenerator : SqlSelectStatementGenerat
             tokens.Add(SqlWhitespaceToken.Whitespace);
             // LIMIT and OFFSET come from the PostgreSQL keyword set and are cast to the shared
             // keyword type.
-            tokens.Add(new SqlKeywordToken((SqlKeywords)PostgreSqlSqlKeywords.LIMIT));
+            tokens.Add(new SqlKeywordToken(PostgreSqlSqlKeywords.LIMIT));
             tokens.Add(SqlWhitespaceToken.Whitespace);
             tokens.Add(new SqlNumericToken(select.Take.ToString()));
             tokens.Add(SqlWhitespaceToken.Whitespace);
@@ -98,7 +98,7 @@ internal class PostgreSqlSqlSelectStatementGenerator : SqlSelectStatementGenerat
             // Each clause adds leading and trailing whitespace, so when both are present two
             // whitespace tokens lie between them.
             tokens.Add(SqlWhitespaceToken.Whitespace);
-            tokens.Add(new SqlKeywordToken((SqlKeywords)PostgreSqlSqlKeywords.OFFSET));
+            tokens.Add(new SqlKeywordToken(PostgreSqlSqlKeywords.OFFSET));
             tokens.Add(SqlWhitespaceToken.Whitespace);
             tokens.Add(new SqlNumericToken(select.Skip.ToString()));
             tokens.Add(SqlWhitespaceToken.Whitespace);

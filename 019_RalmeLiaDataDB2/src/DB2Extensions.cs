@@ -50,7 +50,7 @@ namespace RalmeLia.Data.DB2
             var delimetIdentifier = configuration.GetDelimitIdentifier(connectionKey);
 #pragma warning restore CS8629 
             if (delimetIdentifier.HasValue)
-                ((IDataContextOptions)contextOptions).DelimitIdentifier = delimetIdentifier.Value;
+                contextOptions.DelimitIdentifier = delimetIdentifier.Value;
 
             return contextOptions;
         }

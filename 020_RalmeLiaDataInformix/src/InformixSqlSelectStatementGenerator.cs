@@ -50,7 +50,7 @@ namespace RalmeLia.Data.Informix
             {
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 // SKIP is not in the shared keyword set, so the Informix value is cast into it.
-                tokens.Add(new SqlKeywordToken((SqlKeywords)InformixSqlKeywords.SKIP));
+                tokens.Add(new SqlKeywordToken(InformixSqlKeywords.SKIP));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 tokens.Add(new SqlNumericToken(select.Skip.ToString()));
             }

@@ -30,7 +30,7 @@ namespace RalmeLia.Data.Informix
             if (writeOperations.Count > 0)
             {
                 List<ColumnModification> conditionOperations = columnModifications.Where((ColumnModification o) => o.IsCondition).ToList();
-                AppendUpdateSql(sqlStringBuilder, name, schema, (IReadOnlyList<ColumnModification>)writeOperations, (IReadOnlyList<ColumnModification>)conditionOperations);
+                AppendUpdateSql(sqlStringBuilder, name, schema, writeOperations, conditionOperations);
 
                 List<ColumnModification> readOperations = columnModifications.Where((ColumnModification o) => o.IsRead).ToList();
                 if (readOperations.Count > 0)

@@ -87,7 +87,7 @@ namespace RalmeLia.Data.MySql
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 // LIMIT and OFFSET are MySQL keywords. They are cast to SqlKeywords so they fit
                 // SqlKeywordToken.
-                tokens.Add(new SqlKeywordToken((SqlKeywords)MySqlKeywords.LIMIT));
+                tokens.Add(new SqlKeywordToken(MySqlKeywords.LIMIT));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 tokens.Add(new SqlNumericToken(select.Take > -1 ? select.Take.ToString() : "18446744073709551615"));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
@@ -96,7 +96,7 @@ namespace RalmeLia.Data.MySql
             if (select.Skip > -1)
             {
                 tokens.Add(SqlWhitespaceToken.Whitespace);
-                tokens.Add(new SqlKeywordToken((SqlKeywords)MySqlKeywords.OFFSET));
+                tokens.Add(new SqlKeywordToken(MySqlKeywords.OFFSET));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 tokens.Add(new SqlNumericToken(select.Skip.ToString()));
                 tokens.Add(SqlWhitespaceToken.Whitespace);

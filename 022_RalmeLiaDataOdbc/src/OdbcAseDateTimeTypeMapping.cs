@@ -23,7 +23,7 @@ namespace RalmeLia.Data.Odbc
             base.ConfigureParameter(parameter, adoDbParameter);
             // Date-typed mappings set the ODBC type explicitly, and this cast throws when the
             // parameter is not an OdbcParameter.
-            if (this.DbType == DbType.Date) ((OdbcParameter)(object)parameter).OdbcType = OdbcType.Date;
+            if (this.DbType == DbType.Date) ((OdbcParameter)parameter).OdbcType = OdbcType.Date;
         }
 
         public override TypeMapping Clone(string dbTypeName, int? size)

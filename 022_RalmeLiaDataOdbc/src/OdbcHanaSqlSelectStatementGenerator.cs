@@ -34,7 +34,7 @@ namespace RalmeLia.Data.Odbc
             if (select.Take > -1)
             {
                 tokens.Add(SqlWhitespaceToken.Whitespace);
-                tokens.Add(new SqlKeywordToken((SqlKeywords)OdbcAseSqlKeywords.TOP)); 
+                tokens.Add(new SqlKeywordToken(OdbcAseSqlKeywords.TOP)); 
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 tokens.Add(new SqlNumericToken(select.Take.ToString()));
             }
@@ -74,7 +74,7 @@ namespace RalmeLia.Data.Odbc
                     tokens.Add(SqlWhitespaceToken.Whitespace);
                     tokens.Add(new SqlFunctionToken("ROW_NUMBER()"));
                     tokens.Add(SqlWhitespaceToken.Whitespace);
-                    tokens.Add(new SqlKeywordToken((SqlKeywords)OdbcSqlAnywhereSqlKeywords.OVER));
+                    tokens.Add(new SqlKeywordToken(OdbcSqlAnywhereSqlKeywords.OVER));
 
                     tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
                     // Without an explicit order, numbering falls back to the first select item, so

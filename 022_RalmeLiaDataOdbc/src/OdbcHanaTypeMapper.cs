@@ -23,7 +23,7 @@ public class OdbcHanaTypeMapper : TypeMapper
     {
         // The field initializers below run before this constructor body, so the fields read here
         // are already set.
-        _dbTypeMappings = new Dictionary<string, TypeMapping>((IEqualityComparer<string>)StringComparer.OrdinalIgnoreCase)
+        _dbTypeMappings = new Dictionary<string, TypeMapping>(StringComparer.OrdinalIgnoreCase)
         {
             //布尔
             {"boolean", _bool },
@@ -75,7 +75,7 @@ public class OdbcHanaTypeMapper : TypeMapper
             { typeof (char), _char }
         };
         // This set starts empty, so ValidateTypeName throws only for names added to it later.
-        _disallowedMappings = new HashSet<string>((IEqualityComparer<string>)StringComparer.OrdinalIgnoreCase);
+        _disallowedMappings = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         // Binary sizes up to 8000 get a sized varbinary(n) mapping; for example, 200 gives
         // "varbinary(200)". The key mapping is fixed at 900.

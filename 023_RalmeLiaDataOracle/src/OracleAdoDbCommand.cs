@@ -162,7 +162,7 @@ internal class OracleAdoDbCommand : AdoDbCommand
 
                 // t.SuppressGetDecimalInvalidCastException = p
                 Expression.Lambda<Action<OracleDataReader, bool>>(
-                    Expression.Assign(Expression.MakeMemberAccess(t, property), p), t, p).Compile()((OracleDataReader)orclReader, opt.SuppressGetDecimalInvalidCastException);
+                    Expression.Assign(Expression.MakeMemberAccess(t, property), p), t, p).Compile()(orclReader, opt.SuppressGetDecimalInvalidCastException);
             }
         }
     }

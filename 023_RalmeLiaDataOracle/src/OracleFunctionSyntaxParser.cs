@@ -31,7 +31,7 @@ namespace RalmeLia.Data.Oracle
             var apiParameters = dbParameters.Where(m => !string.IsNullOrWhiteSpace(m.ParameterName) && m.ClrType != null).ToList();
 
             // merge input/output parameters
-            var namedParameters = apiParameters.Where(m => !string.IsNullOrWhiteSpace(m.ParameterName)).ToDictionary(x => x.ParameterName.Substring(1), x => (IAdoDbParameter)x, StringComparer.OrdinalIgnoreCase);
+            var namedParameters = apiParameters.Where(m => !string.IsNullOrWhiteSpace(m.ParameterName)).ToDictionary(x => x.ParameterName.Substring(1), x => x, StringComparer.OrdinalIgnoreCase);
 
             var usedParameter = new List<IAdoDbParameter>();
             if (procedureParameters.Count > 0)

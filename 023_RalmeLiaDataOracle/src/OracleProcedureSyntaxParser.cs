@@ -27,7 +27,7 @@ namespace RalmeLia.Data.Oracle
             var sqlHelper = _dataContext.AdoDbSqlProvider.SqlGenerationHelper as OracleSqlGenerationHelper;
 
             // Keys drop the one-character prefix; duplicate names after that throw.
-            foreach (var pair in dbParameters.ToDictionary(x => x.ParameterName.Substring(1), x => (IAdoDbParameter)x, StringComparer.OrdinalIgnoreCase))
+            foreach (var pair in dbParameters.ToDictionary(x => x.ParameterName.Substring(1), x => x, StringComparer.OrdinalIgnoreCase))
             {
                 // append out parameter to raw sql.
                 if (pair.Value.Direction == ParameterDirection.InputOutput || pair.Value.Direction == ParameterDirection.Output)

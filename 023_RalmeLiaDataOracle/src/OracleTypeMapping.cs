@@ -63,7 +63,7 @@ public abstract class OracleTypeMapping : TypeMapping
             if (adoDbParameter.Direction == ParameterDirection.Output)
             {
                 if (adoDbParameter is AdoDbParameter adoDbParam)
-                    ((DbParameter)parameter).Size = adoDbParam.Size;
+                    parameter.Size = adoDbParam.Size;
             }
         }
     }

@@ -47,7 +47,7 @@ internal class SqlServerSqlSelectStatementGenerator : SqlSelectStatementGenerato
         if (select.Take > -1)
         {
             tokens.Add(SqlWhitespaceToken.Whitespace);
-            tokens.Add(new SqlKeywordToken((SqlKeywords)SqlServerSqlKeywords.TOP));
+            tokens.Add(new SqlKeywordToken(SqlServerSqlKeywords.TOP));
             tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
             tokens.Add(new SqlNumericToken(select.Take.ToString()));
             tokens.Add(new SqlCharacterToken(SqlCharacters.CloseParentheses));
@@ -85,7 +85,7 @@ internal class SqlServerSqlSelectStatementGenerator : SqlSelectStatementGenerato
                 // column list.
                 tokens.Add(new SqlFunctionToken("ROW_NUMBER()"));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
-                tokens.Add(new SqlKeywordToken((SqlKeywords)SqlServerSqlKeywords.OVER));
+                tokens.Add(new SqlKeywordToken(SqlServerSqlKeywords.OVER));
                 tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
                 if (select.OrderBy.Count > 0)
                 {
