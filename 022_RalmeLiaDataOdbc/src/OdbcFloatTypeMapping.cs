@@ -15,8 +15,7 @@ namespace RalmeLia.Data.Odbc
         /// </summary>
         protected override string GenerateNonNullSqlLiteral(object value)
         {
-            var test = $"CAST({base.GenerateNonNullSqlLiteral(value)} AS {DbTypeName})";
-            return test;
+            return $"CAST({base.GenerateNonNullSqlLiteral(value)} AS {DbTypeName})";
         }
     }
 }
