@@ -91,12 +91,12 @@ internal class PostgreSqlAdoDbCommand : AdoDbCommand
                                       select m).FirstOrDefault();
     if (returnParamter != null)
     {
-      object obj = await base.ExecuteScalarAsync(dataContext, cancellationToken);
-      ((AdoDbParameter)returnParamter).Value = obj;
+      object returnValue = await base.ExecuteScalarAsync(dataContext, cancellationToken);
+      ((AdoDbParameter)returnParamter).Value = returnValue;
       return 0;
     }
-    int num = await base.ExecuteNonQueryAsync(dataContext, cancellationToken);
-    return (num == -1) ? 0 : num;
+    int result = await base.ExecuteNonQueryAsync(dataContext, cancellationToken);
+    return (result == -1) ? 0 : result;
   }
 
   /// <summary>

@@ -777,22 +777,22 @@ namespace RalmeLia.Data.PostgreSql
       clrType = TypeHelper.UnwrapEnumType(TypeHelper.UnwrapNullableType(clrType));
       // string resolves to _internaleString here, not to the _varchar entry in _clrTypeMappings.
       // byte[] resolves to _bytea directly.
-      TypeMapping val = ((!(clrType == typeof(string))) ? (clrType == typeof(byte[])
+      TypeMapping typeMapping = ((!(clrType == typeof(string))) ? (clrType == typeof(byte[])
         ? _bytea
         : base.FindMapping(clrType)) : _internaleString);
       // This runs only after the base lookup finds nothing. A DBNull value then gets the shared
       // null mapping instead of falling into the array lookup.
-      if (val == null && clrType == typeof(DBNull))
+      if (typeMapping == null && clrType == typeof(DBNull))
       {
         return TypeMapping.NullMapping;
       }
 
-      if (val == null)
+      if (typeMapping == null)
       {
-        val = FindArrayMapping(clrType);
+        typeMapping = FindArrayMapping(clrType);
       }
 
-      return val;
+      return typeMapping;
     }
 
     /// <summary>
@@ -801,18 +801,18 @@ namespace RalmeLia.Data.PostgreSql
     /// </summary>
     public override TypeMapping FindMapping(string dbTypeName)
     {
-      TypeMapping val = null;
+      TypeMapping typeMapping = null;
       if (!string.IsNullOrWhiteSpace(dbTypeName) && dbTypeName.EndsWith("[]"))
       {
-        val = FindArrayMapping(dbTypeName);
+        typeMapping = FindArrayMapping(dbTypeName);
       }
 
-      if (val == null)
+      if (typeMapping == null)
       {
-        val = base.FindMapping(dbTypeName);
+        typeMapping = base.FindMapping(dbTypeName);
       }
 
-      return val;
+      return typeMapping;
     }
 
     /// <summary>
@@ -844,14 +844,14 @@ namespace RalmeLia.Data.PostgreSql
     /// </summary>
     private TypeMapping FindArrayMapping(string dbTypeName)
     {
-      var val = dbTypeName.Substring(0, dbTypeName.Length - 2);
+      var elementTypeName = dbTypeName.Substring(0, dbTypeName.Length - 2);
       // Any element name starting with "character" uses _varchar, whatever its length or
       // qualifier. For example, "character(10)[]" becomes an array of character varying. This
       // holds even though the bare "character" name maps to _char.
-      var val2 = ((!val.StartsWith("character", StringComparison.OrdinalIgnoreCase)) ? FindMapping(val) : _varchar);
-      if (val2 != null)
+      var elementMapping = ((!elementTypeName.StartsWith("character", StringComparison.OrdinalIgnoreCase)) ? FindMapping(elementTypeName) : _varchar);
+      if (elementMapping != null)
       {
-        return new PostgreSqlArrayListTypeMapping(dbTypeName, val2);
+        return new PostgreSqlArrayListTypeMapping(dbTypeName, elementMapping);
       }
 
       return null;

@@ -100,9 +100,9 @@ namespace RalmeLia.Data.DB2
                 }
             }
 
-            var resultSetMapping2 = AppendSelectAffectedCountSql(sqlBuilder, tableName, schemaName, sqlPosition);
+            var affectedCountMapping = AppendSelectAffectedCountSql(sqlBuilder, tableName, schemaName, sqlPosition);
             sqlStringBuilder.Append(sqlBuilder);
-            return resultSetMapping2;
+            return affectedCountMapping;
         }
 
         public override ResultSetMapping AppendDeleteSql(StringBuilder sqlStringBuilder, ModelUpdateInfo modelUpdateInfo, int sqlPosition)

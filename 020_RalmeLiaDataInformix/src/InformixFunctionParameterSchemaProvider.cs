@@ -106,8 +106,8 @@ namespace RalmeLia.Data.Informix
             if ("boolean".Equals(dbType, System.StringComparison.OrdinalIgnoreCase))
             {
                 dbType = "varchar";
-                TypeMapping typeMapping2 = _dataContext.AdoDbSqlProvider.TypeMapper.FindMapping(dbType);
-                return (dbType, typeMapping2);
+                TypeMapping typeMapping = _dataContext.AdoDbSqlProvider.TypeMapper.FindMapping(dbType);
+                return (dbType, typeMapping);
             }
 
             return base.GetParameterType(parameter, precision, scale);

@@ -18,8 +18,8 @@ namespace RalmeLia.Data.Informix
         /// </summary>
         public override SqlSyntaxDescription Create(SqlStatement statement)
         {
-            var s = (SqlFunctionStatement)statement;
-            var tokens = SpliceStatement(s);
+            var function = (SqlFunctionStatement)statement;
+            var tokens = SpliceStatement(function);
 
             var sb = new StringBuilder();
             sb.Append("call");
@@ -41,7 +41,7 @@ namespace RalmeLia.Data.Informix
 
             // Maps each parameter key to the name the helper generates for it, and this map goes
             // into the result.
-            var parameters = s.Parameters.ToDictionary(m => m.Key, m => _helper.GenerateParameterName(m.Key));
+            var parameters = function.Parameters.ToDictionary(m => m.Key, m => _helper.GenerateParameterName(m.Key));
 
             CreateParameters(sb, statement);
 

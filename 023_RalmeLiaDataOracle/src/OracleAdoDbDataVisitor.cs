@@ -148,9 +148,9 @@ public class OracleAdoDbDataVisitor : AdoDbDataVisitor
                     {
                         ((AdoDbParameter)parameter).Value = ob.Value;
                     }
-                    else if (dbParameter.Value is OracleBinary oudbb) // OracleDbType.RAW
+                    else if (dbParameter.Value is OracleBinary obin) // OracleDbType.RAW
                     {
-                        ((AdoDbParameter)parameter).Value = oudbb.Value;
+                        ((AdoDbParameter)parameter).Value = obin.Value;
                     }
                     else if (dbParameter.Value is OracleIntervalDS ordst) // OracleDbType.IntervalDS
                     {

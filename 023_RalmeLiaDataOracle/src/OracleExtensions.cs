@@ -36,10 +36,10 @@ public static class OracleExtensions
 		{
 			contextOptions.TrimSpaces = trimSpaces.Value;
 		}
-		var useQualifiedNames = configuration.GetDelimitIdentifier(connectionKey);
-		if (useQualifiedNames.HasValue)
+		var delimitIdentifier = configuration.GetDelimitIdentifier(connectionKey);
+		if (delimitIdentifier.HasValue)
 		{
-			contextOptions.DelimitIdentifier = useQualifiedNames.Value;
+			contextOptions.DelimitIdentifier = delimitIdentifier.Value;
 		}
 		return contextOptions;
 	}

@@ -39,13 +39,13 @@ namespace RalmeLia.Data.SqlServer
                 IReadOnlyList<KeyValuePair<ParameterType, ParamValue>> rawArguments = tokenizer.GetProcedureParameters();   //获取原始的存储过程参数
                 List<ParamValue> parameters = rawArguments.Select(m => m.Value).ToList();
                 ProcedureSchema retSchema = new ProcedureSchema(procedureName, new List<IAdoDbParameter>());
-                List<IAdoDbParameter> parameters2 = new List<IAdoDbParameter>();
+                List<IAdoDbParameter> dbParameters = new List<IAdoDbParameter>();
                 foreach (ParamValue param in parameters)
                 {
                     AdoDbParameter dbParam = new AdoDbParameter(param.Name, param.Value, param.DataType, param.Direction);
-                    parameters2.Add(dbParam);
+                    dbParameters.Add(dbParam);
                 }
-                procedureInfo = new ProcedureInfo(rawArguments, parameters2, retSchema, SqlStatementType.SqlRaw, tokenizer.RawParameters, false);
+                procedureInfo = new ProcedureInfo(rawArguments, dbParameters, retSchema, SqlStatementType.SqlRaw, tokenizer.RawParameters, false);
                 return true;
             }
 
