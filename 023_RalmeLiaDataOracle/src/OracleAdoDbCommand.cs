@@ -102,8 +102,8 @@ internal class OracleAdoDbCommand : AdoDbCommand
         dataContext.CurrentConnection.Open();
         try
         {
-            var dbParam = (Tuple<DbCommand, DbDataReader>)Execute(dataContext, AdoDbCommandMethod.ExecuteScalar, CommandBehavior.SingleRow);
-            dataVisitor = new OracleAdoDbDataVisitor((OracleCommand)dbParam.Item1, (OracleDataReader)dbParam.Item2, this.Parameters, dataContext.ContextOptions);
+            var commandAndReader = (Tuple<DbCommand, DbDataReader>)Execute(dataContext, AdoDbCommandMethod.ExecuteScalar, CommandBehavior.SingleRow);
+            dataVisitor = new OracleAdoDbDataVisitor((OracleCommand)commandAndReader.Item1, (OracleDataReader)commandAndReader.Item2, this.Parameters, dataContext.ContextOptions);
             // An empty result returns null, the same as a single DBNull value.
             if (dataVisitor.MoveNext())
             {
@@ -129,8 +129,8 @@ internal class OracleAdoDbCommand : AdoDbCommand
         await dataContext.CurrentConnection.OpenAsync(cancellationToken);
         try
         {
-            var dbParam = await ExecuteQueryAsync(dataContext, CommandBehavior.SingleRow, cancellationToken);
-            dataVisitor = new OracleAdoDbDataVisitor((OracleCommand)dbParam.Item1, (OracleDataReader)dbParam.Item2, this.Parameters, dataContext.ContextOptions);
+            var commandAndReader = await ExecuteQueryAsync(dataContext, CommandBehavior.SingleRow, cancellationToken);
+            dataVisitor = new OracleAdoDbDataVisitor((OracleCommand)commandAndReader.Item1, (OracleDataReader)commandAndReader.Item2, this.Parameters, dataContext.ContextOptions);
             if (await dataVisitor.MoveNextAsync(cancellationToken))
             {
                 IDataReader reader = dataVisitor.ReadData();
