@@ -84,9 +84,7 @@ namespace RalmeLia.Data.PostgreSql
                 currentCatalog = $"'{database}'";
             }
 
-            var sql = GetSchemaQuerySql(currentCatalog, currentSchema, name);
-
-            return sql;
+            return GetSchemaQuerySql(currentCatalog, currentSchema, name);
         }
 
         /// <summary>

@@ -34,11 +34,10 @@ namespace RalmeLia.Data.SqlServer
             // A new type mapper is built per result set from the current context options, so
             // option changes made after construction are picked up here.
             SqlServerTypeMapper typeMapper = new SqlServerTypeMapper(_dataContext.ContextOptions);
-            IAdoDbResultSet<TModel> resultSet = new SqlServerAdoDbResultSet<TModel>(
+            return new SqlServerAdoDbResultSet<TModel>(
                 new SqlServerAdoDbDataVisitor((SqlCommand)command, (SqlDataReader)reader, parameters, _dataContext.ContextOptions),
                 typeMapper,
                 _dataContext.ContextOptions.TrimSpaces);
-            return resultSet;
         }
 
         /// <summary>
