@@ -315,12 +315,12 @@ public class OracleTypeMapper : TypeMapper
         {
             // Precision is read after the opening parenthesis; if there is none, IndexOf gives -1
             // and the whole first part is parsed, which fails for "number(" style text, leaving
-            // result false.
-            bool result = int.TryParse(parts[0].Substring(parts[0].IndexOf("(") + 1), out int precission);
+            // precisionParsed false.
+            bool precisionParsed = int.TryParse(parts[0].Substring(parts[0].IndexOf("(") + 1), out int precission);
             // A scale of 0, or a scale that will not parse, is treated as an integer type.
             if (int.TryParse(parts[1].Trim(')'), out int decimals) && decimals > 0)
             { //No need to consider precission
-                if (result)
+                if (precisionParsed)
                 { //We can use a mapping with the decimals values
                     // With a positive scale, number(7,2) becomes single and number(12,3) becomes
                     // double; precision above 15 stays decimal.
@@ -332,7 +332,7 @@ public class OracleTypeMapper : TypeMapper
             }
             else
             {//No decimals part is specified
-                if (result)
+                if (precisionParsed)
                 {
                     // With no scale, number(4,0) becomes short, number(9,0) int, number(18,0) long
                     // and number(19,0) stays decimal.
