@@ -115,11 +115,11 @@ namespace RalmeLia.Data.Informix
 
         private string GetCondition(RoutineNameInfo nameInfo, ISqlGenerationHelper helper)
         {
-            string schemaName = helper.RemoveDelimitIdentifier(nameInfo.Name);
+            string procedureName = helper.RemoveDelimitIdentifier(nameInfo.Name);
             string schemaOwner = helper.RemoveDelimitIdentifier(nameInfo.Schema);
             // Name match is case-insensitive and quotes are doubled so the name cannot close the
             // literal.
-            string condition = $" lower(p.procname)=lower('{EscapeLiteral(schemaName)}') ";
+            string condition = $" lower(p.procname)=lower('{EscapeLiteral(procedureName)}') ";
 
             if (!string.IsNullOrWhiteSpace(schemaOwner))
             {
@@ -129,7 +129,7 @@ namespace RalmeLia.Data.Informix
             {
                 // Without an explicit owner, one owner is picked from the catalog by case-insensitive
                 // procedure name, with 'informix' as fallback when none is found.
-                string checkQuery = GetCheckProcedureQuerySql(schemaName);
+                string checkQuery = GetCheckProcedureQuerySql(procedureName);
                 string procedureOwner = _dataContext.SqlExecutor.Scalar<string>(checkQuery);
 
                 if (string.IsNullOrWhiteSpace(procedureOwner))
@@ -148,10 +148,10 @@ namespace RalmeLia.Data.Informix
 
         private async Task<string> GetConditionAsync(RoutineNameInfo nameInfo, ISqlGenerationHelper helper, CancellationToken cancellationToken)
         {
-            string schemaName = helper.RemoveDelimitIdentifier(nameInfo.Name);
+            string procedureName = helper.RemoveDelimitIdentifier(nameInfo.Name);
             string schemaOwner = helper.RemoveDelimitIdentifier(nameInfo.Schema);
             // Mirrors GetCondition; both must build the same condition.
-            string condition = $" lower(p.procname)=lower('{EscapeLiteral(schemaName)}') ";
+            string condition = $" lower(p.procname)=lower('{EscapeLiteral(procedureName)}') ";
 
             if (!string.IsNullOrWhiteSpace(schemaOwner))
             {
@@ -159,7 +159,7 @@ namespace RalmeLia.Data.Informix
             }
             else
             {
-                string checkQuery = GetCheckProcedureQuerySql(schemaName);
+                string checkQuery = GetCheckProcedureQuerySql(procedureName);
                 string procedureOwner = await _dataContext.SqlExecutor.ScalarAsync<string>(checkQuery, cancellationToken);
 
                 if (string.IsNullOrWhiteSpace(procedureOwner))
