@@ -118,24 +118,24 @@ namespace RalmeLia.Data.Odbc
             }
             else
             {
-                var dbTypeNameParts = mapper.FindMapping(typeof(decimal)).GenerateSqlLiteral(adoDbParameter.Value)
+                var literalParts = mapper.FindMapping(typeof(decimal)).GenerateSqlLiteral(adoDbParameter.Value)
                     .Split('.');
-                if (dbTypeNameParts.Length == 2)
+                if (literalParts.Length == 2)
                 {
                     // Precision and scale come from the literal's digits, e.g. 123.45 gives
                     // decimal(5, 2) and 0.05 gives decimal(2, 2), since a leading 0 is not
                     // counted.
-                    var precision = dbTypeNameParts[0].Equals("0")
-                        ? dbTypeNameParts[1].Length
-                        : dbTypeNameParts[0].Length + dbTypeNameParts[1].Length;
-                    var scale = dbTypeNameParts[1].Length;
+                    var precision = literalParts[0].Equals("0")
+                        ? literalParts[1].Length
+                        : literalParts[0].Length + literalParts[1].Length;
+                    var scale = literalParts[1].Length;
                     sqlParameter = $"convert(decimal({precision}, {scale}), {sqlParameter})";
                 }
                 else
                 {
                     // A literal with no decimal point uses its length as precision, e.g. 12345
                     // gives decimal(5).
-                    sqlParameter = $"convert(decimal({dbTypeNameParts[0].Length}), {sqlParameter})";
+                    sqlParameter = $"convert(decimal({literalParts[0].Length}), {sqlParameter})";
                 }
             }
 
