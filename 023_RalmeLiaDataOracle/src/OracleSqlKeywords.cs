@@ -32,7 +32,7 @@ namespace RalmeLia.Data.Oracle
         public static readonly OracleSqlKeywords ADVISE = new("ADVISE");
         public static readonly OracleSqlKeywords ADVISOR = new("ADVISOR");
         public static readonly OracleSqlKeywords AFTER = new("AFTER");
-        public static readonly OracleSqlKeywords ALGORITHMv = new("ALGORITHM");
+        public static readonly OracleSqlKeywords ALGORITHM = new("ALGORITHM");
         public static readonly OracleSqlKeywords ALIAS = new("ALIAS");
         public static readonly OracleSqlKeywords ALLOW = new("ALLOW");
         /// <summary>
@@ -339,7 +339,7 @@ namespace RalmeLia.Data.Oracle
         public static readonly OracleSqlKeywords INSTANCE = new("INSTANCE");
         public static readonly OracleSqlKeywords INSTANCES = new("INSTANCES");
         public static readonly OracleSqlKeywords INSTANTIABLE = new("INSTANTIABLE");
-        public static readonly OracleSqlKeywords INDEINDEX_SS_DESCXSSDESC = new("INDEX_SS_DESC");
+        public static readonly OracleSqlKeywords INDEX_SS_DESC = new("INDEX_SS_DESC");
         public static readonly OracleSqlKeywords INDEX_STATS = new("INDEX_STATS");
         public static readonly OracleSqlKeywords INSTANTLY = new("INSTANTLY");
         public static readonly OracleSqlKeywords INFORMATIONAL = new("INFORMATIONAL");
@@ -403,7 +403,7 @@ namespace RalmeLia.Data.Oracle
         public static readonly OracleSqlKeywords LOGGING = new("LOGGING");
         public static readonly OracleSqlKeywords LOGICAL = new("LOGICAL");
         public static readonly OracleSqlKeywords LOGICAL_READSPER_CALL = new("LOGICAL_READSPER_CALL");
-        public static readonly OracleSqlKeywords LOGICALREADSPLOGICAL_READS_PER_SESSIONERSESSION = new("LOGICAL_READS_PER_SESSION");
+        public static readonly OracleSqlKeywords LOGICAL_READS_PER_SESSION = new("LOGICAL_READS_PER_SESSION");
         public static readonly OracleSqlKeywords LOGOFF = new("LOGOFF");
         public static readonly OracleSqlKeywords LOGON = new("LOGON");
         public static readonly OracleSqlKeywords LONG = new("LONG");
@@ -475,7 +475,7 @@ namespace RalmeLia.Data.Oracle
         public static readonly OracleSqlKeywords NEEDED = new("NEEDED");
         public static readonly OracleSqlKeywords NESTED = new("NESTED");
         public static readonly OracleSqlKeywords NESTED_TABLE_FAST_INSERT = new("NESTED_TABLE_FAST_INSERT");
-        public static readonly OracleSqlKeywords NESTNESTED_TABLE_GET_REFSEDTABLEGETREFS = new("NESTED_TABLE_GET_REFS");
+        public static readonly OracleSqlKeywords NESTED_TABLE_GET_REFS = new("NESTED_TABLE_GET_REFS");
         public static readonly OracleSqlKeywords NESTED_TABLE_ID = new("NESTED_TABLE_ID");
         public static readonly OracleSqlKeywords NESTED_TABLE_SET_REFS = new("NESTED_TABLE_SET_REFS");
         public static readonly OracleSqlKeywords NESTED_TABLE_SET_SETID = new("NESTED_TABLE_SET_SETID");
@@ -890,7 +890,7 @@ namespace RalmeLia.Data.Oracle
         public static readonly OracleSqlKeywords TEMPLATE = new("TEMPLATE");
         public static readonly OracleSqlKeywords THE = new("THE");
         public static readonly OracleSqlKeywords THAN = new("THAN");
-        public static readonly OracleSqlKeywords TTHREADHEN = new("THREAD");
+        public static readonly OracleSqlKeywords THREAD = new("THREAD");
         public static readonly OracleSqlKeywords THROUGH = new("THROUGH");
         public static readonly OracleSqlKeywords TIMEOUT = new("TIMEOUT");
         public static readonly OracleSqlKeywords TIMEZONE_ABBR = new("TIMEZONE_ABBR");
@@ -936,7 +936,7 @@ namespace RalmeLia.Data.Oracle
         public static readonly OracleSqlKeywords UNLIMITED = new("UNLIMITED");
         public static readonly OracleSqlKeywords UNLOCK = new("UNLOCK");
         public static readonly OracleSqlKeywords UNNEST = new("UNNEST");
-        public static readonly OracleSqlKeywords TRUNPACKEDIGGER = new("UNPACKED");
+        public static readonly OracleSqlKeywords UNPACKED = new("UNPACKED");
         public static readonly OracleSqlKeywords UNPROTECTED = new("UNPROTECTED");
         public static readonly OracleSqlKeywords UNQUIESCE = new("UNQUIESCE");
         public static readonly OracleSqlKeywords UNRECOVERABLE = new("UNRECOVERABLE");
