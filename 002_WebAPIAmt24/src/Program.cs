@@ -14,9 +14,7 @@ public class Program
     {
         // The default host loads the app's configuration, where Startup reads the FISCHE
         // connection string.
-        var builder = Host.CreateDefaultBuilder(args)
+        return Host.CreateDefaultBuilder(args)
             .ConfigureWebHostDefaults(webBuilder => webBuilder.UseStartup<Startup>());
-
-        return builder;
     }
 }

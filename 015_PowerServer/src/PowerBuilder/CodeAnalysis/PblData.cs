@@ -103,8 +103,8 @@ namespace PowerBuilder.CodeAnalysis
         /// <returns>转换后的标识字符串。</returns>
         public string ReadDataFlag(FileStream stream)
         {
-            byte[] flag = new byte[4];
-            stream.Read(flag, 0, 4);
+            byte[] flag = new byte[_dataFlagLength];
+            stream.Read(flag, 0, _dataFlagLength);
             // The four bytes are decoded only to compare them with the tag; the result has no
             // other meaning.
             return System.Text.Encoding.UTF8.GetString(flag);

@@ -80,8 +80,7 @@ namespace PowerServer.NetBuild.DWExport
         public static string GetCacheFilePath(this string cacheDirectory, string subDirectory, string fileName)
         {
             // 项目缓存目录
-            var cachePath = Path.Combine(cacheDirectory, "DwConverter", subDirectory, fileName + ".data");
-            return cachePath;
+            return Path.Combine(cacheDirectory, "DwConverter", subDirectory, fileName + ".data");
         }
 
         /// <summary>

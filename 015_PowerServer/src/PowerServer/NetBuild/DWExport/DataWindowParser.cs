@@ -155,8 +155,7 @@ public class DataWindowParser : IDataWindowParser
 
         if (!string.IsNullOrWhiteSpace(syntaxCode))
         {
-            var dataWindows = await _analyzeDataWindow.AnalyzeAsync(srdPath, syntaxCode, progress, cancellationToken);
-            return dataWindows;
+            return await _analyzeDataWindow.AnalyzeAsync(srdPath, syntaxCode, progress, cancellationToken);
         }
         // Null means no source text was found anywhere; the caller treats it as nothing parsed.
         return null;
