@@ -48,14 +48,14 @@ namespace PowerServer.DBConfiguration.Oracle
 
         public IDbConnectionContext BuildDbConnectionContext(string connectionKey, string connectionString, IDictionary<string, object> extraParameter)
         {
-            OracleConnection pgConnection = new OracleConnection(connectionString);
+            OracleConnection connection = new OracleConnection(connectionString);
             var context = new OracleConnectionContext(connectionString)
             {
                 ConnectionKey = connectionKey,
                 DatabaseType = DatabaseType,
-                Connection = pgConnection,
+                Connection = connection,
                 ConnectionString = connectionString,
-                SchemaProvider = new OracleSchemaProvider(pgConnection)
+                SchemaProvider = new OracleSchemaProvider(connection)
             };
             // A null or empty parameter set leaves the context with no extra properties.
             if(extraParameter != null && extraParameter.Count > 0)
@@ -83,19 +83,19 @@ namespace PowerServer.DBConfiguration.Oracle
         public async Task<IReadOnlyList<string>> GetDatabasesAsync(string connectionString, IDictionary<string, object> extraParameter, CancellationToken cancellationToken)
         {
 
-            var pgConnection = new OracleConnection(connectionString);
-            OracleSchemaProvider provider = new OracleSchemaProvider(pgConnection);
+            var connection = new OracleConnection(connectionString);
+            OracleSchemaProvider provider = new OracleSchemaProvider(connection);
             var databases = await provider.GetDatabasesAsync(cancellationToken);
-            List<string> ists = new List<string>();
+            List<string> dbNames = new List<string>();
             // A null or empty result yields an empty list, never null.
             if (databases != null && databases.Count > 0)
             {
                 var sortlist = databases.Select(x => x.Name).ToList();
                 // Names are sorted with the default string comparer so the list order is stable.
                 sortlist.Sort();
-                ists.AddRange(sortlist);
+                dbNames.AddRange(sortlist);
             }
-            return ists;
+            return dbNames;
         }
 
 

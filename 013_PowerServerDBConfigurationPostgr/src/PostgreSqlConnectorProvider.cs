@@ -175,9 +175,9 @@ namespace PowerServer.DBConfiguration.PostgreSql
             {
                 // Names are sorted with the default string comparer for the current culture, so
                 // the order can vary between machines.
-                var tmp = dbSchemas.Select(x => x.Name).ToList();
-                tmp.Sort();
-                dbNames.AddRange(tmp);
+                var names = dbSchemas.Select(x => x.Name).ToList();
+                names.Sort();
+                dbNames.AddRange(names);
             }
             return dbNames;
         }

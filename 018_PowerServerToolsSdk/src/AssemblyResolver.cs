@@ -27,13 +27,13 @@ public abstract class AssemblyResolver : IAssemblyResolver
         var assemblyFiles = this.GetAssemblyFiles(assemblySearchDir);
         // Assemblies already loaded are reused by matching path, ignoring case. Dynamic assemblies
         // and assemblies without a location are skipped, so the same file is not loaded twice.
-        var dynamicAssemblies = AppDomain.CurrentDomain.GetAssemblies();
+        var loadedAssemblies = AppDomain.CurrentDomain.GetAssemblies();
         foreach (var path in assemblyFiles)
         {
             try
             {
 
-                var assembly = dynamicAssemblies.FirstOrDefault(x => x.IsDynamic == false
+                var assembly = loadedAssemblies.FirstOrDefault(x => x.IsDynamic == false
                                     && !string.IsNullOrWhiteSpace(x.Location)
                                     && x.Location.Equals(path, StringComparison.OrdinalIgnoreCase));
                 if (assembly == null) assembly = Assembly.LoadFrom(path);

@@ -15,9 +15,9 @@ public class JsonUtils
         // reads the same as "A:B".
         var keys = key.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
         JToken jObj = JObject.Parse(json);
-        foreach (var key2 in keys)
+        foreach (var segment in keys)
         {
-            if (jObj[key2] is { } jToken) jObj = jToken;
+            if (jObj[segment] is { } jToken) jObj = jToken;
             else return false;
         }
 
@@ -28,12 +28,12 @@ public class JsonUtils
     {
         var keys = key.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
         JToken jObj = JObject.Parse(json);
-        foreach (var key2 in keys)
+        foreach (var segment in keys)
         {
             // The walk stops at the first scalar, so a path running past a value returns that
             // value, and a missing segment leaves the walk where it was.
-            if (jObj[key2] is JValue jValue) return jValue.Value;
-            if (jObj[key2] is JToken jToken) jObj = jToken;
+            if (jObj[segment] is JValue jValue) return jValue.Value;
+            if (jObj[segment] is JToken jToken) jObj = jToken;
         }
 
         return null;

@@ -19,19 +19,19 @@ namespace DallaVo.Data.AspNetCore
             {
                 if (item.Header.Count > 0)
                 {
-                    if (item.Header[0] is JsonElement jsonElement1)
+                    if (item.Header[0] is JsonElement typeElement)
                     {
-                        if(item.Content is JsonElement jsonElement2)
+                        if(item.Content is JsonElement contentElement)
                         {
-                            var requestType = jsonElement1.GetInt64();
+                            var requestType = typeElement.GetInt64();
                             if(requestType == (long)RequestType.Retrieve)
                             {
-                                var retrieveRequest = ToRetrieveRequest(item.Header, jsonElement2);
+                                var retrieveRequest = ToRetrieveRequest(item.Header, contentElement);
                                 requestItems.Add(retrieveRequest);
                             }
                             else if (requestType == (long)RequestType.Update)
                             {
-                                var updateRequest = ToUpdateRequest(item.Header, jsonElement2);
+                                var updateRequest = ToUpdateRequest(item.Header, contentElement);
                                 requestItems.Add(updateRequest);
                             }
                             else

@@ -38,9 +38,9 @@ namespace DallaVo.Data.AspNetCore
             foreach (IList<object> argument in arguments)
             {
                 var category = ValueConvert.Convert<ParameterCategory>(ToValue<object>(argument[0]));
-                var pipeType = ValueConvert.Convert<PBType>(ToValue<object>(argument[2]));
+                var pbType = ValueConvert.Convert<PBType>(ToValue<object>(argument[2]));
                 var parameterValue = ToValue<object>(argument[3]);
-                var type = TypeUtil.ToCSharpType(pipeType, category == ParameterCategory.Array);
+                var type = TypeUtil.ToCSharpType(pbType, category == ParameterCategory.Array);
                 var value = ParameterConvert(type, parameterValue);
                 var parameter = new DwParameter(ToValue<string>(argument[1]), type, value, ParameterDirection.Input);
                 parameters.Add(parameter);

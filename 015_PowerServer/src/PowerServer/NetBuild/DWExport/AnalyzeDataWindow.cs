@@ -338,7 +338,7 @@ namespace PowerServer.NetBuild.DWExport
         /// </summary>
         private DWMetadata CreateDwMetaData(string dwName, string srdContent)
         {
-            var natFolder = string.Empty;
+            var packageFolder = string.Empty;
             var pbtFolder = string.Empty;
             PblObject dwObject = null;
 
@@ -356,19 +356,19 @@ namespace PowerServer.NetBuild.DWExport
                 dwObject = this.CurrentLibrary.GetDataWindow(dwName);
 
                 // 随便取一个library属性
-                natFolder = dwObject?.Library.FilePath;
+                packageFolder = dwObject?.Library.FilePath;
                 pbtFolder = dwObject?.Library.Target?.FilePath;
             }
             else if (_options.IsPblFolder == true)
             {
                 // 直接解析文件夹
-                natFolder = Directory.GetParent(dwName).FullName;
-                pbtFolder = Directory.GetParent(natFolder).FullName;
+                packageFolder = Directory.GetParent(dwName).FullName;
+                pbtFolder = Directory.GetParent(packageFolder).FullName;
             }
 
             // The metadata name has no extension, which is why child lookups append .srd again.
             dwName = Path.GetFileNameWithoutExtension(dwName);
-            var dWMetadata = new DWMetadata(dwName, natFolder, pbtFolder, dwObject?.Library.Target?.Workspace?.FilePath)
+            var dWMetadata = new DWMetadata(dwName, packageFolder, pbtFolder, dwObject?.Library.Target?.Workspace?.FilePath)
             {
                 Name = NameUtils.ToUpperTitle(dwName),
             };

@@ -185,15 +185,15 @@ internal class DWExportExecutor
             }
 
             var cacheFile = parameter.CacheDirectory.GetCacheFilePath("DwExport_" + guid, "dwContent");
-            var cacheFile1 = parameter.CacheDirectory.GetCacheFilePath("DwExport_" + guid, "dwList");
+            var dwListCacheFile = parameter.CacheDirectory.GetCacheFilePath("DwExport_" + guid, "dwList");
             // With both cache files missing there is nothing to compare against, so the run is
             // forced to republish.
-            if (!File.Exists(cacheFile) && !File.Exists(cacheFile1))
+            if (!File.Exists(cacheFile) && !File.Exists(dwListCacheFile))
             {
                 parameter.Republish = true;
             }
 
-            var config = new CacheConfig(cacheFile, cacheFile1, parameter.Republish,
+            var config = new CacheConfig(cacheFile, dwListCacheFile, parameter.Republish,
                 parameter.ModelTargetDirectory, parameter.CreatePbtDirectory, parameter.CreatePblDirectory,
                 parameter.SaveModel);
 

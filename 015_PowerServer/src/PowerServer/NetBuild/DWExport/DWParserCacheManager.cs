@@ -41,9 +41,9 @@ internal class DWParserCacheManager : IDWParserCacheManager
             }
         }
 
-        if (File.Exists(_config.CacheFile1))
+        if (File.Exists(_config.DwListCacheFile))
         {
-            var files = File.ReadAllLines(_config.CacheFile1);
+            var files = File.ReadAllLines(_config.DwListCacheFile);
             _completeDWDic = new ConcurrentDictionary<string, string>(files.Select(x => new KeyValuePair<string, string>(x, x)), StringComparer.OrdinalIgnoreCase);
         }
     }
@@ -178,7 +178,7 @@ internal class DWParserCacheManager : IDWParserCacheManager
 
     private void SaveExportComplete(IEnumerable<string> dwList)
     {
-        var dir = Path.GetDirectoryName(_config.CacheFile1);
+        var dir = Path.GetDirectoryName(_config.DwListCacheFile);
         if (!Directory.Exists(dir))
         {
             Directory.CreateDirectory(dir);
@@ -189,7 +189,7 @@ internal class DWParserCacheManager : IDWParserCacheManager
         var arr = dwList.Where(x => !_completeDWDic.ContainsKey(x));
         if (arr.Any())
         {
-            using var sw = new StreamWriter(_config.CacheFile1, true);
+            using var sw = new StreamWriter(_config.DwListCacheFile, true);
             {
                 foreach (var value in arr)
                 {
@@ -208,9 +208,9 @@ internal class DWParserCacheManager : IDWParserCacheManager
             File.Delete(config.CacheFile);
         }
 
-        if (File.Exists(config.CacheFile1))
+        if (File.Exists(config.DwListCacheFile))
         {
-            File.Delete(config.CacheFile1);
+            File.Delete(config.DwListCacheFile);
         }
     }
 }
@@ -218,7 +218,7 @@ internal class DWParserCacheManager : IDWParserCacheManager
 internal class CacheConfig
 {
     public CacheConfig(string cacheFile,
-        string cacheFile1,
+        string dwListCacheFile,
         bool republish,
         string modelTargetDir,
         bool createPbtFolder,
@@ -227,7 +227,7 @@ internal class CacheConfig
     {
         Republish = republish;
         CacheFile = cacheFile;
-        CacheFile1 = cacheFile1;
+        DwListCacheFile = dwListCacheFile;
         ModelTargetDirectory = modelTargetDir;
         CreatePblFolder = createPblFolder;
         CreatePbtFolder = createPbtFolder;
@@ -236,7 +236,7 @@ internal class CacheConfig
 
     public bool Republish { get; }
     public string CacheFile { get; }
-    public string CacheFile1 { get; }
+    public string DwListCacheFile { get; }
     public string ModelTargetDirectory { get; }
     public bool CreatePbtFolder { get; }
     public bool CreatePblFolder { get; }
