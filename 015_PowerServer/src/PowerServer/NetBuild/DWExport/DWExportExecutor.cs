@@ -86,7 +86,7 @@ internal class DWExportExecutor
     {
         // A blank workspace path gives a null workspace, which is passed through to the parse
         // items and parser options.
-        var pbwPath = string.IsNullOrWhiteSpace(parameter.PbwPath) ? null : PbWorkspace.Load(parameter.PbwPath);
+        var workspace = string.IsNullOrWhiteSpace(parameter.PbwPath) ? null : PbWorkspace.Load(parameter.PbwPath);
         // Built before parsing because the parser options carry this manager; it stays null when
         // no cache directory is set.
         _cacheManager = GetCacheManager(parameter);
@@ -95,7 +95,7 @@ internal class DWExportExecutor
         var providers = await connectionBuilder.GetDbSchemaProvidersAsync(parameter, cancellationToken)
             .ConfigureAwait(false);
 
-        var parseItems = parameter.GetParsePbItems(pbwPath);
+        var parseItems = parameter.GetParsePbItems(workspace);
 
         cancellationToken.ThrowIfCancellationRequested();
         // Names are compared case-insensitively, so "d_emp" and "D_EMP" in different libraries
@@ -111,7 +111,7 @@ internal class DWExportExecutor
             // IsPblFolder into it.
             var parseOptions = new DWParserOptions
             {
-                Workspace = pbwPath,
+                Workspace = workspace,
                 ExpressionAnalysis = false,
                 CacheManager = _cacheManager,
                 SchemaProviders = providers
@@ -138,17 +138,17 @@ internal class DWExportExecutor
             {
                 // The first definition seen under a name wins; later ones are only recorded for
                 // the duplicate report.
-                if (!dwDic.TryGetValue(metadata.Name, out var metadata2))
+                if (!dwDic.TryGetValue(metadata.Name, out var existingMetadata))
                 {
                     dwDic.Add(metadata.Name, metadata);
                     dwList.Add(metadata);
                 }
                 else
                 {
-                    var pbl = Path.GetFileName(metadata2.Package);
-                    var pbl2 = Path.GetFileName(metadata.Package);
-                    var repeatDw = string.Format(Lang.DATAWINDOW_PARSER_DW_REPEAT, pbl2, metadata.DwName,
-                        metadata2.DwName, pbl);
+                    var pbl = Path.GetFileName(existingMetadata.Package);
+                    var repeatPbl = Path.GetFileName(metadata.Package);
+                    var repeatDw = string.Format(Lang.DATAWINDOW_PARSER_DW_REPEAT, repeatPbl, metadata.DwName,
+                        existingMetadata.DwName, pbl);
                     _repeatDwList.Add(repeatDw);
                 }
             }
@@ -176,16 +176,16 @@ internal class DWExportExecutor
             // The key is built from every source path plus the target directory, so a different
             // source or target uses separate cache files.
             sb.Append($"{parameter.ModelTargetDirectory}");
-            var guid = "";
+            var keyHash = "";
             using (var md5 = MD5.Create())
             {
                 // MD5 is used only to turn the key into a fixed-length name: 16 bytes become 32
                 // hex characters once the dashes are removed.
-                guid = BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(sb.ToString()))).Replace("-", "");
+                keyHash = BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(sb.ToString()))).Replace("-", "");
             }
 
-            var cacheFile = parameter.CacheDirectory.GetCacheFilePath("DwExport_" + guid, "dwContent");
-            var dwListCacheFile = parameter.CacheDirectory.GetCacheFilePath("DwExport_" + guid, "dwList");
+            var cacheFile = parameter.CacheDirectory.GetCacheFilePath("DwExport_" + keyHash, "dwContent");
+            var dwListCacheFile = parameter.CacheDirectory.GetCacheFilePath("DwExport_" + keyHash, "dwList");
             // With both cache files missing there is nothing to compare against, so the run is
             // forced to republish.
             if (!File.Exists(cacheFile) && !File.Exists(dwListCacheFile))

@@ -48,7 +48,7 @@ public class DataWindowDbParser : IDataWindowDbParser
             }
             // Ids of providers already tried for this definition; each attempt adds one, so the
             // loop ends after every matching provider has been tried once.
-            var costDbList = new List<string>();
+            var usedDbList = new List<string>();
             _canSwitchDb = true;
             DbSchemaProviderItem? schemaProviderItemm;
             if (dwMetadata.IsProcedure)
@@ -58,7 +58,7 @@ public class DataWindowDbParser : IDataWindowDbParser
                 schemaProviderItemm = await GetProcedureDbSchemaProvider(dwMetadata, cancellationToken);
                 if (schemaProviderItemm == null)
                 {
-                    schemaProviderItemm = GetDbSchemaProvider(dwMetadata, costDbList);
+                    schemaProviderItemm = GetDbSchemaProvider(dwMetadata, usedDbList);
                 }
                 // Procedure definitions never switch databases after selection, because the
                 // parameter parse rewrites the select text.
@@ -66,7 +66,7 @@ public class DataWindowDbParser : IDataWindowDbParser
             }
             else
             {
-                schemaProviderItemm = GetDbSchemaProvider(dwMetadata, costDbList);
+                schemaProviderItemm = GetDbSchemaProvider(dwMetadata, usedDbList);
             }
             if (schemaProviderItemm == null)
             {
@@ -98,7 +98,7 @@ public class DataWindowDbParser : IDataWindowDbParser
                     // the Error status.
                     if (_canSwitchDb)
                     {
-                        schemaProviderItemm = GetDbSchemaProvider(dwMetadata, costDbList);
+                        schemaProviderItemm = GetDbSchemaProvider(dwMetadata, usedDbList);
                         if (schemaProviderItemm == null)
                         {
                             throw exc;
@@ -132,11 +132,11 @@ public class DataWindowDbParser : IDataWindowDbParser
     /// has any scope, skipping those already tried, and marks it as tried. Returns null when none
     /// remain.
     /// </summary>
-    private DbSchemaProviderItem? GetDbSchemaProvider(IDWMetadata metadata, List<string> costDbList)
+    private DbSchemaProviderItem? GetDbSchemaProvider(IDWMetadata metadata, List<string> usedDbList)
     {
         var dbSchemaProvider = _dbSchemaProviders.Where(x =>
         {
-            if (!costDbList.Contains(x.Id) && (x.SchemaProvider.Scope.ScopePath.Equals(metadata.Package)
+            if (!usedDbList.Contains(x.Id) && (x.SchemaProvider.Scope.ScopePath.Equals(metadata.Package)
                 || x.SchemaProvider.Scope.ScopePath.Equals(metadata.Target) || x.SchemaProvider.Scope.AnyScope))
             {
                 return true;
@@ -146,7 +146,7 @@ public class DataWindowDbParser : IDataWindowDbParser
 
         if (dbSchemaProvider != null)
         {
-            costDbList.Add(dbSchemaProvider.Id);
+            usedDbList.Add(dbSchemaProvider.Id);
         }
 
         return dbSchemaProvider;
@@ -469,8 +469,8 @@ public class DataWindowDbParser : IDataWindowDbParser
     /// </summary>
     private async Task<DbSchemaProviderItem> GetProcedureDbSchemaProvider(IDWMetadata dwMetadata, CancellationToken cancellationToken)
     {
-        var costDbList = new List<string>();
-        DbSchemaProviderItem? schemaProviderItem = GetDbSchemaProvider(dwMetadata, costDbList);
+        var usedDbList = new List<string>();
+        DbSchemaProviderItem? schemaProviderItem = GetDbSchemaProvider(dwMetadata, usedDbList);
         do
         {
             try
@@ -486,7 +486,7 @@ public class DataWindowDbParser : IDataWindowDbParser
             {
 
             }
-            schemaProviderItem = GetDbSchemaProvider(dwMetadata, costDbList);
+            schemaProviderItem = GetDbSchemaProvider(dwMetadata, usedDbList);
         } while (schemaProviderItem != null);
         return null!;
     }
