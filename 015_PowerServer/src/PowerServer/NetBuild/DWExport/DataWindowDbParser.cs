@@ -329,11 +329,10 @@ public class DataWindowDbParser : IDataWindowDbParser
         {
             columnSchemas = await schemaAnalyze.GetSqlColumnSchemAsync(sqlBuilder, dWMetadata.PbArguments, cancellationToken);
         }
-        var table = new DBTableSchema(SQLDEFAULTTABLENAME, "#")
+        return new DBTableSchema(SQLDEFAULTTABLENAME, "#")
         {
             Columns = [.. columnSchemas]
         };
-        return table;
     }
     private void UpdateDWColumnType(DBColumnSchema columnSchema, DWColumnMetadata columnMeta, SqlSchemaAnalyze schemaAnalyze, bool isSchemaFromSql)
     {
@@ -506,8 +505,8 @@ public class DataWindowDbParser : IDataWindowDbParser
             // A new crosstab column is compared against every other column but itself, so it does
             // not collide with its own name.
             var excludeDwCols = dwColumns.Where(x => x != dwCol);
-            var reName = ComputeColumnName(excludeDwCols, (dwCol as IDWColumnMetadata).Name);
-            (dwCol as IDWColumnMetadata).Name = reName;
+            var reName = ComputeColumnName(excludeDwCols, dwCol.Name);
+            dwCol.Name = reName;
         }
     }
     /// <summary>
