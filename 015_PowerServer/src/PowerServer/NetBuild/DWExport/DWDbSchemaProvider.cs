@@ -70,7 +70,7 @@ namespace PowerServer.NetBuild.DWExport
                     // Columns are keyed schema.table.column, or table.column when there is no
                     // schema, ignoring case. The first occurrence of a key wins, and later ones
                     // are dropped.
-                    Dictionary<string, DBColumnSchema> identityColumns = new Dictionary<string, DBColumnSchema>(StringComparer.OrdinalIgnoreCase);
+                    Dictionary<string, DBColumnSchema> defaultValueColumns = new Dictionary<string, DBColumnSchema>(StringComparer.OrdinalIgnoreCase);
                     if (columns != null)
                     {
                         if (columns!.Count() > 0)
@@ -83,8 +83,8 @@ namespace PowerServer.NetBuild.DWExport
                                     // never refreshed.
                                     break;
                                 }
-                                var identitytColumnName = string.IsNullOrWhiteSpace(column.TableSchema) ? ($"{column.TableName}.{column.Name}") : $"{column.TableSchema}.{column.TableName}.{column.Name}";
-                                if (!identityColumns.TryGetValue(identitytColumnName, out var columnSchema))
+                                var columnKey = string.IsNullOrWhiteSpace(column.TableSchema) ? ($"{column.TableName}.{column.Name}") : $"{column.TableSchema}.{column.TableName}.{column.Name}";
+                                if (!defaultValueColumns.TryGetValue(columnKey, out var columnSchema))
                                 {
                                     var schema = new DBColumnSchema(column.Name)
                                     {
@@ -97,12 +97,12 @@ namespace PowerServer.NetBuild.DWExport
                                         IsIdentity = column.IsIdentity,
                                         DefaultValue = column.ColumnDefault
                                     };
-                                    identityColumns.Add(identitytColumnName, schema);
+                                    defaultValueColumns.Add(columnKey, schema);
                                 }
                             }
                         }
                     }
-                    this._columns = identityColumns.Values.ToList();
+                    this._columns = defaultValueColumns.Values.ToList();
                 }
 
             }
