@@ -74,11 +74,11 @@ namespace RalmeLia.Data
                 else
                 {
                     var chlid = reader.ReadAsNode();
-                    var ccc = Parse(chlid, current);
-                    entries.AddRange(ccc);
+                    var childEntries = Parse(chlid, current);
+                    entries.AddRange(childEntries);
                     // A child of an array that made no entries of its own is a leaf item, so the
                     // open entry is closed and a new one started.
-                    if (current.NodeType == DataNodeType.Array && ccc.Count == 0 && _entry.Properties.Length > 0)
+                    if (current.NodeType == DataNodeType.Array && childEntries.Count == 0 && _entry.Properties.Length > 0)
                     {
                         entries.Add(_entry);
                         _entry = new ModelEntry<TModel>(ModelState.NewModified);

@@ -70,13 +70,13 @@ namespace RalmeLia.Data
 
                     // Columns match by name ignoring case, so "userId" in the template finds a
                     // column keyed "UserID".
-                    var milieu = _provider.GetColumns().FirstOrDefault(x => x.Key.Equals(vr.Name, StringComparison.OrdinalIgnoreCase));
+                    var column = _provider.GetColumns().FirstOrDefault(x => x.Key.Equals(vr.Name, StringComparison.OrdinalIgnoreCase));
 
                     // A default pair has a null Key, which means no column matched and the
                     // property is skipped without error.
-                    if (milieu.Key != null)
+                    if (column.Key != null)
                     {
-                        TemplateImportShcemaNode node = new TemplateImportShcemaNode(milieu.Key, milieu.Value);
+                        TemplateImportShcemaNode node = new TemplateImportShcemaNode(column.Key, column.Value);
                         _schema.Nodes.Add(vr.Name, node);
                     }
                 }

@@ -159,22 +159,22 @@ namespace RalmeLia.Data
             }
 
             // Reaching here needs _attribute, which is null when the type has no attributes.
-            var query = _attribute.JoinTables.Where(o => o.Id == tableId).FirstOrDefault();
-            if (query != null)
+            var joinTable = _attribute.JoinTables.Where(o => o.Id == tableId).FirstOrDefault();
+            if (joinTable != null)
             {
-                if (!string.IsNullOrWhiteSpace(query.Schema))
-                    return query.Schema + "." + query.Name;
+                if (!string.IsNullOrWhiteSpace(joinTable.Schema))
+                    return joinTable.Schema + "." + joinTable.Name;
                 else
-                    return query.Name;
+                    return joinTable.Name;
             }
 
-            var query2 = _attribute.FromTables.Where(o => o.Id == tableId).FirstOrDefault();
-            if (query2 != null)
+            var fromTable = _attribute.FromTables.Where(o => o.Id == tableId).FirstOrDefault();
+            if (fromTable != null)
             {
-                if (!string.IsNullOrWhiteSpace(query2.Schema))
-                    return query2.Schema + "." + query2.Name;
+                if (!string.IsNullOrWhiteSpace(fromTable.Schema))
+                    return fromTable.Schema + "." + fromTable.Name;
                 else
-                    return query2.Name;
+                    return fromTable.Name;
             }
 
             throw new InvalidOperationException("Invalid table id, tableId: " + tableId);

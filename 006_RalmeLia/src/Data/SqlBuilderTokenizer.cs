@@ -32,8 +32,8 @@ namespace RalmeLia.Data
                 if (token.Length > 1)
                 {
                     var idToken = token[0];
-                    var idToken2 = token[1];
-                    if (_parameterIdentifiers.Contains(idToken) && idToken != idToken2)
+                    var nextChar = token[1];
+                    if (_parameterIdentifiers.Contains(idToken) && idToken != nextChar)
                     {
                         var id = token.Substring(1);
                         var p = parameters.FirstOrDefault(m => m.Name.Equals(id, StringComparison.OrdinalIgnoreCase));

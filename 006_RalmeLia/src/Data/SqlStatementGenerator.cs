@@ -35,13 +35,13 @@ namespace RalmeLia.Data
             var tokens = SpliceStatement(statement);
             var sb = new StringBuilder();
             var parameterNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            var breakLine = new SqlKeywords[]
+            var breakLineBefore = new SqlKeywords[]
             {
                 SqlKeywords.FROM, SqlKeywords.WHERE, SqlKeywords.GROUP, SqlKeywords.ORDER,
                 SqlKeywords.HAVING, SqlKeywords.UNION, SqlKeywords.AND, SqlKeywords.OR,
                 SqlKeywords.ON, SqlKeywords.INNER, SqlKeywords.LEFT, SqlKeywords.RIGHT, SqlKeywords.FULL
             };
-            var breakLine2 = new SqlKeywords[]
+            var breakLineAfter = new SqlKeywords[]
             {
                 SqlKeywords.SELECT, SqlKeywords.ALL, SqlKeywords.BY
             };
@@ -62,12 +62,12 @@ namespace RalmeLia.Data
                             // FROM, WHERE, joins, AND/OR and the like start a new line; SELECT,
                             // ALL and BY end one instead, so "ORDER BY" prints ORDER on a new line
                             // and the columns on the next.
-                            if (Array.Exists(breakLine, (obj) => obj.Equals(key.Keyword)))
+                            if (Array.Exists(breakLineBefore, (obj) => obj.Equals(key.Keyword)))
                             {
                                 sb.Append("\r\n");
                                 sb.Append(key.Text);
                             }
-                            else if (Array.Exists(breakLine2, (obj) => obj.Equals(key.Keyword)))
+                            else if (Array.Exists(breakLineAfter, (obj) => obj.Equals(key.Keyword)))
                             {
                                 sb.AppendLine(key.Text);
                             }

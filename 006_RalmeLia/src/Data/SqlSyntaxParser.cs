@@ -135,16 +135,16 @@ internal class SqlSyntaxParser
             throw new ArgumentException("The number of parameters does not match.");
         }
 
-        var li = values.OfType<ParamValue>().ToDictionary(
+        var namedValues = values.OfType<ParamValue>().ToDictionary(
             m => m.Name,
             m => m,
             StringComparer.OrdinalIgnoreCase);
 
         // Once any ParamValue is present, every marker must match one by name; positional values
         // are then ignored.
-        if (li.Count > 0)
+        if (namedValues.Count > 0)
         {
-            if (li.TryGetValue(name, out var v))
+            if (namedValues.TryGetValue(name, out var v))
             {
                 return new AdoDbParameter(p, v.Value, v.DataType, v.Direction);
             }

@@ -289,18 +289,18 @@ namespace RalmeLia.Data
                     int offsetEnd = _reader.GetCurrentOffsetUnsafe();
                     _reader.AdvanceOffset(offsetStart - offsetEnd);
                     ArraySegment<byte> segment = _reader.ReadNumberSegment();
-                    int aOffset = _reader.GetCurrentOffsetUnsafe();
-                    int num = offsetEnd - aOffset;
-                    if (num != 0)
+                    int segmentEndOffset = _reader.GetCurrentOffsetUnsafe();
+                    int offsetDifference = offsetEnd - segmentEndOffset;
+                    if (offsetDifference != 0)
                     {
-                        _reader.AdvanceOffset(num);
+                        _reader.AdvanceOffset(offsetDifference);
                         value = toDouble;
                     }
                     else
                     {
-                        var num2 = segment.Count;
-                        byte[] array = new byte[num2];
-                        Array.Copy(segment.Array, segment.Offset, array, 0, num2);
+                        var byteCount = segment.Count;
+                        byte[] array = new byte[byteCount];
+                        Array.Copy(segment.Array, segment.Offset, array, 0, byteCount);
                         value = System.Text.Encoding.UTF8.GetString(array);
                     }
                     _reader.ReadIsValueSeparator();

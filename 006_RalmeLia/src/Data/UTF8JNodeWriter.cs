@@ -154,8 +154,8 @@ namespace RalmeLia.Data
                     break;
 
                 default:
-                    var strValue2 = ValueConvert.ToString(value);
-                    _writer.WriteString(strValue2);
+                    var convertedText = ValueConvert.ToString(value);
+                    _writer.WriteString(convertedText);
                     break;
             }
             return;

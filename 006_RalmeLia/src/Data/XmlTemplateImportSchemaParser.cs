@@ -69,11 +69,11 @@ namespace RalmeLia.Data
                     }
 
                     // Name matching ignores case; the schema key keeps the template's spelling.
-                    var milieu = _provider.GetColumns().FirstOrDefault(x => x.Key.Equals(child.Name.LocalName, StringComparison.OrdinalIgnoreCase));
+                    var column = _provider.GetColumns().FirstOrDefault(x => x.Key.Equals(child.Name.LocalName, StringComparison.OrdinalIgnoreCase));
 
-                    if (milieu.Key != null)
+                    if (column.Key != null)
                     {
-                        TemplateImportShcemaNode node = new TemplateImportShcemaNode(milieu.Key, milieu.Value);
+                        TemplateImportShcemaNode node = new TemplateImportShcemaNode(column.Key, column.Value);
                         _schema.Nodes.Add(child.Name.LocalName, node);
                     }
                 }

@@ -29,28 +29,28 @@ public static class Extensions
         }
         if ((fromType.IsPrimitive || fromType == typeof(decimal)) && (toType.IsPrimitive || toType == typeof(decimal)))
         {
-            var type = Type.GetTypeCode(fromType);
-            var code2 = Type.GetTypeCode(toType);
+            var fromCode = Type.GetTypeCode(fromType);
+            var toCode = Type.GetTypeCode(toType);
 
-            if (type == code2) return true;
+            if (fromCode == toCode) return true;
 
             // Each case depends on TypeCode order (Char, SByte, Byte, Int16, UInt16, Int32,
             // UInt32, Int64, UInt64, Single, Double, Decimal), so the ranges are only valid for
             // that order.
-            switch (type)
+            switch (fromCode)
             {
                 // Char widens to UInt16 and every type above it, but never to the signed Int16.
-                case TypeCode.Char: return code2 >= TypeCode.UInt16 && code2 <= TypeCode.Decimal;
-                case TypeCode.SByte: return code2 is TypeCode.Int16 or TypeCode.Int32 or TypeCode.Int64 or >= TypeCode.Single and <= TypeCode.Decimal;
-                case TypeCode.Byte: return code2 == TypeCode.Char || code2 >= TypeCode.Int16 && code2 <= TypeCode.Decimal;
-                case TypeCode.UInt16: return code2 >= TypeCode.Int32 && code2 <= TypeCode.Decimal;
-                case TypeCode.Int16: return code2 is TypeCode.Int32 or TypeCode.Int64 or >= TypeCode.Single and <= TypeCode.Decimal;
-                case TypeCode.UInt32: return code2 >= TypeCode.Int64 && code2 <= TypeCode.Decimal;
-                case TypeCode.Int32: return code2 == TypeCode.Int64 || code2 >= TypeCode.Single && code2 <= TypeCode.Decimal;
+                case TypeCode.Char: return toCode >= TypeCode.UInt16 && toCode <= TypeCode.Decimal;
+                case TypeCode.SByte: return toCode is TypeCode.Int16 or TypeCode.Int32 or TypeCode.Int64 or >= TypeCode.Single and <= TypeCode.Decimal;
+                case TypeCode.Byte: return toCode == TypeCode.Char || toCode >= TypeCode.Int16 && toCode <= TypeCode.Decimal;
+                case TypeCode.UInt16: return toCode >= TypeCode.Int32 && toCode <= TypeCode.Decimal;
+                case TypeCode.Int16: return toCode is TypeCode.Int32 or TypeCode.Int64 or >= TypeCode.Single and <= TypeCode.Decimal;
+                case TypeCode.UInt32: return toCode >= TypeCode.Int64 && toCode <= TypeCode.Decimal;
+                case TypeCode.Int32: return toCode == TypeCode.Int64 || toCode >= TypeCode.Single && toCode <= TypeCode.Decimal;
                 case TypeCode.UInt64:
-                case TypeCode.Int64: return code2 >= TypeCode.Single && code2 <= TypeCode.Decimal;
+                case TypeCode.Int64: return toCode >= TypeCode.Single && toCode <= TypeCode.Decimal;
                 // Single only widens to Double; Single to Decimal is left out.
-                case TypeCode.Single: return code2 == TypeCode.Double;
+                case TypeCode.Single: return toCode == TypeCode.Double;
                 default: return false;
             }
         }

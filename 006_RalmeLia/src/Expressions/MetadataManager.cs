@@ -33,12 +33,12 @@ internal abstract class MetadataManager<T> : IMetadataManager<T>
         {
             foreach (var kind in item.SupportKinds)
             {
-                if (!_providers.TryGetValue(kind, out var tmp))
+                if (!_providers.TryGetValue(kind, out var kindProviders))
                 {
-                    tmp = new List<IMetadataProvider<T>>();
-                    _providers[kind] = tmp;
+                    kindProviders = new List<IMetadataProvider<T>>();
+                    _providers[kind] = kindProviders;
                 }
-                tmp.Add(item);
+                kindProviders.Add(item);
             }
         }
     }
@@ -83,16 +83,16 @@ internal abstract class MetadataManager<T> : IMetadataManager<T>
             }
         }
         // The options' metadata is searched for a Parameter entry, whatever type was requested.
-        if (options != null && options.Metadatas.TryGetMetadata(MetadataType.Parameter, name, null, out var tmp_metadata))
+        if (options != null && options.Metadatas.TryGetMetadata(MetadataType.Parameter, name, null, out var parameterMetadata))
         {
             if (CanMergeMultiResult(type))
             {
                 isMul = true;
-                mul = MergeMethodMetadata(mul, tmp_metadata);
+                mul = MergeMethodMetadata(mul, parameterMetadata);
             }
             else
             {
-                metadata = tmp_metadata;
+                metadata = parameterMetadata;
                 return true;
             }
         }
