@@ -122,8 +122,7 @@ namespace RalmeLia.Data
             }
             else
             {
-                var updatableModels = new List<IUpdatableModel>();
-                return updatableModels;
+                return new List<IUpdatableModel>();
             }
         }
         public IUpdatableModel GetMasterModel()

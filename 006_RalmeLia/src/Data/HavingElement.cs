@@ -34,8 +34,7 @@ namespace RalmeLia.Data
 
         public override SqlElement Clone()
         {
-            var element = new HavingElement((ConditionElement)Condition.Clone());
-            return element;
+            return new HavingElement((ConditionElement)Condition.Clone());
         }
     }
 }

@@ -19,7 +19,7 @@ namespace RalmeLia.Data
         {
             // InvariantCulture keeps numbers and dates independent of the thread culture. A null
             // Value gives null instead of throwing.
-            return Value != null ? Convert.ToString(Value, CultureInfo.InvariantCulture) : (string)null;
+            return Value != null ? Convert.ToString(Value, CultureInfo.InvariantCulture) : null;
         }
 
         public int? ToInt32()

@@ -110,14 +110,12 @@ internal class ModelSqlExecutor
     /// </summary>
     public TValue Scalar<TValue>(string sqlText, IList<IAdoDbParameter> adoDbParameters)
     {
-        var result = _provider.ExecuteSqlScalar<TValue>(sqlText, adoDbParameters);
-        return result;
+        return _provider.ExecuteSqlScalar<TValue>(sqlText, adoDbParameters);
     }
 
     public Task<TValue> ScalarAsync<TValue>(string sqlText, IList<IAdoDbParameter> adoDbParameters, CancellationToken cancellationToken)
     {
-        var result = _provider.ExecuteSqlScalarAsync<TValue>(sqlText, adoDbParameters, cancellationToken);
-        return result;
+        return _provider.ExecuteSqlScalarAsync<TValue>(sqlText, adoDbParameters, cancellationToken);
     }
 
     /// <summary>
@@ -133,8 +131,7 @@ internal class ModelSqlExecutor
 
         try
         {
-            var result = method.Invoke(this, new object[] { sqlText, parameters, commandBehavior });
-            return result;
+            return method.Invoke(this, new object[] { sqlText, parameters, commandBehavior });
         }
         catch (Exception ex)
         {
@@ -155,8 +152,7 @@ internal class ModelSqlExecutor
                     null, new Type[] { typeof(string), typeof(IEnumerable<IAdoDbParameter>), typeof(CommandBehavior), typeof(CancellationToken) }, null)
                 .MakeGenericMethod(new Type[] { modelType });
 
-        var result = await (Task<object>)method.Invoke(this, new object[] { sqlText, parameters, commandBehavior, cancellationToken });
-        return result;
+        return await (Task<object>)method.Invoke(this, new object[] { sqlText, parameters, commandBehavior, cancellationToken });
     }
 
     /// <summary>
@@ -245,8 +241,7 @@ internal class ModelSqlExecutor
         {
             // ToList runs while the connection is still open, which is needed because the
             // connection closes in finally.
-            var result = _provider.ExecuteSqlQuery<TModel>(sqlText, parameters, commandBehavior).ToList();
-            return result;
+            return _provider.ExecuteSqlQuery<TModel>(sqlText, parameters, commandBehavior).ToList();
         }
         catch (Exception ex)
         {

@@ -25,8 +25,7 @@ namespace RalmeLia.Data
 
         protected virtual ProcedureSyntaxTokenizer GetSqlSyntaxTokenizer(string sqlText, ISqlGenerationHelper helper)
         {
-            ProcedureSyntaxTokenizer tokenizer = new ProcedureSyntaxTokenizer(sqlText, helper);
-            return tokenizer;
+            return new ProcedureSyntaxTokenizer(sqlText, helper);
         }
 
         protected virtual bool IsNeedAppendReturnParameter => true;

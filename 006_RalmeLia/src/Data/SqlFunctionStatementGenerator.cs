@@ -50,8 +50,7 @@ namespace RalmeLia.Data
         protected override IReadOnlyList<SqlToken> SpliceStatement(SqlStatement statement)
         {
             var concrete = (SqlFunctionStatement)statement;
-            var tokens = concrete.Function.ToList();
-            return tokens;
+            return concrete.Function.ToList();
         }
 
         #endregion

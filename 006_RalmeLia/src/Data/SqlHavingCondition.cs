@@ -57,8 +57,7 @@ namespace RalmeLia.Data
             {
                 // Reads the condition statement's parameters, which is what merging copies into
                 // the outer query.
-                ISqlParameter[] parameters = _cbuilder.Condition.Parameters;
-                return parameters;
+                return _cbuilder.Condition.Parameters;
             }
         }
 

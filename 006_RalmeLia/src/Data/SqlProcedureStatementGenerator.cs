@@ -41,8 +41,7 @@ namespace RalmeLia.Data
         protected override IReadOnlyList<SqlToken> SpliceStatement(SqlStatement statement)
         {
             var concrete = (SqlProcedureStatement)statement;
-            var tokens = concrete.Procedure.ToList();
-            return tokens;
+            return concrete.Procedure.ToList();
         }
 
         #endregion

@@ -18,6 +18,6 @@ namespace RalmeLia.Data
         /// Each statement key is cloned so the copy shares no statements with the source; the union
         /// type of each entry is carried over unchanged.
         /// </summary>
-        public SqlUnionClause Clone() => new SqlUnionClause(this.ToDictionary(m => (SqlSelectStatement)(object)m.Key.Clone(), m => m.Value));
+        public SqlUnionClause Clone() => new SqlUnionClause(this.ToDictionary(m => (SqlSelectStatement)m.Key.Clone(), m => m.Value));
     }
 }

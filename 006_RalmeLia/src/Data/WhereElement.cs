@@ -33,8 +33,7 @@ namespace RalmeLia.Data
 
         public override SqlElement Clone()
         {
-            var element = new WhereElement((ConditionElement)Condition.Clone());
-            return element;
+            return new WhereElement((ConditionElement)Condition.Clone());
         }
     }
 }
