@@ -32,15 +32,15 @@ namespace RalmeLia.Data
 
         public T GetValue<T>(int index)
         {
-            return _models[index / 30].GetValue<T>(index % 30);
+            return _models[index / DynamicModelBaseFactory.MaxGenericTypes].GetValue<T>(index % DynamicModelBaseFactory.MaxGenericTypes);
         }
         public object? GetValue(int index)
         {
-            return _models[index / 30].GetValue(index % 30);
+            return _models[index / DynamicModelBaseFactory.MaxGenericTypes].GetValue(index % DynamicModelBaseFactory.MaxGenericTypes);
         }
         public void SetValue(int index, object? value)
         {
-            _models[index / 30].SetValue(index % 30,value);
+            _models[index / DynamicModelBaseFactory.MaxGenericTypes].SetValue(index % DynamicModelBaseFactory.MaxGenericTypes,value);
         }
 
         /// <summary>
@@ -49,17 +49,17 @@ namespace RalmeLia.Data
         /// </summary>
         public void SetValues(object?[] values)
         {
-            for (var i = 0; i < values.Length; i += 30)
+            for (var i = 0; i < values.Length; i += DynamicModelBaseFactory.MaxGenericTypes)
             {
-                var value = values.Skip(i).Take(30).ToArray();
-                _models[i / 30].SetValues(value);
+                var value = values.Skip(i).Take(DynamicModelBaseFactory.MaxGenericTypes).ToArray();
+                _models[i / DynamicModelBaseFactory.MaxGenericTypes].SetValues(value);
             }
         }
 
         public object? this[int index]
         {
-            get => _models[index / 30][index % 30];
-            set => _models[index / 30][index % 30] = value;
+            get => _models[index / DynamicModelBaseFactory.MaxGenericTypes][index % DynamicModelBaseFactory.MaxGenericTypes];
+            set => _models[index / DynamicModelBaseFactory.MaxGenericTypes][index % DynamicModelBaseFactory.MaxGenericTypes] = value;
         }
     }
 }
