@@ -126,7 +126,7 @@ namespace RalmeLia.Data
 
                 var newArrayExp = Expression.NewArrayInit(typeof(IDynamicModelBase),expressions);
 
-                return Expression.Convert(Expression.New(MultiDynamicModel.Constructor2, newArrayExp, paramExp), typeof(IDynamicModelBase));
+                return Expression.Convert(Expression.New(MultiDynamicModel.ConstructorWithValues, newArrayExp, paramExp), typeof(IDynamicModelBase));
             }
 
             return ParseDynamicModelExpression(types,paramExp);

@@ -15,7 +15,7 @@ namespace RalmeLia.Data
         internal static readonly ConstructorInfo Constructor = typeof(MultiDynamicModel)
             .GetConstructor(new[] {typeof(IDynamicModelBase[])});
 
-        internal static readonly ConstructorInfo Constructor2 = typeof(MultiDynamicModel)
+        internal static readonly ConstructorInfo ConstructorWithValues = typeof(MultiDynamicModel)
             .GetConstructor(new[] { typeof(IDynamicModelBase[]), typeof(object?[]) });
 
         private readonly IDynamicModelBase[] _models;

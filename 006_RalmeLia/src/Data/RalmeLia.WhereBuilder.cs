@@ -293,8 +293,8 @@ namespace RalmeLia.Data
         {
             if (_clause.TryGet(out WhereElement where))
             {
-                var res = _clause.Remove(where);
-                if (res)
+                var removed = _clause.Remove(where);
+                if (removed)
                 {
                     //清理参数
                     if (_builder is SqlBuilderBase builderBase)
@@ -303,7 +303,7 @@ namespace RalmeLia.Data
                     }
                 }
 
-                return res;
+                return removed;
             }
 
             return false;
@@ -327,17 +327,17 @@ namespace RalmeLia.Data
                 return _clause.Remove(where);
             }
 
-            var nWhere = ReBuildWhereCondition(where.Condition, whereName, out var nCondition);
-            if (nWhere)
+            var found = ReBuildWhereCondition(where.Condition, whereName, out var rebuiltCondition);
+            if (found)
             {
                 // Every node matched, so nothing is left and the element itself is removed.
-                if (nCondition == null)
+                if (rebuiltCondition == null)
                 {
                     return _clause.Remove(where);
                 }
 
                 _clause.Remove(where);
-                where.Condition = nCondition;
+                where.Condition = rebuiltCondition;
                 _clause.Add(where);
                 // The trimmed copy replaces the old tree; parameters are left as they are.
                 return true;
@@ -354,7 +354,7 @@ namespace RalmeLia.Data
         /// </summary>
         private bool ReBuildWhereCondition(ConditionElement condition, string whereName,out ConditionElement newCondition)
         {
-            bool nWhere = false;
+            bool found = false;
             newCondition = null;
             if (!condition.ElementName.Equals(whereName, StringComparison.OrdinalIgnoreCase))
             {
@@ -365,7 +365,7 @@ namespace RalmeLia.Data
             }
             else
             {
-                nWhere = true;
+                found = true;
             }
 
             foreach (var andOr in condition.AndOr)
@@ -373,35 +373,35 @@ namespace RalmeLia.Data
                 var opr = andOr.Value;
                 // Nested entries are expected to be ConditionElement; anything else becomes null
                 // and fails on the next line.
-                var newCond = andOr.Key as ConditionElement;
-                var newCondi = null as ConditionElement;
-                if (newCond!.ElementName.Equals(whereName, StringComparison.OrdinalIgnoreCase))
+                var nestedCondition = andOr.Key as ConditionElement;
+                var nestedCopy = null as ConditionElement;
+                if (nestedCondition!.ElementName.Equals(whereName, StringComparison.OrdinalIgnoreCase))
                 {
-                    nWhere = true;
+                    found = true;
                 }
 
                 // A matching leaf is skipped. A matching node with nested conditions is recursed
                 // into, so its descendants survive while the node itself is dropped.
-                if (!newCond.ElementName.Equals(whereName, StringComparison.OrdinalIgnoreCase) || newCond.AndOr.Count != 0)
+                if (!nestedCondition.ElementName.Equals(whereName, StringComparison.OrdinalIgnoreCase) || nestedCondition.AndOr.Count != 0)
                 {
-                    if (newCond.AndOr.Count > 0)
+                    if (nestedCondition.AndOr.Count > 0)
                     {
                         // Once a match has been found, the recursion's result must not reset the
                         // flag to false.
-                        if (nWhere)
+                        if (found)
                         {
-                            ReBuildWhereCondition(newCond, whereName, out newCondi);
+                            ReBuildWhereCondition(nestedCondition, whereName, out nestedCopy);
                         }
                         else
                         {
-                            nWhere = ReBuildWhereCondition(newCond, whereName, out newCondi);
+                            found = ReBuildWhereCondition(nestedCondition, whereName, out nestedCopy);
                         }
                     }
-                    else if (!newCond.ElementName.Equals(whereName, StringComparison.OrdinalIgnoreCase))
+                    else if (!nestedCondition.ElementName.Equals(whereName, StringComparison.OrdinalIgnoreCase))
                     {
-                        newCondi = new ConditionElement(newCond.Left, newCond.Operator, newCond.Right, newCond.RightType, newCond.IsUnaided)
+                        nestedCopy = new ConditionElement(nestedCondition.Left, nestedCondition.Operator, nestedCondition.Right, nestedCondition.RightType, nestedCondition.IsUnaided)
                         {
-                            ElementName = newCond.ElementName
+                            ElementName = nestedCondition.ElementName
                         };
                     }
 
@@ -409,16 +409,16 @@ namespace RalmeLia.Data
                     // its operator is discarded; later entries are attached to it.
                     if (newCondition == null)
                     {
-                        newCondition = newCondi;
+                        newCondition = nestedCopy;
                     }
-                    else if (newCondi != null)
+                    else if (nestedCopy != null)
                     {
-                        newCondition?.AndOr.Add(newCondi, opr);
+                        newCondition?.AndOr.Add(nestedCopy, opr);
                     }
                 }
             }
 
-            return nWhere;
+            return found;
         }
     }
 }
