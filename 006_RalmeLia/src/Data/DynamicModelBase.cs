@@ -78,11 +78,11 @@ namespace RalmeLia.Data
 
                 if (true != _typeInfo.ContainsKey(type))
                 {
-                    var canGreater = new BitArray(2);
-                    canGreater[(int)TypeInfo.CanConvert] = this.CanCompatible(typeCode);
-                    canGreater[(int)TypeInfo.IsUnsignedType] = this.IsUnsignedType(typeCode);
+                    var typeFlags = new BitArray(2);
+                    typeFlags[(int)TypeInfo.CanConvert] = this.CanCompatible(typeCode);
+                    typeFlags[(int)TypeInfo.IsUnsignedType] = this.IsUnsignedType(typeCode);
 
-                    _typeInfo.Add(type, new KeyValuePair<TypeCode, BitArray>(typeCode, canGreater));
+                    _typeInfo.Add(type, new KeyValuePair<TypeCode, BitArray>(typeCode, typeFlags));
                 }
             }
         }

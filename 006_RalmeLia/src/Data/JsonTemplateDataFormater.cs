@@ -21,10 +21,10 @@ namespace RalmeLia.Data
             {
                 return "\"" + Convert.ToBase64String(bytes) + "\"";
             }
-            else if (value is bool boo)
+            else if (value is bool boolValue)
             {
                 // bool gives "True" or "False", so it is lowered to JSON's true or false.
-                return boo.ToString().ToLower();
+                return boolValue.ToString().ToLower();
             }
             else if (value is Guid guid)
             {

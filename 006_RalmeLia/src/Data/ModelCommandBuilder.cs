@@ -74,11 +74,11 @@ namespace RalmeLia.Data
         /// </summary>
         public int GetParameterCount(ModelUpdateInfo modelUpdateInfo)
         {
-            var parameterCount1 = modelUpdateInfo.ColumnModifications.Count(m => m.UseCurrentValueParameter);
-            var parameterCount2 = modelUpdateInfo.ColumnModifications.Count(m => m.UseOriginalValueParameter);
-            var parameterCount3 = modelUpdateInfo.OutputParameters == null ? 0 : modelUpdateInfo.OutputParameters.Count;
+            var currentValueCount = modelUpdateInfo.ColumnModifications.Count(m => m.UseCurrentValueParameter);
+            var originalValueCount = modelUpdateInfo.ColumnModifications.Count(m => m.UseOriginalValueParameter);
+            var outputCount = modelUpdateInfo.OutputParameters == null ? 0 : modelUpdateInfo.OutputParameters.Count;
 
-            return parameterCount1 + parameterCount2 + parameterCount3;
+            return currentValueCount + originalValueCount + outputCount;
         }
         #region private
 

@@ -168,8 +168,8 @@ namespace RalmeLia.Data
     	            isValid = !tableName.Equals(Attribute.SqlColumn.TableAlias, StringComparison.OrdinalIgnoreCase);
     	            if (isValid)
     	            {
-    	                string tableName2 = _modelMeta.MappedSchema + "." + Attribute.SqlColumn.TableAlias;
-    	                isValid = !tableName.Equals(tableName2, StringComparison.OrdinalIgnoreCase);
+    	                string qualifiedAlias = _modelMeta.MappedSchema + "." + Attribute.SqlColumn.TableAlias;
+    	                isValid = !tableName.Equals(qualifiedAlias, StringComparison.OrdinalIgnoreCase);
     	            }
     	        }
     	        else

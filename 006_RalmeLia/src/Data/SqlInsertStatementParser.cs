@@ -127,7 +127,7 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
                 {
                     // Collection ends at the first ')', which stays current for
                     // ParseInsertTerminator. Unlike Table and Into, Values keeps whitespace.
-                    if (tokenizer.Current is SqlCharacterToken characterToken1 && characterToken1.Character == SqlCharacters.CloseParentheses)
+                    if (tokenizer.Current is SqlCharacterToken closeToken && closeToken.Character == SqlCharacters.CloseParentheses)
                     {
                         result = true;
                         break;

@@ -322,9 +322,9 @@ namespace RalmeLia.Expressions
                 }
             }
 
-            if (_metadatas.TryGetMetadata(MetadataType.Parameter, identifier, options, out Metadata<Expression> metadata1))
+            if (_metadatas.TryGetMetadata(MetadataType.Parameter, identifier, options, out Metadata<Expression> parameterMetadata))
             {
-                if (metadata1 is ParameterMetadata<Expression> parameter)
+                if (parameterMetadata is ParameterMetadata<Expression> parameter)
                 {
                     return parameter.Value;
                 }
