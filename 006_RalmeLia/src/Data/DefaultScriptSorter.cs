@@ -83,7 +83,7 @@ namespace RalmeLia.Data
                 string caseStr = string.Empty;
 
                 // Parenthesis depth, so commas inside a call's arguments do not split keys.
-                int p_count = 0;
+                int parenDepth = 0;
                 do
                 {
                     // A direction word is remembered and left out of the expression text; continue
@@ -115,18 +115,18 @@ namespace RalmeLia.Data
                         }
 
                         builder.Append(sortTokenizer.Current);
-                        p_count++;
+                        parenDepth++;
                     }
                     else if (sortTokenizer.Current == ")")
                     {
                         builder.Append(sortTokenizer.Current);
-                        p_count--;
+                        parenDepth--;
                     }
                     else
                     {
                         // A top-level comma ends the key; so does a blank token once a direction
                         // is known, as in "user.Age asc, ...".
-                        if ((sortTokenizer.Current == "," && p_count == 0) ||
+                        if ((sortTokenizer.Current == "," && parenDepth == 0) ||
                             (!string.IsNullOrWhiteSpace(order) && string.IsNullOrWhiteSpace(sortTokenizer.Current)))
                         {
                             break;

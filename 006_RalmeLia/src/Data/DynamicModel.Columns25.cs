@@ -173,7 +173,7 @@ internal sealed class DynamicModel<T0, T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, 
     {
         // The list must follow type-parameter order, because entry n describes the column read and
         // written at position n.
-        List<Type> tp = [typeof(T0), typeof(T1), typeof(T2), typeof(T3), typeof(T4), typeof(T5), typeof(T6), typeof(T7), typeof(T8), typeof(T9), typeof(T10), typeof(T11), typeof(T12), typeof(T13), typeof(T14), typeof(T15), typeof(T16), typeof(T17), typeof(T18), typeof(T19), typeof(T20), typeof(T21), typeof(T22), typeof(T23), typeof(T24)];
-        SetTypeInfo(tp);    
+        List<Type> typeInfo = [typeof(T0), typeof(T1), typeof(T2), typeof(T3), typeof(T4), typeof(T5), typeof(T6), typeof(T7), typeof(T8), typeof(T9), typeof(T10), typeof(T11), typeof(T12), typeof(T13), typeof(T14), typeof(T15), typeof(T16), typeof(T17), typeof(T18), typeof(T19), typeof(T20), typeof(T21), typeof(T22), typeof(T23), typeof(T24)];
+        SetTypeInfo(typeInfo);    
     }
 }

@@ -186,7 +186,7 @@ internal sealed class DynamicModel<T0, T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, 
     {
         // Entry order must match type-parameter order, so entry n describes the column at position
         // n.
-        List<Type> tp =
+        List<Type> typeInfo =
         [
             typeof(T0),
             typeof(T1),
@@ -215,6 +215,6 @@ internal sealed class DynamicModel<T0, T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, 
             typeof(T24),
             typeof(T25),
         ];
-        SetTypeInfo(tp);    
+        SetTypeInfo(typeInfo);    
     }
 }

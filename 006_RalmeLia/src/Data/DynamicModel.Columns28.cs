@@ -198,7 +198,7 @@ internal sealed class DynamicModel<T0, T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, 
     {
         // Order must follow the type parameters, because entry n describes the column at position
         // n.
-        List<Type> tp =
+        List<Type> typeInfo =
         [
             typeof(T0),
             typeof(T1),
@@ -229,6 +229,6 @@ internal sealed class DynamicModel<T0, T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, 
             typeof(T26),
             typeof(T27),
         ];
-        SetTypeInfo(tp);    
+        SetTypeInfo(typeInfo);    
     }
 }

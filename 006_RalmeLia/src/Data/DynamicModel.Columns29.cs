@@ -202,7 +202,7 @@ internal sealed class DynamicModel<T0, T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, 
     {
         // The list must keep type-parameter order, because entry n is reported as the type of the
         // column at position n.
-        List<Type> tp =
+        List<Type> typeInfo =
         [
             typeof(T0),
             typeof(T1),
@@ -234,6 +234,6 @@ internal sealed class DynamicModel<T0, T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, 
             typeof(T27),
             typeof(T28),
         ];
-        SetTypeInfo(tp);    
+        SetTypeInfo(typeInfo);    
     }
 }

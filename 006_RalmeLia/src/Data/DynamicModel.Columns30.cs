@@ -208,7 +208,7 @@ internal sealed class DynamicModel<T0, T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, 
     {
         // Types must appear in type-parameter order, because entry n describes the column read and
         // written at position n.
-        List<Type> tp =
+        List<Type> typeInfo =
         [
             typeof(T0),
             typeof(T1),
@@ -241,6 +241,6 @@ internal sealed class DynamicModel<T0, T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, 
             typeof(T28),
             typeof(T29),
         ];
-        SetTypeInfo(tp);    
+        SetTypeInfo(typeInfo);    
     }
 }

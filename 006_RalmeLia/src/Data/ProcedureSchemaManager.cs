@@ -196,8 +196,8 @@ namespace RalmeLia.Data
 
                 if (c == '\\' && testChar != 0 && i < iMax)
                 {
-                    char sc = charArray[i + 1];
-                    if (sc == '\'' || sc == '"')
+                    char nextChar = charArray[i + 1];
+                    if (nextChar == '\'' || nextChar == '"')
                     {
                         i++;
                         continue;

@@ -76,9 +76,9 @@ namespace RalmeLia.Expressions
                             // Generic arguments are inferred positionally from the first N
                             // arguments: a lambda gives its return type, a generic type gives its
                             // first type argument, and anything else gives its own type.
-                            int cont = delegMethod.GetGenericArguments().Length;
+                            int genericArgumentCount = delegMethod.GetGenericArguments().Length;
                             List<Type> paramTypes = new List<Type>();
-                            for (int i = 0; i < cont; i++)
+                            for (int i = 0; i < genericArgumentCount; i++)
                             {
                                 var item = parameters[i];
                                 if (item is LambdaExpression lambdaParam)
