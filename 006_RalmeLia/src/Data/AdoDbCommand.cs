@@ -331,7 +331,7 @@ internal class AdoDbCommand : IAdoDbCommand
         command.CommandType = CommandType;
         if (dataContext.CurrentTransaction != null)
         {
-            command.Transaction = (DbTransaction)connection.CurrentTransaction.DbTransaction;
+            command.Transaction = connection.CurrentTransaction.DbTransaction;
         }
 
         // A negative timeout leaves the provider default in place.
@@ -345,7 +345,7 @@ internal class AdoDbCommand : IAdoDbCommand
         // Parameters are created last because array parameters rewrite CommandText, which must
         // already be set.
         CreateParameters(dataContext, command);
-        return (DbCommand)command;
+        return command;
     }
 
     protected virtual void SetCommandExtraProperties(

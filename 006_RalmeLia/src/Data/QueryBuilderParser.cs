@@ -62,7 +62,7 @@ namespace RalmeLia.Data
                     var statement = item.Statement as RawBuildStatement;
                     if (statement != null && statement.SyntaxType == SqlStatementType.Select)
                     {
-                        ((RawBuildStatement)statement).AddParameters(buildStatement.Parameters);
+                        statement.AddParameters(buildStatement.Parameters);
                         // The parsed result is cast to SqlSelectStatement, so the parser for a
                         // select syntax must return one.
                         op = (SqlSelectStatement)ParseStatement(statement);
@@ -76,7 +76,7 @@ namespace RalmeLia.Data
                         throw new NotSupportedException(item.Statement.StatementType.ToString());
                     }
 
-                    union.Add(op, ((UnionElement)item).UnionType);
+                    union.Add(op, item.UnionType);
                 }
 
                 return true;

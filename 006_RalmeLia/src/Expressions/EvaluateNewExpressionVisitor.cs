@@ -20,8 +20,8 @@ namespace RalmeLia.Expressions
         {
             // Both services must be registered; the nested body is first built as an expression
             // tree with them and then handed back through the nest parser.
-            var policy = _services.GetService<IPolicyProvider<Expression>>()! as IPolicyProvider<Expression>;
-            var precompile = _services.GetService<IExpressionVisitor<Expression>>()! as IExpressionVisitor<Expression>;
+            var policy = _services.GetService<IPolicyProvider<Expression>>()!;
+            var precompile = _services.GetService<IExpressionVisitor<Expression>>()!;
             if (precompile == null || policy == null)
             {
                 throw new NotImplementedException("You must inject precompiled code on a new expression before parsing it.");
