@@ -21,10 +21,10 @@ namespace DallaVo.Data
     }
     public int Compare(DwDataRow<TModel> x, DwDataRow<TModel> y)
     {
-      var xValue = _selector((x.Value as object));
+      var xValue = _selector(x.Value);
       // A null y stands for the searched value, so y can be passed as null to compare a row
       // against it.
-      var yValue = y == null ? _value : _selector((y.Value as object));
+      var yValue = y == null ? _value : _selector(y.Value);
 
       return _comparer.Compare(xValue, yValue);
     }

@@ -51,7 +51,7 @@ namespace DallaVo.Data
         public new TModel this[System.Int32 index]
         {
             get { return (TModel)DataSource.Buffer.Primary[index]; }
-            set { ((System.Collections.IList)DataSource.Buffer.Primary)[index] = (System.Object)value; }
+            set { ((System.Collections.IList)DataSource.Buffer.Primary)[index] = value; }
         }
 
         public new TModel Current => (TModel)DataSource.Buffer.Primary.Current;
@@ -139,7 +139,7 @@ namespace DallaVo.Data
 
         public System.Int32 IndexOf(TModel item)
         {
-            return ((System.Collections.IList)DataSource.Buffer.Primary).IndexOf(item);
+            return DataSource.Buffer.Primary.IndexOf(item);
         }
 
         public void CopyTo(TModel[] array, int arrayIndex)
@@ -169,7 +169,7 @@ namespace DallaVo.Data
         public IDataStore<TChildModel> GetChild<TChildModel>(System.String name)
         {
             // The cast throws InvalidCastException when the child's model type is not TChildModel.
-            return (IDataStore<TChildModel>)(System.Object)ChildAccessor.GetChild(name);
+            return (IDataStore<TChildModel>)ChildAccessor.GetChild(name);
         }
 
         /// <summary>

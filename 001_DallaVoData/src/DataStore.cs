@@ -109,7 +109,7 @@ public class DataStore : DataStoreBase, IDataStore
 
     public string DataObject
     {
-        get { return ((IDw)DataSource.DwMeta).Name; }
+        get { return DataSource.DwMeta.Name; }
         // Re-initializes the source under the new name. It keeps the current DataContext when a
         // source exists and passes null otherwise.
         set { OnInitializeSource(value, null, null, _source?.DataContext); }
@@ -201,7 +201,7 @@ public class DataStore : DataStoreBase, IDataStore
     /// <param name="item">The object of the type defined in dw to add to the end of the primary buffer.</param>
     public void Add<TModel>(TModel item)
     {
-        ((IList)DataSource.Buffer.Primary).Add(item);
+        DataSource.Buffer.Primary.Add(item);
     }
 
     /// <summary>
@@ -231,7 +231,7 @@ public class DataStore : DataStoreBase, IDataStore
     /// <returns>The index of item if found in the DataStore's primary buffer; otherwise, -1.</returns>
     public int IndexOf<TModel>(TModel item)
     {
-        return ((IList)DataSource.Buffer.Primary).IndexOf(item);
+        return DataSource.Buffer.Primary.IndexOf(item);
     }
 
     /// <summary>
@@ -479,7 +479,7 @@ public class DataStore : DataStoreBase, IDataStore
     {
         // The expression is compiled on every call and its result is cast to bool. A non-boolean
         // expression throws InvalidCastException for the first row tested.
-        var lambda = ((ICompilable)((DwMeta)DwMeta).ExprManager.Eval).Compile(expression);
+        var lambda = ((DwMeta)DwMeta).ExprManager.Eval.Compile(expression);
 
         return DataSource.Buffer.GetDataBuffer(bufferType)
                     .FindIndexByRow(row => (bool)lambda(this, row), start, end);
@@ -827,7 +827,7 @@ public class DataStore : DataStoreBase, IDataStore
     public int AddRow<TModel>(TModel model)
     {
         // IList.Add returns the position of the added item, which is used as the new row number.
-        return ((IList)DataSource.Buffer.Primary).Add(model);
+        return DataSource.Buffer.Primary.Add(model);
     }
 
     /// <summary>
@@ -1523,7 +1523,7 @@ public class DataStore : DataStoreBase, IDataStore
     private LambdaDelegate GetGroupByDel(IEnumerable<string> selector)
     {
         var newStr = selector.GetNewStr();
-        return ((ICompilable)((DwMeta)DwMeta).ExprManager.Eval).Compile(newStr);
+        return ((DwMeta)DwMeta).ExprManager.Eval.Compile(newStr);
     }
 
     /// <summary>

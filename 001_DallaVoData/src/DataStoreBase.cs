@@ -649,7 +649,7 @@ namespace DallaVo.Data
             {
                 // The model is located by list identity in the primary buffer. A model that is not
                 // there returns false without raising RowDeleted.
-                int itemIndex = ((IList)primaryBuffer).IndexOf(item);
+                int itemIndex = primaryBuffer.IndexOf(item);
                 // The last argument of MoveTo is passed as true on every delete path here.
                 if (itemIndex > -1 && primaryBuffer.MoveTo(deleteBuffer, itemIndex, true))
                 {
@@ -1521,7 +1521,7 @@ namespace DallaVo.Data
             // Reads _source directly, so a disposed store fails with NullReferenceException
             // instead of the InvalidOperationException raised by DataSource.
             var dataBuffer = _source.Buffer.GetDataBuffer(bufferType);
-            return dataBuffer.FindRows(null).Select(m => (TValue)((IDwRow)m).GetValue(column));
+            return dataBuffer.FindRows(null).Select(m => (TValue)m.GetValue(column));
         }
 
         public IEnumerable<TValue> GetItems<TValue>(string column, DwBuffer bufferType = DwBuffer.Primary)
@@ -1532,7 +1532,7 @@ namespace DallaVo.Data
             column = CheckColumnName(column);
             // The alias is resolved once before enumerating. The values are cast, not converted,
             // and the enumeration runs lazily each time it is iterated.
-            return dataBuffer.FindRows(null).Select(m => (TValue)((IDwRow)m).GetValue(column));
+            return dataBuffer.FindRows(null).Select(m => (TValue)m.GetValue(column));
         }
 
 

@@ -53,6 +53,6 @@ internal class DwDataTableExporter : IDataTableExporter
 
     private void ExportEnd(IDwDataWriteFormater<dynamic> formater)
     {
-        ((IDataWriteFormater<dynamic>)formater).WriteEnd();
+        formater.WriteEnd();
     }
 }

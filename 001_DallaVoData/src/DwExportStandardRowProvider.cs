@@ -100,7 +100,7 @@ namespace DallaVo.Data
                         continue;
                     }
 
-                    object columnValue = ((IDwRow)row).GetValue(binding);
+                    object columnValue = row.GetValue(binding);
                     actualRow.Add(columnValue);
                 }
 

@@ -273,7 +273,7 @@ internal static class DwExtensions
         {
             char[] array = value.ToCharArray();
 
-            var prevChar = (char)'\0';
+            var prevChar = '\0';
             for (var i = 0; i < array.Length; i++)
             {
                 if (i == 0)

@@ -107,7 +107,7 @@ namespace DallaVo.Data
                 var report = _ds.DwMeta.Reports.Find(name);
                 if (report != null && !string.IsNullOrEmpty(report.DataObject))
                 {
-                    ds = new DataStore(report.DataObject, ((DataStoreBase)_ds).DataContext);
+                    ds = new DataStore(report.DataObject, _ds.DataContext);
                 }
             }
 

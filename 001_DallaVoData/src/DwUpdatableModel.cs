@@ -63,9 +63,9 @@ namespace DallaVo.Data
       GenerateWhereClauseParameterAndArgument(whereClauseParameters, arguments, property.Attribute.DwTableBlob.Parameters);
 
       var builder = new SqlUpdateBuilder();
-      ((ISqlWhereBuilder)builder
+      builder
         .Update(property.Attribute.DwTableBlob.Table)
-        .Set(property.Attribute.DwTableBlob.Column, SqlBuilder.Parameter(property.DataType, property.Name)))
+        .Set(property.Attribute.DwTableBlob.Column, SqlBuilder.Parameter(property.DataType, property.Name))
         .WhereRaw(property.Attribute.DwTableBlob.KeyClause, whereClauseParameters.ToArray());
 
       updatables.Add(new UpdatableSqlBuilder(_context, builder, arguments.ToArray()));
@@ -129,7 +129,7 @@ namespace DallaVo.Data
         {
           // The first changed image names the table; the second only adds a Set to the same
           // statement.
-          if (((ISqlFromBuilder)sqlUpdateBuilder).HasTable == false)
+          if (sqlUpdateBuilder.HasTable == false)
           {
             sqlUpdateBuilder.Update(property.Attribute.DwInkPicture.Table);
           }

@@ -226,7 +226,7 @@ namespace DallaVo.Data
                     ? $"{columnMeta.Dddw.DataColumn} = '{value}'"
                     : $"{columnMeta.Dddw.DataColumn} = {value}";
 
-                var lambda = ((ICompilable)((DwMeta)childDataStore.DwMeta).ExprManager.Eval).Compile(expr);
+                var lambda = ((DwMeta)childDataStore.DwMeta).ExprManager.Eval.Compile(expr);
                 // The search runs over the whole primary buffer of the child; no match gives an
                 // index below zero and an empty display.
                 var index =

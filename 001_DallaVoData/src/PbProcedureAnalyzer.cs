@@ -27,7 +27,7 @@ namespace DallaVo.Data
         private IReadOnlyList<ParamValue> BuildUsedParamValues(ProcedureInfo procedureInfo, ISqlGenerationHelper helper, bool isRpc, object[] parameters)
         {
             var result = new Dictionary<ParamValue, int>();
-            var parameterValues = parameters.OfType<ParamValue>().ToDictionary(x => x.Name, x => (object)x.Value, StringComparer.OrdinalIgnoreCase);
+            var parameterValues = parameters.OfType<ParamValue>().ToDictionary(x => x.Name, x => x.Value, StringComparer.OrdinalIgnoreCase);
             // When the SQL has an unnamed return-value slot, positional arguments begin at index
             // 1, so the return value never takes an argument.
             var skipInputParameters = procedureInfo.OriginalParameters.Any(m => m.Value.Direction == ParameterDirection.ReturnValue && string.IsNullOrWhiteSpace(m.Value.Name)) ? 1 : 0;
