@@ -957,10 +957,10 @@ namespace DallaVo.Data
         #endregion Row Operation
 
         /// <summary>
-        /// Tracking is off when the tracker's strategy is 0. Every path that checks this flag then
+        /// Tracking is off when the tracker's strategy is NotTrack. Every path that checks this flag then
         /// changes rows without recording states or original values.
         /// </summary>
-        private bool CanTrackChanges => (int)_tracker.ChangeTrackingStrategy != 0;
+        private bool CanTrackChanges => _tracker.ChangeTrackingStrategy != ChangeTrackingStrategy.NotTrack;
 
     }
 }
