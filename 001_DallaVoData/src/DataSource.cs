@@ -179,9 +179,7 @@ namespace DallaVo.Data
                 }
             }
 
-            int count = _factory.Primary.MoveToByRow(_factory.Delete, m => rows.Contains(m));
-
-            return count;
+            return _factory.Primary.MoveToByRow(_factory.Delete, m => rows.Contains(m));
         }
 
         /// <summary>

@@ -573,8 +573,7 @@ namespace DallaVo.Data
                 // this method returns.
                 q = q.Where(m => predicate((TModel)m.Value));
             }
-            var rows = q.Select(m => (TModel)m.Value);
-            return rows;
+            return q.Select(m => (TModel)m.Value);
         }
 
         /// <summary>
@@ -1738,8 +1737,7 @@ namespace DallaVo.Data
             var enums = DataSource.Buffer.Primary.FindRows(m => predicate((TModel)m));
             // Lazy: each enumeration runs the predicate again, and every row must be a DwDataRow
             // of TModel or the cast throws.
-            var rows = enums.Select(m => ((DwDataRow<TModel>)m).GetForUpdate());
-            return rows;
+            return enums.Select(m => ((DwDataRow<TModel>)m).GetForUpdate());
         }
 
         protected IDataStoreBase InternalGetReport(int row, string name)

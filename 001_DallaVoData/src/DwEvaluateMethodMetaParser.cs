@@ -11,9 +11,7 @@ public class DwEvaluateMethodMetaParser : EvaluateMethodMetaParser
     {
         var original = base.GetMethodMeta(type, instance);
         // Each base entry is wrapped in the Dw-specific metadata; keys are copied unchanged.
-        var converted = original.ToDictionary(x => x.Key, x => new DwEvaluateMethodMetadata(x.Value));
-
-        return converted;
+        return original.ToDictionary(x => x.Key, x => new DwEvaluateMethodMetadata(x.Value));
     }
 
     protected override MethodDataInfo<EvaluateResult, ParameterInfo> GenerateMethod

@@ -26,8 +26,7 @@ namespace DallaVo.Data
 
         public IDwExpressionEval GetExpressionEval(IDwMeta dataObject)
         {
-            var evaluator = new DwExpressionEval(dataObject, _provider);
-            return evaluator;
+            return new DwExpressionEval(dataObject, _provider);
         }
 
         /// <summary>

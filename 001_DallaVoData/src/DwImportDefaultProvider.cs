@@ -31,9 +31,7 @@ namespace DallaVo.Data
         public override int ImportRow(string raw, int row, DataFormat format, DwBuffer dwBuffer = DwBuffer.Primary)
         {
             var formater = DwDataFormaterFactory.GetImportRowReadFormater(raw, _modelFactory, format);
-            var impoted = ImportBuffers(formater, dwBuffer, row);
-
-            return impoted;
+            return ImportBuffers(formater, dwBuffer, row);
         }
 
         private void ImportMetaColumns(IDwDataReadFormater<TModel> formater)
@@ -121,8 +119,7 @@ namespace DallaVo.Data
             }
 
             var dataBuffer = this._bufferFactory.GetDataBuffer(bufferType);
-            int count = dataBuffer.Track(modelEntries, bufferType);
-            return count;
+            return dataBuffer.Track(modelEntries, bufferType);
         }
     }
 }

@@ -40,9 +40,7 @@ namespace DallaVo.Data
             if (formatter is DSStandardRowReadFormater<TModel> dsformatter)
             {
                 var standardRowEntries = dsformatter.GetStandardRowEntries(dwbuffer.Value);
-                int count = buffer.Track(standardRowEntries, dwbuffer.Value);
-
-                return count;
+                return buffer.Track(standardRowEntries, dwbuffer.Value);
             }
 
             throw new NotSupportedException();

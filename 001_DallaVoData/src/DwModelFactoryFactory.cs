@@ -13,9 +13,7 @@ internal class DwModelFactoryFactory
             throw new NotSupportedException("Unsupported model type.");
         }
 
-        var value = new DwPocoModelFactory<TModel>(typeof(TModel));
-
-        return value;
+        return new DwPocoModelFactory<TModel>(typeof(TModel));
     }
 
     public static IModelFactory<DynamicModel> Create(IDictionary<string, DbColumnInfo> properties)

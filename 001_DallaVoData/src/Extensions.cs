@@ -233,8 +233,7 @@ namespace DallaVo.Data
                     childDataStore.DataSource.Buffer.GetDataBuffer(DwBuffer.Primary).FindIndexByRow((IDwRow dwRow) =>
                         (bool)lambda(childDataStore, dwRow), 0,
                         childDataStore.DataSource.Buffer.Primary.Count);
-                var result = (index < 0) ? "" : childDataStore.GetItem<object>(index, columnMeta.Dddw.DisplayColumn)?.ToString() ?? "";
-                return result;
+                return (index < 0) ? "" : childDataStore.GetItem<object>(index, columnMeta.Dddw.DisplayColumn)?.ToString() ?? "";
             }
 
             // For coded columns the stored value's text is the key into the column's value list; a

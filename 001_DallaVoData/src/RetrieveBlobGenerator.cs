@@ -292,8 +292,7 @@ namespace DallaVo.Data
 
         private bool IsTableBlob(IPropertyMeta m)
         {
-            var yy = _source.DwMeta.InkPictures.Exists(m.Name);
-            return yy;
+            return _source.DwMeta.InkPictures.Exists(m.Name);
         }
 
         private bool IsInkPictures(IPropertyMeta m)
