@@ -92,9 +92,9 @@ namespace DallaVo.Data
         public int AddForUpdate(object model)
         {
             int count = 0;
-            var changeTracker = _factory.GetModelFactory<TModel>().GetAccessor();
+            var accessor = _factory.GetModelFactory<TModel>().GetAccessor();
             var rows = _factory.Primary.FindRows(m => m.EqualsByKey(model));
-            if (changeTracker.ModelMeta is DwModelMeta meta)
+            if (accessor.ModelMeta is DwModelMeta meta)
             {
                 var toModel = (TModel)model;
 
@@ -105,14 +105,14 @@ namespace DallaVo.Data
                     if (meta.UpdateWhereStrategy == UpdateWhereStrategy.KeyColumns)
                     {
                         _factory.Primary.Add(toModel, false, true);
-                        var changeTracker1 = _factory.GetChangeTracker<TModel>();
-                        changeTracker1.SetModelState(toModel, ModelState.NewModified);
+                        var changeTracker = _factory.GetChangeTracker<TModel>();
+                        changeTracker.SetModelState(toModel, ModelState.NewModified);
 
                         foreach (var property in meta.Properties.OfType<IUpdatableProperty>())
                         {
                             if (!property.IsKey && !property.IsIdentity && property.SaveStrategy != SaveStrategy.Ignore)
                             {
-                                changeTracker1.SetPropertyState(toModel, property.Index, PropertyState.Modified);
+                                changeTracker.SetPropertyState(toModel, property.Index, PropertyState.Modified);
                             }
                         }
 
@@ -137,7 +137,7 @@ namespace DallaVo.Data
                         if (!property.IsKey && !property.IsIdentity && property.SaveStrategy != SaveStrategy.Ignore)
                         {
                             var oldValue = row.GetValue(property.Index);
-                            var newValue = changeTracker.GetValue(toModel, property.Index);
+                            var newValue = accessor.GetValue(toModel, property.Index);
 
                             if (!Equals(oldValue, newValue))
                             {
@@ -417,7 +417,7 @@ namespace DallaVo.Data
             }
 
             var modelFactory = _factory.GetModelFactory<TModel>();
-            var changeTracker = modelFactory.GetAccessor();
+            var accessor = modelFactory.GetAccessor();
             // Rows are built from whole column groups. With 3 columns and 7 values, 2 rows are
             // built and the last value is ignored.
             for (int i = 0, j = 0; i < _dwMeta.Data.Length / columns.Count; i++)
@@ -425,7 +425,7 @@ namespace DallaVo.Data
                 var model = modelFactory.Create();
                 for (int k = 0; k < columns.Count && j < _dwMeta.Data.Length; k++, j++)
                 {
-                    var propertyMeta = changeTracker.ModelMeta.Properties.FirstOrDefault(m => m.Name.Equals(columns[k].Name, StringComparison.OrdinalIgnoreCase));
+                    var propertyMeta = accessor.ModelMeta.Properties.FirstOrDefault(m => m.Name.Equals(columns[k].Name, StringComparison.OrdinalIgnoreCase));
                     var value = _dwMeta.Data[j];
                     if (propertyMeta != null && value != null)
                     {
@@ -436,12 +436,12 @@ namespace DallaVo.Data
                             if (!"null".Equals(str, StringComparison.OrdinalIgnoreCase))
                             {
                                 var result = DwExtensions.ChangeType(str, propertyMeta.DataType);
-                                changeTracker.SetValue(model, propertyMeta.Name, result);
+                                accessor.SetValue(model, propertyMeta.Name, result);
                             }
                         }
                         else if (ValueConvert.TryConvert(value, propertyMeta.DataType, out var converted))
                         {
-                            changeTracker.SetValue(model, propertyMeta.Name, converted);
+                            accessor.SetValue(model, propertyMeta.Name, converted);
                         }
                     }
                 }

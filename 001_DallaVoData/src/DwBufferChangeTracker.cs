@@ -162,13 +162,13 @@ namespace DallaVo.Data
                             {
                                   // Stateful models without buffer support get their state back
                                   // but keep no buffer.
-                                  var statefulModel2 = statefulModel as IDwStatefulModel;
+                                  var dwStatefulModel = statefulModel as IDwStatefulModel;
 
-                                  if (statefulModel2 == null)
+                                  if (dwStatefulModel == null)
                                         statefulModel.ChangeModelStateFromDelete(modelState);
                                   else
                                   {
-                                        statefulModel2.ChangeModelStateFromDelete(modelState, dwBuffer);
+                                        dwStatefulModel.ChangeModelStateFromDelete(modelState, dwBuffer);
                                   }
                             }
                       }

@@ -93,9 +93,9 @@ namespace DallaVo.Data
         {
             if (_metadatas.TryGetMetadata(MetadataType.Group, level, options, out Metadata<Expression> metadata))
             {
-                var m2 = metadata as GroupMetadata<Expression>;
-                if (m2 != null)
-                    return m2.Value;
+                var groupMetadata = metadata as GroupMetadata<Expression>;
+                if (groupMetadata != null)
+                    return groupMetadata.Value;
             }
             throw new GroupNotSupportedException(level);
         }

@@ -51,8 +51,8 @@ internal static class DwDisplayFormater
         #endregion
 
         var result = string.Empty;
-        var tyName = arg.GetType();
-        var typeCode = Type.GetTypeCode(tyName);
+        var argType = arg.GetType();
+        var typeCode = Type.GetTypeCode(argType);
         switch (typeCode)
         {
             case TypeCode.DateTime: result = DateTimeFormat(arg, format); break;
@@ -68,9 +68,9 @@ internal static class DwDisplayFormater
             case TypeCode.String: result = StringFormat(arg, format); break;
             default:
             {
-                if (tyName == typeof(TimeSpan)) result = TimeFormat(arg, format);
-                else if (tyName == typeof(bool)) result = StringFormat(arg.ToString()!.ToLower(), format);
-                else throw new NotSupportedException("This type of format is not supported:" + tyName);
+                if (argType == typeof(TimeSpan)) result = TimeFormat(arg, format);
+                else if (argType == typeof(bool)) result = StringFormat(arg.ToString()!.ToLower(), format);
+                else throw new NotSupportedException("This type of format is not supported:" + argType);
                 break;
             }
         }

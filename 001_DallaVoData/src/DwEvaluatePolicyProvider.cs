@@ -103,8 +103,8 @@ namespace DallaVo.Data
                         value = factor.ToString().Substring(0, match.Length);
                     }
 
-                    var cmr = string.Compare(value, key);
-                    return comparer.Invoke(new EvaluateResult(cmr, typeof(int)), new EvaluateResult(0, typeof(int)), options);
+                    var compareResult = string.Compare(value, key);
+                    return comparer.Invoke(new EvaluateResult(compareResult, typeof(int)), new EvaluateResult(0, typeof(int)), options);
                 }
 
                 var source = factor;

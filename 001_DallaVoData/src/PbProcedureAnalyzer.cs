@@ -83,15 +83,15 @@ namespace DallaVo.Data
                                     // when an argument is actually taken. For example, with skip 1
                                     // and arguments [r, a, b], the first input gets a and the next
                                     // gets b.
-                                    var tmp = parameters[skipInputParameters++];
-                                    var tmpCs = tmp as ParamValue;
-                                    if (tmpCs != null)
+                                    var argument = parameters[skipInputParameters++];
+                                    var paramArgument = argument as ParamValue;
+                                    if (paramArgument != null)
                                     {
-                                        value = tmpCs.Value;
+                                        value = paramArgument.Value;
                                     }
                                     else
                                     {
-                                        value = tmp;
+                                        value = argument;
                                     }
                                 }
                             }
@@ -163,13 +163,13 @@ namespace DallaVo.Data
                 if (tmpDbParm.HasDefaultValue &&
                    tmpDbParm.Direction == ParameterDirection.Input)
                 {
-                    var tmpDbParm2 = tmpDbParm as AdoDbParameter;
+                    var adoDbParameter = tmpDbParm as AdoDbParameter;
                     // A default is added only when no entry already occupies that position, which
                     // keeps each Position unique.
-                    if (tmpDbParm2 != null && !paramValues.Any(m => m.Value == tmpDbParm2.Position))
+                    if (adoDbParameter != null && !paramValues.Any(m => m.Value == adoDbParameter.Position))
                     {
-                        var paramValue = new ParamValue(tmpDbParm2.ParameterName, tmpDbParm2.Value, tmpDbParm2.ClrType, tmpDbParm2.Direction, tmpDbParm2.Size, tmpDbParm2.TypeName);
-                        paramValues.Add(paramValue, tmpDbParm2.Position);
+                        var paramValue = new ParamValue(adoDbParameter.ParameterName, adoDbParameter.Value, adoDbParameter.ClrType, adoDbParameter.Direction, adoDbParameter.Size, adoDbParameter.TypeName);
+                        paramValues.Add(paramValue, adoDbParameter.Position);
                     }
                 }
             }

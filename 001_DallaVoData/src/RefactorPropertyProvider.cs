@@ -50,17 +50,17 @@ namespace DallaVo.Data
 
             // Computed fields are checked first, so they shadow a property or chart name that is
             // the same.
-            if (data.Computes.TryGetValue(name, out var type1))
+            if (data.Computes.TryGetValue(name, out var computeType))
             {
-                var node = RefactorNode.Identity(name, type1);
+                var node = RefactorNode.Identity(name, computeType);
                 metadata = new PropertyMetadata<RefactorNode>(name, node);
 
                 return true;
             }
 
-            if (data.Properties.TryGetValue(name, out var type2))
+            if (data.Properties.TryGetValue(name, out var propertyType))
             {
-                var node = RefactorNode.Identity(name, type2);
+                var node = RefactorNode.Identity(name, propertyType);
                 metadata = new PropertyMetadata<RefactorNode>(name, node);
 
                 return true;

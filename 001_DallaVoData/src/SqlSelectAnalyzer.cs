@@ -36,10 +36,10 @@ namespace DallaVo.Data
             // 用来保存Syntax错误的字符串缓存
             var strBuffer = new StringBuilder();
             // 将strBuffer封装在StringWriter流中
-            var errw = new StringWriter(strBuffer);
+            var errorWriter = new StringWriter(strBuffer);
 
             // 创建parser
-            var parser = new SqlSelectParser(tokens, null, errw);
+            var parser = new SqlSelectParser(tokens, null, errorWriter);
 
             // 调用parser规则开始解析
             var context = parser.sqlselect();
