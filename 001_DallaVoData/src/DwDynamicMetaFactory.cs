@@ -263,9 +263,9 @@ namespace DallaVo.Data
                         return false;
                     }
 
-                    var tr = ParseProcedureRawParameter(procInfo.RawParameters, procInfo.MergedParameters, context);
-                    procedureText = tr.normalizedText;
-                    var sqlParms = tr.sqlParameters;
+                    var parsed = ParseProcedureRawParameter(procInfo.RawParameters, procInfo.MergedParameters, context);
+                    procedureText = parsed.normalizedText;
+                    var sqlParms = parsed.sqlParameters;
 
                     // Names without a ";n" group suffix get ";1" appended, e.g. "proc_a" becomes
                     // "proc_a;1 " followed by the arguments.

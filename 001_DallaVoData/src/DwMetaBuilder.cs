@@ -134,8 +134,8 @@ namespace DallaVo.Data
                     }
                     else if (!string.IsNullOrEmpty(column.DbName))
                     {
-                        var table_ = column.TableAlias ?? column.TableName;
-                        var name = string.IsNullOrEmpty(table_) ? column.DbName : table_ + "." + column.DbName;
+                        var tableName = column.TableAlias ?? column.TableName;
+                        var name = string.IsNullOrEmpty(tableName) ? column.DbName : tableName + "." + column.DbName;
                         columns.Append($"COLUMN(NAME=\"{name}\") ");
                     }
                 }

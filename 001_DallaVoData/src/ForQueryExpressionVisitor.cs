@@ -204,13 +204,13 @@ internal class ForQueryExpressionVisitor
                 // then binds it.
                 var expr = _visitor.Visit(item, subOptions);//這邊已經先將 x 參數加入 UsedParameters
                 expr = RepleceParameter(expr, subOptions);
-                var subExpr2 = Expression.Equal(
+                var itemEqualExpr = Expression.Equal(
                     Expression.Invoke(expr, param_x),
                     Expression.Invoke(expr, param_y)
                     );
                 equalExpr = equalExpr != null ?
-                    Expression.AndAlso(subExpr2, equalExpr) :
-                    subExpr2;
+                    Expression.AndAlso(itemEqualExpr, equalExpr) :
+                    itemEqualExpr;
             }
         }
         else

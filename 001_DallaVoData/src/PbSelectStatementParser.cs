@@ -29,10 +29,10 @@ namespace DallaVo.Data
 			{
 				// The union parser returns on the first token it does not handle, so Current can
 				// be left on the ARG keyword for the loop below.
-				var uss = (PbSelectUnionStatement)this._unionParser.Parse(tokenizer);
-				result.PbSelect = uss.PbSelect;
-				result.Unions = uss.Unions;
-				result.Orders = uss.Orders;
+				var unionStatement = (PbSelectUnionStatement)this._unionParser.Parse(tokenizer);
+				result.PbSelect = unionStatement.PbSelect;
+				result.Unions = unionStatement.Unions;
+				result.Orders = unionStatement.Orders;
 				// check args
 				if (tokenizer.Current != null && tokenizer.Current.Text == "ARG")
 				{

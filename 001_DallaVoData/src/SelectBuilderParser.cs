@@ -80,10 +80,10 @@ namespace DallaVo.Data
 			if (selectStatement.Unions == null || selectStatement.Unions.Count < 1)
 				return;
 
-			foreach (var uss in selectStatement.Unions)
+			foreach (var unionStatement in selectStatement.Unions)
 			{
-				var b = PbSelectToSqlBuilder(uss);
-				builder.Union(b);
+				var unionBuilder = PbSelectToSqlBuilder(unionStatement);
+				builder.Union(unionBuilder);
 			}
 		}
 
@@ -215,8 +215,8 @@ namespace DallaVo.Data
 					// A left side that starts with a parenthesis or with "exists" is not passed as
 					// unaided.
 					var unaided = IsUnaided(col);
-					var col1 = new SqlWhereCondition(false);
-					var newCondition = col1.Create(col, op, val, SqlRightType.Clause, unaided);
+					var whereCondition = new SqlWhereCondition(false);
+					var newCondition = whereCondition.Create(col, op, val, SqlRightType.Clause, unaided);
 					if (condition == null)
 						condition = newCondition;
 					else
