@@ -54,20 +54,20 @@ internal class DwCompilePropertyProvider : DwCompileMetadataProvider
                 row, () => GetComputeValue(ds, row, name)
             );
 
-            var etr = Bind(Expression.Constant(method));
+            var expression = Bind(Expression.Constant(method));
             // The delegate returns object; the convert gives the tree the declared type, and a
             // value of another type fails at run time.
-            etr = Expression.Convert(etr, returnType);
-            metadata = new PropertyMetadata<Expression>(name, etr);
+            expression = Expression.Convert(expression, returnType);
+            metadata = new PropertyMetadata<Expression>(name, expression);
             return true;
         }
         else if (data.Properties.TryGetValue(name, out returnType))
         {
             // Plain columns read straight from the row, so only the row parameter is needed.
             Func<IDwRow, object> func = row => CheckRow(row, () => row.GetValue(name));
-            var etr = Expression.Convert(Expression.Invoke(Expression.Constant(func), [DwCompileParserUtils.Row]), returnType);
+            var expression = Expression.Convert(Expression.Invoke(Expression.Constant(func), [DwCompileParserUtils.Row]), returnType);
 
-            metadata = new PropertyMetadata<Expression>(name, etr);
+            metadata = new PropertyMetadata<Expression>(name, expression);
             options.AddUsedParameter(DwCompileParserUtils.Row, true);
 
             return true;

@@ -113,9 +113,9 @@ namespace DallaVo.Data
                 {
                     foreach (var property in modelMeta.KeyProperties)
                     {
-                        var srcV  = _accessor.GetValue(Value, property.Index);
-                        var otherV = _accessor.GetValue(other, property.Index);
-                        if (!Equals(srcV, otherV))
+                        var sourceValue  = _accessor.GetValue(Value, property.Index);
+                        var otherValue = _accessor.GetValue(other, property.Index);
+                        if (!Equals(sourceValue, otherValue))
                         {
                             isSame = false;
                             break;

@@ -16,7 +16,7 @@ namespace DallaVo.Data
 		private readonly Func<IList<TModel>, PocoModelFactory<TModel>, ChangeTrackingStrategy, IModelStore<TModel>> _createFn;
 
 		// The constructor method.
-		private readonly Func<IEnumerable<IModelEntry<TModel>>, ChangeTrackingStrategy, IModelStore<TModel>> _createFn1;
+		private readonly Func<IEnumerable<IModelEntry<TModel>>, ChangeTrackingStrategy, IModelStore<TModel>> _createFromEntriesFn;
 
 		/// <summary>
 		/// Init the model factory.
@@ -26,7 +26,7 @@ namespace DallaVo.Data
 			// Both constructors are compiled once for each closed factory type and reused on every
 			// Create.
 			_createFn = CreateConstructor();
-			_createFn1 = CreateConstructorEntries();
+			_createFromEntriesFn = CreateConstructorEntries();
 		}
 
 		#region ModelStoreFactoryBase Members
@@ -90,7 +90,7 @@ namespace DallaVo.Data
 		public override IModelStore<TTargetModel> Create<TTargetModel>(IEnumerable<IModelEntry<TTargetModel>> modelEntries, ChangeTrackingStrategy strategy)
 		{
 			// If TTargetModel differs from TModel, the entries argument passes in as null.
-			return _createFn1(modelEntries as IEnumerable<IModelEntry<TModel>>, strategy) as IModelStore<TTargetModel>;
+			return _createFromEntriesFn(modelEntries as IEnumerable<IModelEntry<TModel>>, strategy) as IModelStore<TTargetModel>;
 		}
 
 		/// <summary>
