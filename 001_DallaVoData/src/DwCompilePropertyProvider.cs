@@ -85,14 +85,12 @@ internal class DwCompilePropertyProvider : DwCompileMetadataProvider
             options.AddUsedParameter(DwCompileParserUtils.Row, true);
             options.AddUsedParameter(DwCompileParserUtils.DataStore);
 
-            var etr = Expression.Invoke
+            return Expression.Invoke
             (
                 func,
                 DwCompileParserUtils.DataStore,
                 DwCompileParserUtils.Row
             );
-
-            return etr;
         }
     }
 

@@ -159,9 +159,8 @@ namespace DallaVo.Data
             if (root.NodeType != DataNodeType.Array)
                 return GetStandardFormater<TModel>(root, modelMeta, setting ?? new DataFormatSetting(),
                     preserveChanges);
-            IDwDataReadFormater<TModel> reader = new DSSimpleReadFormater<TModel>(root, modelMeta,
+            return new DSSimpleReadFormater<TModel>(root, modelMeta,
                 setting ?? new DataFormatSetting());
-            return reader;
         }
 
         private static IDwDataReadFormater<TModel> GetStandardFormater<TModel>(INodeReader root,

@@ -264,9 +264,8 @@ namespace DallaVo.Data
         public new IDictionary<string, RefactorMethodMetadata> GetMethodMeta(Type type, object instance = null)
         {
             var source = base.GetMethodMeta(type, instance);
-            var destin = source
+            return source
                 .ToDictionary(x => x.Key, x => new RefactorMethodMetadata(x.Value));
-            return destin;
         }
 
         protected override MethodDataInfo<RefactorNode, System.Reflection.ParameterInfo> GenerateMethod
