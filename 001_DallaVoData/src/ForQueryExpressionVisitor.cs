@@ -223,8 +223,7 @@ internal class ForQueryExpressionVisitor
         }
 
         var lambda = Expression.Lambda(equalExpr, param_x, param_y);
-        var ctor = Expression.New(typeof(ObjectEqualityComparer).GetConstructor([lambda.Type]), lambda);
-        distinctExpr = ctor;
+        distinctExpr = Expression.New(typeof(ObjectEqualityComparer).GetConstructor([lambda.Type]), lambda);
         return true;
     }
 
