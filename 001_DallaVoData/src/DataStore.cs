@@ -69,8 +69,8 @@ public class DataStore : DataStoreBase, IDataStore
         //check compute
         if (DataSource.DwMeta.Computes.Exists(name))
         {
-            var validExp = DataSource.DwMeta.Computes.Find(name).Expression as IDwExpression;
-            value = validExp.Delegate(this, row);
+            var computeExpression = DataSource.DwMeta.Computes.Find(name).Expression as IDwExpression;
+            value = computeExpression.Delegate(this, row);
             return true;
         }
 
