@@ -61,27 +61,26 @@ internal class CaseFunctionExpressionVisitor<T>(IServiceProvider services) : DwN
             case DataWindowParser.When_isContext isC:
                 var dwExprI = isC.dw_expression();
                 var valueI = treeVisitor.Visit(dwExprI, options);
-                // The numbers are token types from the generated parser; they must change if the
-                // grammar's token numbering changes.
+                // The cases are token types from the generated parser.
                 var op = isC.op.Type;
                 switch (op)
                 {
-                    case 40:
+                    case DataWindowParser.TOKEN_OP_EQUAL:
                         condition = _policyProvider.Equal(factor, valueI, options);
                         break;
-                    case 1:
+                    case DataWindowParser.TOKEN_OP_NEQ:
                         condition = _policyProvider.NotEqual(factor, valueI, options);
                         break;
-                    case 41:
+                    case DataWindowParser.TOKEN_OP_GT:
                         condition = _policyProvider.GreaterThan(factor, valueI, options);
                         break;
-                    case 42:
+                    case DataWindowParser.TOKEN_OP_LT:
                         condition = _policyProvider.LessThan(factor, valueI, options);
                         break;
-                    case 30:
+                    case DataWindowParser.TOKEN_OP_GE:
                         condition = _policyProvider.GreaterThanOrEqual(factor, valueI, options);
                         break;
-                    case 31:
+                    case DataWindowParser.TOKEN_OP_LE:
                         condition = _policyProvider.LessThanOrEqual(factor, valueI, options);
                         break;
                     default:

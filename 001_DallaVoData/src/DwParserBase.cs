@@ -46,12 +46,12 @@ namespace DallaVo.Data
                 if (lexerErrors.Length > 0)
                     throw new SyntaxErrorException(lexerErrors.ToString());
 
-                // A parse error is ignored when every token is one of two token types or EOF,
-                // treating input with no substantive tokens as valid.
+                // A parse error is ignored when every token is a comment or EOF, treating input
+                // with no substantive tokens as valid.
                 if (parserErrors.Length > 0)
                 {
                     var allTokeinIsHiddenChannel = tokenStream.GetTokens()
-                        .All(x => x.Type == 55 || x.Type == 54 || x.Type == TokenConstants.EOF);
+                        .All(x => x.Type == DataWindowLexer.ML_COMMENT || x.Type == DataWindowLexer.SL_COMMENT || x.Type == TokenConstants.EOF);
 
                     if (!allTokeinIsHiddenChannel)
                         throw new SyntaxErrorException(parserErrors.ToString());

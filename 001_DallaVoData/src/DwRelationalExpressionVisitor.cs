@@ -24,13 +24,13 @@ namespace DallaVo.Data
             T right = treeVisitor.Visit(context.dw_expression(1), options);
 
             var tokenType = context.bop.Type;
-            // Only token types 1 and 2 (not-equal) and 40 (equal) are handled; any other operator
+            // Only the two not-equal tokens and the equal token are handled; any other operator
             // throws with its text.
             switch (tokenType) {
-                case 1:
-                case 2:
+                case DataWindowParser.TOKEN_OP_NEQ:
+                case DataWindowParser.TOKEN_OP_NOTEQ:
                     return _provider.NotEqual(left, right, options);
-                case 40:
+                case DataWindowParser.TOKEN_OP_EQUAL:
                     return _provider.Equal(left, right, options);
                 default:
                     throw new InternalParseException("relational: " + context.bop.Text);
