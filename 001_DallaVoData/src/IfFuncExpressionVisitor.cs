@@ -26,9 +26,9 @@ namespace DallaVo.Data
 
             // Otherwise both branches are compiled and the choice is left to the runtime
             // condition.
-            T value1 = treeVisitor.Visit(context.dw_expression(1), options);
-            T value2 = treeVisitor.Visit(context.dw_expression(2), options);
-            return _provider.Condition(cond, value1, value2);
+            T ifTrue = treeVisitor.Visit(context.dw_expression(1), options);
+            T ifFalse = treeVisitor.Visit(context.dw_expression(2), options);
+            return _provider.Condition(cond, ifTrue, ifFalse);
         }
     }
 }
