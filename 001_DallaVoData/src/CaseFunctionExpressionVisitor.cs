@@ -14,7 +14,7 @@ internal class CaseFunctionExpressionVisitor<T>(IServiceProvider services) : DwN
         // The factor is evaluated once and reused in every WHEN comparison.
         var factor = treeVisitor.Visit(context.factor, options);
         var cases = context.expression_case_when();
-        var cList = new List<(T? when, T then)>();
+        var whenThens = new List<(T? when, T then)>();
         foreach (var @case in cases)
         {
             T? when = default;
@@ -36,13 +36,13 @@ internal class CaseFunctionExpressionVisitor<T>(IServiceProvider services) : DwN
             if (!_policyProvider.SupportShortCircuit)
             {
                 var thenValue = treeVisitor.Visit(@case.dw_expression(), options);
-                cList.Add((when, thenValue));
+                whenThens.Add((when, thenValue));
             }
         }
 
         // With no ELSE, coda is default and the policy's Case decides the result.
         T? coda = context.coda == null ? default : treeVisitor.Visit(context.coda, options);
-        return _policyProvider.Case(cList, coda);
+        return _policyProvider.Case(whenThens, coda);
     }
 
     /// <summary>
@@ -54,34 +54,34 @@ internal class CaseFunctionExpressionVisitor<T>(IServiceProvider services) : DwN
         switch (context)
         {
             case DataWindowParser.When_valueContext wv:
-                var dwExprC = wv.dw_expression();
-                var valueC = treeVisitor.Visit(dwExprC, options);
-                condition = _policyProvider.Equal(factor, valueC, options);
+                var valueExpr = wv.dw_expression();
+                var value = treeVisitor.Visit(valueExpr, options);
+                condition = _policyProvider.Equal(factor, value, options);
                 break;
             case DataWindowParser.When_isContext isC:
-                var dwExprI = isC.dw_expression();
-                var valueI = treeVisitor.Visit(dwExprI, options);
+                var isExpr = isC.dw_expression();
+                var isValue = treeVisitor.Visit(isExpr, options);
                 // The cases are token types from the generated parser.
                 var op = isC.op.Type;
                 switch (op)
                 {
                     case DataWindowParser.TOKEN_OP_EQUAL:
-                        condition = _policyProvider.Equal(factor, valueI, options);
+                        condition = _policyProvider.Equal(factor, isValue, options);
                         break;
                     case DataWindowParser.TOKEN_OP_NEQ:
-                        condition = _policyProvider.NotEqual(factor, valueI, options);
+                        condition = _policyProvider.NotEqual(factor, isValue, options);
                         break;
                     case DataWindowParser.TOKEN_OP_GT:
-                        condition = _policyProvider.GreaterThan(factor, valueI, options);
+                        condition = _policyProvider.GreaterThan(factor, isValue, options);
                         break;
                     case DataWindowParser.TOKEN_OP_LT:
-                        condition = _policyProvider.LessThan(factor, valueI, options);
+                        condition = _policyProvider.LessThan(factor, isValue, options);
                         break;
                     case DataWindowParser.TOKEN_OP_GE:
-                        condition = _policyProvider.GreaterThanOrEqual(factor, valueI, options);
+                        condition = _policyProvider.GreaterThanOrEqual(factor, isValue, options);
                         break;
                     case DataWindowParser.TOKEN_OP_LE:
-                        condition = _policyProvider.LessThanOrEqual(factor, valueI, options);
+                        condition = _policyProvider.LessThanOrEqual(factor, isValue, options);
                         break;
                     default:
                         throw new NotSupportedException($"is operator type: {isC.op.Type}");
