@@ -73,7 +73,7 @@ internal sealed class ContextRegistry
         {
             return false;
         }
-        entry.bsv().Dispose();
+        entry.GetTransactionModel().Dispose();
         return true;
     }
 
@@ -87,8 +87,8 @@ internal sealed class ContextRegistry
         {
             throw entry.FailedException;
         }
-        entry.bsv().SetProperties(parameters);
-        return entry.bsv().gvw();
+        entry.GetTransactionModel().SetProperties(parameters);
+        return entry.GetTransactionModel().gvw();
     }
 
     public TransactionContext gph(TransactionId transactionId)
@@ -118,9 +118,9 @@ internal sealed class ContextRegistry
         foreach (var entry in _entries.Values.ToList())
         {
             var options = await _configurationClient.GetTransactionOptionsAsync(entry.GetContext().GetOptions(), cancellationToken);
-            if (options.Timeout > 0 && entry.bsv().GetLastAccessTime().AddSeconds(options.Timeout) < DateTime.UtcNow)
+            if (options.Timeout > 0 && entry.GetTransactionModel().GetLastAccessTime().AddSeconds(options.Timeout) < DateTime.UtcNow)
             {
-                _logger.LogInformation($"transaction {entry.GetContext().GetName()} idle since {entry.bsv().GetLastAccessTime()}, ended");
+                _logger.LogInformation($"transaction {entry.GetContext().GetName()} idle since {entry.GetTransactionModel().GetLastAccessTime()}, ended");
                 await EndAsync(entry, cancellationToken);
             }
         }
@@ -130,9 +130,9 @@ internal sealed class ContextRegistry
     {
         try
         {
-            if (entry.bsv().gwb())
+            if (entry.GetTransactionModel().gwb())
             {
-                await entry.bsv().ffr(cancellationToken);
+                await entry.GetTransactionModel().RollbackAsync(cancellationToken);
             }
         }
         finally
@@ -164,11 +164,7 @@ internal sealed class ContextRegistry
 
         public TransactionContext GetContext() => _context;
 
-        public TransactionExecutor bsv() => _executor;
-
         public TransactionExecutor GetTransactionModel() => _executor;
-
-        public TransactionWrapper grf() => _context?.GetConnection();
 
         public TransactionWrapper GetRequestModel() => _context?.GetConnection();
     }

@@ -14,8 +14,6 @@ internal static class LoggerFactoryHelper
 
     public static ILogger GetLogger(ILoggerFactory loggerFactory) => CreateLogger(loggerFactory);
 
-    public static ILogger fcl(ILoggerFactory loggerFactory) => CreateLogger(loggerFactory);
-
     public static ILogger GetPowerLogger(this ILoggerFactory loggerFactory) => CreateLogger(loggerFactory);
 
     public static ILogger GetStatisticsLogger(ILoggerFactory loggerFactory) => loggerFactory.CreateLogger(StatisticsCategoryName);

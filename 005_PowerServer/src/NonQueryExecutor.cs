@@ -27,6 +27,6 @@ internal sealed class NonQueryExecutor : ProcedureHandler<DynamicSqlRequest, Ser
         result.ekz(rowAffects == -1 ? 0 : rowAffects);
         context.Result = result;
 
-        context.ReportStatus(context.Result.ekz());
+        context.ReportStatus(context.Result.GetSqlNRows());
     }
 }

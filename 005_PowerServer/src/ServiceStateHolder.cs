@@ -9,7 +9,5 @@ internal class ServiceStateHolder : ResultBase
 	/// </summary>
 	public void ekz(int rowCount) => base_SQLCode = rowCount;
 
-	public int ekz() => base_SQLCode;
-
 	public int GetSqlNRows() => base_SQLCode;
 }

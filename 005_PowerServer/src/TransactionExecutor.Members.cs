@@ -106,10 +106,6 @@ internal sealed partial class TransactionExecutor : IDisposable
     /// </summary>
     public ConnectionRequest gvx() => this.transaction.GetConnectionSettings();
 
-    public Task ffq(CancellationToken token) => this.CommitAsync(token);
-
-    public Task ffr(CancellationToken token) => this.RollbackAsync(token);
-
     public TransactionStatistics GetStatistics() => this.transaction.GetStatistics();
 
     public void Dispose() => this.transaction.Dispose();

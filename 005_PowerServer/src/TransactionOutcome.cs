@@ -44,16 +44,12 @@ internal sealed partial class TransactionOutcome : ResultBase
     /// <summary>
     /// Whether the probe connected.
     /// </summary>
-    public bool fdh() => _isCommitted;
-
     public void fdh(bool canConnect) => _isCommitted = canConnect;
 
     /// <summary>
     /// The outer join syntax the connection uses.
     /// </summary>
     public void fdh(string ojSyntax) => _sqlSyntax = ojSyntax;
-
-    public string gvl() => _sqlSyntax;
 
     public void fdh(int caseConversion) => _caseConversion = caseConversion;
 

@@ -18,8 +18,4 @@ internal sealed class TransactionResult : ResultBase
     public TransactionId TransactionId() => _transactionId;
 
     public TransactionStatus TransactionStatus() => _transactionStatus;
-
-    public TransactionId bfo() => _transactionId;
-
-    public TransactionStatus gqm() => _transactionStatus;
 }

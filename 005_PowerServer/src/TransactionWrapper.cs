@@ -37,8 +37,6 @@ internal sealed class TransactionWrapper : ConnectionRequest
 
     public override DatabaseType GetDatabaseType() => _dbParm is DatabaseSettings settings ? settings.DatabaseType : default;
 
-    public IDBParm __n2aa5020dc543921bf3f802b7() => _dbParm;
-
     public IDBParm GetConfig() => _dbParm;
 
     /// <summary>

@@ -20,7 +20,7 @@ namespace PowerServer.Shared.Injection
         {
             _configurationClient = configurationClient;
             _contextFactory = contextFactory;
-            _logger = LoggerFactoryHelper.fcl(loggerFactory);
+            _logger = LoggerFactoryHelper.CreateLogger(loggerFactory);
             _contextRegistry = contextRegistry;
             _executor = executor;
         }
@@ -116,7 +116,7 @@ namespace PowerServer.Shared.Injection
                 // open fails.
                 var context = await _contextFactory.CreateAsync((ConnectionRequest)wrapper, cancelToken);
 
-                outcome.fdi(wrapper.__n2aa5020dc543921bf3f802b7()?.Driver);
+                outcome.fdi(wrapper.GetConfig()?.Driver);
                 outcome.got = wrapper.__ne64cd9edb5b1eeab8146d5db();
                 outcome.fdj(resolution.gvg());
                 outcome.fdk(resolution.ewc());
@@ -129,12 +129,12 @@ namespace PowerServer.Shared.Injection
                     {
                         outcome.fdh(true);
                         outcome.IsSuccess = true;
-                        outcome.fdi(wrapper.__n2aa5020dc543921bf3f802b7().DelimitIdentifier);
-                        outcome.fdh(wrapper.__n2aa5020dc543921bf3f802b7().OJSyntax);
+                        outcome.fdi(wrapper.GetConfig().DelimitIdentifier);
+                        outcome.fdh(wrapper.GetConfig().OJSyntax);
 
                         // Falls back to a value derived from the context's database type only when
                         // the wrapper supplied nothing.
-                        if (string.IsNullOrEmpty(outcome.gvl()))
+                        if (string.IsNullOrEmpty(outcome.Ojsyntax))
                         {
                             outcome.fdh(etu(context.ContextOptions.DatabaseType));
                         }
@@ -144,7 +144,7 @@ namespace PowerServer.Shared.Injection
                         // For database type 6 the wrapper's driver name is reported; for all
                         // others, the enum name of the type.
                         outcome.fdi(context.ContextOptions.DatabaseType == (RalmeLia.Data.DatabaseType)6
-                            ? wrapper.__n2aa5020dc543921bf3f802b7()?.Driver
+                            ? wrapper.GetConfig()?.Driver
                             : context.ContextOptions.DatabaseType.ToString());
                     }
                     else
@@ -186,7 +186,7 @@ namespace PowerServer.Shared.Injection
         {
             var outcome = await InitializeConnectionAsync(server, database, userName, password, request, cancelToken);
 
-            if (outcome.fdh())
+            if (outcome.CanConnect)
             {
                 var result = await CreateTransactionAsync(connectionString, server, database, userName, password, request, cancelToken);
 
@@ -194,8 +194,8 @@ namespace PowerServer.Shared.Injection
 
                 if (result.IsSuccess)
                 {
-                    outcome.fdh(result.bfo());
-                    outcome.fdh(result.gqm());
+                    outcome.fdh(result.TransactionId());
+                    outcome.fdh(result.TransactionStatus());
                 }
                 else
                 {

@@ -33,9 +33,9 @@ namespace PowerServer.Shared.Injection
             try
             {
                 var entry = _contextRegistry.aiz(transactionId, CancellationToken.None).Result;
-                if (entry.bsv().gwb())
+                if (entry.GetTransactionModel().gwb())
                 {
-                    entry.bsv().ffr(CancellationToken.None).GetAwaiter().GetResult();
+                    entry.GetTransactionModel().RollbackAsync(CancellationToken.None).GetAwaiter().GetResult();
                 }
                 return new TransactionResult(true, transactionId, TransactionStatus.Rollbacked);
             }
@@ -60,10 +60,10 @@ namespace PowerServer.Shared.Injection
             {
                 SessionId = entry.GetContext().GetKey(),
                 TransactionId = entry.GetContext().GetName().ToString(),
-                Application = entry.grf().GetApplicationName(),
-                CacheName = entry.grf().GetCacheName(),
-                Status = entry.bsv().gvw().ToString(),
-                LastVisitTime = entry.bsv().GetLastAccessTime(),
+                Application = entry.GetRequestModel().GetApplicationName(),
+                CacheName = entry.GetRequestModel().GetCacheName(),
+                Status = entry.GetTransactionModel().gvw().ToString(),
+                LastVisitTime = entry.GetTransactionModel().GetLastAccessTime(),
             }).ToList();
         }
 
@@ -74,7 +74,7 @@ namespace PowerServer.Shared.Injection
         {
             return _contextRegistry.GetEntries()
                 .Where(entry => entry.GetContext().GetKey() == sessionId)
-                .SelectMany(entry => entry.bsv().GetStatistics().RequestsStatistics
+                .SelectMany(entry => entry.GetTransactionModel().GetStatistics().RequestsStatistics
                     .Select(request => new TransactionSqlResult(entry.GetContext().GetName().ToString(), request.SqlStatement, request.SqlParameters)))
                 .ToList();
         }

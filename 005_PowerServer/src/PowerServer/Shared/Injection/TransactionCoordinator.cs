@@ -61,27 +61,27 @@ namespace PowerServer.Shared.Injection
                 // receives a usable id alongside the error.
                 if (!context.IsSuccess && rollbackOnFailure)
                 {
-                    if (context.grf() != null)
+                    if (context.GetRequestModel() != null)
                     {
-                        transactionId = await _contextRegistry.aiz(connectionString, context.grf(), cancelToken);
+                        transactionId = await _contextRegistry.aiz(connectionString, context.GetRequestModel(), cancelToken);
                     }
                     return etu(TransactionStatus.FailedRollback, context.FailedException, transactionId);
                 }
 
                 // When the gwb check is false, nothing is rolled back and success is reported with
                 // the current status.
-                if (!context.bsv().gwb())
+                if (!context.GetTransactionModel().gwb())
                 {
-                    return new TransactionResult(true, transactionId, context.bsv().gvw());
+                    return new TransactionResult(true, transactionId, context.GetTransactionModel().gvw());
                 }
 
-                await context.bsv().ffr(cancelToken);
+                await context.GetTransactionModel().RollbackAsync(cancelToken);
 
-                if (context.bsv().gvw() == TransactionStatus.Rollbacked)
+                if (context.GetTransactionModel().gvw() == TransactionStatus.Rollbacked)
                 {
                     // With a long connection the same id stays in use and is reported as Active,
                     // with no reopening.
-                    if (context.grf() != null && context.grf().__n2aa5020dc543921bf3f802b7().LongConnection)
+                    if (context.GetRequestModel() != null && context.GetRequestModel().GetConfig().LongConnection)
                     {
                         return new TransactionResult(true, transactionId, TransactionStatus.Active);
                     }
@@ -93,7 +93,7 @@ namespace PowerServer.Shared.Injection
                     {
                         if (rollbackOnFailure)
                         {
-                            transactionId = await _contextRegistry.aiz(connectionString, context.bsv().gvx(), cancelToken);
+                            transactionId = await _contextRegistry.aiz(connectionString, context.GetTransactionModel().gvx(), cancelToken);
                         }
                         return new TransactionResult(true, transactionId, TransactionStatus.Active);
                     }
@@ -101,7 +101,7 @@ namespace PowerServer.Shared.Injection
 
                 // Reached when the status after rollback is not Rollbacked, or when the registry
                 // call returned false.
-                return new TransactionResult(false, transactionId, context.bsv().gvw())
+                return new TransactionResult(false, transactionId, context.GetTransactionModel().gvw())
                 {
                     FailedException = new InvalidOperationException(Messages.cku())
                 };
@@ -128,26 +128,26 @@ namespace PowerServer.Shared.Injection
                 // FailedCommit is returned with the stored exception.
                 if (!context.IsSuccess && commitOnSuccess)
                 {
-                    if (context.grf() != null)
+                    if (context.GetRequestModel() != null)
                     {
-                        transactionId = await _contextRegistry.aiz(connectionString, context.grf(), cancelToken);
+                        transactionId = await _contextRegistry.aiz(connectionString, context.GetRequestModel(), cancelToken);
                     }
                     return etu(TransactionStatus.FailedCommit, context.FailedException, transactionId);
                 }
 
                 // When the gwb check is false, no commit is attempted and success is reported with
                 // the current status.
-                if (!context.bsv().gwb())
+                if (!context.GetTransactionModel().gwb())
                 {
-                    return new TransactionResult(true, transactionId, context.bsv().gvw());
+                    return new TransactionResult(true, transactionId, context.GetTransactionModel().gvw());
                 }
 
-                await context.bsv().ffq(cancelToken);
+                await context.GetTransactionModel().CommitAsync(cancelToken);
 
-                if (context.bsv().gvw() == TransactionStatus.Committed)
+                if (context.GetTransactionModel().gvw() == TransactionStatus.Committed)
                 {
                     // Long connections keep their id and stay Active after commit.
-                    if (context.grf() != null && context.grf().__n2aa5020dc543921bf3f802b7().LongConnection)
+                    if (context.GetRequestModel() != null && context.GetRequestModel().GetConfig().LongConnection)
                     {
                         return new TransactionResult(true, transactionId, TransactionStatus.Active);
                     }
@@ -158,7 +158,7 @@ namespace PowerServer.Shared.Injection
                     {
                         if (commitOnSuccess)
                         {
-                            transactionId = await _contextRegistry.aiz(connectionString, context.bsv().gvx(), cancelToken);
+                            transactionId = await _contextRegistry.aiz(connectionString, context.GetTransactionModel().gvx(), cancelToken);
                         }
                         return new TransactionResult(true, transactionId, TransactionStatus.Active);
                     }
