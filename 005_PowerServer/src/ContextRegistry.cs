@@ -32,15 +32,15 @@ internal sealed class ContextRegistry
     /// <summary>
     /// Opens a transaction for a session on the application's connection and registers it.
     /// </summary>
-    public Task<TransactionId> aiz(string sessionId, string applicationName, string transactionName, string cacheGroup, string cacheName, IDBParm dbParm, bool reopened, bool useRequestSettings, CancellationToken cancellationToken)
+    public Task<TransactionId> OpenAsync(string sessionId, string applicationName, string transactionName, string cacheGroup, string cacheName, IDBParm dbParm, bool reopened, bool useRequestSettings, CancellationToken cancellationToken)
     {
-        return aiz(sessionId, new TransactionWrapper(applicationName, transactionName, cacheGroup, cacheName, dbParm, useRequestSettings), cancellationToken);
+        return OpenAsync(sessionId, new TransactionWrapper(applicationName, transactionName, cacheGroup, cacheName, dbParm, useRequestSettings), cancellationToken);
     }
 
     /// <summary>
     /// Opens a new transaction on the connection of one that has ended.
     /// </summary>
-    public async Task<TransactionId> aiz(string sessionId, ConnectionRequest connection, CancellationToken cancellationToken)
+    public async Task<TransactionId> OpenAsync(string sessionId, ConnectionRequest connection, CancellationToken cancellationToken)
     {
         var wrapper = (TransactionWrapper)connection;
         var transactionId = TransactionId.CreateNext();
@@ -53,7 +53,7 @@ internal sealed class ContextRegistry
     /// <summary>
     /// The transaction of an id; an unknown id gives a failed entry.
     /// </summary>
-    public Task<Entry> aiz(TransactionId transactionId, CancellationToken cancellationToken)
+    public Task<Entry> GetEntryAsync(TransactionId transactionId, CancellationToken cancellationToken)
     {
         if (transactionId is not null && _entries.TryGetValue(transactionId, out var entry))
         {
@@ -62,12 +62,12 @@ internal sealed class ContextRegistry
         return Task.FromResult(new Entry(new InvalidOperationException(string.Format(Localization.InvalidTransactionId(), transactionId))));
     }
 
-    public Task<Entry> GetTransactionModelAsync(TransactionId transactionId, CancellationToken cancellationToken) => aiz(transactionId, cancellationToken);
+    public Task<Entry> GetTransactionModelAsync(TransactionId transactionId, CancellationToken cancellationToken) => GetEntryAsync(transactionId, cancellationToken);
 
     /// <summary>
     /// Ends a transaction and lets go of its connection; false when it was not open.
     /// </summary>
-    public bool aiz(TransactionId transactionId)
+    public bool Remove(TransactionId transactionId)
     {
         if (transactionId is null || !_entries.TryRemove(transactionId, out var entry))
         {
@@ -80,18 +80,18 @@ internal sealed class ContextRegistry
     /// <summary>
     /// Sets the transaction properties a client changed.
     /// </summary>
-    public async Task<TransactionStatus> aiz(TransactionId transactionId, IDictionary<string, object> parameters, CancellationToken cancellationToken)
+    public async Task<TransactionStatus> SetPropertiesAsync(TransactionId transactionId, IDictionary<string, object> parameters, CancellationToken cancellationToken)
     {
-        var entry = await aiz(transactionId, cancellationToken);
+        var entry = await GetEntryAsync(transactionId, cancellationToken);
         if (!entry.IsSuccess)
         {
             throw entry.FailedException;
         }
         entry.GetTransactionModel().SetProperties(parameters);
-        return entry.GetTransactionModel().gvw();
+        return entry.GetTransactionModel().GetStatus();
     }
 
-    public TransactionContext gph(TransactionId transactionId)
+    public TransactionContext GetContext(TransactionId transactionId)
     {
         return transactionId is not null && _entries.TryGetValue(transactionId, out var entry) ? entry.GetContext() : null;
     }
@@ -130,14 +130,14 @@ internal sealed class ContextRegistry
     {
         try
         {
-            if (entry.GetTransactionModel().gwb())
+            if (entry.GetTransactionModel().IsActive())
             {
                 await entry.GetTransactionModel().RollbackAsync(cancellationToken);
             }
         }
         finally
         {
-            aiz(entry.GetContext().GetName());
+            Remove(entry.GetContext().GetName());
         }
     }
 

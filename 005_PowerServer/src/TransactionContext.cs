@@ -24,5 +24,5 @@ internal sealed class TransactionContext
 
     public string GetOptions() => _transaction.GetApplicationName();
 
-    public ConnectionRequest gsa() => _transaction;
+    public ConnectionRequest GetConnectionRequest() => _transaction;
 }

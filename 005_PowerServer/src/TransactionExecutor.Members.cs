@@ -94,17 +94,17 @@ internal sealed partial class TransactionExecutor : IDisposable
     /// <summary>
     /// The transaction's status.
     /// </summary>
-    public TransactionStatus gvw() => this.transaction.GetStatus();
+    public TransactionStatus GetStatus() => this.transaction.GetStatus();
 
     /// <summary>
     /// Whether requests have run since the transaction began, so there is work to commit or roll back.
     /// </summary>
-    public bool gwb() => this.transaction.GetStatus() == TransactionStatus.Active;
+    public bool IsActive() => this.transaction.GetStatus() == TransactionStatus.Active;
 
     /// <summary>
     /// The connection a new transaction is opened on once this one ends.
     /// </summary>
-    public ConnectionRequest gvx() => this.transaction.GetConnectionSettings();
+    public ConnectionRequest GetConnectionSettings() => this.transaction.GetConnectionSettings();
 
     public TransactionStatistics GetStatistics() => this.transaction.GetStatistics();
 

@@ -30,7 +30,7 @@ internal sealed partial class TransactionOutcome : ResultBase
     /// <summary>
     /// The name the client's statements are recorded under.
     /// </summary>
-    public string got;
+    public string TransactionName;
 
     private void Initialize(bool isSuccess)
     {
@@ -44,26 +44,26 @@ internal sealed partial class TransactionOutcome : ResultBase
     /// <summary>
     /// Whether the probe connected.
     /// </summary>
-    public void fdh(bool canConnect) => _isCommitted = canConnect;
+    public void SetCanConnect(bool canConnect) => _isCommitted = canConnect;
 
     /// <summary>
     /// The outer join syntax the connection uses.
     /// </summary>
-    public void fdh(string ojSyntax) => _sqlSyntax = ojSyntax;
+    public void SetOjSyntax(string ojSyntax) => _sqlSyntax = ojSyntax;
 
-    public void fdh(int caseConversion) => _caseConversion = caseConversion;
+    public void SetCaseConversion(int caseConversion) => _caseConversion = caseConversion;
 
-    public void fdh(TransactionId transactionId) => _transactionId = transactionId;
+    public void SetTransactionId(TransactionId transactionId) => _transactionId = transactionId;
 
-    public void fdh(TransactionStatus status) => _status = status;
+    public void SetTransactionStatus(TransactionStatus status) => _status = status;
 
-    public void fdi(string driver) => _driver = driver ?? string.Empty;
+    public void SetDriver(string driver) => _driver = driver ?? string.Empty;
 
-    public void fdi(bool delimitIdentifier) => _delimitIdentifier = delimitIdentifier;
+    public void SetDelimitIdentifier(bool delimitIdentifier) => _delimitIdentifier = delimitIdentifier;
 
-    public void fdj(bool dynamicConnection) => _dynamicConnection = dynamicConnection;
+    public void SetDynamicConnection(bool dynamicConnection) => _dynamicConnection = dynamicConnection;
 
-    public void fdk(bool useRequestSettings) => _useRequestSettings = useRequestSettings;
+    public void SetUseRequestSettings(bool useRequestSettings) => _useRequestSettings = useRequestSettings;
 
     public bool CanConnect => _isCommitted;
 

@@ -49,5 +49,5 @@ internal sealed class TransactionProcessor
         }
     }
 
-    public TransactionContext GetContext(TransactionId transactionId) => _transactionStorage.gph(transactionId);
+    public TransactionContext GetContext(TransactionId transactionId) => _transactionStorage.GetContext(transactionId);
 }

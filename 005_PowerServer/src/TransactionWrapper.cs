@@ -42,10 +42,10 @@ internal sealed class TransactionWrapper : ConnectionRequest
     /// <summary>
     /// The name the client's statements are recorded under.
     /// </summary>
-    public string __ne64cd9edb5b1eeab8146d5db() => _transactionName;
+    public string GetTransactionName() => _transactionName;
 
     /// <summary>
     /// Whether the application rolls a transaction back when one of its requests throws.
     /// </summary>
-    public void bss(bool rollbackOnException) => _rollbackOnException = rollbackOnException;
+    public void SetRollbackOnException(bool rollbackOnException) => _rollbackOnException = rollbackOnException;
 }

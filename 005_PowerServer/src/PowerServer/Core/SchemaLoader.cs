@@ -186,11 +186,11 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         var dataContext = request.GetDataContext();
         if (request.GetTarget().TransactionId != null)
         {
-            var transactionContext = contextRegistry.gph(request.GetTarget().TransactionId);
+            var transactionContext = contextRegistry.GetContext(request.GetTarget().TransactionId);
             if (transactionContext != null)
             {
                 var transactionDataContext =
-                    await dataContextFactory.CreateAsync(transactionContext.gsa(), cancellationToken);
+                    await dataContextFactory.CreateAsync(transactionContext.GetConnectionRequest(), cancellationToken);
                 if (transactionDataContext != null)
                 {
                     dataContext = transactionDataContext;

@@ -42,7 +42,7 @@ namespace PowerServer.Shared.Injection
             var resolution = new ConnectionResolution();
             // Starts false and turns true only when no connection name is found by any of the
             // three lookups.
-            resolution.ewc(false);
+            resolution.SetUseRequestSettings(false);
 
             // TryGetValue runs only when the argument is blank. When the key is absent, the out
             // parameter overwrites connectionString, so the cache lookup always decides the final
@@ -54,7 +54,7 @@ namespace PowerServer.Shared.Injection
 
                 if (string.IsNullOrWhiteSpace(connectionString))
                 {
-                    resolution.ewc(true);
+                    resolution.SetUseRequestSettings(true);
                     _logger.LogWarning(
                         $"{StringResolver.ffg(-1034314917)}{StringResolver.ffg(-1034314513)}{server}{StringResolver.ffg(-1034296464)}{StringResolver.ffg(-1034314553)}{database}");
                 }
@@ -65,7 +65,7 @@ namespace PowerServer.Shared.Injection
 
             // With no configured connection, the type and driver are derived from the request
             // itself, and the dynamic-connection flag is left at its default.
-            if (resolution.ewc())
+            if (resolution.UseRequestSettings())
             {
                 var defaults = FilterHelpers.dtd(request);
                 databaseType = defaults.Item1;
@@ -76,13 +76,13 @@ namespace PowerServer.Shared.Injection
                 var connection = await _configurationClient.GetConnectionAsync(environment, connectionString, cancelToken);
                 databaseType = connection.Configuration.ConnectionType;
                 odbcDriver = connection.Configuration.OdbcDriver;
-                resolution.ewb(connection.Configuration.DynamicConnection);
+                resolution.SetDynamicConnection(connection.Configuration.DynamicConnection);
             }
 
             // Stored even when blank, so callers always receive whatever name the lookups
             // produced.
-            resolution.ewb(connectionString);
-            resolution.gos = DelegateCache.exu(request, databaseType, odbcDriver);
+            resolution.SetConnectionName(connectionString);
+            resolution.DbParm = DelegateCache.exu(request, databaseType, odbcDriver);
 
             return resolution;
         }
@@ -108,18 +108,18 @@ namespace PowerServer.Shared.Injection
                 var resolution = await ResolveConnectionAsync(server, database, userName, password, request, cancelToken);
                 var application = await _configurationClient.GetApplicationAsync(server, cancelToken);
 
-                var wrapper = new TransactionWrapper(server, database, userName, resolution.gvh(), resolution.gos, resolution.ewc());
-                wrapper.bss(application.Configuration.Transaction.TransactionException);
+                var wrapper = new TransactionWrapper(server, database, userName, resolution.GetConnectionName(), resolution.DbParm, resolution.UseRequestSettings());
+                wrapper.SetRollbackOnException(application.Configuration.Transaction.TransactionException);
 
                 // The context is built from the wrapper. The driver and the second wrapper value
                 // are copied into the outcome before opening, so they are reported even if the
                 // open fails.
                 var context = await _contextFactory.CreateAsync((ConnectionRequest)wrapper, cancelToken);
 
-                outcome.fdi(wrapper.GetConfig()?.Driver);
-                outcome.got = wrapper.__ne64cd9edb5b1eeab8146d5db();
-                outcome.fdj(resolution.gvg());
-                outcome.fdk(resolution.ewc());
+                outcome.SetDriver(wrapper.GetConfig()?.Driver);
+                outcome.TransactionName = wrapper.GetTransactionName();
+                outcome.SetDynamicConnection(resolution.IsDynamicConnection());
+                outcome.SetUseRequestSettings(resolution.UseRequestSettings());
 
                 try
                 {
@@ -127,23 +127,23 @@ namespace PowerServer.Shared.Injection
                     // error text and code -1.
                     if (await context.CurrentConnection.OpenAsync(cancelToken))
                     {
-                        outcome.fdh(true);
+                        outcome.SetCanConnect(true);
                         outcome.IsSuccess = true;
-                        outcome.fdi(wrapper.GetConfig().DelimitIdentifier);
-                        outcome.fdh(wrapper.GetConfig().OJSyntax);
+                        outcome.SetDelimitIdentifier(wrapper.GetConfig().DelimitIdentifier);
+                        outcome.SetOjSyntax(wrapper.GetConfig().OJSyntax);
 
                         // Falls back to a value derived from the context's database type only when
                         // the wrapper supplied nothing.
                         if (string.IsNullOrEmpty(outcome.Ojsyntax))
                         {
-                            outcome.fdh(etu(context.ContextOptions.DatabaseType));
+                            outcome.SetOjSyntax(GetDefaultOjSyntax(context.ContextOptions.DatabaseType));
                         }
 
                         // Yields 1 only for database type 2 and 0 for every other type.
-                        outcome.fdh(context.ContextOptions.DatabaseType == (RalmeLia.Data.DatabaseType)2 ? 1 : 0);
+                        outcome.SetCaseConversion(context.ContextOptions.DatabaseType == (RalmeLia.Data.DatabaseType)2 ? 1 : 0);
                         // For database type 6 the wrapper's driver name is reported; for all
                         // others, the enum name of the type.
-                        outcome.fdi(context.ContextOptions.DatabaseType == (RalmeLia.Data.DatabaseType)6
+                        outcome.SetDriver(context.ContextOptions.DatabaseType == (RalmeLia.Data.DatabaseType)6
                             ? wrapper.GetConfig()?.Driver
                             : context.ContextOptions.DatabaseType.ToString());
                     }
@@ -194,15 +194,15 @@ namespace PowerServer.Shared.Injection
 
                 if (result.IsSuccess)
                 {
-                    outcome.fdh(result.TransactionId());
-                    outcome.fdh(result.TransactionStatus());
+                    outcome.SetTransactionId(result.TransactionId());
+                    outcome.SetTransactionStatus(result.TransactionStatus());
                 }
                 else
                 {
                     outcome.SqlDbCode = result.SqlDbCode;
                     outcome.SqlErrText = result.SqlErrText;
                     outcome.FailedException = result.FailedException;
-                    outcome.fdh(false);
+                    outcome.SetCanConnect(false);
                 }
             }
 
@@ -220,13 +220,13 @@ namespace PowerServer.Shared.Injection
         {
             try
             {
-                TransactionStatus status = await _contextRegistry.aiz(transactionId, parameters, cancelToken);
+                TransactionStatus status = await _contextRegistry.SetPropertiesAsync(transactionId, parameters, cancelToken);
 
                 return new TransactionResult(true, transactionId, status);
             }
             catch (Exception ex)
             {
-                return etu(TransactionStatus.Running, ex, transactionId);
+                return CreateFailedResult(TransactionStatus.Running, ex, transactionId);
             }
         }
 

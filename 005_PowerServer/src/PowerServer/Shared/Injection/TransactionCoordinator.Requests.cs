@@ -25,15 +25,15 @@ namespace PowerServer.Shared.Injection
         /// </summary>
         public TransactionResult Disconnect(TransactionId transactionId)
         {
-            var context = _contextRegistry.gph(transactionId);
+            var context = _contextRegistry.GetContext(transactionId);
             if (context is null)
             {
-                return etu(TransactionStatus.FailedRollback, new InvalidOperationException(string.Format(Localization.InvalidTransactionId(), transactionId)), transactionId);
+                return CreateFailedResult(TransactionStatus.FailedRollback, new InvalidOperationException(string.Format(Localization.InvalidTransactionId(), transactionId)), transactionId);
             }
             try
             {
-                var entry = _contextRegistry.aiz(transactionId, CancellationToken.None).Result;
-                if (entry.GetTransactionModel().gwb())
+                var entry = _contextRegistry.GetEntryAsync(transactionId, CancellationToken.None).Result;
+                if (entry.GetTransactionModel().IsActive())
                 {
                     entry.GetTransactionModel().RollbackAsync(CancellationToken.None).GetAwaiter().GetResult();
                 }
@@ -41,11 +41,11 @@ namespace PowerServer.Shared.Injection
             }
             catch (Exception ex)
             {
-                return etu(TransactionStatus.FailedRollback, ex, transactionId);
+                return CreateFailedResult(TransactionStatus.FailedRollback, ex, transactionId);
             }
             finally
             {
-                _contextRegistry.aiz(transactionId);
+                _contextRegistry.Remove(transactionId);
             }
         }
 
@@ -62,7 +62,7 @@ namespace PowerServer.Shared.Injection
                 TransactionId = entry.GetContext().GetName().ToString(),
                 Application = entry.GetRequestModel().GetApplicationName(),
                 CacheName = entry.GetRequestModel().GetCacheName(),
-                Status = entry.GetTransactionModel().gvw().ToString(),
+                Status = entry.GetTransactionModel().GetStatus().ToString(),
                 LastVisitTime = entry.GetTransactionModel().GetLastAccessTime(),
             }).ToList();
         }
@@ -79,7 +79,7 @@ namespace PowerServer.Shared.Injection
                 .ToList();
         }
 
-        private static TransactionResult etu(TransactionStatus status, Exception exception, TransactionId transactionId)
+        private static TransactionResult CreateFailedResult(TransactionStatus status, Exception exception, TransactionId transactionId)
         {
             return new TransactionResult(false, transactionId, status)
             {
@@ -92,7 +92,7 @@ namespace PowerServer.Shared.Injection
         /// <summary>
         /// The outer join syntax a connection uses when its settings name none.
         /// </summary>
-        private static string etu(RalmeLia.Data.DatabaseType databaseType)
+        private static string GetDefaultOjSyntax(RalmeLia.Data.DatabaseType databaseType)
         {
             return databaseType == RalmeLia.Data.DatabaseType.Odbc ? "PB" : "ANSI";
         }
@@ -102,22 +102,22 @@ namespace PowerServer.Shared.Injection
             /// <summary>
             /// The DBParm the connection is opened with.
             /// </summary>
-            public IDBParm gos;
+            public IDBParm DbParm;
 
             /// <summary>
             /// Whether the client's own settings open the connection, no connection being configured.
             /// </summary>
-            public bool ewc() => _useRequestSettings;
+            public bool UseRequestSettings() => _useRequestSettings;
 
-            public void ewc(bool useRequestSettings) => _useRequestSettings = useRequestSettings;
+            public void SetUseRequestSettings(bool useRequestSettings) => _useRequestSettings = useRequestSettings;
 
-            public void ewb(bool dynamicConnection) => _dynamicConnection = dynamicConnection;
+            public void SetDynamicConnection(bool dynamicConnection) => _dynamicConnection = dynamicConnection;
 
-            public void ewb(string connectionName) => _connectionName = connectionName;
+            public void SetConnectionName(string connectionName) => _connectionName = connectionName;
 
-            public string gvh() => _connectionName;
+            public string GetConnectionName() => _connectionName;
 
-            public bool gvg() => _dynamicConnection;
+            public bool IsDynamicConnection() => _dynamicConnection;
         }
     }
 }

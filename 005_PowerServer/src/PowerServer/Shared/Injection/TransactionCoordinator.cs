@@ -26,22 +26,22 @@ namespace PowerServer.Shared.Injection
             {
                 var resolution = await ResolveConnectionAsync(server, database, userName, password, request, cancelToken);
 
-                TransactionId transactionId = await _contextRegistry.aiz(
+                TransactionId transactionId = await _contextRegistry.OpenAsync(
                     connectionString,
                     server,
                     database,
                     userName,
-                    resolution.gvh(),
-                    resolution.gos,
+                    resolution.GetConnectionName(),
+                    resolution.DbParm,
                     false,
-                    resolution.ewc(),
+                    resolution.UseRequestSettings(),
                     cancelToken);
 
                 return new TransactionResult(true, transactionId, TransactionStatus.Active);
             }
             catch (Exception ex)
             {
-                return etu(TransactionStatus.FailedCreate, ex, (TransactionId)null);
+                return CreateFailedResult(TransactionStatus.FailedCreate, ex, (TransactionId)null);
             }
         }
 
@@ -54,7 +54,7 @@ namespace PowerServer.Shared.Injection
         {
             try
             {
-                var context = await _contextRegistry.aiz(transactionId, cancelToken);
+                var context = await _contextRegistry.GetEntryAsync(transactionId, cancelToken);
 
                 // When the stored context had failed and the flag is set, a new transaction is
                 // opened from the stored wrapper before the failure is reported, so the caller
@@ -63,21 +63,21 @@ namespace PowerServer.Shared.Injection
                 {
                     if (context.GetRequestModel() != null)
                     {
-                        transactionId = await _contextRegistry.aiz(connectionString, context.GetRequestModel(), cancelToken);
+                        transactionId = await _contextRegistry.OpenAsync(connectionString, context.GetRequestModel(), cancelToken);
                     }
-                    return etu(TransactionStatus.FailedRollback, context.FailedException, transactionId);
+                    return CreateFailedResult(TransactionStatus.FailedRollback, context.FailedException, transactionId);
                 }
 
-                // When the gwb check is false, nothing is rolled back and success is reported with
+                // When the IsActive check is false, nothing is rolled back and success is reported with
                 // the current status.
-                if (!context.GetTransactionModel().gwb())
+                if (!context.GetTransactionModel().IsActive())
                 {
-                    return new TransactionResult(true, transactionId, context.GetTransactionModel().gvw());
+                    return new TransactionResult(true, transactionId, context.GetTransactionModel().GetStatus());
                 }
 
                 await context.GetTransactionModel().RollbackAsync(cancelToken);
 
-                if (context.GetTransactionModel().gvw() == TransactionStatus.Rollbacked)
+                if (context.GetTransactionModel().GetStatus() == TransactionStatus.Rollbacked)
                 {
                     // With a long connection the same id stays in use and is reported as Active,
                     // with no reopening.
@@ -89,11 +89,11 @@ namespace PowerServer.Shared.Injection
                     // Only when this registry call returns true is the rollback treated as
                     // complete. The id is replaced with a newly opened one only if the flag is
                     // set.
-                    if (_contextRegistry.aiz(transactionId))
+                    if (_contextRegistry.Remove(transactionId))
                     {
                         if (rollbackOnFailure)
                         {
-                            transactionId = await _contextRegistry.aiz(connectionString, context.GetTransactionModel().gvx(), cancelToken);
+                            transactionId = await _contextRegistry.OpenAsync(connectionString, context.GetTransactionModel().GetConnectionSettings(), cancelToken);
                         }
                         return new TransactionResult(true, transactionId, TransactionStatus.Active);
                     }
@@ -101,7 +101,7 @@ namespace PowerServer.Shared.Injection
 
                 // Reached when the status after rollback is not Rollbacked, or when the registry
                 // call returned false.
-                return new TransactionResult(false, transactionId, context.GetTransactionModel().gvw())
+                return new TransactionResult(false, transactionId, context.GetTransactionModel().GetStatus())
                 {
                     FailedException = new InvalidOperationException(Messages.cku())
                 };
@@ -109,7 +109,7 @@ namespace PowerServer.Shared.Injection
             catch (Exception ex)
             {
                 // The id reported here may already be the replacement opened above.
-                return etu(TransactionStatus.FailedRollback, ex, transactionId);
+                return CreateFailedResult(TransactionStatus.FailedRollback, ex, transactionId);
             }
         }
 
@@ -122,7 +122,7 @@ namespace PowerServer.Shared.Injection
         {
             try
             {
-                var context = await _contextRegistry.aiz(transactionId, cancelToken);
+                var context = await _contextRegistry.GetEntryAsync(transactionId, cancelToken);
 
                 // Mirrors the rollback path: the failed context is reopened when possible, and
                 // FailedCommit is returned with the stored exception.
@@ -130,21 +130,21 @@ namespace PowerServer.Shared.Injection
                 {
                     if (context.GetRequestModel() != null)
                     {
-                        transactionId = await _contextRegistry.aiz(connectionString, context.GetRequestModel(), cancelToken);
+                        transactionId = await _contextRegistry.OpenAsync(connectionString, context.GetRequestModel(), cancelToken);
                     }
-                    return etu(TransactionStatus.FailedCommit, context.FailedException, transactionId);
+                    return CreateFailedResult(TransactionStatus.FailedCommit, context.FailedException, transactionId);
                 }
 
-                // When the gwb check is false, no commit is attempted and success is reported with
+                // When the IsActive check is false, no commit is attempted and success is reported with
                 // the current status.
-                if (!context.GetTransactionModel().gwb())
+                if (!context.GetTransactionModel().IsActive())
                 {
-                    return new TransactionResult(true, transactionId, context.GetTransactionModel().gvw());
+                    return new TransactionResult(true, transactionId, context.GetTransactionModel().GetStatus());
                 }
 
                 await context.GetTransactionModel().CommitAsync(cancelToken);
 
-                if (context.GetTransactionModel().gvw() == TransactionStatus.Committed)
+                if (context.GetTransactionModel().GetStatus() == TransactionStatus.Committed)
                 {
                     // Long connections keep their id and stay Active after commit.
                     if (context.GetRequestModel() != null && context.GetRequestModel().GetConfig().LongConnection)
@@ -154,11 +154,11 @@ namespace PowerServer.Shared.Injection
 
                     // A new transaction replaces the id only when commitOnSuccess is set. Either
                     // way the result is Active.
-                    if (_contextRegistry.aiz(transactionId))
+                    if (_contextRegistry.Remove(transactionId))
                     {
                         if (commitOnSuccess)
                         {
-                            transactionId = await _contextRegistry.aiz(connectionString, context.GetTransactionModel().gvx(), cancelToken);
+                            transactionId = await _contextRegistry.OpenAsync(connectionString, context.GetTransactionModel().GetConnectionSettings(), cancelToken);
                         }
                         return new TransactionResult(true, transactionId, TransactionStatus.Active);
                     }
@@ -172,7 +172,7 @@ namespace PowerServer.Shared.Injection
             }
             catch (Exception ex)
             {
-                return etu(TransactionStatus.FailedCommit, ex, transactionId);
+                return CreateFailedResult(TransactionStatus.FailedCommit, ex, transactionId);
             }
         }
     }
