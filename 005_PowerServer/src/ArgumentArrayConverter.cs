@@ -34,9 +34,9 @@ internal static class ArgumentArrayConverter
         };
     }
 
-    public static IEnumerable<IList<object>> eto(IEnumerable<object[]> rows) => rows.Select(row => (IList<object>)row.Select(Normalize).ToList());
+    public static IEnumerable<IList<object>> NormalizeRows(IEnumerable<object[]> rows) => rows.Select(row => (IList<object>)row.Select(Normalize).ToList());
 
-    public static IEnumerable<IList<object>> NoneBlobParameters(IEnumerable<object[]> rows) => eto(rows);
+    public static IEnumerable<IList<object>> NoneBlobParameters(IEnumerable<object[]> rows) => NormalizeRows(rows);
 
     public static IList<ValueDescriptor> ToDescriptors(IEnumerable<BaseSqlParameter> parameters)
     {

@@ -13,15 +13,15 @@ internal sealed class ContextTextFields : ResultBase
     /// The DataWindow syntax parts made from a select: its columns, tables, edit styles, display
     /// formats and validation rules, each in the request's data format.
     /// </summary>
-    public void bgk(string columnsInfo) => _primaryText = columnsInfo;
+    public void SetColumnsInfo(string columnsInfo) => _primaryText = columnsInfo;
 
-    public void bgl(string tablesInfo) => _secondaryText = tablesInfo;
+    public void SetTablesInfo(string tablesInfo) => _secondaryText = tablesInfo;
 
-    public void bgm(string editStyles) => _tertiaryText = editStyles;
+    public void SetEditStyles(string editStyles) => _tertiaryText = editStyles;
 
-    public void bgn(string displayFormats) => _detailText = displayFormats;
+    public void SetDisplayFormats(string displayFormats) => _detailText = displayFormats;
 
-    public void bgo(string validationRules) => _extraText = validationRules;
+    public void SetValidationRules(string validationRules) => _extraText = validationRules;
 
     public string GetColumnsInfo() => _primaryText;
 

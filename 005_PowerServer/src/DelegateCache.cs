@@ -11,9 +11,9 @@ internal static class DelegateCache
     /// The DBParm of a connection the client opens with its own settings: its server, database and
     /// DBParm values, and a connect string made from them unless the DBParm gives one.
     /// </summary>
-    public static PowerServer.Core.IDBParm exu(PowerServer.Core.RequestConnectTransaction request, RalmeLia.Data.DatabaseType databaseType, string odbcDriver)
+    public static PowerServer.Core.IDBParm CreateDbParm(PowerServer.Core.RequestConnectTransaction request, RalmeLia.Data.DatabaseType databaseType, string odbcDriver)
     {
-        var values = StringTruncator.gri(request.DBParmString);
+        var values = StringTruncator.ParseDbParm(request.DBParmString);
         var settings = new DatabaseSettings(databaseType, odbcDriver)
         {
             Host = request.ServerName,

@@ -17,13 +17,13 @@ internal sealed class DependencyBinder
     /// <summary>
     /// The requests kept; the flag asks for the calculated values, which the entries already hold.
     /// </summary>
-    public IReadOnlyList<IRequestStatistics> fkw(bool includeCalculatedValues) => ((RequestStatisticsService)service).GetRequests();
+    public IReadOnlyList<IRequestStatistics> GetRequests(bool includeCalculatedValues) => ((RequestStatisticsService)service).GetRequests();
 
-    public IRequestSummaryStatistics fkw() => ((RequestStatisticsService)service).GetSummary();
+    public IRequestSummaryStatistics GetRequestSummary() => ((RequestStatisticsService)service).GetSummary();
 
-    public IReadOnlyList<ITransactionStatistics> gwi() => ((TransactionStatisticsCollector)environment).GetSucceeded();
+    public IReadOnlyList<ITransactionStatistics> GetSucceededTransactions() => ((TransactionStatisticsCollector)environment).GetSucceeded();
 
-    public IReadOnlyList<ITransactionStatistics> fkx() => ((TransactionStatisticsCollector)environment).GetFailed();
+    public IReadOnlyList<ITransactionStatistics> GetFailedTransactions() => ((TransactionStatisticsCollector)environment).GetFailed();
 
-    public ITransactionSummaryStatistics gwh() => ((TransactionStatisticsCollector)environment).GetSummary();
+    public ITransactionSummaryStatistics GetTransactionSummary() => ((TransactionStatisticsCollector)environment).GetSummary();
 }

@@ -10,9 +10,9 @@ internal sealed class DynamicSqlRequest : ConnectedRequestBase
     /// <summary>
     /// Built from the model name, SQL id and SQL text, which the base holds as its three names.
     /// </summary>
-    public string bbs() => GetAppName();
+    public string GetModelName() => GetAppName();
 
-    public string bad() => GetNamespace();
+    public string GetSqlId() => GetNamespace();
 
-    public string bae() => GetModuleOrModelName();
+    public string GetSqlText() => GetModuleOrModelName();
 }

@@ -24,5 +24,5 @@ internal sealed class EmptyRecord
     /// <summary>
     /// The type name a column of this .NET type is shown with.
     /// </summary>
-    public static string bfs(System.Type dataType) => dataType?.Name ?? string.Empty;
+    public static string GetTypeName(System.Type dataType) => dataType?.Name ?? string.Empty;
 }

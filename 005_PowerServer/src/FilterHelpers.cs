@@ -8,10 +8,10 @@ internal static class FilterHelpers
     /// The database type and ODBC driver a client's own transaction settings name, told by the DBMS
     /// it gives.
     /// </summary>
-    public static (RalmeLia.Data.DatabaseType, string) dtd(PowerServer.Core.RequestConnectTransaction request)
+    public static (RalmeLia.Data.DatabaseType, string) GetDatabaseTypeAndDriver(PowerServer.Core.RequestConnectTransaction request)
     {
         var dbms = (request.DBMS ?? string.Empty).Trim().ToUpperInvariant();
-        var driver = request.DBParm2?.Driver ?? (StringTruncator.gri(request.DBParmString).TryGetValue("Driver", out var value) ? value : string.Empty);
+        var driver = request.DBParm2?.Driver ?? (StringTruncator.ParseDbParm(request.DBParmString).TryGetValue("Driver", out var value) ? value : string.Empty);
         RalmeLia.Data.DatabaseType databaseType = dbms switch
         {
             _ when dbms.StartsWith("ODBC") => RalmeLia.Data.DatabaseType.Odbc,

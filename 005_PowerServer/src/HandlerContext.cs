@@ -62,7 +62,7 @@ internal class HandlerContext<TRequest, TResult> where TRequest : DynamicRequest
     /// </summary>
     public void ExecuteSqlWithTag(string tag, string sqlStatement, object[] arguments)
     {
-        this.GetRequestContext().egf(this.GetTarget().GetRequestKind(), tag, sqlStatement, arguments);
+        this.GetRequestContext().StartExecution(this.GetTarget().GetRequestKind(), tag, sqlStatement, arguments);
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ internal class HandlerContext<TRequest, TResult> where TRequest : DynamicRequest
     /// </summary>
     public void ReportStatus(int affectedRows)
     {
-        this.GetRequestContext().egf(false, 0, 0, affectedRows);
+        this.GetRequestContext().EndExecution(false, 0, 0, affectedRows);
     }
 
     /// <summary>
@@ -78,11 +78,11 @@ internal class HandlerContext<TRequest, TResult> where TRequest : DynamicRequest
     /// </summary>
     public void ReportError(int sqlCode, int sqlDbCode)
     {
-        this.GetRequestContext().egf(true, sqlCode, sqlDbCode, 0);
+        this.GetRequestContext().EndExecution(true, sqlCode, sqlDbCode, 0);
     }
 
     public void ReportDetailedError(int sqlCode, int sqlDbCode, int affectedRows)
     {
-        this.GetRequestContext().egf(true, sqlCode, sqlDbCode, affectedRows);
+        this.GetRequestContext().EndExecution(true, sqlCode, sqlDbCode, affectedRows);
     }
 }

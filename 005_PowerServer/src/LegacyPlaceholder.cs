@@ -12,14 +12,14 @@ internal sealed class LegacyPlaceholder
         _dataContext = dataContext;
     }
 
-    public static LegacyPlaceholder bmd(DataContext dataContext) => new LegacyPlaceholder(dataContext);
+    public static LegacyPlaceholder Create(DataContext dataContext) => new LegacyPlaceholder(dataContext);
 
     /// <summary>
     /// The column's type name with its size and scale; a type with no size takes its precision.
     /// </summary>
-    public (string typeName, int size, int scale) __n3121114d079384f6d0ff6d5f(DbColumnInfo column)
+    public (string typeName, int size, int scale) GetColumnType(DbColumnInfo column)
     {
         var size = column.ColumnSize > 0 ? column.ColumnSize : column.NumericPrecision;
-        return (column.TypeName ?? EmptyRecord.bfs(column.DataType), size, column.NumericScale);
+        return (column.TypeName ?? EmptyRecord.GetTypeName(column.DataType), size, column.NumericScale);
     }
 }

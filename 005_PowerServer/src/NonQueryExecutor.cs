@@ -15,16 +15,16 @@ internal sealed class NonQueryExecutor : ProcedureHandler<DynamicSqlRequest, Ser
     }
     protected override async Task ExecuteQueryInternal(HandlerContext<DynamicSqlRequest, ServiceStateHolder> context, CancellationToken cancellationToken)
     {
-        var dynamicSqlStatement = this.ResolveProcedureName(context.GetTarget().bbs(), context.GetTarget().bad(), context.GetTarget().bae(), context.GetDataContext());
+        var dynamicSqlStatement = this.ResolveProcedureName(context.GetTarget().GetModelName(), context.GetTarget().GetSqlId(), context.GetTarget().GetSqlText(), context.GetDataContext());
 
         // Logged before execution so the statement appears in statistics even if execution throws.
-        context.ExecuteSqlWithTag(context.GetTarget().bad(), dynamicSqlStatement, Array.Empty<object>());
+        context.ExecuteSqlWithTag(context.GetTarget().GetSqlId(), dynamicSqlStatement, Array.Empty<object>());
 
         var rowAffects = await context.GetDataContext().SqlExecutor.PbExecuteAsync(dynamicSqlStatement, Array.Empty<object>(), cancellationToken);
 
         var result = new ServiceStateHolder { IsSuccess = true };
         // A return of -1 (rows not known) is stored as 0 so the counts stay non-negative.
-        result.ekz(rowAffects == -1 ? 0 : rowAffects);
+        result.SetSqlNRows(rowAffects == -1 ? 0 : rowAffects);
         context.Result = result;
 
         context.ReportStatus(context.Result.GetSqlNRows());

@@ -129,7 +129,7 @@ internal sealed class RequestStatistics : IRequestStatistics
     /// <summary>
     /// Records the statement a request runs; the clock starts here.
     /// </summary>
-    public void egf(DbRequestKind kind, string sqlId, string sqlStatement, object[] arguments)
+    public void StartExecution(DbRequestKind kind, string sqlId, string sqlStatement, object[] arguments)
     {
         _dbRequestKind = kind;
         SqlId = sqlId;
@@ -142,7 +142,7 @@ internal sealed class RequestStatistics : IRequestStatistics
     /// <summary>
     /// Records how the request ended and hands the statistics to the service.
     /// </summary>
-    public void egf(bool isError, int sqlCode, int sqlDbCode, int affectedRows)
+    public void EndExecution(bool isError, int sqlCode, int sqlDbCode, int affectedRows)
     {
         _isSuccess = !isError;
         _sqlDbCode = sqlDbCode;

@@ -19,7 +19,7 @@ internal sealed class RequestSqlPreviewConverter : JsonConverter<IList<RequestSq
 
         if (JsonSerializer.Deserialize(ref reader, typeof(List<object[]>), options) is List<object[]> list)
         {
-            foreach (var item in ArgumentArrayConverter.eto(list))
+            foreach (var item in ArgumentArrayConverter.NormalizeRows(list))
             {
                 var statement = new RequestSqlPreviewSqlStatement();
 

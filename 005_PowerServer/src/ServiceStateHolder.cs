@@ -7,7 +7,7 @@ internal class ServiceStateHolder : ResultBase
 	/// <summary>
 	/// The rows the statement affected.
 	/// </summary>
-	public void ekz(int rowCount) => base_SQLCode = rowCount;
+	public void SetSqlNRows(int rowCount) => base_SQLCode = rowCount;
 
 	public int GetSqlNRows() => base_SQLCode;
 }

@@ -19,17 +19,17 @@ internal sealed class StatisticsClientAdapter : IPowerServerStatisticsClient
     /// The flag controls whether calculated values are filled into each entry.
     /// </summary>
     public IReadOnlyList<IRequestStatistics> GetRequestsStatistics(bool includeCalculatedValues)
-        => this.statisticsManager.fkw(includeCalculatedValues);
+        => this.statisticsManager.GetRequests(includeCalculatedValues);
 
     public IRequestSummaryStatistics GetRequestSummaryStatistics()
-        => this.statisticsManager.fkw();
+        => this.statisticsManager.GetRequestSummary();
 
     public IReadOnlyList<ITransactionStatistics> GetSucceedTransactionsStatistics()
-        => this.statisticsManager.gwi();
+        => this.statisticsManager.GetSucceededTransactions();
 
     public IReadOnlyList<ITransactionStatistics> GetFailedTransactionsStatistics()
-        => this.statisticsManager.fkx();
+        => this.statisticsManager.GetFailedTransactions();
 
     public ITransactionSummaryStatistics GetTransactionSummaryStatistics()
-        => this.statisticsManager.gwh();
+        => this.statisticsManager.GetTransactionSummary();
 }

@@ -13,7 +13,7 @@ internal static class StringTruncator
     /// <summary>
     /// Reads a DBParm string, name='value' pairs separated by commas, into its values by name.
     /// </summary>
-    public static IDictionary<string, string> gri(string dbParm)
+    public static IDictionary<string, string> ParseDbParm(string dbParm)
     {
         var values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         if (string.IsNullOrWhiteSpace(dbParm))

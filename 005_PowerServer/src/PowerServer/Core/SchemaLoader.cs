@@ -70,9 +70,9 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         // resolves, otherwise on the request's own context.
         var dataContext = await ResolveDataContextAsync(input, cancellationToken);
         var tableModels = await BuildTableModelsAsync(dataContext, input, tableOwner, tableNames, columns, cancellationToken);
-        input.Result.bgl(formatHandler.Serialize(tableModels));
+        input.Result.SetTablesInfo(formatHandler.Serialize(tableModels));
         var columnRows = await BuildColumnRowsAsync(dataContext, input, columns, tableNames, tableOwner, cancellationToken);
-        input.Result.bgk(formatHandler.Serialize(columnRows));
+        input.Result.SetColumnsInfo(formatHandler.Serialize(columnRows));
         // The catalog queries below are sent only when the request asks for them; any failure
         // yields an empty result and the matching field is left unset.
         if (input.GetTarget().GetExtendedAttributes())
@@ -83,7 +83,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             if (keyColumns.Count > 0)
             {
                 var keyColumnRows = ToRows(keyColumns);
-                input.Result.bgm(formatHandler.Serialize(keyColumnRows));
+                input.Result.SetEditStyles(formatHandler.Serialize(keyColumnRows));
             }
 
             var whereColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( updatewhereclause ) from pbcatedt where pbt_owner = ? and pbt_tnam = ? and updtime is null",
@@ -91,7 +91,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             if (whereColumns.Count > 0)
             {
                 var whereColumnRows = ToRows(whereColumns);
-                input.Result.bgn(formatHandler.Serialize(whereColumnRows));
+                input.Result.SetDisplayFormats(formatHandler.Serialize(whereColumnRows));
             }
 
             // The decode maps each target id to a column type code; the subquery yields 'T' when
@@ -101,7 +101,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             if (catalogColumns.Count > 0)
             {
                 var catalogColumnRows = ToRows(catalogColumns);
-                input.Result.bgo(formatHandler.Serialize(catalogColumnRows));
+                input.Result.SetValidationRules(formatHandler.Serialize(catalogColumnRows));
             }
         }
 
@@ -230,7 +230,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         IReadOnlyList<RalmeLia.Data.DbColumnInfo> columns, IList<string> columnNames, string ownerName, CancellationToken cancellationToken)
     {
         var list = new List<IList<object>>();
-        var columnTypeHandler = LegacyPlaceholder.bmd(dataContext);
+        var columnTypeHandler = LegacyPlaceholder.Create(dataContext);
         var metaDatas = await SelectModelsAsync(dataContext, columnNames, ownerName, cancellationToken);
         foreach (var dbColumnInfo in columns)
         {
@@ -243,7 +243,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
                     StringComparison.OrdinalIgnoreCase);
             }
 
-            var (typeName, size, scale) = columnTypeHandler.__n3121114d079384f6d0ff6d5f(dbColumnInfo);
+            var (typeName, size, scale) = columnTypeHandler.GetColumnType(dbColumnInfo);
             var hasPlainType = !(dbColumnInfo.TypeName?.StartsWith(StringResolver.ffg(-1034319196)) ?? false) &&
                                !(dbColumnInfo.TypeName?.StartsWith(StringResolver.ffg(-1034319186)) ?? false);
             // Only byte-array columns are flagged as binary; a null DataType counts as not binary.
@@ -252,7 +252,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             {
                 dbColumnInfo.Table,
                 dbColumnInfo.ColumnName,
-                string.IsNullOrWhiteSpace(dbColumnInfo.TypeName) ? EmptyRecord.bfs(dbColumnInfo.DataType) : typeName,
+                string.IsNullOrWhiteSpace(dbColumnInfo.TypeName) ? EmptyRecord.GetTypeName(dbColumnInfo.DataType) : typeName,
                 size,
                 scale,
                 hasPlainType,

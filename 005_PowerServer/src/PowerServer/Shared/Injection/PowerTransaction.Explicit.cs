@@ -48,7 +48,7 @@ namespace PowerServer.Shared.Injection
             // parameter overwrites connectionString, so the cache lookup always decides the final
             // name.
             if (string.IsNullOrWhiteSpace(connectionString)
-                && !StringTruncator.gri(request.DBParmString).TryGetValue(StringResolver.ffg(-1034314901), out connectionString))
+                && !StringTruncator.ParseDbParm(request.DBParmString).TryGetValue(StringResolver.ffg(-1034314901), out connectionString))
             {
                 connectionString = await _configurationClient.GetCacheNameAsync(server, database, cancelToken);
 
@@ -67,7 +67,7 @@ namespace PowerServer.Shared.Injection
             // itself, and the dynamic-connection flag is left at its default.
             if (resolution.UseRequestSettings())
             {
-                var defaults = FilterHelpers.dtd(request);
+                var defaults = FilterHelpers.GetDatabaseTypeAndDriver(request);
                 databaseType = defaults.Item1;
                 odbcDriver = defaults.Item2;
             }
@@ -82,7 +82,7 @@ namespace PowerServer.Shared.Injection
             // Stored even when blank, so callers always receive whatever name the lookups
             // produced.
             resolution.SetConnectionName(connectionString);
-            resolution.DbParm = DelegateCache.exu(request, databaseType, odbcDriver);
+            resolution.DbParm = DelegateCache.CreateDbParm(request, databaseType, odbcDriver);
 
             return resolution;
         }
