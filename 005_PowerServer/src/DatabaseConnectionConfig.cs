@@ -1,12 +1,12 @@
 using RalmeLia.Data;
 
 /// <summary>
-/// Fixes the connection type to database type value 7 at construction.
+/// Fixes the connection type to Informix at construction.
 /// </summary>
 internal sealed class DatabaseConnectionConfig : ConnectionBase
 {
     public DatabaseConnectionConfig()
     {
-        connectionConfiguration.ConnectionType = (DatabaseType)7;
+        connectionConfiguration.ConnectionType = DatabaseType.Informix;
     }
 }

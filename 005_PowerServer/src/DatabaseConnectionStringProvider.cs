@@ -1,7 +1,7 @@
 /// <summary>
-/// This provider is selected for database type 6.
+/// This provider is selected for Odbc.
 /// </summary>
-[DatabaseType((RalmeLia.Data.DatabaseType)6)]
+[DatabaseType(RalmeLia.Data.DatabaseType.Odbc)]
 internal sealed class DatabaseConnectionStringProvider : ConnectionStringProviderBase
 {
     /// <summary>

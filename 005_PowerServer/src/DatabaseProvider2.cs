@@ -2,9 +2,9 @@ using PowerServer.Core;
 using RalmeLia.Data;
 
 /// <summary>
-/// Registers this provider for database type 2.
+/// Registers this provider for Oracle.
 /// </summary>
-[DatabaseTypeAttribute((DatabaseType)2)]
+[DatabaseTypeAttribute(DatabaseType.Oracle)]
 internal sealed class DatabaseProvider2 : ConnectionStringProviderBase
 {
 }

@@ -2,9 +2,9 @@ using PowerServer.Core;
 using RalmeLia.Data;
 
 /// <summary>
-/// Registers this provider for database type 8.
+/// Registers this provider for Ase.
 /// </summary>
-[DatabaseTypeAttribute((DatabaseType)8)]
+[DatabaseTypeAttribute(DatabaseType.Ase)]
 internal sealed class DatabaseProvider8 : ConnectionStringProviderBase
 {
 }

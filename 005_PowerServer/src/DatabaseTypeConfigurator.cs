@@ -3,10 +3,10 @@ using RalmeLia.Data;
 internal sealed class DatabaseTypeConfigurator : ConnectionBase
 {
     /// <summary>
-    /// Sets the connection type through a numeric cast of DatabaseType.
+    /// Sets the connection type to DB2.
     /// </summary>
     public DatabaseTypeConfigurator()
     {
-        connectionConfiguration.ConnectionType = (DatabaseType)4;
+        connectionConfiguration.ConnectionType = DatabaseType.DB2;
     }
 }

@@ -1,9 +1,9 @@
 using RalmeLia.Data;
 
 /// <summary>
-/// Registers this provider under database type value 7.
+/// Registers this provider under Informix.
 /// </summary>
-[DatabaseTypeAttribute((DatabaseType)7)]
+[DatabaseTypeAttribute(DatabaseType.Informix)]
 internal sealed class DatabaseTypeRegistration : ConnectionStringProviderBase
 {
 }

@@ -7,9 +7,9 @@ internal sealed partial class ParameterizedDataModel : DynamicModelSetBase
     private readonly IReadOnlyList<ParamValue> _parameters;
 
     /// <summary>
-    /// Defaults to no models, no parameters, index -1 and data format 1.
+    /// Defaults to no models, no parameters, index -1 and data format Json.
     /// </summary>
-    public ParameterizedDataModel() : this(null, null, -1, (DataFormat)1)
+    public ParameterizedDataModel() : this(null, null, -1, DataFormat.Json)
     {
     }
 

@@ -141,16 +141,16 @@ internal sealed partial class SqlStatementAnalyzer : ISqlStatementAnalyzer
         }
 
         string columnName = string.Empty;
-        // Token type 4 ends the scan, and the last type-3 token before it is taken as the column,
+        // An Operator token ends the scan, and the last Identifier token before it is taken as the column,
         // so with several targets the last one wins.
         foreach (SqlToken token in statementAnalyzer.Set)
         {
-            if (token.Type == (SqlTokenType)4)
+            if (token.Type == SqlTokenType.Operator)
             {
                 break;
             }
 
-            if (token.Type == (SqlTokenType)3)
+            if (token.Type == SqlTokenType.Identifier)
             {
                 columnName = token.Text;
             }
@@ -170,7 +170,7 @@ internal sealed partial class SqlStatementAnalyzer : ISqlStatementAnalyzer
         return desSchemas[0].DataType;
     }
     /// <summary>
-    /// Picks an owner query for each database type; database type 3 takes the connection's current
+    /// Picks an owner query for each database type; MySql takes the connection's current
     /// database name without running a query.
     /// </summary>
     public string GetDbOwner(DataContext ctx)
@@ -178,27 +178,27 @@ internal sealed partial class SqlStatementAnalyzer : ISqlStatementAnalyzer
         string execSql = string.Empty;
         switch (ctx.ContextOptions.DatabaseType)
         {
-            case (DatabaseType)0:
+            case DatabaseType.SqlServer:
                 execSql = StringResolver.Resolve(-1034321206);
                 break;
-            case (DatabaseType)2:
+            case DatabaseType.Oracle:
                 execSql = StringResolver.Resolve(-1034321369);
                 break;
-            case (DatabaseType)3:
+            case DatabaseType.MySql:
                 return ctx.CurrentConnection.DbConnection.Database;
-            case (DatabaseType)5:
+            case DatabaseType.PostgreSql:
                 execSql = StringResolver.Resolve(-1034321405);
                 break;
-            case (DatabaseType)7:
+            case DatabaseType.Informix:
                 execSql = StringResolver.Resolve(-1034321281);
                 break;
-            case (DatabaseType)4:
+            case DatabaseType.DB2:
                 execSql = StringResolver.Resolve(-1034321328);
                 break;
-            case (DatabaseType)6:
-                // For type 6 the query depends on the secondary database type in
+            case DatabaseType.Odbc:
+                // For Odbc the query depends on the secondary database type in
                 // DataContextOptions.
-                if (ctx.ContextOptions is DataContextOptions options && options.DatabaseType1 == (DatabaseType)9)
+                if (ctx.ContextOptions is DataContextOptions options && options.DatabaseType1 == DatabaseType.Hana)
                 {
                     execSql = StringResolver.Resolve(-1034321023);
                 }

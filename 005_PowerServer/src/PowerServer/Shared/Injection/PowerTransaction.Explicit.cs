@@ -139,11 +139,11 @@ namespace PowerServer.Shared.Injection
                             outcome.SetOjSyntax(GetDefaultOjSyntax(context.ContextOptions.DatabaseType));
                         }
 
-                        // Yields 1 only for database type 2 and 0 for every other type.
-                        outcome.SetCaseConversion(context.ContextOptions.DatabaseType == (RalmeLia.Data.DatabaseType)2 ? 1 : 0);
-                        // For database type 6 the wrapper's driver name is reported; for all
+                        // Yields 1 only for Oracle and 0 for every other type.
+                        outcome.SetCaseConversion(context.ContextOptions.DatabaseType == RalmeLia.Data.DatabaseType.Oracle ? 1 : 0);
+                        // For Odbc the wrapper's driver name is reported; for all
                         // others, the enum name of the type.
-                        outcome.SetDriver(context.ContextOptions.DatabaseType == (RalmeLia.Data.DatabaseType)6
+                        outcome.SetDriver(context.ContextOptions.DatabaseType == RalmeLia.Data.DatabaseType.Odbc
                             ? wrapper.GetConfig()?.Driver
                             : context.ContextOptions.DatabaseType.ToString());
                     }
