@@ -37,8 +37,7 @@ namespace PowerServer.Api
         }
         public override async Task WriteResponseBodyAsync(OutputFormatterWriteContext context, Encoding selectedEncoding)
         {
-            var resultObject = context.Object;
-            var result = resultObject as IMergeRequestResult;
+            var result = context.Object as IMergeRequestResult;
             if (result is not null)
             {
                 await context.HttpContext.Response.WriteAsync("{");
@@ -48,16 +47,16 @@ namespace PowerServer.Api
                 await context.HttpContext.Response.WriteAsync($"\"{nameof(result.Responses).ToLower()}\":[");
                 for (int i = 0; i < result?.Responses.Count; i++)
                 {
-                    var r = result.Responses[i].GetResult();
+                    var response = result.Responses[i].GetResult();
                     // A comma is written before every element except the first, so an empty list
                     // still yields "[]".
                     if (i == 0)
                     {
-                        await context.HttpContext.Response.WriteAsync(JsonSerializer.Serialize(r, _settings));
+                        await context.HttpContext.Response.WriteAsync(JsonSerializer.Serialize(response, _settings));
                     }
                     else
                     {
-                        await context.HttpContext.Response.WriteAsync("," + JsonSerializer.Serialize(r, _settings));
+                        await context.HttpContext.Response.WriteAsync("," + JsonSerializer.Serialize(response, _settings));
                     }
                 }
                 await context.HttpContext.Response.WriteAsync("]}");

@@ -27,25 +27,25 @@ namespace PowerServer.Api
         /// </summary>
         public override Task OnExceptionAsync(ExceptionContext context)
         {
-            PathString p = context.HttpContext.Request.Path;
+            PathString path = context.HttpContext.Request.Path;
             List<object> header = new();
             // Every header starts with "2.1" and 0; the remaining slots depend on which API group
             // the path is in, with -1 marking failure and the exception message always last.
             header.Add("2.1");
             header.Add(0);
-            if (_sessionApi.Contains(p.Value.ToLower())!)
+            if (_sessionApi.Contains(path.Value.ToLower())!)
             {
                 header.Add(-1);
                 header.Add(context.Exception.Message);
             }
-            else if (_dwApi.Contains(p.Value.ToLower())!)
+            else if (_dwApi.Contains(path.Value.ToLower())!)
             {
                 header.Add(0);
                 header.Add(null!);
                 header.Add(-1);
                 header.Add(context.Exception.Message);
             }
-            else if (_transApi.Contains(p.Value.ToLower())!)
+            else if (_transApi.Contains(path.Value.ToLower())!)
             {
                 header.Add(0);
                 header.Add(null!);

@@ -56,11 +56,11 @@ namespace PowerServer.Core
         /// </remarks>
         public static (bool isLong, long longValue) ToLongValue(double value)
         {
-            var temp = (long)value;
-            if (temp.ToString(CultureInfo.InvariantCulture)
+            var truncated = (long)value;
+            if (truncated.ToString(CultureInfo.InvariantCulture)
                     .Equals(value.ToString(CultureInfo.InvariantCulture)))
             {
-                return (true, temp);
+                return (true, truncated);
             }
 
             return (false, 0L);

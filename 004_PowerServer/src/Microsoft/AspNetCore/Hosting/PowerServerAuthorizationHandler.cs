@@ -42,15 +42,15 @@ namespace Microsoft.AspNetCore.Hosting
 
         private bool TryGetEndpoint(object resource, [MaybeNullWhen(false)] out Endpoint endpoint)
         {
-            if (resource is HttpContext m)
+            if (resource is HttpContext httpContext)
             {
-                endpoint = m.GetEndpoint();
+                endpoint = httpContext.GetEndpoint();
                 return true;
             }
 
-            if (resource is Endpoint m2)
+            if (resource is Endpoint resourceEndpoint)
             {
-                endpoint = m2;
+                endpoint = resourceEndpoint;
                 return true;
             }
 
