@@ -46,9 +46,9 @@ internal sealed partial class DataWindowUpdater : ProcedureHandler<WindowUpdateR
         // The saved state is loaded first, then the delete, primary and filter buffers, then
         // computed rows, so each buffer lands on a store that already has its layout.
         DataStoreHelpers.Load(store, json.GetTarget().DataWindowState);
-        DataStoreHelpers.Load(store, (object)json.GetTarget().UpdateData.DeleteRows, DwBuffer.Delete);
-        DataStoreHelpers.Load(store, (object)json.GetTarget().UpdateData.PrimaryRows, DwBuffer.Primary);
-        DataStoreHelpers.Load(store, (object)json.GetTarget().UpdateData.FilterRows, DwBuffer.Filter);
+        DataStoreHelpers.Load(store, json.GetTarget().UpdateData.DeleteRows, DwBuffer.Delete);
+        DataStoreHelpers.Load(store, json.GetTarget().UpdateData.PrimaryRows, DwBuffer.Primary);
+        DataStoreHelpers.Load(store, json.GetTarget().UpdateData.FilterRows, DwBuffer.Filter);
         DataStoreHelpers.Load(store, json.GetTarget().UpdateData.ComputeRows);
 
         // The handler is kept in a local so the same delegate can be detached in finally, even

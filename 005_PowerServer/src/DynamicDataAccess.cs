@@ -105,7 +105,7 @@ internal sealed partial class DynamicDataAccess : ProcedureHandler<SqlPreviewCom
             // one output slot per requested variable, matching the placeholders in the generated
             // SQL.
             var parameters = new List<object>(cmd.GetParamValues());
-            parameters.AddRange(paramValues.Select(c => (object)c.ParameterValue));
+            parameters.AddRange(paramValues.Select(c => c.ParameterValue));
 
             sql.Insert(0, dataSession.AdoDbSqlProvider.SqlGenerationHelper.SqlBegin);
             sql.Append(dataSession.AdoDbSqlProvider.SqlGenerationHelper.SqlEnd);
@@ -121,7 +121,7 @@ internal sealed partial class DynamicDataAccess : ProcedureHandler<SqlPreviewCom
 
             // Only ParamValue entries are output slots, so filtering by type recovers them in the
             // order they were added.
-            var outputParameters = parameters.OfType<ParamValue>().Select(c => (object)c.Value).ToList();
+            var outputParameters = parameters.OfType<ParamValue>().Select(c => c.Value).ToList();
             // Insert always reports one affected row, whatever the database did.
             return new QueryResult(1, outputParameters);
         }
@@ -229,7 +229,7 @@ internal sealed partial class DynamicDataAccess : ProcedureHandler<SqlPreviewCom
             }
 
             // Values are bound in the same order as the conditions appended above.
-            var allValues = primaryKeys.Select(c => (object)c.ParameterValue).ToArray();
+            var allValues = primaryKeys.Select(c => c.ParameterValue).ToArray();
             var result = await dataSession.SqlExecutor.PbSelectOneAsync<DynamicModel>(sql.ToString(), allValues, ctk);
 
             return new QueryResult(selectCount, this.ExecuteCommandDynamicModel(result));

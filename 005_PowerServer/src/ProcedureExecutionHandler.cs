@@ -50,7 +50,7 @@ internal sealed partial class ProcedureExecutionHandler : DynamicDataHandler<Tri
             {
                 // Each item must be a DynamicModelReader that also converts to
                 // ParameterizedCommand; any other type throws an invalid cast.
-                var reader = (DynamicModelReader)(object)item;
+                var reader = (DynamicModelReader)item;
                 var command = (ParameterizedCommand)reader;
                 context.ReportDetailedError(command.GetSqlCode(), command.GetSqlNRows(), reader.SqlDbCode);
             }

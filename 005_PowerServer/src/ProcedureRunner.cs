@@ -55,8 +55,8 @@ internal sealed class ProcedureRunner : DynamicDataHandler<TaggedMessage, ChildI
         {
             foreach (var message in executor.Messages())
             {
-                var code = (DynamicModelReader)(object)message;
-                context.ReportDetailedError(((ParameterizedCommand)code).GetCode(), ((ParameterizedCommand)code).GetLine(), code.SqlDbCode);
+                var reader = (DynamicModelReader)message;
+                context.ReportDetailedError(reader.GetCode(), reader.GetLine(), reader.SqlDbCode);
             }
         }
         else
