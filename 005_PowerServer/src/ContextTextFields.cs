@@ -3,33 +3,33 @@
 /// </summary>
 internal sealed class ContextTextFields : ResultBase
 {
-    private string _primaryText;
-    private string _secondaryText;
-    private string _tertiaryText;
-    private string _detailText;
-    private string _extraText;
+    private string _columnsInfo;
+    private string _tablesInfo;
+    private string _editStyles;
+    private string _displayFormats;
+    private string _validationRules;
 
     /// <summary>
     /// The DataWindow syntax parts made from a select: its columns, tables, edit styles, display
     /// formats and validation rules, each in the request's data format.
     /// </summary>
-    public void SetColumnsInfo(string columnsInfo) => _primaryText = columnsInfo;
+    public void SetColumnsInfo(string columnsInfo) => _columnsInfo = columnsInfo;
 
-    public void SetTablesInfo(string tablesInfo) => _secondaryText = tablesInfo;
+    public void SetTablesInfo(string tablesInfo) => _tablesInfo = tablesInfo;
 
-    public void SetEditStyles(string editStyles) => _tertiaryText = editStyles;
+    public void SetEditStyles(string editStyles) => _editStyles = editStyles;
 
-    public void SetDisplayFormats(string displayFormats) => _detailText = displayFormats;
+    public void SetDisplayFormats(string displayFormats) => _displayFormats = displayFormats;
 
-    public void SetValidationRules(string validationRules) => _extraText = validationRules;
+    public void SetValidationRules(string validationRules) => _validationRules = validationRules;
 
-    public string GetColumnsInfo() => _primaryText;
+    public string GetColumnsInfo() => _columnsInfo;
 
-    public string GetTablesInfo() => _secondaryText;
+    public string GetTablesInfo() => _tablesInfo;
 
-    public string GetEditStyles() => _tertiaryText;
+    public string GetEditStyles() => _editStyles;
 
-    public string GetDisplayFormats() => _detailText;
+    public string GetDisplayFormats() => _displayFormats;
 
-    public string GetValidationRules() => _extraText;
+    public string GetValidationRules() => _validationRules;
 }

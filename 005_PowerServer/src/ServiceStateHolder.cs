@@ -2,12 +2,12 @@ using PowerServer.Core;
 
 internal class ServiceStateHolder : ResultBase
 {
-	private int base_SQLCode;
+	private int sqlNRows;
 
 	/// <summary>
 	/// The rows the statement affected.
 	/// </summary>
-	public void SetSqlNRows(int rowCount) => base_SQLCode = rowCount;
+	public void SetSqlNRows(int rowCount) => sqlNRows = rowCount;
 
-	public int GetSqlNRows() => base_SQLCode;
+	public int GetSqlNRows() => sqlNRows;
 }

@@ -5,11 +5,11 @@ internal sealed partial class TransactionOutcome : ResultBase
     private bool _isSuccess;
     private TransactionId _transactionId;
     private TransactionStatus _status;
-    private bool _isCommitted;
+    private bool _canConnect;
     private string _message;
     private int _errorCode;
     private string _errorText;
-    private string _sqlSyntax;
+    private string _ojSyntax;
     private bool _isRollback;
     private bool _hasError;
 
@@ -38,18 +38,18 @@ internal sealed partial class TransactionOutcome : ResultBase
         IsSuccess = isSuccess;
         _status = TransactionStatus.Created;
         _message = string.Empty;
-        _sqlSyntax = string.Empty;
+        _ojSyntax = string.Empty;
     }
 
     /// <summary>
     /// Whether the probe connected.
     /// </summary>
-    public void SetCanConnect(bool canConnect) => _isCommitted = canConnect;
+    public void SetCanConnect(bool canConnect) => _canConnect = canConnect;
 
     /// <summary>
     /// The outer join syntax the connection uses.
     /// </summary>
-    public void SetOjSyntax(string ojSyntax) => _sqlSyntax = ojSyntax;
+    public void SetOjSyntax(string ojSyntax) => _ojSyntax = ojSyntax;
 
     public void SetCaseConversion(int caseConversion) => _caseConversion = caseConversion;
 
@@ -65,7 +65,7 @@ internal sealed partial class TransactionOutcome : ResultBase
 
     public void SetUseRequestSettings(bool useRequestSettings) => _useRequestSettings = useRequestSettings;
 
-    public bool CanConnect => _isCommitted;
+    public bool CanConnect => _canConnect;
 
     public TransactionId TransactionId => _transactionId;
 
@@ -73,7 +73,7 @@ internal sealed partial class TransactionOutcome : ResultBase
 
     public bool DelimitIdentifier => _delimitIdentifier;
 
-    public string Ojsyntax => _sqlSyntax;
+    public string Ojsyntax => _ojSyntax;
 
     public int CaseConversion => _caseConversion;
 }

@@ -110,10 +110,10 @@ public class RequestDataWindowParameters
 				if (int.TryParse(l.ToString(), out int c))
 					paramEntry.Category = c;
 			}
-			var changeDateTypeEntry = 1;
-			if (arr.Length > changeDateTypeEntry)
+			var nameEntry = 1;
+			if (arr.Length > nameEntry)
 			{
-				var p = arr[changeDateTypeEntry] as string;
+				var p = arr[nameEntry] as string;
 				if (p != null)
 					paramEntry.ParameterName = p;
 			}
@@ -207,10 +207,10 @@ public class RequestDataWindowParameters
 				SecureDWSyntax = d;
 		}
 
-		var automationEntry = 8;
-		if (_colProperties.Count > automationEntry)
+		var processingEntry = 8;
+		if (_colProperties.Count > processingEntry)
 		{
-			temp = _colProperties[automationEntry];
+			temp = _colProperties[processingEntry];
 			// Plain cast, so a long outside the int range wraps rather than failing.
 			if (temp is long l)
 				Processing = (int)l;
