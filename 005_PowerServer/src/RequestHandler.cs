@@ -532,79 +532,79 @@ internal sealed partial class RequestHandler : IRequestHandler
 		foreach (RequestMainDataBase entity in entities)
 		{
 			IBaseResult res;
-			if (entity.Type == 1 && entity is RequestDataWindowRetrieves entityRetrieves)
+			if (entity.Type == DataPortocolType.DataWindowRetrieve && entity is RequestDataWindowRetrieves entityRetrieves)
 			{
 				res = await Execute(entityRetrieves);
 			}
-			else if (entity.Type == 2 && entity is RequestDataWindowReselectRow entityReselectRow)
+			else if (entity.Type == DataPortocolType.DataWindowReselectRow && entity is RequestDataWindowReselectRow entityReselectRow)
 			{
 				res = await Execute(entityReselectRow);
 			}
-			else if (entity.Type == 3 && entity is RequestDataWindowUpdate entityUpdate)
+			else if (entity.Type == DataPortocolType.DataWindowUpdate && entity is RequestDataWindowUpdate entityUpdate)
 			{
 				res = await Execute(entityUpdate);
 			}
-			else if (entity.Type == 12 && entity is RequestESqlInsert entityESqlInsert)
+			else if (entity.Type == DataPortocolType.ESQLInsert && entity is RequestESqlInsert entityESqlInsert)
 			{
 				res = await Execute(entityESqlInsert);
 			}
-			else if (entity.Type == 13 && entity is RequestESqlUpdate entityESqlUpdate)
+			else if (entity.Type == DataPortocolType.ESQLUpdate && entity is RequestESqlUpdate entityESqlUpdate)
 			{
 				res = await Execute(entityESqlUpdate);
 			}
-			else if (entity.Type == 4 && entity is RequestSyntaxFromSql entitySyntaxFromSql)
+			else if (entity.Type == DataPortocolType.SyntaxFromSQL && entity is RequestSyntaxFromSql entitySyntaxFromSql)
 			{
 				res = await Execute(entitySyntaxFromSql);
 			}
-			else if (entity.Type == 14 && entity is RequestESqlDelete entityESqlDelete)
+			else if (entity.Type == DataPortocolType.ESQLDelete && entity is RequestESqlDelete entityESqlDelete)
 			{
 				res = await Execute(entityESqlDelete);
 			}
-			else if (entity.Type == 11 && entity is RequestESqlSelect entityESqlQueryDatastore)
+			else if (entity.Type == DataPortocolType.ESQLSelect && entity is RequestESqlSelect entityESqlQueryDatastore)
 			{
 				res = await Execute(entityESqlQueryDatastore);
 			}
-			else if (entity.Type == 34 && entity is RequestESqlSelect entityESqlQuerySql)
+			else if (entity.Type == DataPortocolType.ESQLSelectOne && entity is RequestESqlSelect entityESqlQuerySql)
 			{
 				res = await ExecuteStatement(entityESqlQuerySql);
 			}
-			else if (entity.Type == 15 && entity is RequestESqlSelectBlob entityESqlSelectBlob)
+			else if (entity.Type == DataPortocolType.ESQLSelectBlob && entity is RequestESqlSelectBlob entityESqlSelectBlob)
 			{
 				res = await Execute(entityESqlSelectBlob);
 			}
-			else if ((entity.Type == 33 || entity.Type == 17) && entity is RequestESqlProcedure entityESqlProcedure)
+			else if ((entity.Type == DataPortocolType.ESQLSelectStoredprocedure || entity.Type == DataPortocolType.ESQLExcuteStoredprocedure) && entity is RequestESqlProcedure entityESqlProcedure)
 			{
 				res = await Execute(entityESqlProcedure);
 			}
-			else if (entity.Type == 16 && entity is RequestESqlUpdateBlob entityESqlUpdateBlob)
+			else if (entity.Type == DataPortocolType.ESQLUpdateBlob && entity is RequestESqlUpdateBlob entityESqlUpdateBlob)
 			{
 				res = await Execute(entityESqlUpdateBlob);
 			}
-			else if (entity.Type == 18 && entity is RequestESqlCursor entityESqlCursor)
+			else if (entity.Type == DataPortocolType.ESQLOpenCursor && entity is RequestESqlCursor entityESqlCursor)
 			{
 				res = await Execute(entityESqlCursor);
 			}
-			else if (entity.Type == 23 && entity is RequestDynamicSql entityDynamicSqlOrch)
+			else if (entity.Type == DataPortocolType.DynamicDescribe && entity is RequestDynamicSql entityDynamicSqlOrch)
 			{
 				res = await ExecuteStatement(entityDynamicSqlOrch);
 			}
-			else if (entity.Type == 25 && entity is RequestDynamicSql entityDynamicSqlSelect)
+			else if (entity.Type == DataPortocolType.DynamicOpenCursor && entity is RequestDynamicSql entityDynamicSqlSelect)
 			{
 				res = await Execute(entityDynamicSqlSelect);
 			}
-			else if (entity.Type == 24 && entity is RequestDynamicSql entityDynamicSqlInsert)
+			else if (entity.Type == DataPortocolType.DynamicExcuteProcude && entity is RequestDynamicSql entityDynamicSqlInsert)
 			{
 				res = await Execute(entityDynamicSqlInsert);
 			}
-			else if (entity.Type == 21 && entity is RequestDynamicSql entityDynamicSqlUpdate)
+			else if (entity.Type == DataPortocolType.DynamicExecuteImmediate && entity is RequestDynamicSql entityDynamicSqlUpdate)
 			{
 				res = await Execute(entityDynamicSqlUpdate);
 			}
-			else if (entity.Type == 22 && entity is RequestDynamicSql entityDynamicSqlDelete)
+			else if (entity.Type == DataPortocolType.DynamicExecutewithParameter && entity is RequestDynamicSql entityDynamicSqlDelete)
 			{
 				res = await Execute(entityDynamicSqlDelete);
 			}
-			else if (entity.Type == 29 && entity is RequestRpcProcedure entityRpcProcedure)
+			else if (entity.Type == DataPortocolType.RPCFunction && entity is RequestRpcProcedure entityRpcProcedure)
 			{
 				res = await Execute(entityRpcProcedure);
 			}
