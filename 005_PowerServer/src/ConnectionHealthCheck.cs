@@ -53,7 +53,7 @@ internal sealed partial class ConnectionHealthCheck : IHealthCheck
                 // Timeouts are set on a clone so the shared configuration keeps its own values.
                 var conn = connConfigItem.Configuration.Clone();
                 conn.CommandTimeout = ConnectionConfiguration.DEFAULTCOMMANDTIMEOUT;
-                conn.ConnectionTimeout = 15;
+                conn.ConnectionTimeout = ConnectionConfiguration.DEFAULTCONNECTIONTIMEOUT;
 
                 var datacontext = _dataContextFactory.Create(conn);
 

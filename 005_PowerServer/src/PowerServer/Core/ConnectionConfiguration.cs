@@ -58,18 +58,18 @@ public class ConnectionConfiguration : ICloneable<ConnectionConfiguration>
 	private string? _Database;
 
 	/// <summary>
-	/// These initializers repeat the DEFAULT constants: pooling on, max pool 100, connect timeout
-	/// 15, command timeout 30; min pool size and lifetime start at 0. Change both together.
+	/// These initializers take the DEFAULT constants: pooling on, max pool 100, connect timeout
+	/// 15, command timeout 30; min pool size and lifetime start at 0.
 	/// </summary>
-	private bool _EnablePooling = true;
+	private bool _EnablePooling = DEFAULTENABLEPOOLING;
 
 	private int _MinPoolSize;
 
-	private int _MaxPoolSize = 100;
+	private int _MaxPoolSize = DEFAULTMAXPOOLSIZE;
 
 	private int _ConnectionLifetime;
 
-	private int _ConnectionTimeout = 15;
+	private int _ConnectionTimeout = DEFAULTCONNECTIONTIMEOUT;
 
 	private int _CommandTimeout = DEFAULTCOMMANDTIMEOUT;
 
