@@ -7,9 +7,9 @@ internal sealed partial class DataWindowUpdater
     /// <summary>
     /// Keeps the rows the update inserted, changed and deleted.
     /// </summary>
-    private static void Store_UpdateEnd(HandlerContext<WindowUpdateRequest, DataFormatResponse> json, object sender, DwUpdateEventArgs args)
+    private static void Store_UpdateEnd(HandlerContext<WindowUpdateRequest, DataFormatResponse> context, object sender, DwUpdateEventArgs args)
     {
-        json.Result.SetRowCounts(args.RowsInserted, args.RowsUpdated, args.RowsDeleted);
+        context.Result.SetRowCounts(args.RowsInserted, args.RowsUpdated, args.RowsDeleted);
     }
 
     /// <summary>

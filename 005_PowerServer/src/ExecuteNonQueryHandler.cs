@@ -9,5 +9,5 @@ internal sealed class ExecuteNonQueryHandler : ProcedureHandler<ObjectParameterL
     public ExecuteNonQueryHandler(IServiceProvider serviceProvider) : base(serviceProvider)
     {
     }
-protected override Task ExecuteQueryInternal(HandlerContext<ObjectParameterList, ExtensionHandler> c, System.Threading.CancellationToken t) => throw null;
+protected override Task ExecuteQueryInternal(HandlerContext<ObjectParameterList, ExtensionHandler> context, System.Threading.CancellationToken cancellationToken) => throw null;
 }
