@@ -80,12 +80,12 @@ internal sealed partial class HmacHandler : IHmacHandler
                 {
                     // The session's random number is the signing key. The body is reduced to chunk
                     // digests before signing, so both sides must chunk the body the same way.
-                    var message = clientConfig.GetSettings().RandomNumber;
+                    var signingKey = clientConfig.GetSettings().RandomNumber;
                     var stream = await ReadBodyToMemoryAsync(httpContext.Request.Body, cancellation);
-                    string body = await ComputeSignatureAsync(stream, message, cancellation);
+                    string signature = await ComputeSignatureAsync(stream, signingKey, cancellation);
 
                     // Ordinal comparison of the Base64 signature; any difference fails.
-                    if (auth.GetSignature().Equals(body))
+                    if (auth.GetSignature().Equals(signature))
                     {
                         return HandleResult.Succeed();
                     }
@@ -161,14 +161,14 @@ internal sealed partial class HmacHandler : IHmacHandler
     /// HMAC-SHA256 over the digest stream, keyed with the UTF-8 bytes of the signing key, returned
     /// as Base64.
     /// </summary>
-    private async Task<string> ComputeSignatureAsync(Stream stream, string p, CancellationToken cancellation)
+    private async Task<string> ComputeSignatureAsync(Stream stream, string signingKey, CancellationToken cancellation)
     {
-        var param = Encoding.UTF8.GetBytes(p);
+        var keyBytes = Encoding.UTF8.GetBytes(signingKey);
         var requestContent = new MemoryStream();
         try
         {
             await stream.CopyToAsync(requestContent, cancellation);
-            string result = Convert.ToBase64String(HMACSHA256.HashData(param, requestContent.ToArray()));
+            string result = Convert.ToBase64String(HMACSHA256.HashData(keyBytes, requestContent.ToArray()));
             return result;
         }
         finally
