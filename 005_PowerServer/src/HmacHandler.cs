@@ -168,8 +168,7 @@ internal sealed partial class HmacHandler : IHmacHandler
         try
         {
             await stream.CopyToAsync(requestContent, cancellation);
-            string result = Convert.ToBase64String(HMACSHA256.HashData(keyBytes, requestContent.ToArray()));
-            return result;
+            return Convert.ToBase64String(HMACSHA256.HashData(keyBytes, requestContent.ToArray()));
         }
         finally
         {

@@ -621,8 +621,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 			}
 		}
 
-		IMergeRequestResult output = new MergeRequestResult(entityResults, request);
-		return output;
+		return new MergeRequestResult(entityResults, request);
 	}
 
 	private async Task<SessionCheck> CheckSessionAsync(string secureSession, string operation, string version, CancellationToken cancellationToken)

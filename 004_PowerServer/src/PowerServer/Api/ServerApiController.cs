@@ -368,8 +368,7 @@ namespace PowerServer.Api
         [HttpPost]
         public async Task<IResponseResult> MergeRequestAsync([FromBody] RequestMerge reqData)
         {
-            var result = await _service.MergeRequestAsync(reqData);
-            return result;
+            return await _service.MergeRequestAsync(reqData);
         }
 
         /// <summary>
