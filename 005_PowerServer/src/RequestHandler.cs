@@ -714,7 +714,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 		IList<ValueDescriptor> descriptors = ArgumentArrayConverter.ToDescriptors(retrieve.Parameters);
 		object[] arguments = DelegateCache.ToValues(descriptors);
 		ISqlParameter[] sqlParameters = ArgumentArrayConverter.ToSqlParameters(descriptors);
-		DynamicQueryState lAssessmentResult = new DynamicQueryState
+		DynamicQueryState state = new DynamicQueryState
 		{
 			IsSuccess = true
 		};
@@ -739,13 +739,13 @@ internal sealed partial class RequestHandler : IRequestHandler
 						childState.SetRowCount(child.RowCount);
 						childState.SetDataFormat(dataFormat);
 						childState.IsSuccess = true;
-						lAssessmentResult = childState;
-						lAssessmentResult.SetData(DataStoreHelpers.Export(child, dataFormat, DwDataFormat.Plain));
+						state = childState;
+						state.SetData(DataStoreHelpers.Export(child, dataFormat, DwDataFormat.Plain));
 
-						if (lAssessmentResult.IsSuccess)
+						if (state.IsSuccess)
 						{
 							cached = true;
-							cachedResults.Add(retrieve.RetrieveId, lAssessmentResult);
+							cachedResults.Add(retrieve.RetrieveId, state);
 						}
 					}
 				}
@@ -753,20 +753,20 @@ internal sealed partial class RequestHandler : IRequestHandler
 
 			if (!cached)
 			{
-				lAssessmentResult = await RetrieveAsync(request.AppName, request.NamespaceName, transactionId, retrieve.DataObject, retrieve.RetrieveId, retrieve.IsDynamic, retrieve.Sql, retrieve.IsReport, sqlParameters, DwDataFormat.Plain, dataFormat, retrieve.DWSyntax, arguments);
-				if (lAssessmentResult.IsSuccess)
+				state = await RetrieveAsync(request.AppName, request.NamespaceName, transactionId, retrieve.DataObject, retrieve.RetrieveId, retrieve.IsDynamic, retrieve.Sql, retrieve.IsReport, sqlParameters, DwDataFormat.Plain, dataFormat, retrieve.DWSyntax, arguments);
+				if (state.IsSuccess)
 				{
-					cachedResults.Add(retrieve.RetrieveId, lAssessmentResult);
+					cachedResults.Add(retrieve.RetrieveId, state);
 				}
 			}
 		}
-		catch (Exception lExec)
+		catch (Exception exception)
 		{
-			lAssessmentResult.IsSuccess = false;
-			lAssessmentResult.FailedException = lExec;
+			state.IsSuccess = false;
+			state.FailedException = exception;
 		}
 
-		return new DataWindowResult(lAssessmentResult, index, retrieve.RetrieveId, retrieve.IsReport);
+		return new DataWindowResult(state, index, retrieve.RetrieveId, retrieve.IsReport);
 	}
 
 	private async Task<IDataWindowCompositeResult> RetrieveReportAsync(RequestMainDataBase request, RequestDataWindowParameters retrieve, TransactionId transactionId, IDictionary<string, DynamicQueryState> cachedResults, DataFormat dataFormat, int index)
@@ -778,7 +778,7 @@ internal sealed partial class RequestHandler : IRequestHandler
 		int retrieveCount = 1;
 		int rowCount = 0;
 		bool hasParent = false;
-		DynamicQueryState lAssessmentResult = new DynamicQueryState
+		DynamicQueryState state = new DynamicQueryState
 		{
 			IsSuccess = true
 		};
@@ -831,8 +831,8 @@ internal sealed partial class RequestHandler : IRequestHandler
 
 				if (exported)
 				{
-					lAssessmentResult.SetData(MergeData(exports));
-					lAssessmentResult.SetSchema(schema);
+					state.SetData(MergeData(exports));
+					state.SetSchema(schema);
 				}
 			}
 
@@ -896,29 +896,29 @@ internal sealed partial class RequestHandler : IRequestHandler
 					}
 					else
 					{
-						lAssessmentResult.IsSuccess = false;
-						lAssessmentResult.FailedException = result.FailedException;
+						state.IsSuccess = false;
+						state.FailedException = result.FailedException;
 						break;
 					}
 				}
 
-				if (lAssessmentResult.IsSuccess)
+				if (state.IsSuccess)
 				{
-					lAssessmentResult.SetData(MergeData(exports));
-					lAssessmentResult.SetSchema(schema);
-					lAssessmentResult.SetDataFormat(dataFormat);
-					lAssessmentResult.SetRowCount(rowCount);
-					cachedResults.Add(retrieve.RetrieveId, lAssessmentResult);
+					state.SetData(MergeData(exports));
+					state.SetSchema(schema);
+					state.SetDataFormat(dataFormat);
+					state.SetRowCount(rowCount);
+					cachedResults.Add(retrieve.RetrieveId, state);
 				}
 			}
 		}
-		catch (Exception lExec)
+		catch (Exception exception)
 		{
-			lAssessmentResult.IsSuccess = false;
-			lAssessmentResult.FailedException = lExec;
+			state.IsSuccess = false;
+			state.FailedException = exception;
 		}
 
-		return new DataWindowResult(lAssessmentResult, index, retrieve.RetrieveId, retrieve.IsReport);
+		return new DataWindowResult(state, index, retrieve.RetrieveId, retrieve.IsReport);
 	}
 
 	private async Task<DynamicQueryState> RetrieveAsync(string appName, string namespaceName, TransactionId transactionId, string dataObject, string retrieveId, bool isDynamic, string sql, bool isReport, ISqlParameter[] sqlParameters, DwDataFormat dwDataFormat, DataFormat dataFormat, string dwSyntax, object[] arguments)
