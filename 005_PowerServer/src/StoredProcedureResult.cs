@@ -33,8 +33,8 @@ internal sealed class StoredProcedureResult : BaseResult, IStoreProcedureResultS
         // for results of 2 and 3 rows, SQLNRows goes up by 5.
         foreach (DynamicModelReader mRes in MultiResults)
         {
-            transactionInfo.SQLCode = ((ParameterizedCommand)mRes).SQLCode;
-            transactionInfo.SQLNRows += ((ParameterizedCommand)mRes).SQLNRows;
+            transactionInfo.SQLCode = mRes.SQLCode;
+            transactionInfo.SQLNRows += mRes.SQLNRows;
             content.ResultSets.Add(new ContentResult { Columns = mRes.ColumnsData, Data = mRes.DataSet });
         }
         Content = content;
