@@ -69,6 +69,6 @@ internal sealed class CursorExecutor : DynamicDataHandler<DynamicCommand, Statem
 		}
 
 		// Reports from the response status after all result sets have been added.
-		context.ReportDetailedError(context.Result.GetStatus().GetResultCode(), context.Result.GetStatus().GetDataFormat(), context.Result.GetStatus().GetSqlDbCode());
+		context.ReportDetailedError(context.Result.GetStatus().GetResultCode(), context.Result.GetStatus().GetSqlNRows(), context.Result.GetStatus().GetSqlDbCode());
 	}
 }

@@ -12,7 +12,7 @@ internal sealed class NamedMessage : ParameterizedCommand2
 
     public string CommandText() => GetModuleOrModelName();
 
-    public string DataFormat() => GetSqlId();
+    public string SqlId() => GetSqlId();
 
     public IEnumerable<object> RequestInputData() => GetArguments();
 }

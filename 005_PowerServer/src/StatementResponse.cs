@@ -27,7 +27,7 @@ internal sealed class StatementResponse : ResultBase
     /// <summary>
     /// The rows the result set holds, reported where the database code would be.
     /// </summary>
-    public int GetDataFormat() => dataSource?.GetSqlNRows() ?? 0;
+    public int GetSqlNRows() => dataSource?.GetSqlNRows() ?? 0;
 
     public int GetSqlDbCode() => SqlDbCode;
 }

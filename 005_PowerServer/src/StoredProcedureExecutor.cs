@@ -17,7 +17,7 @@ internal sealed class StoredProcedureExecutor : ProcedureHandler<NamedMessage, E
     {
         request.Result = new ExtendedResult() { IsSuccess = true };
 
-        string rawSql = ResolveProcedureName(request.GetTarget().CommandText(), request.GetTarget().DataFormat(), string.Empty, request.GetDataContext());
+        string rawSql = ResolveProcedureName(request.GetTarget().CommandText(), request.GetTarget().SqlId(), string.Empty, request.GetDataContext());
 
         if (!string.IsNullOrWhiteSpace(rawSql))
         {
@@ -81,7 +81,7 @@ internal sealed class StoredProcedureExecutor : ProcedureHandler<NamedMessage, E
                 spParameters.Add(inputData1!);
         }
 
-        request.ExecuteSqlWithTag(request.GetTarget().DataFormat(), rawSql, spParameters.ToArray());
+        request.ExecuteSqlWithTag(request.GetTarget().SqlId(), rawSql, spParameters.ToArray());
 
         var result = request.Result;
 
