@@ -21,7 +21,7 @@ internal sealed class DynamicDeclareCommand : ConnectedRequestBase
     /// <summary>
     /// Built from the model name, SQL id and statement, which the base holds as its three names.
     /// </summary>
-    public string GetDbmsType() => GetAppName();
+    public string GetModelName() => GetAppName();
 
     public string GetConnectionCaption() => GetNamespace();
 

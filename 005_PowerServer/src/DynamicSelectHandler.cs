@@ -16,7 +16,7 @@ internal sealed class DynamicSelectHandler : DynamicDataHandler<DynamicDeclareCo
     {
         context.Result = new RequestState { IsSuccess = true };
 
-        var sqlSyntax = ResolveProcedureName(context.GetTarget().GetDbmsType(), context.GetTarget().GetConnectionCaption(), context.GetTarget().GetStatement(), context.GetDataContext());
+        var sqlSyntax = ResolveProcedureName(context.GetTarget().GetModelName(), context.GetTarget().GetConnectionCaption(), context.GetTarget().GetStatement(), context.GetDataContext());
         // Tagged before execution here, so the SQL is recorded even if the select fails.
         context.ExecuteSqlWithTag(context.GetTarget().GetConnectionCaption(), sqlSyntax, context.GetTarget().GetBindVariables());
 

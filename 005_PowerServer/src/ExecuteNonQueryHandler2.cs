@@ -15,7 +15,7 @@ internal sealed class ExecuteNonQueryHandler2 : ProcedureHandler<TripleStringQue
     {
         context.Result = new RowCountState { IsSuccess = true };
 
-        var sqlSyntax = ResolveProcedureName(context.GetTarget().GetDbmsType(), context.GetTarget().GetConnectionCaption(), string.Empty, context.GetDataContext());
+        var sqlSyntax = ResolveProcedureName(context.GetTarget().GetModelName(), context.GetTarget().GetConnectionCaption(), string.Empty, context.GetDataContext());
         context.ExecuteSqlWithTag(context.GetTarget().GetConnectionCaption(), sqlSyntax, context.GetTarget().GetBindVariables());
 
         var result = context.Result;

@@ -18,7 +18,7 @@ internal sealed partial class ProcedureExecutionHandler : DynamicDataHandler<Tri
 
         // An empty statement is passed, so the SQL comes from resolving the target's procedure
         // name and bind variables.
-        var (sqlSyntax, spParams) = ResolveAndParse(context.GetTarget().GetDbmsType(), context.GetTarget().GetConnectionCaption(), string.Empty, context.GetDataContext(), context.GetTarget().GetBindVariables(), false);
+        var (sqlSyntax, spParams) = ResolveAndParse(context.GetTarget().GetModelName(), context.GetTarget().GetConnectionCaption(), string.Empty, context.GetDataContext(), context.GetTarget().GetBindVariables(), false);
 
         // The SQL is tagged only after it has run, so a failing call leaves no tag.
         var rawResult = await context.GetDataContext().SqlExecutor.PbSelectProcedureAsync<DynamicModel>(sqlSyntax, false, spParams, cancellationToken);

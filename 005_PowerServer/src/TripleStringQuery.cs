@@ -9,7 +9,7 @@ internal sealed class TripleStringQuery : ParameterizedCommand2
     {
     }
 
-    public string GetDbmsType() => GetModuleOrModelName();
+    public string GetModelName() => GetModuleOrModelName();
 
     public string GetConnectionCaption() => GetSqlId();
 
