@@ -23,13 +23,11 @@ internal sealed class DynamicDeclareCommand : ConnectedRequestBase
     /// </summary>
     public string GetModelName() => GetAppName();
 
-    public string GetConnectionCaption() => GetNamespace();
+    public string GetSqlId() => GetNamespace();
 
     public string GetStatement() => GetModuleOrModelName();
 
     public object[] GetBindVariables() => arguments;
-
-    public RalmeLia.Data.DataFormat GetFetchSize() => GetDataFormat();
 
     public int GetSqlInfo() => firstValue;
 

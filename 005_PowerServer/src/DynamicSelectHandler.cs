@@ -16,16 +16,16 @@ internal sealed class DynamicSelectHandler : DynamicDataHandler<DynamicDeclareCo
     {
         context.Result = new RequestState { IsSuccess = true };
 
-        var sqlSyntax = ResolveProcedureName(context.GetTarget().GetModelName(), context.GetTarget().GetConnectionCaption(), context.GetTarget().GetStatement(), context.GetDataContext());
+        var sqlSyntax = ResolveProcedureName(context.GetTarget().GetModelName(), context.GetTarget().GetSqlId(), context.GetTarget().GetStatement(), context.GetDataContext());
         // Tagged before execution here, so the SQL is recorded even if the select fails.
-        context.ExecuteSqlWithTag(context.GetTarget().GetConnectionCaption(), sqlSyntax, context.GetTarget().GetBindVariables());
+        context.ExecuteSqlWithTag(context.GetTarget().GetSqlId(), sqlSyntax, context.GetTarget().GetBindVariables());
 
         if (context.GetTarget().GetDeclareType() == DynamicDeclareType.Cursor)
         {
             var rows = await context.GetDataContext().SqlExecutor.PbSelectAsync<DynamicModel>(sqlSyntax, context.GetTarget().GetBindVariables(), cancellationToken);
             // A cursor has a single result set, so it gets empty property metadata and no output
             // parameters.
-            var dataSource = context.Result.CreateDataSource(DynamicDeclareType.Cursor, rows, new List<IReadOnlyList<IPropertyMeta>>(), null, 0, context.GetTarget().GetFetchSize());
+            var dataSource = context.Result.CreateDataSource(DynamicDeclareType.Cursor, rows, new List<IReadOnlyList<IPropertyMeta>>(), null, 0, context.GetTarget().GetDataFormat());
             AttachPageState(context.GetTarget(), dataSource, rows, context.GetTarget().GetSqlInfo(), context.GetTarget().GetResultOption());
         }
         else if (context.GetTarget().GetDeclareType() == DynamicDeclareType.Procedure)
@@ -35,7 +35,7 @@ internal sealed class DynamicSelectHandler : DynamicDataHandler<DynamicDeclareCo
             {
                 // Each procedure result set gets its own data source, with the bind variables
                 // passed along for output values.
-                var dataSource = context.Result.CreateDataSource(DynamicDeclareType.Procedure, item, rawResult.Properties, context.GetTarget().GetBindVariables(), 0, context.GetTarget().GetFetchSize());
+                var dataSource = context.Result.CreateDataSource(DynamicDeclareType.Procedure, item, rawResult.Properties, context.GetTarget().GetBindVariables(), 0, context.GetTarget().GetDataFormat());
                 AttachPageState(context.GetTarget(), dataSource, item, context.GetTarget().GetSqlInfo(), context.GetTarget().GetResultOption());
                 item.Clear();
             }

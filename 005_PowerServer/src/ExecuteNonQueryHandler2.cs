@@ -15,8 +15,8 @@ internal sealed class ExecuteNonQueryHandler2 : ProcedureHandler<TripleStringQue
     {
         context.Result = new RowCountState { IsSuccess = true };
 
-        var sqlSyntax = ResolveProcedureName(context.GetTarget().GetModelName(), context.GetTarget().GetConnectionCaption(), string.Empty, context.GetDataContext());
-        context.ExecuteSqlWithTag(context.GetTarget().GetConnectionCaption(), sqlSyntax, context.GetTarget().GetBindVariables());
+        var sqlSyntax = ResolveProcedureName(context.GetTarget().GetModelName(), context.GetTarget().GetSqlId(), string.Empty, context.GetDataContext());
+        context.ExecuteSqlWithTag(context.GetTarget().GetSqlId(), sqlSyntax, context.GetTarget().GetBindVariables());
 
         var result = context.Result;
         var rowsAffected = await context.GetDataContext().SqlExecutor.PbExecuteAsync(sqlSyntax, context.GetTarget().GetBindVariables(), cancellationToken);

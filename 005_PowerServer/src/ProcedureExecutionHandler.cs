@@ -18,11 +18,11 @@ internal sealed partial class ProcedureExecutionHandler : DynamicDataHandler<Tri
 
         // An empty statement is passed, so the SQL comes from resolving the target's procedure
         // name and bind variables.
-        var (sqlSyntax, spParams) = ResolveAndParse(context.GetTarget().GetModelName(), context.GetTarget().GetConnectionCaption(), string.Empty, context.GetDataContext(), context.GetTarget().GetBindVariables(), false);
+        var (sqlSyntax, spParams) = ResolveAndParse(context.GetTarget().GetModelName(), context.GetTarget().GetSqlId(), string.Empty, context.GetDataContext(), context.GetTarget().GetBindVariables(), false);
 
         // The SQL is tagged only after it has run, so a failing call leaves no tag.
         var rawResult = await context.GetDataContext().SqlExecutor.PbSelectProcedureAsync<DynamicModel>(sqlSyntax, false, spParams, cancellationToken);
-        context.ExecuteSqlWithTag(context.GetTarget().GetConnectionCaption(), sqlSyntax, spParams);
+        context.ExecuteSqlWithTag(context.GetTarget().GetSqlId(), sqlSyntax, spParams);
 
         var resultSets = rawResult.Value;
         var outputParams = rawResult.OutputParameters.ToArray();

@@ -15,15 +15,15 @@ internal sealed class SelectOneModelHandler : ProcedureHandler<TripleStringState
     protected override async Task ExecuteQueryInternal(HandlerContext<TripleStringStatement, DynamicModelResult> request, CancellationToken cancellationToken)
     {
         // 构造数据集
-        request.Result = new DynamicModelResult((IReadOnlyList<DynamicModel>)null, -1, request.GetTarget().GetGroupId())
+        request.Result = new DynamicModelResult((IReadOnlyList<DynamicModel>)null, -1, request.GetTarget().GetDataFormat())
         {
             IsSuccess = true
         };
 
         // The empty string is passed as the third argument when resolving the procedure name.
-        string cmd = ResolveProcedureName(request.GetTarget().GetIdentifier(), request.GetTarget().GetTransactionType(), string.Empty, request.GetDataContext());
+        string cmd = ResolveProcedureName(request.GetTarget().GetIdentifier(), request.GetTarget().GetSqlId(), string.Empty, request.GetDataContext());
 
-        request.ExecuteSqlWithTag(request.GetTarget().GetTransactionType(), cmd, request.GetTarget().GetExecuteParams());
+        request.ExecuteSqlWithTag(request.GetTarget().GetSqlId(), cmd, request.GetTarget().GetExecuteParams());
 
         var model = await request.GetDataContext().SqlExecutor.PbSelectOneAsync<DynamicModel>(cmd, request.GetTarget().GetExecuteParams(), cancellationToken);
 
@@ -32,7 +32,7 @@ internal sealed class SelectOneModelHandler : ProcedureHandler<TripleStringState
         // stays.
         if (model is not null)
         {
-            request.Result = new(list, -1, request.GetTarget().GetGroupId())
+            request.Result = new(list, -1, request.GetTarget().GetDataFormat())
             {
                 IsSuccess = true
             };

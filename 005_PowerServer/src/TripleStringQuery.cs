@@ -11,7 +11,5 @@ internal sealed class TripleStringQuery : ParameterizedCommand2
 
     public string GetModelName() => GetModuleOrModelName();
 
-    public string GetConnectionCaption() => GetSqlId();
-
     public object[] GetBindVariables() => GetArguments();
 }

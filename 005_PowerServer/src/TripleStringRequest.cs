@@ -11,7 +11,5 @@ internal sealed class TripleStringRequest : ParameterizedCommand2
 
     public string GetModelName() => GetModuleOrModelName();
 
-    public string GetConnectionCaption() => GetSqlId();
-
     public object[] GetBindVariables() => GetArguments();
 }

@@ -11,9 +11,5 @@ internal sealed class TripleStringStatement : ParameterizedCommand2
 
     public string GetIdentifier() => GetModuleOrModelName();
 
-    public string GetTransactionType() => GetSqlId();
-
     public object[] GetExecuteParams() => GetArguments();
-
-    public RalmeLia.Data.DataFormat GetGroupId() => GetDataFormat();
 }
