@@ -21,7 +21,7 @@ internal sealed class SelectOneModelHandler : ProcedureHandler<TripleStringState
         };
 
         // The empty string is passed as the third argument when resolving the procedure name.
-        string cmd = ResolveProcedureName(request.GetTarget().GetIdentifier(), request.GetTarget().GetSqlId(), string.Empty, request.GetDataContext());
+        string cmd = ResolveProcedureName(request.GetTarget().GetModelName(), request.GetTarget().GetSqlId(), string.Empty, request.GetDataContext());
 
         request.ExecuteSqlWithTag(request.GetTarget().GetSqlId(), cmd, request.GetTarget().GetExecuteParams());
 

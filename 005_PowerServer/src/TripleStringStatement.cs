@@ -9,7 +9,7 @@ internal sealed class TripleStringStatement : ParameterizedCommand2
     {
     }
 
-    public string GetIdentifier() => GetModuleOrModelName();
+    public string GetModelName() => GetModuleOrModelName();
 
     public object[] GetExecuteParams() => GetArguments();
 }
