@@ -584,25 +584,25 @@ internal sealed partial class RequestHandler : IRequestHandler
 			{
 				res = await Execute(entityESqlCursor);
 			}
-			else if (entity.Type == DataPortocolType.DynamicDescribe && entity is RequestDynamicSql entityDynamicSqlOrch)
+			else if (entity.Type == DataPortocolType.DynamicDescribe && entity is RequestDynamicSql entityDynamicDescribe)
 			{
-				res = await ExecuteStatement(entityDynamicSqlOrch);
+				res = await ExecuteStatement(entityDynamicDescribe);
 			}
-			else if (entity.Type == DataPortocolType.DynamicOpenCursor && entity is RequestDynamicSql entityDynamicSqlSelect)
+			else if (entity.Type == DataPortocolType.DynamicOpenCursor && entity is RequestDynamicSql entityDynamicOpenCursor)
 			{
-				res = await Execute(entityDynamicSqlSelect);
+				res = await Execute(entityDynamicOpenCursor);
 			}
-			else if (entity.Type == DataPortocolType.DynamicExcuteProcude && entity is RequestDynamicSql entityDynamicSqlInsert)
+			else if (entity.Type == DataPortocolType.DynamicExcuteProcude && entity is RequestDynamicSql entityDynamicExecuteProcedure)
 			{
-				res = await Execute(entityDynamicSqlInsert);
+				res = await Execute(entityDynamicExecuteProcedure);
 			}
-			else if (entity.Type == DataPortocolType.DynamicExecuteImmediate && entity is RequestDynamicSql entityDynamicSqlUpdate)
+			else if (entity.Type == DataPortocolType.DynamicExecuteImmediate && entity is RequestDynamicSql entityDynamicExecuteImmediate)
 			{
-				res = await Execute(entityDynamicSqlUpdate);
+				res = await Execute(entityDynamicExecuteImmediate);
 			}
-			else if (entity.Type == DataPortocolType.DynamicExecutewithParameter && entity is RequestDynamicSql entityDynamicSqlDelete)
+			else if (entity.Type == DataPortocolType.DynamicExecutewithParameter && entity is RequestDynamicSql entityDynamicExecuteWithParameter)
 			{
-				res = await Execute(entityDynamicSqlDelete);
+				res = await Execute(entityDynamicExecuteWithParameter);
 			}
 			else if (entity.Type == DataPortocolType.RPCFunction && entity is RequestRpcProcedure entityRpcProcedure)
 			{
