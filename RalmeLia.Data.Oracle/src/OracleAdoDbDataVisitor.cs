@@ -13,8 +13,6 @@ namespace RalmeLia.Data.Oracle;
 /// </summary>
 public class OracleAdoDbDataVisitor : AdoDbDataVisitor
 {
-    private bool _isDisposed;
-
     public OracleAdoDbDataVisitor(OracleCommand oracleCommand, OracleDataReader oracleDataReader, IEnumerable<IAdoDbParameter> parameters, IDataContextOptions contextOptions) : base(oracleCommand, oracleDataReader, parameters, contextOptions)
     {
     }

@@ -9,8 +9,6 @@ namespace RalmeLia.Data.PostgreSql;
 
 public class PostgreSqlAdoDbDataVisitor(NpgsqlCommand npgsqlCommand, NpgsqlDataReader sqlDataReader, IEnumerable<IAdoDbParameter> parameters, IDataContextOptions contextOptions) : AdoDbDataVisitor(npgsqlCommand, sqlDataReader, parameters, contextOptions)
 {
-  private bool _isDisposed;
-
   /// <summary>
   /// Disposing is idempotent. The reader is closed before output parameters are read, because their
   /// values are set only once the reader is closed. The command is cancelled only while its

@@ -14,7 +14,7 @@ public abstract class AdoDbDataVisitor : IAdoDbDataVisitor, IDisposable
     protected readonly IList<DbColumnInfo> _columnSchema;
 
     protected readonly List<IAdoDbParameter> _outputParameters;
-    private bool _isDisposed;
+    protected bool _isDisposed;
 
     public int FieldCount => _reader.FieldCount;
 
