@@ -49,7 +49,6 @@ namespace RalmeLia.Data.Informix
             if (select.Skip > -1)
             {
                 tokens.Add(SqlWhitespaceToken.Whitespace);
-                // SKIP is not in the shared keyword set, so the Informix value is cast into it.
                 tokens.Add(new SqlKeywordToken(InformixSqlKeywords.SKIP));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 tokens.Add(new SqlNumericToken(select.Skip.ToString()));

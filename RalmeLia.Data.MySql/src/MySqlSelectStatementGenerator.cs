@@ -85,8 +85,6 @@ namespace RalmeLia.Data.MySql
             if (select.Take > -1 || select.Skip > -1)
             {
                 tokens.Add(SqlWhitespaceToken.Whitespace);
-                // LIMIT and OFFSET are MySQL keywords. They are cast to SqlKeywords so they fit
-                // SqlKeywordToken.
                 tokens.Add(new SqlKeywordToken(MySqlKeywords.LIMIT));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 tokens.Add(new SqlNumericToken(select.Take > -1 ? select.Take.ToString() : "18446744073709551615"));

@@ -84,8 +84,6 @@ internal class PostgreSqlSqlSelectStatementGenerator : SqlSelectStatementGenerat
             // A Take or Skip of -1 leaves out its clause. Take 10 and Skip 20 give LIMIT 10 OFFSET
             // 20.
             tokens.Add(SqlWhitespaceToken.Whitespace);
-            // LIMIT and OFFSET come from the PostgreSQL keyword set and are cast to the shared
-            // keyword type.
             tokens.Add(new SqlKeywordToken(PostgreSqlSqlKeywords.LIMIT));
             tokens.Add(SqlWhitespaceToken.Whitespace);
             tokens.Add(new SqlNumericToken(select.Take.ToString()));
