@@ -59,11 +59,6 @@ namespace RalmeLia.Data.Informix
             return ResultSetMapping.ResultSetWithRowsAffectedOnly;
         }
 
-        public override void AppendBatchHeader(StringBuilder sqlStringBuilder)
-        {
-            // Informix needs no batch header.
-        }
-
         protected override void AppendIdentityWhereCondition(StringBuilder sqlStringBuilder, ColumnModification columnModification)
         {
             SqlGenerationHelper.DelimitIdentifier(sqlStringBuilder, columnModification.MappedColumn);

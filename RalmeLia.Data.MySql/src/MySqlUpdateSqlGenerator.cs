@@ -41,12 +41,6 @@ namespace RalmeLia.Data.MySql
         }
 
         /// <inheritdoc />
-        public override void AppendBatchHeader(StringBuilder sqlStringBuilder)
-        {
-            // MySQL needs no batch header.
-        }
-
-        /// <inheritdoc />
         protected override void AppendIdentityWhereCondition(StringBuilder sqlStringBuilder, ColumnModification columnModification)
             => sqlStringBuilder.AppendFormat(
                 "{0}=LAST_INSERT_ID()",

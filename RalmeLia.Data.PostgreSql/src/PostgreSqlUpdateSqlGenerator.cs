@@ -136,11 +136,6 @@ namespace RalmeLia.Data.PostgreSql
             return ResultSetMapping.LastInResultSet;
         }
 
-        public override void AppendBatchHeader(StringBuilder sqlStringBuilder)
-        {
-            // PostgreSQL needs no batch header.
-        }
-
         protected override void AppendIdentityWhereCondition(StringBuilder sqlStringBuilder, ColumnModification columnModification)
         {
         }
