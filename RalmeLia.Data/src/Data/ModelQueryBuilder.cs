@@ -50,13 +50,13 @@ internal class ModelQueryBuilder : ISqlExpressionContext
             builder.BuildModelSelect(selectName);
 
             _embeddedBuilders.Add(modelType, builder);
-            SqlQueryBuilder.AddParameters(((SqlBuilderBase)builder.SqlQueryBuilder).BuilderParameters);
         }
         else
         {
             builder.BuildModelSelect(selectName);
-            SqlQueryBuilder.AddParameters(((SqlBuilderBase)builder.SqlQueryBuilder).BuilderParameters);
         }
+
+        SqlQueryBuilder.AddParameters(((SqlBuilderBase)builder.SqlQueryBuilder).BuilderParameters);
 
         return builder.SqlQueryBuilder.ToSqlString(_dataContext);
     }
