@@ -21,7 +21,7 @@ public static class QueryExtensions
             case TypeCode.Int16:
             case TypeCode.Int32:
                 if (isNullable)
-                    return query.Sum(x => selector(x) == null ? (int?)null : Convert.ToInt32(selector(x)));
+                    return query.Select(selector).Sum(v => v == null ? (int?)null : Convert.ToInt32(v));
                 else
                     return query.Sum(x => Convert.ToInt32(selector(x)));
             case TypeCode.Int64:
@@ -67,7 +67,7 @@ public static class QueryExtensions
             case TypeCode.Int16:
             case TypeCode.Int32:
                 if (isNullable)
-                    return query.Average(x => selector(x) == null ? (int?)null : Convert.ToInt32(selector(x)));
+                    return query.Select(selector).Average(v => v == null ? (int?)null : Convert.ToInt32(v));
                 else
                     return query.Average(x => Convert.ToInt32(selector(x)));
             case TypeCode.Int64:
