@@ -119,8 +119,7 @@ namespace DallaVo.Data
                 {
                     if (template.DataFormat == DataFormat.Xml)
                     {
-                        var node = XNodeReader.Parse(template.Content);
-                        var nodeName = node.Name;
+                        XNodeReader.Parse(template.Content);
                         // The XML root element is removed so the nested output can sit inside the
                         // parent. The root tag may carry attributes or be self-closing.
                         template.LoadContent(GetRootContent(template.Content));
