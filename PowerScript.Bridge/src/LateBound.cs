@@ -153,6 +153,8 @@ namespace PowerScript.Bridge
         public ModelSetter(Type type) : base(type)
         {   }
 
+        protected override bool Includes(PropertyInfo property) => property.CanWrite;
+
         /// <summary>
         /// Rejects reference types that lack a public parameterless constructor, because
         /// GenerateSetter creates the instance with Activator.

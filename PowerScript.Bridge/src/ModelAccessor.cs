@@ -31,10 +31,12 @@ internal class ModelAccessor
         if (_properties == null)
         {
             // Sorting by MetadataToken keeps declaration order, since GetProperties itself
-            // guarantees no order. BindingFlags.SetProperty does not filter here, so a setter
-            // excludes getter-only properties by CanWrite; a getter reads them too.
-            _properties = _type.GetProperties(BindingFlags.SetProperty | BindingFlags.Instance | BindingFlags.Public).Where((PropertyInfo x) => x.CanWrite || this is not ModelSetter).OrderBy((PropertyInfo x) => x.MetadataToken).ToArray();
+            // guarantees no order. BindingFlags.SetProperty does not filter here, so Includes
+            // decides: a getter reads every property, a setter only those it can write.
+            _properties = _type.GetProperties(BindingFlags.SetProperty | BindingFlags.Instance | BindingFlags.Public).Where(Includes).OrderBy((PropertyInfo x) => x.MetadataToken).ToArray();
         }
         return _properties;
     }
+
+    protected virtual bool Includes(PropertyInfo property) => true;
 }
