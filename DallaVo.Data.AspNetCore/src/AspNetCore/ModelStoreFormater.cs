@@ -33,14 +33,22 @@ namespace DallaVo.Data.AspNetCore
 
             string text = await DataReader.ReadContentAsStringAsync(request.Body, request.ContentType, cancellationToken);
 
-            var tModel = modelType.GetInterfaces().Append(modelType)
-                .First(m => m.IsGenericType && m.GetGenericTypeDefinition() == typeof(IModelStore<>)).GenericTypeArguments[0];
+            var tModel = GetModelType(modelType);
             var store = modelType.IsInterface
                 ? Activator.CreateInstance(typeof(ModelStore<>).MakeGenericType(tModel))
                 : Activator.CreateInstance(modelType);
             GetType().GetMethod(nameof(Import), BindingFlags.Static | BindingFlags.NonPublic)
                 .MakeGenericMethod(tModel).Invoke(null, new object[] { store, text, dataFormat.Value });
             return store;
+        }
+
+        /// <summary>
+        /// The model type of the IModelStore<> that the store type is or implements.
+        /// </summary>
+        internal static Type GetModelType(Type storeType)
+        {
+            return storeType.GetInterfaces().Append(storeType)
+                .First(m => m.IsGenericType && m.GetGenericTypeDefinition() == typeof(IModelStore<>)).GenericTypeArguments[0];
         }
 
         private static void Import<TModel>(IModelStore<TModel> store, string text, DataFormat dataFormat)

@@ -36,10 +36,7 @@ namespace DallaVo.Data.AspNetCore
             // by reflection.
             if (Utils.IsAssignableFromGenericInterface(typeof(IModelStore<>), context.Object.GetType()))
             {
-                // Takes the model type from the IModelStore<> interface that the concrete type implements.
-                var tModel = context.Object.GetType().GetInterfaces()
-                    .Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IModelStore<>))
-                    .Select(i => i.GenericTypeArguments[0]).FirstOrDefault();
+                var tModel = ModelStoreFormater.GetModelType(context.Object.GetType());
                 var methodInfo = this.GetType().GetMethod("GetJson", BindingFlags.Instance | BindingFlags.NonPublic);
                 json = (string)methodInfo.MakeGenericMethod(tModel).Invoke(this, new object[] { context.Object });
             }
