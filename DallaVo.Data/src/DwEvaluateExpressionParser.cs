@@ -17,9 +17,9 @@ internal class DwEvaluateExpressionParser : DwParserBase, IEvaluateExpressionPar
     public object Parse(EvaluateParserOptions options)
     {
         var context = GetContext(options.Expression);
-        var etr = _visitor.Visit(context, options);
+        var result = _visitor.Visit(context, options);
 
         // A null visitor result yields null rather than throwing.
-        return etr?.Value;
+        return result?.Value;
     }
 }
