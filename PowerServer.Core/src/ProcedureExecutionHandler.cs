@@ -48,11 +48,9 @@ internal sealed partial class ProcedureExecutionHandler : DynamicDataHandler<Tri
         {
             foreach (var item in context.Result.GetItems())
             {
-                // Each item must be a DynamicModelReader that also converts to
-                // ParameterizedCommand; any other type throws an invalid cast.
+                // Each item must be a DynamicModelReader; any other type throws an invalid cast.
                 var reader = (DynamicModelReader)item;
-                var command = (ParameterizedCommand)reader;
-                context.ReportDetailedError(command.GetSqlCode(), command.GetSqlNRows(), reader.SqlDbCode);
+                context.ReportDetailedError(reader.GetSqlCode(), reader.GetSqlNRows(), reader.SqlDbCode);
             }
         }
         else

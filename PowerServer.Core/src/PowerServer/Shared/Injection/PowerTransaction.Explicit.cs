@@ -111,7 +111,7 @@ namespace PowerServer.Shared.Injection
                 var wrapper = new TransactionWrapper(server, database, userName, resolution.GetConnectionName(), resolution.DbParm, resolution.UseRequestSettings());
                 wrapper.SetRollbackOnException(application.Configuration.Transaction.TransactionException);
 
-                // The context is built from the wrapper. The driver and the second wrapper value
+                // The context is built from the wrapper. The driver and the transaction name
                 // are copied into the outcome before opening, so they are reported even if the
                 // open fails.
                 var context = await _contextFactory.CreateAsync((ConnectionRequest)wrapper, cancelToken);
