@@ -23,7 +23,7 @@ internal static class ServiceHost
     }
 
     /// <summary>
-    /// Runs the command line's Main with the services of 016 and 017 beside it, as the README's
+    /// Runs the command line's Main with the ESqlExport and UpdateConfiguration services beside it, as the README's
     /// commands do, and gives its exit code.
     /// </summary>
     public static int RunMain(params string[] args)
