@@ -145,10 +145,10 @@ internal class DWExportExecutor
                 }
                 else
                 {
-                    var pbl = Path.GetFileName(existingMetadata.Package);
+                    var existingPbl = Path.GetFileName(existingMetadata.Package);
                     var repeatPbl = Path.GetFileName(metadata.Package);
                     var repeatDw = string.Format(Lang.DATAWINDOW_PARSER_DW_REPEAT, repeatPbl, metadata.DwName,
-                        existingMetadata.DwName, pbl);
+                        existingMetadata.DwName, existingPbl);
                     _repeatDwList.Add(repeatDw);
                 }
             }
