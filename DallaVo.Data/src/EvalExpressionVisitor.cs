@@ -33,15 +33,15 @@ namespace DallaVo.Data
             var forResult = _provider.NestParser.Invoke(options, expr, evalOptions);
             var result = _provider.List(new EvaluateResult[] { forResult });
             var name = context.TOKEN_IDENTIFIER().GetText();
-            if (!_provider.TryInvokeMethod(name, result, options, out var functionResult))
+            if (_provider.TryInvokeMethod(name, result, options, out var functionResult))
             {
-                // The statement type is recorded before the exception, so the mapping stays in the
-                // options even though the call fails.
+                // The statement type found while evaluating the nested query is carried over to the
+                // method's result, so later steps still see it.
                 if (evalOptions.StatementTypes.TryGetValue(expr, out var type))
                     options.StatementTypes[functionResult] = type;
-                throw new MethodNotSupportedException(name);
+                return functionResult;
             }
-            return functionResult;
+            throw new MethodNotSupportedException(name);
         }
     }
     #endregion

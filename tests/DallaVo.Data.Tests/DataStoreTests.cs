@@ -154,6 +154,15 @@ public class DataStoreTests
     }
 
     [Fact]
+    public void Evaluate_UnknownFunctionOverAllRows_IsReportedAsUnsupported()
+    {
+        var dataStore = Retrieved();
+
+        var error = Assert.ThrowsAny<NotSupportedException>(() => dataStore.Evaluate<int>("nosuchfunc(ozpid for all)", 0));
+        Assert.Contains("nosuchfunc", error.Message);
+    }
+
+    [Fact]
     public void FindIndex_FromPastTheLastRow_FindsNothing()
     {
         var dataStore = Retrieved();
