@@ -34,7 +34,7 @@ namespace DallaVo.Data
                 var arguments = options.ArgStrategies[updateModel.ModelState];
                 // Output values must be copied before the follow-up SQL runs, so later statements
                 // see keys the procedure generated.
-                SetValueForOutputColumn(parameters, arguments, updateModel);
+                SetValueForOutputColumn(parameters, arguments, updateModel, adoDbContext.AdoDbSqlProvider.SqlGenerationHelper);
 
                 //consume result
                 ConsumeResult(updateModel.ModelState, result);
@@ -67,7 +67,7 @@ namespace DallaVo.Data
 
                 //set output parameters value to current entity
                 var arguments = options.ArgStrategies[updateModel.ModelState];
-                SetValueForOutputColumn(parameters, arguments, updateModel);
+                SetValueForOutputColumn(parameters, arguments, updateModel, adoDbContext.AdoDbSqlProvider.SqlGenerationHelper);
 
                 //execute secondary update commands
                 if (updateModel is DwUpdatableModel model && model.UpdatableSql.Count > 0)
@@ -89,7 +89,8 @@ namespace DallaVo.Data
         /// <param name="parameters">parameters return from database's procedure or function</param>
         /// <param name="arguments">pb proecdure or function arguements</param>
         /// <param name="updatableModel">the entity to which the parameter value is set</param>
-        private void SetValueForOutputColumn(IReadOnlyList<IAdoDbParameter> parameters, IReadOnlyDictionary<string, IDwReadOnlyArgument> arguments, IUpdatableModel updatableModel)
+        /// <param name="helper">the provider's helper that built the parameter names</param>
+        private void SetValueForOutputColumn(IReadOnlyList<IAdoDbParameter> parameters, IReadOnlyDictionary<string, IDwReadOnlyArgument> arguments, IUpdatableModel updatableModel, ISqlGenerationHelper helper)
         {
             // Takes every argument whose direction is not plain Input, including Output,
             // InputOutput and ReturnValue.
@@ -105,9 +106,9 @@ namespace DallaVo.Data
 
                     if (prop is not null)
                     {
-                        // Matched by the argument name, ignoring case; a missing database
-                        // parameter leaves the property unchanged.
-                        var parameter = parameters.FirstOrDefault(m => m.Direction != System.Data.ParameterDirection.Input && m.ParameterName.Equals(argument.Key, StringComparison.OrdinalIgnoreCase));
+                        // Matched by the parameter name the helper builds from the argument name,
+                        // ignoring case; a missing database parameter leaves the property unchanged.
+                        var parameter = parameters.FirstOrDefault(m => m.Direction != System.Data.ParameterDirection.Input && m.ParameterName.Equals(helper.GenerateParameterName(argument.Key), StringComparison.OrdinalIgnoreCase));
                         if (parameter is not null)
                         {
                             model.SetPropertyValue(prop, parameter.Value);

@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using System.Data;
 using System.ComponentModel.DataAnnotations.Schema;
 using DallaVo.Data;
 using RalmeLia.Data;
@@ -61,6 +62,26 @@ public class D_OzpufferShort
     [Key]
     [DwColumn("ozpuffer", fieldName: "ozpid")]
     public short Ozpid { get; set; }
+}
+
+/// <summary>
+/// The same table saved through a procedure for inserts, which hands the new key back in an
+/// INOUT argument.
+/// </summary>
+[DataWindow("d_ozpuffer_proc", DwStyle.Default)]
+[Table("ozpuffer")]
+[DwSelect(@"PBSELECT( VERSION(400) TABLE(NAME=""ozpuffer"" ) @(_COLUMNS_PLACEHOLDER_) )")]
+[DwUpdate(DwUpdateAction.Insert, "ozpuffer_add")]
+[DwUpdateParameter(DwUpdateAction.Insert, DwArgumentSource.Column, "p_text", "ozptext", Direction = ParameterDirection.Input)]
+[DwUpdateParameter(DwUpdateAction.Insert, DwArgumentSource.Column, "p_id", "ozpid", Direction = ParameterDirection.InputOutput)]
+public class D_OzpufferProc
+{
+    [DwColumn("ozpuffer", fieldName: "ozptext")]
+    public string Ozptext { get; set; }
+
+    [Key]
+    [DwColumn("ozpuffer", fieldName: "ozpid")]
+    public int Ozpid { get; set; }
 }
 
 /// <summary>
@@ -228,6 +249,20 @@ public class DataStoreTests
         Assert.Equal(new[] { "Hecht", "Zander", "Hering", "Wels" }, reread.GetItems<string>("ozptext"));
         Assert.Equal(1, reread.RetrieveByKey(2));
         Assert.Equal("Zander", reread.GetItemString(0, "ozptext"));
+    }
+
+    [Fact]
+    public void Update_ThroughAProcedure_WritesTheReturnedKeyBackToTheRow()
+    {
+        var context = Retrieved().DataContext;
+        context.SqlExecutor.Execute("create or replace procedure ozpuffer_add(p_text varchar, inout p_id int) language plpgsql as $$ begin insert into ozpuffer (ozptext) values (p_text) returning ozpid into p_id; end $$");
+        var dataStore = new DataStore("d_ozpuffer_proc", context);
+        var row = dataStore.InsertRow(0);
+        dataStore.SetItem(row, "ozptext", "Wels");
+
+        Assert.Equal(1, dataStore.Update());
+
+        Assert.Equal(5, dataStore.GetItemNumber(row, "ozpid"));
     }
 
     [Fact]
