@@ -77,9 +77,8 @@ internal class DwExportXml : DwNode<IDwExportXml>, IDwExportXml
     {
         // Returns null when no UseTemplate expression is set.
         get => this.UseTemplate?.Value;
-        // Assumes UseTemplate is already set; if it is null, setting this throws a
-        // NullReferenceException instead of creating the expression.
-        set => this.UseTemplate!.Value = value;
+        // Creates the UseTemplate expression when none was set, then stores the value in it.
+        set => (this.UseTemplate ??= new Expressionable<string>(string.Empty, this.ExprManager)).Value = value;
     }
 
     /// <summary>

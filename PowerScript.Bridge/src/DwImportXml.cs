@@ -41,10 +41,9 @@ namespace PowerScript.Bridge
         #region IImportXmlMeta
         string IImportXmlMeta.UseTemplate
         {
-            // The getter tolerates a missing expression and yields null, but the setter does not:
-            // setting through this interface when UseTemplate is null throws.
+            // The getter yields null for a missing expression; the setter creates it first.
             get => UseTemplate?.Value;
-            set => UseTemplate.Value = value;
+            set => (UseTemplate ??= new Expressionable<string>(string.Empty, ExprManager)).Value = value;
         }
         #endregion
 

@@ -88,6 +88,18 @@ public class DataStoreTests
         Assert.Equal("1 apple", fruit.Label);
     }
 
+    [Fact]
+    public void Templates_named_where_the_syntax_has_no_export_or_import_section_are_kept()
+    {
+        var window = DataStore.Create(new DataObject(Syntax)).DwMeta.DataWindow;
+
+        window.Export.Xml.UseTemplate = "fruit_list";
+        window.Import.Xml.UseTemplate = "fruit_import";
+
+        Assert.Equal("fruit_list", window.Export.Xml.UseTemplate);
+        Assert.Equal("fruit_import", window.Import.Xml.UseTemplate);
+    }
+
     public class Fruit
     {
         public int Id { get; set; }
