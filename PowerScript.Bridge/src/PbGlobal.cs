@@ -122,8 +122,8 @@ public static class PbGlobal
         if (second is < 0 or > 59)
             throw new ArgumentException(Properties.Resource.SECOND_RANGE);
 
-        // The upper limit here is 32767, not 999999.
-        if (microsecond is < 0 or > 32767)
+        // Microseconds run from 0 to 999999.
+        if (microsecond is < 0 or > 999999)
             throw new ArgumentException(Properties.Resource.MICROSECOND_RANGE);
 
         // "microsecond" is applied as ticks of 100 nanoseconds, ten per microsecond;

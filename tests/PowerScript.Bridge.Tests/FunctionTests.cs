@@ -47,6 +47,14 @@ public class FunctionTests
     }
 
     [Fact]
+    public void Time_adds_microseconds_up_to_999999()
+    {
+        Assert.Equal(new TimeSpan(0, 10, 15, 45, 500), PbGlobal.Time(10, 15, 45, 500000));
+        Assert.Equal(new TimeSpan(0, 10, 15, 45, 0, 500), PbGlobal.Time(10, 15, 45, 500));
+        Assert.Equal("Microsecond out of range.", Assert.Throws<ArgumentException>(() => PbGlobal.Time(0, 0, 0, 1000000)).Message);
+    }
+
+    [Fact]
     public void String_with_a_display_format_writes_the_value()
     {
         Assert.Equal("ann@example.com", PbGlobal.String("ann@example.com", "[General]"));
