@@ -26,8 +26,7 @@ internal sealed class QueryResultWrapper : BaseResult, IQueryResult
             {
                 this.transactionInfo.SQLNRows = result.SQLNRows;
 
-                // The column count is taken from SQLCode on success.
-                this.columnCount = result.SQLCode;
+                this.columnCount = result.ColumnCount();
                 this.columnsData = result.ColumnsData;
                 this.rowCount = result.SQLNRows;
                 this.responseData = result.SQLReturnData;

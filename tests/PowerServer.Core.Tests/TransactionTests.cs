@@ -105,7 +105,7 @@ public class TransactionTests
         Assert.True(selected.IsSuccess, selected.FailedException?.ToString());
         var reply = new QueryResultWrapper(new RequestESqlSelect { AppName = CoreHost.Application }, selected);
         Assert.True(reply.IsSuccess, reply.Transaction.SQLErrText);
-        Assert.Equal(1, reply.RowCount);
+        Assert.Equal((1, 2), (reply.RowCount, reply.ColumnCount));
         Assert.Contains("Zander", reply.ResponseData);
     }
 }
