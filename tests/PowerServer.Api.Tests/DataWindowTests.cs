@@ -69,6 +69,23 @@ public class DataWindowTests
         Assert.Contains("[\"srv_pond\",\"name\",\"VARCHAR\",40", (string)syntax["data"]["columninfo"]);
     }
 
+    /// <summary>
+    /// With extended attributes, the table's edit settings are read from the catalog's rows of
+    /// its owner (the database, followed by a dot) and table.
+    /// </summary>
+    [Fact]
+    public async Task SyntaxFromSql_WithExtendedAttributes_ReadsTheCatalogOfTheTable()
+    {
+        Database.Execute("MariaDB", "drop table if exists srv_pond", "create table srv_pond (id int primary key, name varchar(40))",
+            "create table if not exists pbcatedt (pbt_owner varchar(64), pbt_tnam varchar(64), keycolumn varchar(64), updatewhereclause varchar(64), updtime datetime)",
+            "delete from pbcatedt where pbt_tnam in ('SRV_POND', 'SRV_OTHER')",
+            "insert into pbcatedt (pbt_owner, pbt_tnam, keycolumn, updatewhereclause) values ('backend_test.', 'SRV_POND', 'id', 'name'), ('backend_test.', 'SRV_OTHER', 'x', 'y')");
+        var on = await ConnectAsync("MariaDB");
+
+        var syntax = Ok(await CallAsync("SyntaxFromSql", on, 4, new { sql = "SELECT id, name FROM srv_pond", getextendedattributes = true }));
+        Assert.Equal("[[\"ID\"]]", (string)syntax["data"]["editstyles"]);
+    }
+
     [Fact]
     public async Task MergedRequestAndSqlPreview()
     {

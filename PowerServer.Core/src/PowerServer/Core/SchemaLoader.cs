@@ -77,9 +77,9 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         // yields an empty result and the matching field is left unset.
         if (input.GetTarget().GetExtendedAttributes())
         {
-            // The query has two placeholders but only the owner is bound.
+            // The catalog rows read are those of the select's first table, named in upper case.
             var keyColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( keycolumn ) from pbcatedt where pbt_owner = ? and pbt_tnam = ?",
-                new object[] { tableOwner }, cancellationToken);
+                new object[] { tableOwner, tableNames.FirstOrDefault()?.ToUpperInvariant() }, cancellationToken);
             if (keyColumns.Count > 0)
             {
                 var keyColumnRows = ToRows(keyColumns);
