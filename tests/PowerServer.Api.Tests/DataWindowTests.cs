@@ -84,6 +84,7 @@ public class DataWindowTests
 
         var syntax = Ok(await CallAsync("SyntaxFromSql", on, 4, new { sql = "SELECT id, name FROM srv_pond", getextendedattributes = true }));
         Assert.Equal("[[\"ID\"]]", (string)syntax["data"]["editstyles"]);
+        Assert.Equal("[[\"NAME\"]]", (string)syntax["data"]["displayformats"]);
     }
 
     [Fact]

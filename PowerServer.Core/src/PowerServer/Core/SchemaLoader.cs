@@ -87,7 +87,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             }
 
             var whereColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( updatewhereclause ) from pbcatedt where pbt_owner = ? and pbt_tnam = ? and updtime is null",
-                new object[] { tableOwner }, cancellationToken);
+                new object[] { tableOwner, tableNames.FirstOrDefault()?.ToUpperInvariant() }, cancellationToken);
             if (whereColumns.Count > 0)
             {
                 var whereColumnRows = ToRows(whereColumns);
