@@ -208,11 +208,11 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         try
         {
             var sql =
-                 "select KeyColumn,UpdateWhereClause from PBCATEDT where PBT_OWNER = ? and PBT_TNAM in (?)";
-            // Each name is upper-cased with the current culture and wrapped in single quotes
-            // before being bound to the IN placeholder.
-            var quotedNames = names.Select(name => $"'{name.ToUpper()}'");
-            metaDatas = await dataContext.SqlExecutor.SelectAsync<DynamicModel>(sql, new object[] { tableName, quotedNames }, cancellationToken);
+                 $"select KeyColumn,UpdateWhereClause from PBCATEDT where PBT_OWNER = ? and PBT_TNAM in ({string.Join(",", names.Select(_ => "?"))})";
+            // Each name is upper-cased with the current culture and bound to its own IN
+            // placeholder.
+            var upperNames = names.Select(name => name.ToUpper());
+            metaDatas = await dataContext.SqlExecutor.SelectAsync<DynamicModel>(sql, new object[] { tableName }.Concat(upperNames).ToArray(), cancellationToken);
         }
         catch (Exception ex)
         {
