@@ -133,3 +133,194 @@ public class SqlBuilderTests
 
     private class TestSelectGenerator(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlSelectStatementGenerator(factory, helper, null);
 }
+
+/// <summary>
+/// Cloned builders and insert values, rendered by a dialect made of the part's own parsers and
+/// generators with '@' parameters and no connection.
+/// </summary>
+public class SqlBuilderCloneTests
+{
+    private static string Sql(ISqlBuilderBase builder)
+        => string.Join(" ", builder.ToSqlString(new CloneDataContext()).Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+
+    private static ISqlBuilder Build(string kind)
+    {
+        var a = SqlBuilder.Parameter<int>("a");
+        var b = SqlBuilder.Parameter<int>("b");
+        switch (kind)
+        {
+            case "function": return new SqlFunctionBuilder().Function("fn", FunctionReturnType.Table, a);
+            case "procedure": return new SqlProcedureBuilder().Procedure("insert_item", a);
+            case "raw":
+                var raw = new SqlRawBuilder("", true);
+                raw.AddParameters(a);
+                return raw.Raw("select t.a from t where t.b = " + raw.GetParameterPlacehold("a"));
+            case "insert": return SqlBuilder.Insert("t").Column("a", a);
+            case "update": return SqlBuilder.Update("t").Set("a", a).Where("b", b);
+            case "delete": return SqlBuilder.Delete("t").Where("b", b);
+            default: return SqlBuilder.Select("a").From("t").Where("b", b);
+        }
+    }
+
+    /// <summary>
+    /// The clone is rendered first, so it cannot rest on names its original's rendering gave.
+    /// </summary>
+    [Theory]
+    [InlineData("function")]
+    public void CloneRendersAndBindsLikeItsOriginal(string kind)
+    {
+        var builder = Build(kind);
+        var clone = builder.Clone();
+
+        var cloneSql = Sql(clone);
+
+        Assert.Equal(Sql(builder), cloneSql);
+        Assert.Equal(builder.UsedParameters.Keys, clone.UsedParameters.Keys);
+    }
+
+    private static List<SqlToken> Tokens(string sqlText, ISqlGenerationHelper helper)
+    {
+        using ISqlTokenizer tokenizer = new CloneTokenizer(sqlText, helper);
+        return tokenizer.ToList();
+    }
+
+    private class CloneDataContext : DataContext
+    {
+        private readonly CloneSqlProvider _sqlProvider = new();
+
+        public CloneDataContext() : base(new CloneOptions())
+        {
+        }
+
+        internal override IAdoDbSqlProvider AdoDbSqlProvider => _sqlProvider;
+        internal override IAdoDbProviderFactory AdoDbProviderFactory => throw new NotSupportedException();
+        internal override IAdoDbSchemaProvider AdoDbSchemaProvider => throw new NotSupportedException();
+        internal override FunctionSyntaxParser PbFunctionSyntaxParser => throw new NotSupportedException();
+        internal override ProcedureSyntaxParser PbProcedureSyntaxParser => throw new NotSupportedException();
+        internal override IPbCrudSqlSyntaxParser PbCrudSqlSyntaxParser => throw new NotSupportedException();
+        internal override IAdoDbConnection CreateAdoDbConnection(string connectionString) => null;
+        internal override IAdoDbConnection CreateAdoDbConnection(DbConnection dbConnection) => null;
+    }
+
+    private class CloneOptions() : DataContextOptions(DatabaseType.PostgreSql);
+
+    private class CloneHelper : SqlGenerationHelper;
+
+    private class CloneSqlProvider() : AdoDbSqlProvider(new CloneHelper(), null, null)
+    {
+        public override ISqlStatementFactory SqlStatementFactory => new CloneStatementFactory(SqlGenerationHelper);
+    }
+
+    private class CloneStatementFactory(ISqlGenerationHelper helper) : SqlStatementFactory(helper, null)
+    {
+        public override ISqlBuilderParser GetBuilderParser(SqlStatementType statementType) => statementType switch
+        {
+            SqlStatementType.Insert => new InsertParser(this, _helper),
+            SqlStatementType.Update => new UpdateParser(this, _helper),
+            SqlStatementType.Delete => new DeleteParser(this, _helper),
+            SqlStatementType.Select => new QueryParser(this, _helper),
+            SqlStatementType.Procedure => new ProcedureParser(this, _helper),
+            SqlStatementType.Function => new FunctionParser(this, _helper),
+            _ => new RawParser(this, _helper),
+        };
+
+        public override ISqlStatementGenerator GetSqlGenerator(SqlStatementType statementType) => statementType switch
+        {
+            SqlStatementType.Insert => new InsertGenerator(this, _helper),
+            SqlStatementType.Update => new UpdateGenerator(this, _helper),
+            SqlStatementType.Delete => new DeleteGenerator(this, _helper),
+            SqlStatementType.Select => new SelectGenerator(this, _helper),
+            SqlStatementType.Procedure => new ProcedureGenerator(this, _helper),
+            SqlStatementType.Function => new FunctionGenerator(this, _helper),
+            _ => new RawGenerator(this, _helper),
+        };
+
+        public override ISqlStatementParser GetSqlParser(SqlStatementType statementType) => statementType switch
+        {
+            SqlStatementType.Procedure => new ProcedureStatementParser(this, _helper),
+            SqlStatementType.Function => new FunctionStatementParser(this, _helper),
+            SqlStatementType.SqlRaw => new RawStatementParser(this, _helper),
+            _ => throw new NotSupportedException(),
+        };
+    }
+
+    private class CloneTokenizer(string sqlText, ISqlGenerationHelper helper) : SqlTokenizer(sqlText, helper);
+
+    private class InsertParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : InsertBuilderParser(factory, helper, null)
+    {
+        protected override IEnumerable<SqlToken> ParseTokens(string rawString) => Tokens(rawString, _helper);
+    }
+
+    private class UpdateParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : UpdateBuilderParser(factory, helper, null)
+    {
+        protected override IEnumerable<SqlToken> ParseTokens(string rawString) => Tokens(rawString, _helper);
+    }
+
+    private class DeleteParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : DeleteBuilderParser(factory, helper, null)
+    {
+        protected override IEnumerable<SqlToken> ParseTokens(string rawString) => Tokens(rawString, _helper);
+    }
+
+    private class QueryParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : QueryBuilderParser(factory, helper, null)
+    {
+        protected override IEnumerable<SqlToken> ParseTokens(string rawString) => Tokens(rawString, _helper);
+    }
+
+    private class ProcedureParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : ProcedureBuilderParser(factory, helper, null)
+    {
+        protected override IEnumerable<SqlToken> ParseTokens(string rawString) => Tokens(rawString, _helper);
+    }
+
+    private class FunctionParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : FunctionBuilderParser(factory, helper, null)
+    {
+        protected override IEnumerable<SqlToken> ParseTokens(string rawString) => Tokens(rawString, _helper);
+    }
+
+    private class RawParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : RawBuilderParser(factory, helper, null)
+    {
+        protected override IEnumerable<SqlToken> ParseTokens(string rawString) => Tokens(rawString, _helper);
+    }
+
+    private class InsertGenerator(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlInsertStatementGenerator(factory, helper, null);
+
+    private class UpdateGenerator(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlUpdateStatementGenerator(factory, helper, null);
+
+    private class DeleteGenerator(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlDeleteStatementGenerator(factory, helper, null);
+
+    private class SelectGenerator(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlSelectStatementGenerator(factory, helper, null);
+
+    private class ProcedureGenerator(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlProcedureStatementGenerator(factory, helper, null);
+
+    private class FunctionGenerator(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlFunctionStatementGenerator(factory, helper, null);
+
+    private class RawGenerator(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlRawStatementGenerator(factory, helper, null);
+
+    private class RawStatementParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlRawStatementParser(factory, helper)
+    {
+        public override SqlStatement Parse(string sqlText)
+        {
+            using var tokenizer = new CloneTokenizer(sqlText, _helper);
+            return ParseStatement(tokenizer, false);
+        }
+    }
+
+    private class ProcedureStatementParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlProcedureStatementParser(factory, helper)
+    {
+        public override SqlStatement Parse(string sqlText)
+        {
+            using var tokenizer = new CloneTokenizer(sqlText, _helper);
+            return ParseStatement(tokenizer, false);
+        }
+    }
+
+    private class FunctionStatementParser(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlFunctionStatementParser(factory, helper)
+    {
+        public override SqlStatement Parse(string sqlText) => Parse(sqlText, FunctionReturnType.Scalar);
+
+        public override SqlStatement Parse(string sqlText, FunctionReturnType returnType)
+        {
+            using var tokenizer = new CloneTokenizer(sqlText, _helper);
+            return ParseStatement(tokenizer, false, returnType);
+        }
+    }
+}

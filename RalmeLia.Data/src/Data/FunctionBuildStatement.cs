@@ -29,7 +29,9 @@ namespace RalmeLia.Data
 
         public override SqlBuildStatement Clone()
         {
-            return new FunctionBuildStatement();
+            var statement = new FunctionBuildStatement { SqlRaw = this.SqlRaw, ReturnType = this.ReturnType };
+            statement.AddParameters(this.Parameters);
+            return statement;
         }
     }
 }
