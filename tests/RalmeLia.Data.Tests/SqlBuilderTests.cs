@@ -167,6 +167,8 @@ public class SqlBuilderCloneTests
     /// </summary>
     [Theory]
     [InlineData("function")]
+    [InlineData("procedure")]
+    [InlineData("raw")]
     public void CloneRendersAndBindsLikeItsOriginal(string kind)
     {
         var builder = Build(kind);

@@ -30,7 +30,7 @@ namespace RalmeLia.Data
 
         public override SqlStatementType StatementType { get; }
 
-        private bool IgnoreSyntaxType { get; }
+        private bool IgnoreSyntaxType { get; init; }
 
         /// <summary>
         /// Procedures and statements that ignore syntax report their declared type, and everything
@@ -80,8 +80,10 @@ namespace RalmeLia.Data
 
         public override SqlBuildStatement Clone()
         {
-            // The clone always gets SqlRaw as its type, and parameters are not copied.
-            return new RawBuildStatement(this.SqlRaw, SqlStatementType.SqlRaw);
+            // The clone keeps the declared type, the ignore flag and the parameters.
+            var statement = new RawBuildStatement(this.SqlRaw, this.StatementType) { IgnoreSyntaxType = this.IgnoreSyntaxType };
+            statement.AddParameters(this.Parameters);
+            return statement;
         }
     }
 }
