@@ -180,6 +180,18 @@ public class SqlBuilderCloneTests
         Assert.Equal(builder.UsedParameters.Keys, clone.UsedParameters.Keys);
     }
 
+    [Fact]
+    public void InsertColumnFromASubqueryTakesItsValue()
+    {
+        var subquery = SqlBuilder.Select("u.b");
+        subquery.From("u");
+        var insert = (SqlInsertBuilder)SqlBuilder.Insert("t").Column("a", SqlBuilder.Parameter<int>("a"));
+        ((InsertBuildStatement)insert.Statement).Columns.Add(
+            new ColumnElement("b", null, ((SqlBuilderBase)subquery).Statement, SqlRightType.Statement));
+
+        Assert.Equal("INSERT INTO t(\"a\", \"b\") VALUES(@a, (SELECT \"u\".\"b\" FROM \"u\"))", Sql(insert));
+    }
+
     private static List<SqlToken> Tokens(string sqlText, ISqlGenerationHelper helper)
     {
         using ISqlTokenizer tokenizer = new CloneTokenizer(sqlText, helper);

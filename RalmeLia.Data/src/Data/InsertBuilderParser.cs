@@ -47,6 +47,9 @@ namespace RalmeLia.Data
                             sqlInsertStatement.Values.Add(new SqlValueToken(columnElement.Value));
                             break;
                         case SqlRightType.Statement:
+                            sqlInsertStatement.Values.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
+                            sqlInsertStatement.Values.Add(this.ParseStatement((SqlBuildStatement)columnElement.Value));
+                            sqlInsertStatement.Values.Add(new SqlCharacterToken(SqlCharacters.CloseParentheses));
                             break;
                     }
                     // Commas go between entries only, so nothing follows the last column.

@@ -10,10 +10,13 @@ namespace RalmeLia.Data
 
         /// <summary>
         /// Output order is INSERT INTO, the table, the optional column list, VALUES, the value
-        /// list, then the terminator.
+        /// list, then the terminator. Any other statement, such as a sub-query given as a value, is
+        /// passed to the base splice.
         /// </summary>
         protected override IReadOnlyList<SqlToken> SpliceStatement(SqlStatement statement)
         {
+            if (statement.StatementType != SqlStatementType.Insert)
+                return base.SpliceStatement(statement);
             var tokens = new List<SqlToken>();
             var insert = (SqlInsertStatement)statement;
             ParseInsertInto(tokens, insert);
