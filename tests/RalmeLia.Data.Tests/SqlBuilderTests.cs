@@ -169,6 +169,9 @@ public class SqlBuilderCloneTests
     [InlineData("function")]
     [InlineData("procedure")]
     [InlineData("raw")]
+    [InlineData("insert")]
+    [InlineData("update")]
+    [InlineData("delete")]
     public void CloneRendersAndBindsLikeItsOriginal(string kind)
     {
         var builder = Build(kind);

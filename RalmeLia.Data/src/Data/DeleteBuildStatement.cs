@@ -25,7 +25,7 @@ namespace RalmeLia.Data
 
         /// <summary>
         /// Every clause is rebound to the new statement's OnChanged so the clone tracks its own
-        /// version. Parameters are not copied here.
+        /// version. The parameters are the original's own, which the cloned elements still use.
         /// </summary>
         public override SqlBuildStatement Clone()
         {
@@ -34,6 +34,7 @@ namespace RalmeLia.Data
             statement.From = this.From.Clone(statement.OnChanged);
             statement.Join = this.Join.Clone(statement.OnChanged);
             statement.Where = this.Where.Clone(statement.OnChanged);
+            statement.AddParameters(this.Parameters);
             return statement;
         }
     }

@@ -22,6 +22,7 @@ namespace RalmeLia.Data
             var statement = new InsertBuildStatement();
             statement.Table = this.Table.Clone(statement.OnChanged);
             statement.Columns = this.Columns.Clone(statement.OnChanged);
+            statement.AddParameters(this.Parameters);
             return statement;
         }
 

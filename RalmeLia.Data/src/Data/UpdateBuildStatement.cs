@@ -39,6 +39,7 @@ namespace RalmeLia.Data
             statement.From = this.From.Clone(statement.OnChanged);
             statement.Join = this.Join.Clone(statement.OnChanged);
             statement.Where = this.Where.Clone(statement.OnChanged);
+            statement.AddParameters(this.Parameters);
             return statement;
         }
 
