@@ -172,6 +172,7 @@ public class SqlBuilderCloneTests
     [InlineData("insert")]
     [InlineData("update")]
     [InlineData("delete")]
+    [InlineData("select")]
     public void CloneRendersAndBindsLikeItsOriginal(string kind)
     {
         var builder = Build(kind);

@@ -114,11 +114,11 @@ namespace RalmeLia.Data
             statement.OrderBy = this.OrderBy.Clone(statement.OnChanged);
             statement.Unions = this.Unions.Clone(statement.OnChanged);
             statement.IgnoreDelimitIdentifier = this.IgnoreDelimitIdentifier;
-            // The copied parameters keep their placeholder names, so SQL text built from the
-            // original still matches the clone.
+            // The original's parameters are added as they are, because the cloned elements still
+            // use them; their placeholder names match SQL text built from the original.
             foreach (var p in this.Parameters)
             {
-                statement.AddParameters(new SqlBuilderParameter(p.PlaceholdName, p.Name, p.DataType, p.Direction));
+                statement.AddParameters(p);
             }
             return statement;
         }
