@@ -342,3 +342,26 @@ public class SqlBuilderCloneTests
         }
     }
 }
+
+public class RoutineSyntaxTokenizerTests
+{
+    private class TestHelper : SqlGenerationHelper;
+
+    /// <summary>
+    /// Both tokenizers read a call alike; the one to use is picked by routine.
+    /// </summary>
+    private static Func<IReadOnlyList<KeyValuePair<ParameterType, ParamValue>>> Tokenize(string sql, bool routine) => routine
+        ? new RoutineSyntaxTokenizer(sql, new TestHelper()).GetProcedureParameters
+        : new ProcedureSyntaxTokenizer(sql, new TestHelper()).GetProcedureParameters;
+
+    private static string[] Show(IReadOnlyList<KeyValuePair<ParameterType, ParamValue>> parameters)
+        => parameters.Select(p => $"{p.Key} {p.Value.Name}={p.Value.Value}").ToArray();
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void NamedParameterTokensBecomeParameters(bool routine)
+    {
+        Assert.Equal(new[] { "Parameter a=", "Parameter x=", "Value y=1" }, Show(Tokenize("exec dbo.p @a, @x = @b, @y = 1", routine)()));
+    }
+}

@@ -92,7 +92,7 @@ namespace RalmeLia.Data
             ParameterType parameterType = ParameterType.Value;
             ParamValue paramValue;
 
-            if (IsParameterPlaceholder(token))
+            if (IsParameterPlaceholder(token) || IsParameter(token))
             {
                 parameterType = ParameterType.Parameter;
                 string parameterName = token.Length > 1
@@ -143,7 +143,7 @@ namespace RalmeLia.Data
                 string value = parameter.Value[2];
                 string direction = string.Empty;
 
-                if (IsParameterPlaceholder(value))
+                if (IsParameterPlaceholder(value) || IsParameter(value))
                 {
                     value = null;
                     parameterType = ParameterType.Parameter;

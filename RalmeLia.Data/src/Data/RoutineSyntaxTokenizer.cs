@@ -119,7 +119,7 @@ internal class RoutineSyntaxTokenizer : SqlTokenizerBase
     {
         var parameterType = ParameterType.Value;
         ParamValue paramValue;
-        if (IsParameterPlaceholder(token))
+        if (IsParameterPlaceholder(token) || IsParameter(token))
         {
             parameterType = ParameterType.Parameter;
             // A lone placeholder character has no name; longer tokens keep their name minus the
@@ -166,10 +166,10 @@ internal class RoutineSyntaxTokenizer : SqlTokenizerBase
             var value = parameter.Value[2];
             var direction = string.Empty;
 
-            if (IsParameterPlaceholder(value))
+            if (IsParameterPlaceholder(value) || IsParameter(value))
             {
-                // A placeholder value means the caller supplies it, so the parsed value is cleared
-                // and the entry becomes a parameter.
+                // A placeholder or parameter-name value means the caller supplies it, so the parsed
+                // value is cleared and the entry becomes a parameter.
                 value = null;
                 parameterType = ParameterType.Parameter;
             }
