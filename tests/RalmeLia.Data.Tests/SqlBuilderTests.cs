@@ -364,4 +364,14 @@ public class RoutineSyntaxTokenizerTests
     {
         Assert.Equal(new[] { "Parameter a=", "Parameter x=", "Value y=1" }, Show(Tokenize("exec dbo.p @a, @x = @b, @y = 1", routine)()));
     }
+
+    [Theory]
+    [InlineData(true)]
+    public void NamedRawArgumentKeepsItsNameOnASecondRead(bool routine)
+    {
+        var parameters = Tokenize("exec dbo.p @a = (select 1)", routine);
+        parameters();
+
+        Assert.Equal(new[] { "Raw a=(select 1)" }, Show(parameters()));
+    }
 }

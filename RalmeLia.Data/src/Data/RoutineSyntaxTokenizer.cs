@@ -147,13 +147,12 @@ internal class RoutineSyntaxTokenizer : SqlTokenizerBase
         if (parameter.Key == ParameterType.Raw)
         {
             string name = string.Empty;
-            // For name = expression, the name and "=" are removed from the shared token list,
-            // which mutates the group stored in _parameters.
+            // For name = expression, the name and "=" are left out of a copy of the token list,
+            // so the group stored in _parameters stays whole.
             if (parameter.Value[1].Equals("="))
             {
                 name = GetParameterNameWithoutIdentifier(parameter.Value[0]);
-                parameter.Value.RemoveAt(0);
-                parameter.Value.RemoveAt(0);
+                parameter = new KeyValuePair<ParameterType, IList<string>>(parameter.Key, parameter.Value.Skip(2).ToList());
             }
             var text = string.Concat(parameter.Value);
             paramValue = ParamValue.New<string>(name, text, ParameterDirection.Input);
