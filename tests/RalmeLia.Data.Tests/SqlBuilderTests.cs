@@ -366,6 +366,7 @@ public class RoutineSyntaxTokenizerTests
     }
 
     [Theory]
+    [InlineData(false)]
     [InlineData(true)]
     public void NamedRawArgumentKeepsItsNameOnASecondRead(bool routine)
     {

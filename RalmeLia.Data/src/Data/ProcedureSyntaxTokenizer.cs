@@ -110,8 +110,8 @@ namespace RalmeLia.Data
         }
 
         /// <summary>
-        /// For a Raw argument written as "name = (...)" the first two tokens are removed from the
-        /// stored list, so calling this twice on the same argument would strip more tokens.
+        /// For a Raw argument written as "name = (...)" the first two tokens are left out of the
+        /// value; the stored list is not changed.
         /// </summary>
         protected virtual KeyValuePair<ParameterType, ParamValue> BuildParamValue(KeyValuePair<ParameterType, IList<string>> parameter)
         {
@@ -125,8 +125,7 @@ namespace RalmeLia.Data
                 if (parameter.Value[1].Equals("="))
                 {
                     name = GetParameterNameWithoutIdentifier(parameter.Value[0]);
-                    parameter.Value.RemoveAt(0);
-                    parameter.Value.RemoveAt(0);
+                    parameter = new KeyValuePair<ParameterType, IList<string>>(parameter.Key, parameter.Value.Skip(2).ToList());
                 }
 
                 // The remaining tokens are joined with no separator, so the SQL text keeps only
