@@ -401,16 +401,17 @@ namespace RalmeLia.Data
                 return false;
             }
 
-            // Trim removes every matching quote at both ends, so "''a''" becomes "a".
+            // Only the outer pair is removed and a doubled quote inside stands for one, so
+            // "'it''s'" becomes "it's".
             if (text.StartsWith("'") && text.EndsWith("'"))
             {
-                value = text.Trim('\'');
+                value = text.Substring(1, text.Length - 2).Replace("''", "'");
                 return true;
             }
 
             if (text.StartsWith("\"") && text.EndsWith("\""))
             {
-                value = text.Trim('"');
+                value = text.Substring(1, text.Length - 2).Replace("\"\"", "\"");
                 return true;
             }
 

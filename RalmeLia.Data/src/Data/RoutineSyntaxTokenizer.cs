@@ -517,15 +517,16 @@ internal class RoutineSyntaxTokenizer : SqlTokenizerBase
         //以单引号包裹
         if (text.StartsWith("'") && text.EndsWith("'"))
         {
-            // Trim removes every leading and trailing quote, so ''x'' yields x as well.
-            value = text.Trim('\'');
+            // Only the outer pair is removed and a doubled quote inside stands for one, so
+            // 'it''s' yields it's.
+            value = text.Substring(1, text.Length - 2).Replace("''", "'");
             return true;
         }
 
         //以双引号包裹
         if (text.StartsWith("\"") && text.EndsWith("\""))
         {
-            value = text.Trim('"');
+            value = text.Substring(1, text.Length - 2).Replace("\"\"", "\"");
             return true;
         }
 
