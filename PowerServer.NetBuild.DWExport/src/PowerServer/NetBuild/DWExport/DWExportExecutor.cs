@@ -219,6 +219,9 @@ internal class DWExportExecutor
             var codeGenerator = new DWCodeGenerator(new T4TemplateGenerator());
             var export = new DataWindowExporter(options, codeGenerator);
             // TimeSpan.MaxValue keeps a long export from being cut off by the transaction timeout.
+            // A requested timeout is lowered to TransactionManager.MaximumTimeout (ten minutes by
+            // default), so that process-wide maximum is raised to match first.
+            TransactionManager.MaximumTimeout = TimeSpan.MaxValue;
             var txOption = new TransactionOptions {Timeout = TimeSpan.MaxValue};
             var dwParam = parameter.ToDWParameter();
             if (parameter.NamespaceModel == NamespaceModel.AppendSubFolder)
