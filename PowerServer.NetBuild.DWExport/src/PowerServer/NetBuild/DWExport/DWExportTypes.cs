@@ -13,8 +13,8 @@ public enum DWStatus
 }
 
 /// <summary>
-/// What the export does with a model file that exists: overwrite it, keep it, write the model
-/// under a free name (Create) or a template under a free name (ReplaceSameNameFile).
+/// What the export does with a model file that exists: overwrite it, keep it, write the model and
+/// its templates under free names (Create) or replace a same-name file (ReplaceSameNameFile).
 /// </summary>
 public enum SaveModel
 {

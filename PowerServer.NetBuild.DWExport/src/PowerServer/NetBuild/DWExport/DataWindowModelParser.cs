@@ -193,10 +193,10 @@ namespace PowerServer.NetBuild.DWExport
                 foreach (var o in parameter.Metadata.Templates)
                 {
                     string filePath = "";
-                    // With ReplaceSameNameFile, a unique name is taken from the target directory
-                    // so the template does not overwrite an existing file. Otherwise, DataName is
-                    // used as it is.
-                    if (_options.SaveModel == SaveModel.ReplaceSameNameFile)
+                    // With Create, a unique name is taken from the target directory so the
+                    // template does not overwrite an existing file. Otherwise, DataName is used as
+                    // it is.
+                    if (_options.SaveModel == SaveModel.Create)
                     {
                         string fileName = NameUtils.GetUniqueFileName(absoluteNamespacePath, o.DataName, _templateExtension[o.DataFormat]);
                         filePath = Path.Combine(absoluteNamespacePath, fileName + _templateExtension[o.DataFormat]);
