@@ -5,8 +5,8 @@ namespace RalmeLia.Data.Odbc;
 
 /// <summary>
 /// Builds paged SELECTs with TOP and ROW_NUMBER(). When Skip &gt; -1 the statement takes the form
-/// SELECT [TOP n] cols FROM (SELECT cols, ROW_NUMBER() OVER (...) AS rowname ... WHERE rowname &gt;
-/// skip) AS __TABLE_NAME__.
+/// SELECT [TOP n] cols FROM (SELECT cols, ROW_NUMBER() OVER (...) AS rowname FROM ... [WHERE ...])
+/// AS __TABLE_NAME__ WHERE rowname &gt; skip.
 /// </summary>
 internal class OdbcAseSqlSelectStatementGenerator : SqlSelectStatementGenerator
 {
@@ -105,7 +105,8 @@ internal class OdbcAseSqlSelectStatementGenerator : SqlSelectStatementGenerator
 
     protected override bool CreateWhere(List<SqlToken> tokens, SqlSelectStatement select)
     {
-        bool hasWhere = base.CreateWhere(tokens, select);
+        // With Skip set, CreateTerminator has already written the base WHERE inside the subquery.
+        bool hasWhere = select.Skip < 0 && base.CreateWhere(tokens, select);
         // The row filter is strict: with Skip = 20, rows numbered 1 to 20 are dropped, so
         // numbering starts at 21.
         if (select.Skip > -1)
@@ -129,12 +130,14 @@ internal class OdbcAseSqlSelectStatementGenerator : SqlSelectStatementGenerator
     }
 
     /// <summary>
-    /// Closes the parenthesis opened for paging and gives the derived table the alias it needs.
+    /// Writes the base WHERE inside the parenthesis opened for paging, so rows are numbered after
+    /// the filter, then closes it and gives the derived table the alias it needs.
     /// </summary>
     protected override void CreateTerminator(List<SqlToken> tokens, SqlSelectStatement select)
     {
         if (select.Skip > -1)
         {
+            base.CreateWhere(tokens, select);
             tokens.Add(new SqlCharacterToken(SqlCharacters.CloseParentheses));
             tokens.Add(SqlWhitespaceToken.Whitespace);
             tokens.Add(new SqlKeywordToken(SqlKeywords.AS));

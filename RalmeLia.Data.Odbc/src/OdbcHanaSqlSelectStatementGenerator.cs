@@ -104,12 +104,12 @@ namespace RalmeLia.Data.Odbc
         }
 
         /// <summary>
-        /// The Skip filter joins an existing WHERE with AND, or opens one; the returned flag still
-        /// reports only the base clause.
+        /// With Skip set, the base clause is already inside the subquery, so the Skip filter opens
+        /// the outer WHERE; the returned flag reports only a base clause written here.
         /// </summary>
         protected override bool CreateWhere(List<SqlToken> tokens, SqlSelectStatement select)
         {
-            var hasWhere= base.CreateWhere(tokens, select);
+            var hasWhere= select.Skip < 0 && base.CreateWhere(tokens, select);
             if (select.Skip > -1)
             {
                 tokens.Add(SqlWhitespaceToken.Whitespace);
@@ -132,13 +132,14 @@ namespace RalmeLia.Data.Odbc
         }
 
         /// <summary>
-        /// Closes the subquery opened in CreateSelectKeyword and gives it the alias the outer query
-        /// needs.
+        /// Writes the base WHERE inside the subquery opened in CreateSelectKeyword, so rows are
+        /// numbered after the filter, then closes it and gives it the alias the outer query needs.
         /// </summary>
         protected override void CreateTerminator(List<SqlToken> tokens, SqlSelectStatement select)
         {
             if (select.Skip > -1)
             {
+                base.CreateWhere(tokens, select);
                 tokens.Add(new SqlCharacterToken(SqlCharacters.CloseParentheses));
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 tokens.Add(new SqlKeywordToken(SqlKeywords.AS));

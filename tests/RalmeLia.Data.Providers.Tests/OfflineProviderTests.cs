@@ -185,3 +185,25 @@ public class OfflineProviderTests
         Assert.Equal(dbTypeName, mapping.ReBuildDbTypeName(new OdbcParameter { Size = 3 }));
     }
 }
+
+/// <summary>
+/// Paged selects with a filter: the rows are numbered after the WHERE, so Skip counts only the
+/// rows the filter keeps.
+/// </summary>
+public class OfflinePagedFilterTests
+{
+    [Theory]
+    [InlineData("odbc-ase", "SELECT TOP 10 id FROM(SELECT id, ROW_NUMBER() OVER( ORDER BY id ASC) AS __P_P_H_S__ROW_NUMBER__P_P_H_E__ FROM prov_item WHERE (id > 50)) AS __TABLE_NAME__ WHERE __P_P_H_S__ROW_NUMBER__P_P_H_E__ > 10")]
+    [InlineData("odbc-hana", "SELECT TOP 10 \"id\" FROM(SELECT \"id\", ROW_NUMBER() OVER( ORDER BY \"id\" ASC) AS __P_P_H_S__ROW_NUMBER__P_P_H_E__ FROM \"prov_item\" WHERE (\"id\" > 50)) AS __TABLE_NAME__ WHERE __P_P_H_S__ROW_NUMBER__P_P_H_E__ > 10")]
+    public void SkipCountsOnlyTheFilteredRows(string provider, string expected)
+    {
+        using DataContext context = provider == "odbc-ase"
+            ? new OdbcAseDataContext(new OdbcAseDataContextOptions("Driver=none"))
+            : new OdbcHanaDataContext(new OdbcHanaDataContextOptions("Driver=none"));
+        var query = SqlBuilder.Select("id");
+        query.From("prov_item").Where("id", SqlBinaryOperator.GreaterThan, "50").OrderByAscending("id");
+        query.Page(2, 10);
+
+        Assert.Equal(expected, string.Join(" ", query.ToSqlString(context).Split((char[])null, StringSplitOptions.RemoveEmptyEntries)));
+    }
+}
