@@ -375,4 +375,12 @@ public class RoutineSyntaxTokenizerTests
 
         Assert.Equal(new[] { "Raw a=(select 1)" }, Show(parameters()));
     }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void QuotedArgumentKeepsItsDoubledQuote(bool routine)
+    {
+        Assert.Equal(new[] { "Value =it's", "Value =2" }, Show(Tokenize("exec dbo.p 'it''s', 2", routine)()));
+    }
 }

@@ -106,9 +106,12 @@ public abstract class SqlTokenizerBase : IDisposable
             this.ReadCurrent();
             if (this.CurrentCharacter == '\'')
             {
-                this.ReadCurrent();
-                this.ReadUntil('\'');
-                this.ReadCurrent();
+                do
+                {
+                    this.ReadCurrent();
+                    this.ReadUntil('\'');
+                    this.ReadCurrent();
+                } while (this.CurrentCharacter == '\'');
             }
             else
             {
@@ -123,9 +126,13 @@ public abstract class SqlTokenizerBase : IDisposable
         }
         else if (this.CurrentCharacter == '\'')
         {
-            this.ReadCurrent();
-            this.ReadUntil('\'');
-            this.ReadCurrent();
+            // A doubled quote stands for one quote inside the literal, so reading goes on past it.
+            do
+            {
+                this.ReadCurrent();
+                this.ReadUntil('\'');
+                this.ReadCurrent();
+            } while (this.CurrentCharacter == '\'');
         }
         else if (this.CurrentCharacter == '/')
         {
