@@ -207,3 +207,65 @@ public class OfflinePagedFilterTests
         Assert.Equal(expected, string.Join(" ", query.ToSqlString(context).Split((char[])null, StringSplitOptions.RemoveEmptyEntries)));
     }
 }
+
+/// <summary>
+/// Cloned builders and insert values, rendered by the SQL Server provider without a connection.
+/// </summary>
+public class SqlBuilderCloneTests
+{
+    private static string Sql(ISqlBuilderBase builder)
+        => string.Join(" ", builder.ToSqlString(new SqlServerDataContext(new SqlServerDataContextOptions("Server=none"))).Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+
+    private static ISqlBuilder Build(string kind)
+    {
+        var a = SqlBuilder.Parameter<int>("a");
+        var b = SqlBuilder.Parameter<int>("b");
+        switch (kind)
+        {
+            case "function": return new SqlFunctionBuilder().Function("fn", FunctionReturnType.Table, a);
+            case "procedure": return new SqlProcedureBuilder().Procedure("insert_item", a);
+            case "raw":
+                var raw = new SqlRawBuilder("", true);
+                raw.AddParameters(a);
+                return raw.Raw("select t.a from t where t.b = " + raw.GetParameterPlacehold("a"));
+            case "insert": return SqlBuilder.Insert("t").Column("a", a);
+            case "update": return SqlBuilder.Update("t").Set("a", a).Where("b", b);
+            case "delete": return SqlBuilder.Delete("t").Where("b", b);
+            default: return SqlBuilder.Select("a").From("t").Where("b", b);
+        }
+    }
+
+    /// <summary>
+    /// The clone is rendered first, so it cannot rest on names its original's rendering gave.
+    /// </summary>
+    [Theory]
+    [InlineData("function")]
+    [InlineData("procedure")]
+    [InlineData("raw")]
+    [InlineData("insert")]
+    [InlineData("update")]
+    [InlineData("delete")]
+    [InlineData("select")]
+    public void CloneRendersAndBindsLikeItsOriginal(string kind)
+    {
+        var builder = Build(kind);
+        var clone = builder.Clone();
+
+        var cloneSql = Sql(clone);
+
+        Assert.Equal(Sql(builder), cloneSql);
+        Assert.Equal(builder.UsedParameters.Keys, clone.UsedParameters.Keys);
+    }
+
+    [Fact]
+    public void InsertColumnFromASubqueryTakesItsValue()
+    {
+        var subquery = SqlBuilder.Select("u.b");
+        subquery.From("u");
+        var insert = (SqlInsertBuilder)SqlBuilder.Insert("t").Column("a", SqlBuilder.Parameter<int>("a"));
+        ((InsertBuildStatement)insert.Statement).Columns.Add(
+            new ColumnElement("b", null, ((SqlBuilderBase)subquery).Statement, SqlRightType.Statement));
+
+        Assert.Equal("INSERT INTO t([a], [b]) VALUES(@a, (SELECT [u].[b] FROM [u]))", Sql(insert));
+    }
+}
