@@ -133,3 +133,45 @@ public class SqlBuilderTests
 
     private class TestSelectGenerator(ISqlStatementFactory factory, ISqlGenerationHelper helper) : SqlSelectStatementGenerator(factory, helper, null);
 }
+
+public class RoutineSyntaxTokenizerTests
+{
+    private class TestHelper : SqlGenerationHelper;
+
+    /// <summary>
+    /// Both tokenizers read a call alike; the one to use is picked by routine.
+    /// </summary>
+    private static Func<IReadOnlyList<KeyValuePair<ParameterType, ParamValue>>> Tokenize(string sql, bool routine) => routine
+        ? new RoutineSyntaxTokenizer(sql, new TestHelper()).GetProcedureParameters
+        : new ProcedureSyntaxTokenizer(sql, new TestHelper()).GetProcedureParameters;
+
+    private static string[] Show(IReadOnlyList<KeyValuePair<ParameterType, ParamValue>> parameters)
+        => parameters.Select(p => $"{p.Key} {p.Value.Name}={p.Value.Value}").ToArray();
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void NamedParameterTokensBecomeParameters(bool routine)
+    {
+        Assert.Equal(new[] { "Parameter a=", "Parameter x=", "Value y=1" }, Show(Tokenize("exec dbo.p @a, @x = @b, @y = 1", routine)()));
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void NamedRawArgumentKeepsItsNameOnASecondRead(bool routine)
+    {
+        var parameters = Tokenize("exec dbo.p @a = (select 1)", routine);
+        parameters();
+
+        Assert.Equal(new[] { "Raw a=(select 1)" }, Show(parameters()));
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void QuotedArgumentKeepsItsDoubledQuote(bool routine)
+    {
+        Assert.Equal(new[] { "Value =it's", "Value =2" }, Show(Tokenize("exec dbo.p 'it''s', 2", routine)()));
+    }
+}

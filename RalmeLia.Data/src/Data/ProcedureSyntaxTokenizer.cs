@@ -92,7 +92,7 @@ namespace RalmeLia.Data
             ParameterType parameterType = ParameterType.Value;
             ParamValue paramValue;
 
-            if (IsParameterPlaceholder(token))
+            if (IsParameterPlaceholder(token) || IsParameter(token))
             {
                 parameterType = ParameterType.Parameter;
                 string parameterName = token.Length > 1
@@ -110,8 +110,8 @@ namespace RalmeLia.Data
         }
 
         /// <summary>
-        /// For a Raw argument written as "name = (...)" the first two tokens are removed from the
-        /// stored list, so calling this twice on the same argument would strip more tokens.
+        /// For a Raw argument written as "name = (...)" the first two tokens are left out of the
+        /// value; the stored list is not changed.
         /// </summary>
         protected virtual KeyValuePair<ParameterType, ParamValue> BuildParamValue(KeyValuePair<ParameterType, IList<string>> parameter)
         {
@@ -125,8 +125,7 @@ namespace RalmeLia.Data
                 if (parameter.Value[1].Equals("="))
                 {
                     name = GetParameterNameWithoutIdentifier(parameter.Value[0]);
-                    parameter.Value.RemoveAt(0);
-                    parameter.Value.RemoveAt(0);
+                    parameter = new KeyValuePair<ParameterType, IList<string>>(parameter.Key, parameter.Value.Skip(2).ToList());
                 }
 
                 // The remaining tokens are joined with no separator, so the SQL text keeps only
@@ -143,7 +142,7 @@ namespace RalmeLia.Data
                 string value = parameter.Value[2];
                 string direction = string.Empty;
 
-                if (IsParameterPlaceholder(value))
+                if (IsParameterPlaceholder(value) || IsParameter(value))
                 {
                     value = null;
                     parameterType = ParameterType.Parameter;
@@ -402,16 +401,17 @@ namespace RalmeLia.Data
                 return false;
             }
 
-            // Trim removes every matching quote at both ends, so "''a''" becomes "a".
+            // Only the outer pair is removed and a doubled quote inside stands for one, so
+            // "'it''s'" becomes "it's".
             if (text.StartsWith("'") && text.EndsWith("'"))
             {
-                value = text.Trim('\'');
+                value = text.Substring(1, text.Length - 2).Replace("''", "'");
                 return true;
             }
 
             if (text.StartsWith("\"") && text.EndsWith("\""))
             {
-                value = text.Trim('"');
+                value = text.Substring(1, text.Length - 2).Replace("\"\"", "\"");
                 return true;
             }
 

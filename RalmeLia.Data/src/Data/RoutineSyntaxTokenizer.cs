@@ -119,7 +119,7 @@ internal class RoutineSyntaxTokenizer : SqlTokenizerBase
     {
         var parameterType = ParameterType.Value;
         ParamValue paramValue;
-        if (IsParameterPlaceholder(token))
+        if (IsParameterPlaceholder(token) || IsParameter(token))
         {
             parameterType = ParameterType.Parameter;
             // A lone placeholder character has no name; longer tokens keep their name minus the
@@ -147,13 +147,12 @@ internal class RoutineSyntaxTokenizer : SqlTokenizerBase
         if (parameter.Key == ParameterType.Raw)
         {
             string name = string.Empty;
-            // For name = expression, the name and "=" are removed from the shared token list,
-            // which mutates the group stored in _parameters.
+            // For name = expression, the name and "=" are left out of a copy of the token list,
+            // so the group stored in _parameters stays whole.
             if (parameter.Value[1].Equals("="))
             {
                 name = GetParameterNameWithoutIdentifier(parameter.Value[0]);
-                parameter.Value.RemoveAt(0);
-                parameter.Value.RemoveAt(0);
+                parameter = new KeyValuePair<ParameterType, IList<string>>(parameter.Key, parameter.Value.Skip(2).ToList());
             }
             var text = string.Concat(parameter.Value);
             paramValue = ParamValue.New<string>(name, text, ParameterDirection.Input);
@@ -166,10 +165,10 @@ internal class RoutineSyntaxTokenizer : SqlTokenizerBase
             var value = parameter.Value[2];
             var direction = string.Empty;
 
-            if (IsParameterPlaceholder(value))
+            if (IsParameterPlaceholder(value) || IsParameter(value))
             {
-                // A placeholder value means the caller supplies it, so the parsed value is cleared
-                // and the entry becomes a parameter.
+                // A placeholder or parameter-name value means the caller supplies it, so the parsed
+                // value is cleared and the entry becomes a parameter.
                 value = null;
                 parameterType = ParameterType.Parameter;
             }
@@ -518,15 +517,16 @@ internal class RoutineSyntaxTokenizer : SqlTokenizerBase
         //以单引号包裹
         if (text.StartsWith("'") && text.EndsWith("'"))
         {
-            // Trim removes every leading and trailing quote, so ''x'' yields x as well.
-            value = text.Trim('\'');
+            // Only the outer pair is removed and a doubled quote inside stands for one, so
+            // 'it''s' yields it's.
+            value = text.Substring(1, text.Length - 2).Replace("''", "'");
             return true;
         }
 
         //以双引号包裹
         if (text.StartsWith("\"") && text.EndsWith("\""))
         {
-            value = text.Trim('"');
+            value = text.Substring(1, text.Length - 2).Replace("\"\"", "\"");
             return true;
         }
 

@@ -77,9 +77,9 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         // yields an empty result and the matching field is left unset.
         if (input.GetTarget().GetExtendedAttributes())
         {
-            // The query has two placeholders but only the owner is bound.
+            // The catalog rows read are those of the select's first table, named in upper case.
             var keyColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( keycolumn ) from pbcatedt where pbt_owner = ? and pbt_tnam = ?",
-                new object[] { tableOwner }, cancellationToken);
+                new object[] { tableOwner, tableNames.FirstOrDefault()?.ToUpperInvariant() }, cancellationToken);
             if (keyColumns.Count > 0)
             {
                 var keyColumnRows = ToRows(keyColumns);
@@ -87,7 +87,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             }
 
             var whereColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( updatewhereclause ) from pbcatedt where pbt_owner = ? and pbt_tnam = ? and updtime is null",
-                new object[] { tableOwner }, cancellationToken);
+                new object[] { tableOwner, tableNames.FirstOrDefault()?.ToUpperInvariant() }, cancellationToken);
             if (whereColumns.Count > 0)
             {
                 var whereColumnRows = ToRows(whereColumns);
@@ -208,11 +208,11 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         try
         {
             var sql =
-                 "select KeyColumn,UpdateWhereClause from PBCATEDT where PBT_OWNER = ? and PBT_TNAM in (?)";
-            // Each name is upper-cased with the current culture and wrapped in single quotes
-            // before being bound to the IN placeholder.
-            var quotedNames = names.Select(name => $"'{name.ToUpper()}'");
-            metaDatas = await dataContext.SqlExecutor.SelectAsync<DynamicModel>(sql, new object[] { tableName, quotedNames }, cancellationToken);
+                 $"select KeyColumn,UpdateWhereClause from PBCATEDT where PBT_OWNER = ? and PBT_TNAM in ({string.Join(",", names.Select(_ => "?"))})";
+            // Each name is upper-cased with the current culture and bound to its own IN
+            // placeholder.
+            var upperNames = names.Select(name => name.ToUpper());
+            metaDatas = await dataContext.SqlExecutor.SelectAsync<DynamicModel>(sql, new object[] { tableName }.Concat(upperNames).ToArray(), cancellationToken);
         }
         catch (Exception ex)
         {
