@@ -116,10 +116,7 @@ namespace RalmeLia.Data
             statement.IgnoreDelimitIdentifier = this.IgnoreDelimitIdentifier;
             // The original's parameters are added as they are, because the cloned elements still
             // use them; their placeholder names match SQL text built from the original.
-            foreach (var p in this.Parameters)
-            {
-                statement.AddParameters(p);
-            }
+            statement.AddParameters(this.Parameters);
             return statement;
         }
     }

@@ -78,8 +78,9 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         if (input.GetTarget().GetExtendedAttributes())
         {
             // The catalog rows read are those of the select's first table, named in upper case.
+            var catalogArguments = new object[] { tableOwner, tableNames.FirstOrDefault()?.ToUpperInvariant() };
             var keyColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( keycolumn ) from pbcatedt where pbt_owner = ? and pbt_tnam = ?",
-                new object[] { tableOwner, tableNames.FirstOrDefault()?.ToUpperInvariant() }, cancellationToken);
+                catalogArguments, cancellationToken);
             if (keyColumns.Count > 0)
             {
                 var keyColumnRows = ToRows(keyColumns);
@@ -87,7 +88,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             }
 
             var whereColumns = await SelectOrEmptyAsync(dataContext, "select DISTINCT UPPER( updatewhereclause ) from pbcatedt where pbt_owner = ? and pbt_tnam = ? and updtime is null",
-                new object[] { tableOwner, tableNames.FirstOrDefault()?.ToUpperInvariant() }, cancellationToken);
+                catalogArguments, cancellationToken);
             if (whereColumns.Count > 0)
             {
                 var whereColumnRows = ToRows(whereColumns);
