@@ -71,7 +71,7 @@ public class DataWindowTests
 
     /// <summary>
     /// With extended attributes, the table's edit settings are read from the catalog's rows of
-    /// its owner (the database, followed by a dot) and table; its columns' key flags always are.
+    /// its owner (the database) and table; its columns' key flags always are.
     /// </summary>
     [Fact]
     public async Task SyntaxFromSql_WithExtendedAttributes_ReadsTheCatalogOfTheTable()
@@ -79,10 +79,10 @@ public class DataWindowTests
         Database.Execute("MariaDB", "drop table if exists srv_pond", "create table srv_pond (id int primary key, name varchar(40))",
             "create table if not exists pbcatedt (pbt_owner varchar(64), pbt_tnam varchar(64), keycolumn varchar(64), updatewhereclause varchar(64), updtime datetime)",
             "delete from pbcatedt where pbt_tnam in ('SRV_POND', 'SRV_OTHER')",
-            "insert into pbcatedt (pbt_owner, pbt_tnam, keycolumn, updatewhereclause) values ('backend_test.', 'SRV_POND', 'id', 'name'), ('backend_test.', 'SRV_OTHER', 'x', 'y')",
+            "insert into pbcatedt (pbt_owner, pbt_tnam, keycolumn, updatewhereclause) values ('backend_test', 'SRV_POND', 'id', 'name'), ('backend_test', 'SRV_OTHER', 'x', 'y')",
             "create table if not exists PBCATEDT (PBT_OWNER varchar(64), PBT_TNAM varchar(64), KeyColumn varchar(64), UpdateWhereClause varchar(64))",
             "delete from PBCATEDT where PBT_TNAM = 'SRV_POND'",
-            "insert into PBCATEDT values ('backend_test.', 'SRV_POND', 'id', 'name')");
+            "insert into PBCATEDT values ('backend_test', 'SRV_POND', 'id', 'name')");
         var on = await ConnectAsync("MariaDB");
 
         var syntax = Ok(await CallAsync("SyntaxFromSql", on, 4, new { sql = "SELECT id, name FROM srv_pond", getextendedattributes = true }));

@@ -59,11 +59,12 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
         // each table once, compared with the default case-sensitive string comparison.
         var tableNames = columns.Where(c => !c.IsExpression).Select(c => c.Table).Distinct().ToList();
         var tableOwner = statementAnalyzer.GetDbOwner(input.GetDataContext());
-        // A non-blank owner gets a trailing dot so it can be prefixed to table names; a blank
-        // owner stays as it is.
+        // A non-blank owner gets a trailing dot in the prefix put before table names; a blank
+        // owner stays as it is. The catalog's owner columns are compared with the owner itself.
+        var tablePrefix = tableOwner;
         if (!string.IsNullOrWhiteSpace(tableOwner))
         {
-            tableOwner += ".";
+            tablePrefix += ".";
         }
 
         // Catalog lookups run on the transaction's data context when the request names one that
@@ -98,7 +99,7 @@ internal sealed partial class SchemaLoader : ProcedureHandler<SchemaRequest, Con
             // The decode maps each target id to a column type code; the subquery yields 'T' when
             // the column type matches that code and 'F' otherwise.
             var catalogQuery = $"select distinct upper(?||tables.pbt_tnam) as table_name, upper(pbcatcol.pbc_tnam) as column_name, upper(pbcatcol.pbc_coltype) as type_name,  (select case when dbms.columntype=decode(target_id,-860286692,177,-939230450,-4,-1784349031,177,-2130447858,-9,-58026225,-8,-2129921266,-8,-2128642204,-8,-2128532415,-8,616874483,-9,616857415,-9,616858170,-8,616866991,-8,616855333,177,616875979,-7,616884438,177,-408929065,-4,-1744429843,177,2070754613,-6,2070754611,-6,816800777,177,816815618,177,816679408,-9,816815323,177,816815107,177,816813677,-7,3019422864,93,3019422122,91,3019424425,91,3019425583,93,798740740,-5,798731531,-9,-2130614179,-8,833317350,-3,833320670,4,833315099,-8,-1339000269,-9,-803705598,3,456683819,91,456678835,-7,456686438,-7,4066487,-9,3465767,-3,4081979,-8,-2130744137,-10,2121651362,177,2121507008,-10,21215505,93,30280732,-8,2121646630,177,17675447,177,17701638,177,30323980,-8,-60501099,177,-1363068378,-1,-327617659,-9,-1193138836,-3,-327586784,-3,-1665219230,-9,-1653243537,177,-225984665,-2,28690633,-4,-1611544429,93,-327426023,-8,-101847831,-2,-327636006,-6,-8606898,-4,-1635515111,-10,-327621012,-4,-334818033,-8,-327619845,-11,-1665193344,-8,-2010225735,93,337118463,93,-2130317731,-7,-1625908779,177,2010139045,93,714810067,-9,-327629011,-5,545164493,-9,408692723,3,-327641021,93,737010213,-10,-327625365,4,-1720428926,177,-327619078,177) then 'T' else 'F' end from syssystemtable where table_name=tables.pbt_tnam COLLATE NOCASE and column_name=pbcatcol.pbc_tnam COLLATE NOCASE) as updatewhereclause, 'F' as newcolumn, 'T' as pbselect from pbcttbl as tables join pbcatcol as pbcatcol on tables.pbt_tnam = pbcatcol.pbt_tnam where tables.pbd_name = ? and not pbcatcol.pbc_tnam like 'pb\\____%' escape '\\' or (not pbcatcol.pbc_tnam like 'pb\\____%' escape '\\' and tables.pbt_cmnt not like '%Tag%Text%')";
-            var catalogColumns = await SelectOrEmptyAsync(dataContext, catalogQuery, new object[] { tableOwner }, cancellationToken);
+            var catalogColumns = await SelectOrEmptyAsync(dataContext, catalogQuery, new object[] { tablePrefix }, cancellationToken);
             if (catalogColumns.Count > 0)
             {
                 var catalogColumnRows = ToRows(catalogColumns);
