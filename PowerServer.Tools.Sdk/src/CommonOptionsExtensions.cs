@@ -31,14 +31,17 @@ public static class CommonOptionsExtensions
     }
 
     /// <summary>
-    /// The override here is read from ServiceAPIsProjectDirectory, so a set value is returned as
-    /// given. The ".Tests" default applies only when that value is blank.
+    /// The test project sits beside the server API project, named for it with ".Tests": a set
+    /// ServerAPIsProjectDirectory "C:\app\Apis" gives "C:\app\Apis.Tests", a blank one
+    /// &lt;SolutionDirectory&gt;/ServerAPIs.Tests.
     /// </summary>
     public static string GetServerAPIsTestProjectDirectory(this CommonOptions options)
     {
         var dir = options.ServerAPIsProjectDirectory;
         if (String.IsNullOrWhiteSpace(dir))
             dir = Path.Combine(options.SolutionDirectory, "ServerAPIs.Tests");
+        else
+            dir = Path.TrimEndingDirectorySeparator(dir) + ".Tests";
         return dir;
     }
 

@@ -58,6 +58,13 @@ public class UpdateConfigurationTests
     }
 
     [Fact]
+    public void The_test_project_of_a_custom_server_API_project_sits_beside_it()
+    {
+        var options = new UpdateConfigurationOptions { SolutionDirectory = "/s", ServerAPIsProjectDirectory = "/s/Apis/" };
+        Assert.Equal("/s/Apis.Tests", options.GetServerAPIsTestProjectDirectory());
+    }
+
+    [Fact]
     public void Update_of_a_missing_solution_folder_fails()
     {
         Assert.Equal(-1, ServiceHost.RunMain("UpdateProjectConfig", "--SolutionDirectory", Path.Combine(ServiceHost.CopySample(), "missing"),
