@@ -82,8 +82,10 @@ namespace RalmeLia.Data.DB2
                 tokens.Add(SqlWhitespaceToken.Whitespace);
                 // Each union member is spliced recursively with this same method, so it gets its
                 // own WHERE, GROUP BY, nested unions and even its own ORDER BY and LIMIT/OFFSET
-                // tokens.
+                // tokens, kept to the member by its parentheses.
+                tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
                 tokens.AddRange(SpliceStatement(kvp.Key));
+                tokens.Add(new SqlCharacterToken(SqlCharacters.CloseParentheses));
             }
 
             // True only when at least one union member was appended.

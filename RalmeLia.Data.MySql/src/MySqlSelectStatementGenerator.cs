@@ -46,8 +46,8 @@ namespace RalmeLia.Data.MySql
 
         /// <summary>
         /// Each union member goes back through SpliceStatement, so its own ORDER BY, LIMIT and
-        /// OFFSET are written inside that member. Returns true only when at least one union was
-        /// written.
+        /// OFFSET are written inside that member's parentheses. Returns true only when at least one
+        /// union was written.
         /// </summary>
         protected override bool CreateUnions(List<SqlToken> tokens, SqlSelectStatement select)
         {
@@ -70,7 +70,9 @@ namespace RalmeLia.Data.MySql
                 }
 
                 tokens.Add(SqlWhitespaceToken.Whitespace);
+                tokens.Add(new SqlCharacterToken(SqlCharacters.OpenParentheses));
                 tokens.AddRange(SpliceStatement(union.Key));
+                tokens.Add(new SqlCharacterToken(SqlCharacters.CloseParentheses));
             }
 
             return select.Unions.Count > 0;

@@ -82,6 +82,20 @@ public class OfflineProviderTests
         Assert.Equal(expected, OneLine(query.ToSqlString(context)));
     }
 
+    [Fact]
+    public void Db2UnionMemberKeepsItsOwnOrderAndLimit()
+    {
+        using var context = Open("db2");
+        var last = SqlBuilder.Select("id");
+        last.From("prov_item").OrderByDescending("id");
+        last.Top(1);
+        var query = SqlBuilder.Select("id");
+        query.From("prov_item");
+        query.UnionAll(last);
+
+        Assert.Equal("SELECT id FROM prov_item UNION ALL (SELECT id FROM prov_item ORDER BY id DESC LIMIT 1 )", OneLine(query.ToSqlString(context)));
+    }
+
     [Theory]
     [InlineData("sqlserver", "INSERT INTO [prov_item] ([Id], [Name], [Price]) VALUES (@p0, @p1, @p2);")]
     [InlineData("oracle", "INSERT INTO prov_item (Id, Name, Price) VALUES (:p0, :p1, :p2) ;")]

@@ -109,6 +109,20 @@ public class ServerProviderTests
         Assert.Equal(new[] { 2, 3 }, context.SqlExecutor.Select<ProvItem>(query).Select(i => i.Id));
     }
 
+    [Fact]
+    public void MySqlUnion_MemberKeepsItsOwnOrderAndLimit()
+    {
+        using var context = OpenWithTable("mysql");
+        var last = SqlBuilder.Select("id");
+        last.From("prov_item").OrderByDescending("id");
+        last.Top(1);
+        var query = SqlBuilder.Select("id");
+        query.From("prov_item").Where("id", SqlBinaryOperator.Equals, "1");
+        query.UnionAll(last);
+
+        Assert.Equal(new[] { 1, 3 }, context.SqlExecutor.Select<ProvItem>(query).Select(i => i.Id).Order());
+    }
+
     [Theory]
     [InlineData("pg")]
     [InlineData("mysql")]
