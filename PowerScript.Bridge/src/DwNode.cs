@@ -11,8 +11,8 @@ namespace PowerScript.Bridge
 		public abstract DwNodeType Node { get; }
 
 		/// <summary>
-		/// Parses the syntax straight away, with an expression manager of its own; _parser must
-		/// already be set or Modify throws.
+		/// Hands the syntax to Modify, with an expression manager of its own; no parser is set yet
+		/// during base construction, so Modify returns false and the syntax is left unapplied.
 		/// </summary>
 		public DwNode(string syntax)
 			: this(new DwExpressionManager(null))
@@ -29,6 +29,6 @@ namespace PowerScript.Bridge
 		/// The double cast lets this node be passed to the parser as TNode without a compile-time
 		/// conversion.
 		/// </summary>
-		public bool Modify(string syntax) => _parser.TryParse(syntax, (TNode)(object)this);
+		public bool Modify(string syntax) => _parser != null && _parser.TryParse(syntax, (TNode)(object)this);
 	}
 }
