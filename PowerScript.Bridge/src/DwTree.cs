@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using DallaVo.Data;
 
 namespace PowerScript.Bridge
@@ -73,13 +74,12 @@ namespace PowerScript.Bridge
         #endregion
 
         /// <summary>
-        /// Levels are passed to the copy constructor, so the clone gets a new list holding the same
-        /// level instances, not clones bound to the new manager. All expression properties must be
-        /// set before cloning.
+        /// Each level is cloned against the new manager, so the clone's levels are its own. All
+        /// expression properties must be set before cloning.
         /// </summary>
         internal override IDwTree Clone(IDwExpressionManager exprManager)
         {
-            return new DwTree(Levels, exprManager)
+            return new DwTree(Levels.Select(m => ((DwElement<IDwTreeLevel>)m).Clone(exprManager)).ToList(), exprManager)
             {
                 DefaultExpandToLevel = DefaultExpandToLevel.Clone(exprManager),
                 Indent = Indent.Clone(exprManager),

@@ -100,6 +100,17 @@ public class DataStoreTests
         Assert.Equal("fruit_import", window.Import.Xml.UseTemplate);
     }
 
+    [Fact]
+    public void A_cloned_definition_has_tree_levels_of_its_own()
+    {
+        var original = new DataObject(Syntax + "\ntree(level=(collapsedtreenodeiconname=\"shut.bmp\"))");
+        var clone = (DataObject)original.Clone();
+
+        clone.DataWindow.Tree.Levels[0].CollapsedTreeNodeIconName.Value = "open.bmp";
+
+        Assert.Equal("shut.bmp", original.DataWindow.Tree.Levels[0].CollapsedTreeNodeIconName.Value);
+    }
+
     public class Fruit
     {
         public int Id { get; set; }
