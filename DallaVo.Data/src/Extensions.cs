@@ -221,9 +221,10 @@ namespace DallaVo.Data
                 var childDataStore = (DataStoreBase)dataStore.GetChild(args);
 
                 // String values are quoted in the filter expression and others are written bare,
-                // so the child filter compares on the data column's own type.
+                // so the child filter compares on the data column's own type. A string holding an
+                // apostrophe goes in double quotes, as a literal keeps a ~' escape as written.
                 var expr = (value.GetType() == typeof(string))
-                    ? $"{columnMeta.Dddw.DataColumn} = '{value}'"
+                    ? (((string)value).Contains('\'') ? $"{columnMeta.Dddw.DataColumn} = \"{value}\"" : $"{columnMeta.Dddw.DataColumn} = '{value}'")
                     : $"{columnMeta.Dddw.DataColumn} = {value}";
 
                 var lambda = ((DwMeta)childDataStore.DwMeta).ExprManager.Eval.Compile(expr);

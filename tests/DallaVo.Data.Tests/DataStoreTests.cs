@@ -85,6 +85,19 @@ public class D_OzpufferProc
 }
 
 /// <summary>
+/// The text column as a drop-down over d_ozpuffer, showing the key of the row with that text.
+/// </summary>
+[DataWindow("d_ozpuffer_pick", DwStyle.Default)]
+[Table("ozpuffer")]
+[DwSelect(@"PBSELECT( VERSION(400) TABLE(NAME=""ozpuffer"" ) @(_COLUMNS_PLACEHOLDER_) )")]
+public class D_OzpufferPick
+{
+    [DwColumn("ozpuffer", fieldName: "ozptext")]
+    [DwChild("ozptext", "ozpid", typeof(D_Ozpuffer))]
+    public string Ozptext { get; set; }
+}
+
+/// <summary>
 /// A DataStore over a PostgreSQL table the test fills (servers: tests/start-db.sh).
 /// </summary>
 public class DataStoreTests
@@ -275,6 +288,19 @@ public class DataStoreTests
         Assert.Equal(4, copy.ImportString(dataStore.ExportString(false)));
 
         Assert.Equal(new[] { "Hecht\tgross", "Forelle", "Hering", "Aal" }, copy.GetItems<string>("ozptext"));
+    }
+
+    [Fact]
+    public void LookUpDisplay_OfATextWithAnApostrophe_ShowsTheDropDownRow()
+    {
+        var dataStore = new DataStore("d_ozpuffer_pick");
+        dataStore.DwMeta.Columns["ozptext"].Edit.Style = DwEditStyle.Dddw;
+        var child = dataStore.GetChild("ozptext");
+        child.SetItem(child.InsertRow(0), "ozptext", "O'Brien");
+        child.SetItem(0, "ozpid", 7);
+        dataStore.SetItem(dataStore.InsertRow(0), "ozptext", "O'Brien");
+
+        Assert.Equal("7", dataStore.Evaluate<string>("lookupdisplay(ozptext)", 0));
     }
 
     [Fact]
