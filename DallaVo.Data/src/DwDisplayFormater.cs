@@ -77,7 +77,7 @@ internal static class DwDisplayFormater
          
         // The colour is read from the formatted text, so a bracketed colour name in the format
         // decides it.
-        result = ColorManage(ref color, result);
+        result = ColorManage(ref color, result, format);
         
         return result;
     }
@@ -386,7 +386,7 @@ internal static class DwDisplayFormater
         return result;
     }
     
-    private static string ColorManage(ref Color? color, string result)
+    private static string ColorManage(ref Color? color, string result, string format)
     {
         // Matches an unescaped bracket pair; only the last match in the text decides the colour.
         string colorFormat = @"((?<=[^\\])\[|^\[)(?<color>[^\[]*?[^\\])\]";
@@ -444,9 +444,9 @@ internal static class DwDisplayFormater
                 }
             }
 
-            // Every bracketed part is removed from the text whenever a colour part was found, even
-            // when no colour was set.
-            result = Regex.Replace(result, colorFormat, "");
+            // Every bracketed part that the format holds is removed from the text whenever a colour
+            // part was found, even when no colour was set; the value's own brackets stay.
+            result = reg.Replace(result, m => format.Contains(m.Value) ? "" : m.Value);
         }
         return result;
     }

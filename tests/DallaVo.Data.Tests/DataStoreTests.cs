@@ -304,6 +304,15 @@ public class DataStoreTests
     }
 
     [Fact]
+    public void String_WithAFormat_KeepsTheBracketsOfTheValue()
+    {
+        var dataStore = new DataStore("d_ozpuffer");
+        dataStore.SetItem(dataStore.InsertRow(0), "ozptext", "Aal [frisch]");
+
+        Assert.Equal("Aal [frisch]", dataStore.Evaluate<string>("string(ozptext, '[General]')", 0));
+    }
+
+    [Fact]
     public void Filter_WithBadText_FailsAndKeepsTheRows()
     {
         var dataStore = Retrieved();
