@@ -120,6 +120,18 @@ public class OfflineProviderTests
         Assert.Equal(expected, ModelSql(context, new ProvItem { Id = 4, Name = "four", Price = 4.25m }, ModelState.Modified));
     }
 
+    /// <summary>
+    /// A raw statement is parsed and written again with the blanks between its words.
+    /// </summary>
+    [Theory]
+    [InlineData("update t set a = b - -1, c = case when d = 1 then 2 else 3 end where e = 1", "UPDATE [t] SET [a] = [b] - -1, [c] = CASE WHEN [d] = 1 THEN 2 ELSE 3 END WHERE [e] = 1")]
+    public void RawStatementKeepsItsWordsApart(string sql, string expected)
+    {
+        using var context = Open("sqlserver");
+
+        Assert.Equal(expected, OneLine(new SqlRawBuilder().Raw(sql).ToSqlString(context)));
+    }
+
     [Fact]
     public void UnboundUnicodePlaceholdersTakeTheirOwnValues()
     {

@@ -55,8 +55,8 @@ internal abstract class SqlUpdateStatementParser : SqlQueryStatementParser
 
     #region Methods / Functions
     /// <summary>
-    /// Starts by moving past UPDATE. Table, like Set, collects only non-blank tokens, so whitespace
-    /// between names and assignments is dropped.
+    /// Starts by moving past UPDATE. Table collects only non-blank tokens, so whitespace between
+    /// names is dropped; Set keeps its whitespace, so the words of an assignment stay apart.
     /// </summary>
     protected virtual bool ParseUpdate(ISqlTokenizer tokenizer, SqlUpdateStatement statement)
     {
@@ -93,10 +93,7 @@ internal abstract class SqlUpdateStatementParser : SqlQueryStatementParser
                 }
             }
 
-            if (string.IsNullOrWhiteSpace(tokenizer.Current.Text) == false)
-            {
-                statement.Set.Add(tokenizer.Current);
-            }
+            statement.Set.Add(tokenizer.Current);
         }
 
         return result;
