@@ -125,6 +125,9 @@ public class OfflineProviderTests
     /// </summary>
     [Theory]
     [InlineData("update t set a = b - -1, c = case when d = 1 then 2 else 3 end where e = 1", "UPDATE [t] SET [a] = [b] - -1, [c] = CASE WHEN [d] = 1 THEN 2 ELSE 3 END WHERE [e] = 1")]
+    [InlineData("update t x set a = 1", "UPDATE [t] [x] SET [a] = 1")]
+    [InlineData("delete t x where x.a = 1", "DELETE FROM [t] [x] WHERE [x].[a] = 1")]
+    [InlineData("insert into t x(a) values(1)", "INSERT INTO [t] x([a]) VALUES(1)")]
     public void RawStatementKeepsItsWordsApart(string sql, string expected)
     {
         using var context = Open("sqlserver");

@@ -20,8 +20,8 @@ abstract class SqlDeleteStatementGenerator : SqlStatementGenerator
         {
             SqlDeleteStatement delete = (SqlDeleteStatement)statement;
 
-            // Order matters. ParseDelete ends on the table or FROM list with no trailing
-            // whitespace, so ParseDeleteWhere adds its own leading space.
+            // Order matters. ParseDelete adds no whitespace after the table or FROM list, so
+            // ParseDeleteWhere adds its own leading space.
             ParseDelete(tokens, delete);
             ParseDeleteWhere(tokens, delete);
         }

@@ -51,9 +51,9 @@ namespace RalmeLia.Data
         #region Statement Parsing
 
         /// <summary>
-        /// The first MoveNext passes over the token that is current on entry. Non-blank tokens are
-        /// collected as the table until FROM or WHERE. Returns true only if one of those keywords
-        /// stopped the loop.
+        /// The first MoveNext passes over the token that is current on entry. Tokens, whitespace
+        /// included, are collected as the table until FROM or WHERE. Returns true only if one of
+        /// those keywords stopped the loop.
         /// </summary>
         protected virtual bool ParseDelete(ISqlTokenizer tokenizer, SqlDeleteStatement statement)
         {
@@ -66,10 +66,7 @@ namespace RalmeLia.Data
                     hasMoreClauses = true;
                     break;
                 }
-                if (!string.IsNullOrWhiteSpace(tokenizer.Current.Text))
-                {
-                    statement.Table.Add(tokenizer.Current);
-                }
+                statement.Table.Add(tokenizer.Current);
             }
             return hasMoreClauses;
         }

@@ -53,8 +53,8 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
     #region Methods / Functions
     /// <summary>
     /// INTO must be the second token after INSERT, since ParseStatement has already advanced once.
-    /// Non-blank tokens up to '(' or VALUES form the table; if neither is reached, false is
-    /// returned.
+    /// Tokens up to '(' or VALUES, whitespace included, form the table; if neither is reached,
+    /// false is returned.
     /// </summary>
     protected virtual bool ParseInsertTable(ISqlTokenizer tokenizer, SqlInsertStatement statement)
     {
@@ -73,10 +73,7 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
                         break;
                     }
 
-                    if (string.IsNullOrWhiteSpace(tokenizer.Current.Text) == false)
-                    { 
-                        statement.Table.Add(tokenizer.Current);
-                    }
+                    statement.Table.Add(tokenizer.Current);
                 }
             }
         }
@@ -126,7 +123,7 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
                 while (tokenizer.MoveNext())
                 {
                     // Collection ends at the first ')', which stays current for
-                    // ParseInsertTerminator. Unlike Table and Into, Values keeps whitespace.
+                    // ParseInsertTerminator. Like Table and unlike Into, Values keeps whitespace.
                     if (tokenizer.Current is SqlCharacterToken closeToken && closeToken.Character == SqlCharacters.CloseParentheses)
                     {
                         result = true;

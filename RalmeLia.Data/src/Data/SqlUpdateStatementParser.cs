@@ -55,8 +55,8 @@ internal abstract class SqlUpdateStatementParser : SqlQueryStatementParser
 
     #region Methods / Functions
     /// <summary>
-    /// Starts by moving past UPDATE. Table collects only non-blank tokens, so whitespace between
-    /// names is dropped; Set keeps its whitespace, so the words of an assignment stay apart.
+    /// Starts by moving past UPDATE. Table, like Set, keeps its whitespace tokens, so a table and
+    /// its alias, or the words of an assignment, stay apart.
     /// </summary>
     protected virtual bool ParseUpdate(ISqlTokenizer tokenizer, SqlUpdateStatement statement)
     {
@@ -69,10 +69,7 @@ internal abstract class SqlUpdateStatementParser : SqlQueryStatementParser
                 result = true;
                 break;
             }
-            if (string.IsNullOrWhiteSpace(tokenizer.Current.Text) == false)
-            {
-                statement.Table.Add(tokenizer.Current);
-            }
+            statement.Table.Add(tokenizer.Current);
         }
 
         return result;
