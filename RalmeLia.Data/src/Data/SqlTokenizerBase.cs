@@ -225,9 +225,10 @@ public abstract class SqlTokenizerBase : IDisposable
         while (!this.IsEnd())
         {
             var peek = this.CurrentCharacter;
-            // Only the first character may be a sign. After that, only digits, one '.' and one 'x'
-            // or 'X' are taken, so "1.2.3" stops before the second '.'.
-            if ((read == 0 && this.IsDigit(peek)) || char.IsDigit(peek) || (!floating && peek == '.') || (!hex && (peek == 'x' || peek == 'X')))
+            // Only the first character may be a sign. After that, only digits, one '.' and an 'x'
+            // or 'X' right after a leading '0' are taken, so "1.2.3" stops before the second '.'
+            // and "-xpos" before the 'x'.
+            if ((read == 0 && this.IsDigit(peek)) || char.IsDigit(peek) || (!floating && peek == '.') || (!hex && read == 1 && this.Buffer[^1] == '0' && (peek == 'x' || peek == 'X')))
             {
                 var number = (char)this._sourceReader.Read();
                 this.Buffer.Append(number);
