@@ -226,9 +226,9 @@ public abstract class SqlTokenizerBase : IDisposable
         {
             var peek = this.CurrentCharacter;
             // Only the first character may be a sign. After that, only digits, one '.' and an 'x'
-            // or 'X' right after a leading '0' are taken, so "1.2.3" stops before the second '.'
-            // and "-xpos" before the 'x'.
-            if ((read == 0 && this.IsDigit(peek)) || char.IsDigit(peek) || (!floating && peek == '.') || (!hex && read == 1 && this.Buffer[^1] == '0' && (peek == 'x' || peek == 'X')))
+            // or 'X' right after a leading '0' are taken, then hex digits, so "1.2.3" stops before
+            // the second '.', "-xpos" before the 'x', and "0x1F" is one token.
+            if ((read == 0 && this.IsDigit(peek)) || char.IsDigit(peek) || (!floating && peek == '.') || (!hex && read == 1 && this.Buffer[^1] == '0' && (peek == 'x' || peek == 'X')) || (hex && char.IsAsciiHexDigit(peek)))
             {
                 var number = (char)this._sourceReader.Read();
                 this.Buffer.Append(number);
