@@ -128,6 +128,7 @@ public class OfflineProviderTests
     [InlineData("update t x set a = 1", "UPDATE [t] [x] SET [a] = 1")]
     [InlineData("delete t x where x.a = 1", "DELETE FROM [t] [x] WHERE [x].[a] = 1")]
     [InlineData("insert into t x(a) values(1)", "INSERT INTO [t] x([a]) VALUES(1)")]
+    [InlineData("insert into t (a) values (1)", "INSERT INTO t ([a]) VALUES(1)")]
     [InlineData("select w-xpos, 0x1F from t", "SELECT [w]-[xpos], 0x1F FROM [t]")]
     public void RawStatementKeepsItsWordsApart(string sql, string expected)
     {

@@ -156,7 +156,7 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
     }
 
     /// <summary>
-    /// Advances once. If that token is typed None, it keeps going until it reaches a character
+    /// Advances once. If that token is whitespace, it keeps going until it reaches a character
     /// token other than a space. It returns false only when input runs out during that skip.
     /// </summary>
     private bool MoveToNotWhitespaceToken(ISqlTokenizer tokenizer)
@@ -165,7 +165,7 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
         tokenizer.MoveNext();
         SqlToken token = tokenizer.Current;
 
-        if (token != null && token.Type == SqlTokenType.None)
+        if (token != null && token.Type == SqlTokenType.Whitespace)
         {
             while (tokenizer.MoveNext())
             {
