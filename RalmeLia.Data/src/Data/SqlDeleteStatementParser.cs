@@ -66,7 +66,10 @@ namespace RalmeLia.Data
                     hasMoreClauses = true;
                     break;
                 }
-                statement.Table.Add(tokenizer.Current);
+                if (!string.IsNullOrEmpty(tokenizer.Current.Text))
+                {
+                    statement.Table.Add(tokenizer.Current);
+                }
             }
             return hasMoreClauses;
         }

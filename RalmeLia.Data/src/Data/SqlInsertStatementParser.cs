@@ -73,7 +73,10 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
                         break;
                     }
 
-                    statement.Table.Add(tokenizer.Current);
+                    if (string.IsNullOrEmpty(tokenizer.Current.Text) == false)
+                    { 
+                        statement.Table.Add(tokenizer.Current);
+                    }
                 }
             }
         }

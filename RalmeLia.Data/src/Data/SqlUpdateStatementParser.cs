@@ -69,7 +69,10 @@ internal abstract class SqlUpdateStatementParser : SqlQueryStatementParser
                 result = true;
                 break;
             }
-            statement.Table.Add(tokenizer.Current);
+            if (string.IsNullOrEmpty(tokenizer.Current.Text) == false)
+            {
+                statement.Table.Add(tokenizer.Current);
+            }
         }
 
         return result;
@@ -90,7 +93,10 @@ internal abstract class SqlUpdateStatementParser : SqlQueryStatementParser
                 }
             }
 
-            statement.Set.Add(tokenizer.Current);
+            if (string.IsNullOrEmpty(tokenizer.Current.Text) == false)
+            {
+                statement.Set.Add(tokenizer.Current);
+            }
         }
 
         return result;
