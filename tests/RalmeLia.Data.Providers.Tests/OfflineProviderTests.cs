@@ -82,6 +82,20 @@ public class OfflineProviderTests
         Assert.Equal(expected, OneLine(query.ToSqlString(context)));
     }
 
+    [Fact]
+    public void Db2UnionMemberKeepsItsOwnOrderAndLimit()
+    {
+        using var context = Open("db2");
+        var last = SqlBuilder.Select("id");
+        last.From("prov_item").OrderByDescending("id");
+        last.Top(1);
+        var query = SqlBuilder.Select("id");
+        query.From("prov_item");
+        query.UnionAll(last);
+
+        Assert.Equal("SELECT id FROM prov_item UNION ALL (SELECT id FROM prov_item ORDER BY id DESC LIMIT 1 )", OneLine(query.ToSqlString(context)));
+    }
+
     [Theory]
     [InlineData("sqlserver", "INSERT INTO [prov_item] ([Id], [Name], [Price]) VALUES (@p0, @p1, @p2);")]
     [InlineData("oracle", "INSERT INTO prov_item (Id, Name, Price) VALUES (:p0, :p1, :p2) ;")]
@@ -104,6 +118,23 @@ public class OfflineProviderTests
         using var context = Open(provider);
 
         Assert.Equal(expected, ModelSql(context, new ProvItem { Id = 4, Name = "four", Price = 4.25m }, ModelState.Modified));
+    }
+
+    /// <summary>
+    /// A raw statement is parsed and written again with the blanks between its words.
+    /// </summary>
+    [Theory]
+    [InlineData("update t set a = b - -1, c = case when d = 1 then 2 else 3 end where e = 1", "UPDATE [t] SET [a] = [b] - -1, [c] = CASE WHEN [d] = 1 THEN 2 ELSE 3 END WHERE [e] = 1")]
+    [InlineData("update t x set a = 1", "UPDATE [t] [x] SET [a] = 1")]
+    [InlineData("delete t x where x.a = 1", "DELETE FROM [t] [x] WHERE [x].[a] = 1")]
+    [InlineData("insert into t x(a) values(1)", "INSERT INTO [t] x([a]) VALUES(1)")]
+    [InlineData("insert into t (a) values (1)", "INSERT INTO t ([a]) VALUES(1)")]
+    [InlineData("select w-xpos, 0x1F from t", "SELECT [w]-[xpos], 0x1F FROM [t]")]
+    public void RawStatementKeepsItsWordsApart(string sql, string expected)
+    {
+        using var context = Open("sqlserver");
+
+        Assert.Equal(expected, OneLine(new SqlRawBuilder().Raw(sql).ToSqlString(context)));
     }
 
     [Fact]

@@ -53,8 +53,8 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
     #region Methods / Functions
     /// <summary>
     /// INTO must be the second token after INSERT, since ParseStatement has already advanced once.
-    /// Non-blank tokens up to '(' or VALUES form the table; if neither is reached, false is
-    /// returned.
+    /// Tokens up to '(' or VALUES, whitespace included, form the table; if neither is reached,
+    /// false is returned.
     /// </summary>
     protected virtual bool ParseInsertTable(ISqlTokenizer tokenizer, SqlInsertStatement statement)
     {
@@ -73,7 +73,7 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
                         break;
                     }
 
-                    if (string.IsNullOrWhiteSpace(tokenizer.Current.Text) == false)
+                    if (string.IsNullOrEmpty(tokenizer.Current.Text) == false)
                     { 
                         statement.Table.Add(tokenizer.Current);
                     }
@@ -126,7 +126,7 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
                 while (tokenizer.MoveNext())
                 {
                     // Collection ends at the first ')', which stays current for
-                    // ParseInsertTerminator. Unlike Table and Into, Values keeps whitespace.
+                    // ParseInsertTerminator. Like Table and unlike Into, Values keeps whitespace.
                     if (tokenizer.Current is SqlCharacterToken closeToken && closeToken.Character == SqlCharacters.CloseParentheses)
                     {
                         result = true;
@@ -159,7 +159,7 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
     }
 
     /// <summary>
-    /// Advances once. If that token is typed None, it keeps going until it reaches a character
+    /// Advances once. If that token is whitespace, it keeps going until it reaches a character
     /// token other than a space. It returns false only when input runs out during that skip.
     /// </summary>
     private bool MoveToNotWhitespaceToken(ISqlTokenizer tokenizer)
@@ -168,7 +168,7 @@ internal abstract class SqlInsertStatementParser : SqlStatementParser
         tokenizer.MoveNext();
         SqlToken token = tokenizer.Current;
 
-        if (token != null && token.Type == SqlTokenType.None)
+        if (token != null && token.Type == SqlTokenType.Whitespace)
         {
             while (tokenizer.MoveNext())
             {

@@ -55,8 +55,8 @@ internal abstract class SqlUpdateStatementParser : SqlQueryStatementParser
 
     #region Methods / Functions
     /// <summary>
-    /// Starts by moving past UPDATE. Table, like Set, collects only non-blank tokens, so whitespace
-    /// between names and assignments is dropped.
+    /// Starts by moving past UPDATE. Table, like Set, keeps its whitespace tokens, so a table and
+    /// its alias, or the words of an assignment, stay apart.
     /// </summary>
     protected virtual bool ParseUpdate(ISqlTokenizer tokenizer, SqlUpdateStatement statement)
     {
@@ -69,7 +69,7 @@ internal abstract class SqlUpdateStatementParser : SqlQueryStatementParser
                 result = true;
                 break;
             }
-            if (string.IsNullOrWhiteSpace(tokenizer.Current.Text) == false)
+            if (string.IsNullOrEmpty(tokenizer.Current.Text) == false)
             {
                 statement.Table.Add(tokenizer.Current);
             }
@@ -93,7 +93,7 @@ internal abstract class SqlUpdateStatementParser : SqlQueryStatementParser
                 }
             }
 
-            if (string.IsNullOrWhiteSpace(tokenizer.Current.Text) == false)
+            if (string.IsNullOrEmpty(tokenizer.Current.Text) == false)
             {
                 statement.Set.Add(tokenizer.Current);
             }
